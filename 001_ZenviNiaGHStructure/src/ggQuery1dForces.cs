@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Grasshopper.Kernel;
+using Grasshopper.Kernel.Types;
+using Rhino.Geometry;
+using ZenviNia.Structure;
+namespace ZenviNia.GH.Structure
+{
+    /// <summary>
+    /// Builds a query for the full beam force set, with no per-component flags.
+    /// </summary>
+    public class ggQuery1dForces : GH_Component
+    {
+        public ggQuery1dForces() : base(valroLix.mPref + "Query" + valroLix.mLabelBeam + "Forces", "ggQuery" + valroLix.mLabelBeam + "For", "Query " + valroLix.mLabelBeam + " Element Forces", valroLix.mGHCat, valroLix.mGHSubCat + "Solver") { }
+        public override GH_Exposure Exposure { get { return GH_Exposure.quinary; } }
+
+        protected override void RegisterInputParams(GH_InputParamManager pManager)
+        {
+            pManager.AddGenericParameter("Curve Elements", "E", "Curve Elements", GH_ParamAccess.list); pManager[0].DataMapping = GH_DataMapping.Flatten; 
+            pManager.AddGenericParameter("Case", "C", "Analysis Case, Load Case or Combination", GH_ParamAccess.list);
+            pManager.AddGenericParameter("Options", "O", "Options", GH_ParamAccess.item);
+            // Options may be left empty, and a default options object is used instead.
+            pManager[2].Optional = true;
+        }
+        protected override void RegisterOutputParams(GH_OutputParamManager pManager) { pManager.AddGenericParameter("Result Query", "Q", "Result Query", GH_ParamAccess.item); }
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            List<GH_Beam> gp = new List<GH_Beam>();
+            if (DA.GetDataList(0, gp))
+            {
+                List<IGH_Goo> caseGoo = new List<IGH_Goo>();
+                if (DA.GetDataList(1, caseGoo))
+                {
+                    // GetData leaves this default unchanged when the Options input is empty.
+                    GH_Results1dOptions opts = new GH_Results1dOptions();
+                    DA.GetData(2, ref opts);
+                    List<string> cases = GH_ResultsExtract.getCase(caseGoo);
+                    // The query is keyed by each element's ID.
+                    DA.SetData(0, new GH_ResultsExtract(pelnoVan.createResultForces1d(gp.ConvertAll(x => x.Value.ID), cases, opts.Value)));
+                }
+            }
+        }
+        public override bool Write(GH_IO.Serialization.GH_IWriter writer) { return base.Write(writer); }
+
+        public override Guid ComponentGuid { get { return new Guid("{E5061142-DE83-4774-BEC6-F26A013B2392}"); } }
+        protected override Bitmap Icon { get { return Properties.Resources.BeamAttribute; } }
+    }
+}

@@ -1,0 +1,6 @@
+using Pellenex.GH.Helpers;
+using Pellenex.GH.Attributes;
+
+namespace GsaAPI
+{    
+}

@@ -1,0 +1,679 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+
+using Rhino;
+using Rhino.Geometry;
+
+using ZenviNia.Ifc;
+using ZenviNia.Structure.Elements;
+
+namespace ZenviNia.Structure.GSA
+{
+    public class GSAElement : StructElem, IStructBeam
+    {
+        private int mMemberId = 0;
+        internal Tuple<double, double> sizeRange;
+        public int MemberId { get { return mMemberId; } set { mMemberId = value; } }
+        internal GSAElement(IStructElement e) : base(e) { Initialize(); }
+        internal GSAElement(IStructBeam e) : base(e) { Initialize(); }
+        internal GSAElement(GSAElement e) : base(e) { Initialize(); }
+        public GSAElement() { Initialize(); }
+        internal GSAElement(int id) : base(id, 1, new int[2] { -1, -2}) { Initialize(); }
+        internal GSAElement(int i, int prop, int[] nds) : base(i, prop, nds) { Initialize(); }
+
+        internal GSAElement(int id, int prop, int nodeA, int nodeB) : base(id, prop, new int[] { nodeA, nodeB }) { Initialize(); mElemType = ELEMTYPE.BEAM; }
+
+        private void Initialize()
+        {
+
+        }
+        internal static GSAElement Parse(string str, StructureModel sm)
+        {
+            return CreateFromFields(StructObj.getFields(str), sm);
+        }
+        private void ParseOptionalFields(List<string> bits, int c, int N, StructureModel.ScaleFactors scale, int ver)
+        {
+            int L = bits.Count;
+            if (c >= L)
+                return;
+            string s = bits[c++];
+            // Fields are consumed left to right through the cursor c, so every branch must advance
+            // c by exactly the number of fields it reads. Otherwise the later orientation and
+            // ADDREL checks read the wrong token. N is the node count, and one release entry or
+            // orientation vector is read per node.
+            if (string.Compare(s, "axis", true) == 0 || string.Compare(s, EncodedStringTable.GetString(21541), true) == 0)
+            {
+                egj = new StructElementRelease[N];
+                for (int i = 0; i < N; i++)
+                {
+                    StructElementRelease release = egj[i] = new StructElementRelease();
+                    s = bits[c++];
+                    // A three-letter code carries only the rotational flags; 'P' marks a released
+                    // rotation and any other letter leaves it fixed.
+                    if (s.Length == 3)
+                    {
+                        release.ReleaseXx = s[0] == 'P';
+                        release.ReleaseYy = s[1] == 'P';
+                        release.ReleaseZz = s[2] == 'P';
+                    }
+                    else
+                    {
+                        // Each 'K' letter takes the next field as a spring stiffness, converted by
+                        // LoadScale / NodeScale. For example, with LoadScale 1000 and NodeScale 1,
+                        // a field of 5 is stored as 5000. The letters are read in the order x, y,
+                        // z, xx, yy, zz.
+                        double factor = scale.LoadScale / scale.NodeScale;
+                        if (s[0] == 'K')
+                            release.Sx = double.Parse(bits[c++], ggBasic.ni) * factor;
+                        else if (s[0] == 'R')
+                            egj[i].ReleaseX = true;
+                        if (s[1] == 'K')
+                            release.Sy = double.Parse(bits[c++], ggBasic.ni) * factor;
+                        else if (s[1] == 'R')
+                            release.ReleaseY = true;
+                        if (s[2] == 'K')
+                            release.Sz = double.Parse(bits[c++], ggBasic.ni) * factor;
+                        else if (s[2] == 'R')
+                            release.ReleaseZ = true;
+
+                        if (s[3] == 'K')
+                            release.Sxx = double.Parse(bits[c++], ggBasic.ni) * factor;
+                        else if (s[3] == 'R')
+                            release.ReleaseXx = true;
+                        if (s[4] == 'K')
+                            release.Syy = double.Parse(bits[c++], ggBasic.ni) * factor;
+                        else if (s[4] == 'R')
+                            release.ReleaseYy = true;
+                        if (s[5] == 'K')
+                            release.Szz = double.Parse(bits[c++], ggBasic.ni) * factor;
+                        else if (s[5] == 'R')
+                            release.ReleaseZz = true;
+                    }
+                }
+            }
+            if (c >= L)
+                return;
+            s = bits[c++];
+            // ver is the index taken from the record keyword. Below 3, orientation appears only
+            // after a "notUsed" marker, followed by N triples of X, Y and Z fields.
+            if (ver < 3)
+            {
+                string lower = s.ToLower();
+                if ("notused" == lower)
+                {
+                    List<Vector3d> vecs = new List<Vector3d>();
+                    for (int i = 0; i < N; ++i)
+                    {
+                        Vector3d v = new Vector3d(double.Parse(bits[c], ggBasic.ni), double.Parse(bits[c + 1], ggBasic.ni), double.Parse(bits[c + 2], ggBasic.ni));
+                        c += 3;
+                        vecs.Add(v);
+                    }
+                    egi = vecs.ToArray();
+                }
+            }
+            else
+            {
+                double da = 0;
+                // From version 3, orientation is present only when the next field is numeric. The
+                // presence of orientation clears egh.
+                if (double.TryParse(s, out da))
+                {
+                    egh = false;
+                    double zb = 0;
+                    double yb = 0;
+                    double ybz = 0, zby = 0;
+                    double.TryParse(bits[c++], out zb);
+                    double.TryParse(bits[c++], out ybz);
+                    double.TryParse(bits[c++], out zby);
+                    // A further field is read only if at least two fields remain after the cursor.
+                    if (c + 1 < bits.Count)
+                        double.TryParse(bits[c++], out zby);
+                    if (edl())
+                    {
+                        egi = new Vector3d[2] { new Vector3d(da, ybz, zby), new Vector3d(zb, ybz, zby) };
+                    }
+                    else
+                    {
+                        List<Vector3d> verts = new List<Vector3d>();
+                        foreach (int i in egf)
+                            verts.Add(new Vector3d(yb, ybz, zby));
+                        egi = verts.ToArray();
+                    }
+                }
+            }
+            if (c >= L)
+                return;
+            // A trailing ADDREL or SLAB token, in any letter case, marks the element as dummy.
+            // This token is peeked at, not consumed.
+            s = bits[c];
+            if (string.Compare(s, "addrel", true) == 0 || string.Compare(s, "slab", true) == 0)
+                isDummy = true;
+        }
+        /// <summary>
+        /// Writes the six-letter release code in the order x, y, z, xx, yy, zz. A NaN stiffness
+        /// means no spring, giving 'P' when released and 'F' when fixed. Any other stiffness gives
+        /// 'K', and its value is appended to addend in the same order. For example, Sz = 12.5 with
+        /// only yy released gives "FFKFPF" and addend " 12.5". This is the reverse of the
+        /// six-letter branch in ParseOptionalFields.
+        /// </summary>
+        internal static string FormatReleases(StructElementRelease sr, out string addend)
+        {
+            addend = "";
+            string ans = "";
+            if(double.IsNaN(sr.Sx))
+                ans += sr.ReleaseX ? "P" : "F";
+            else
+                 { ans += "K"; addend += " " + sr.Sx.ToString(ggBasic.ni); }
+             if(double.IsNaN(sr.Sy))
+                ans += sr.ReleaseY ? "P" : "F";
+            else
+                { ans += "K"; addend += " " + sr.Sy.ToString(ggBasic.ni); }
+             if(double.IsNaN(sr.Sz))
+                ans += sr.ReleaseZ ? "P" : "F";
+            else
+                { ans += "K"; addend += " " + sr.Sz.ToString(ggBasic.ni); }
+
+             if(double.IsNaN(sr.Sxx))
+                ans += sr.ReleaseXx ? "P" : "F";
+             else
+                { ans += "K"; addend += " " + sr.Sxx.ToString(ggBasic.ni); }
+             if(double.IsNaN(sr.Syy))
+                ans += sr.ReleaseYy ? "P" : "F";
+             else
+                { ans += "K"; addend += " " + sr.Syy.ToString(ggBasic.ni); }
+             if(double.IsNaN(sr.Szz))
+                ans += sr.ReleaseZz ? "P" : "F";
+             else
+                { ans += "K"; addend += " " + sr.Szz.ToString(ggBasic.ni); }
+            return ans;
+        }
+        /// <summary>
+        /// Builds one record line. Field order is id, name, version text, type, egd, group, the
+        /// node list, then (except for masses) ege, rotation, releases, orientation, and the ADDREL
+        /// or member id tail.
+        /// </summary>
+        public override string ToString(GSAVersion version)
+        {
+            string delimiter = EncodedStringTable.GetString(23496);
+            string ans = (int)version < 3 ? EncodedStringTable.GetString(23347) : (MemberId > 0 ? EncodedStringTable.GetString(23352) : EncodedStringTable.GetString(23340));
+            if (extraText != "" || analysisModel.cbb)
+            {
+                if (analysisModel.cbb)
+                    extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(23388), EncodedStringTable.GetString(23425));
+                ans += " " + extraText;
+            }
+            ans += delimiter + objectId.ToString() + delimiter;
+
+            string ver = LoadNameFromDocument();
+            ans += objectName + delimiter + ver + delimiter + mElemType.ToString() + delimiter + egd.ToString() + delimiter + groupId.ToString();
+            for (int i = 0, c = egf.GetUpperBound(0); i <= c; ++i)
+                ans += delimiter + egf[i].ToString();
+            // Mass records end after the node list and carry no topology, rotation, releases or
+            // orientation.
+            if (mElemType == ELEMTYPE.MASS)
+                return ans;
+            ans += delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni) + delimiter;
+            // Bars, struts and ties are always written as NO_RLS, even when release data is held.
+            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || egj == null)
+                ans += "NO_RLS";
+            else
+            {
+                int c = egj.GetUpperBound(0);
+                ans += "RLS";
+                for (int i = 0; i <= c; ++i)
+                {
+                    string addend = "";
+                    // Each end's code is followed directly by its stiffness values, so a reader
+                    // expects exactly one number per 'K'.
+                    ans += delimiter + FormatReleases(egj[i], out addend) + addend;
+                }
+                ans += delimiter;
+            }
+           
+            if ((int)version < 3)
+            {
+                string orient = "";
+                bool useit = false;
+                if (egi != null)
+                {
+                    orient += (egh ? "" : "-") + "notUsed";
+                    for (int i = 0, c = egi.GetUpperBound(0); i <= c; i++)
+                    {
+                        if (!egi[i].IsValid)
+                            orient += EncodedStringTable.GetString(16867);
+                        else
+                        {
+                            if (egi[i].Length > 0)
+                                useit = true;
+                            orient += egi[i].X.ToString(ggBasic.ni) + delimiter + egi[i].Y.ToString(ggBasic.ni) + delimiter + egi[i].Z.ToString(ggBasic.ni) + delimiter;
+                        }
+                    }
+                }
+                // Orientation is written only if at least one valid vector has nonzero length.
+                // Otherwise a default orientation text is written.
+                if (useit)
+                    ans += orient;
+                else
+                    ans += "0 0 0 0 0 1";
+            }
+            else
+            {
+                if(egi == null)
+                    ans += "NODE.2 0 0 1";
+                else
+                {
+                    Vector3d v1 = egi[0];
+                    if (edl())
+                        ans += v1.X + delimiter + egi[1].X + delimiter + v1.Y + delimiter + v1.Z + delimiter;
+                    else
+                        ans += EncodedStringTable.GetString(16867) + v1.Z + delimiter;
+                }
+            }
+            // When the element is dummy, the member id, if any, is appended after ADDREL.
+            // Otherwise the member id is written alone.
+            if (isDummy || MemberId > 0)
+            {
+                if (isDummy)
+                    ans += " ADDREL" + (MemberId > 0 ? delimiter + MemberId.ToString() : "");
+                else if (MemberId > 0)
+                    ans += delimiter + MemberId.ToString();
+            }
+            return ans;
+        }
+    
+        /// <summary>
+        /// Returns null for a null field list or for records no branch recognises. The element type
+        /// text in bits[4] must match an ELEMTYPE name, or Enum.Parse throws. Node fields are read
+        /// with int.Parse and throw on bad text.
+        /// </summary>
+        internal static GSAElement CreateFromFields(List<string> bits, StructureModel sm)
+        {
+            if (bits == null)
+                   return null;
+            // L is the last valid index, so the test L >= off means the field at off exists.
+            int L = bits.Count - 1;
+            int ic = 0;
+            if (string.Compare(TextParsing.ParseIndexedName(bits[0], ref ic), "MEMB", true) == 0)
+            {
+                int num = 0;
+                int prop = 0;
+                int groupId = 0;
+                int memberId = 0;
+                int.TryParse(bits[1], out num);
+                string sProp = bits[5];
+                // Any bracketed suffix on the property field is dropped. For example, "3[x]" gives
+                // property 3.
+                int index = sProp.IndexOf('[');
+                if (index > 0)
+                    sProp = sProp.Substring(0, index);
+                int.TryParse(sProp, out prop);
+                int.TryParse(bits[6], out groupId);
+                int.TryParse(bits[7], out memberId);
+                string name = bits[2];
+
+                System.Drawing.Color col = GwaColorParser.Parse(bits[3]);
+                ELEMTYPE element = (ELEMTYPE)Enum.Parse(typeof(ELEMTYPE), bits[4]);
+                // off points just past the node fields. For two-node kinds that is index 9, and
+                // each shell kind sets its own value. The optional topology and rotation fields
+                // then follow at off.
+                int off = 9;
+                int eleTopo = 0;
+                string enzyme = TextParsing.GetTextAfterMarker(bits[0]);
+                double rot1 = 0;
+                switch (element)
+                {
+                    case ELEMTYPE.BAR:
+                    case ELEMTYPE.BEAM:
+                    case ELEMTYPE.STRUT:
+                    case ELEMTYPE.TIE:
+                    case ELEMTYPE.SPRING:
+                        if (L >= off)
+                            int.TryParse(bits[off++], out eleTopo);
+                        if(L >= off)
+                            rot1 = double.Parse(bits[off++], ggBasic.ni);
+                        GSALineElem ge = new GSALineElem(num, prop, memberId, int.Parse(bits[8]));
+                        ge.Name = name;
+                        ge.extraText = enzyme;
+                        ge.objectColor = col;
+                        ge.mElemType = element;
+                        ge.groupId = groupId;
+                        ge.ege = eleTopo;
+                        ge.rao = rot1;
+                        // ic is the index parsed from the record keyword, and it selects the
+                        // orientation layout in ParseOptionalFields.
+                        ge.ParseOptionalFields(bits, off, 2, sm.ScaleFactors2, ic);
+                        return ge;
+                    case ELEMTYPE.CABLE:
+                    case ELEMTYPE.LINK:
+                    case ELEMTYPE.SPACER:
+                        // Topology and rotation fields are skipped for these kinds, so the
+                        // optional fields start at the right place.
+                        if (L >= off)
+                            off++;
+                        if (L >= off)
+                            off++;
+                        GenericLineElem gel = new GenericLineElem(num, element, prop, memberId, int.Parse(bits[8]));
+                        gel.Name = name;
+                        gel.extraText = enzyme;
+                        gel.objectColor = col;
+                        gel.groupId = groupId;
+                        gel.ParseOptionalFields(bits, off, 2, sm.ScaleFactors2, ic);
+                        gel.extraText = enzyme;
+                        return gel;
+                    case ELEMTYPE.QUAD4:
+                        off = 11;
+                        if (L >= off)
+                            eleTopo = int.Parse(bits[off++]);
+                        if (L >= off)
+                            rot1 = double.Parse(bits[off++], ggBasic.ni);
+                        Quad4Elem g = new Quad4Elem(num, prop, new int[4] { memberId, int.Parse(bits[8]), int.Parse(bits[9]), int.Parse(bits[10]) });
+                        g.Name = name;
+                        g.extraText = enzyme;
+                        g.objectColor = col;
+                        g.groupId = groupId;
+                        g.RotationAngle = rot1;
+                        g.ParseOptionalFields(bits, off, 4, sm.ScaleFactors2, ic);
+                        return g;
+                    case ELEMTYPE.QUAD8:
+                        off = 15;
+                        if(L >= off)
+                            eleTopo = int.Parse(bits[off++]);
+                        if (L >= off)
+                            rot1 = double.Parse(bits[off++], ggBasic.ni);
+                        Quad8Elem sq = new Quad8Elem(num, prop, new int[] { memberId, int.Parse(bits[8]), int.Parse(bits[9]), int.Parse(bits[10]), int.Parse(bits[11]), int.Parse(bits[12]), int.Parse(bits[13]), int.Parse(bits[14]) });
+                        sq.Name = name;
+                        sq.extraText = enzyme;
+                        sq.objectColor = col;
+                        sq.GroupID = groupId;
+                        sq.RotationAngle = rot1;
+                        sq.ParseOptionalFields(bits, off, 8, sm.ScaleFactors2, ic);
+                        return sq;
+                    case ELEMTYPE.TRI3:
+                        off = 10;
+                        if (L >= off)
+                            eleTopo = int.Parse(bits[off++]);
+                        if (L >= off)
+                            rot1 = double.Parse(bits[off++], ggBasic.ni);
+                        GSATri3 t = new GSATri3(num, prop, new int[] { memberId, int.Parse(bits[8]), int.Parse(bits[9]) });
+                        t.Name = name;
+                        t.extraText = enzyme;
+                        t.objectColor = col;
+                        t.GroupID = groupId;
+                        t.RotationAngle = rot1;
+                        t.ParseOptionalFields(bits, off, 3, sm.ScaleFactors2, ic);
+                        return t;
+                    case ELEMTYPE.TRI6:
+                        off = 13;
+                        if (L >= off)
+                            eleTopo = int.Parse(bits[off++]);
+                        if (L >= off)
+                            rot1 = double.Parse(bits[off++], ggBasic.ni);
+                        Tri6Elem wt = new Tri6Elem(num, prop, new int[] { memberId, int.Parse(bits[8]), int.Parse(bits[9]), int.Parse(bits[10]), int.Parse(bits[11]), int.Parse(bits[12]) });
+                        wt.Name = name;
+                        wt.extraText = enzyme;
+                        wt.objectColor = col;
+                        wt.GroupID = groupId;
+                        wt.RotationAngle = rot1;
+                        wt.ParseOptionalFields(bits, off, 6, sm.ScaleFactors2, ic);
+                        return wt;
+                    case ELEMTYPE.GROUND:
+                        // Ground and mass elements have no optional fields to read.
+                        return new GroundLineElem(num, prop, memberId) { Name = name, extraText =  enzyme, objectColor = col, groupId = groupId};
+                    case ELEMTYPE.MASS:
+                        return new MassElem(num, prop, memberId) { Name = name, extraText = enzyme, objectColor = col, groupId = groupId };
+                    default:
+                        break;
+                }
+            }
+            // This is the fallback for keywords the switch did not handle. Each parser is tried in
+            // turn, and the first non-null result is returned, so the order decides which parser
+            // claims a record.
+            if (bits[0].StartsWith("MEMB", true, System.Globalization.CultureInfo.CurrentCulture))
+            {
+                // Records whose keyword starts with MEMB.4 (case-insensitive) are never parsed
+                // here.
+                if (bits[0].StartsWith("MEMB.4", true, System.Globalization.CultureInfo.CurrentCulture))
+                    return null;
+                string enzyme = TextParsing.GetTextAfterMarker(bits[0]);
+                string enzymeRed = TextParsing.LookupBracedValue(enzyme, ".3");
+                Vector3d normal = Vector3d.Unset;
+                if (!(enzymeRed == "" || enzymeRed == null))
+                    normal = TextParsing.ParseVector3d( enzymeRed);
+                
+               GSALineElem gr = GSALineElem.FromFields(bits, sm);
+               if (gr != null)
+                {
+                    gr.extraText = enzyme;
+                    return gr;
+                }
+                Quad4Elem g = Quad4Elem.ParseQuad4Fields(bits);
+                if (g != null)
+                {
+                    g.extraText = enzyme;
+                    return g;
+                }
+                GSATri3 t = GSATri3.ParseTri3Fields(bits);
+                if (t != null)
+                {
+                    t.extraText = enzyme;
+                    return t;
+                }
+                Quad8Elem q = Quad8Elem.ParseQuad8Fields(bits);
+                if (q != null)
+                {
+                    q.extraText = enzyme;
+                    return q;
+                }
+                Tri6Elem wt = Tri6Elem.ParseTri6Fields(bits);
+                if (wt != null)
+                {
+                    wt.extraText = enzyme;
+                    return wt;
+                }
+                MassElem ia = MassElem.ParseMassFields(bits);
+                if (ia != null)
+                    return ia; 
+            }
+            return null;
+        }
+        /// <summary>
+        /// Only the five plain line kinds map to a specific member type; all other kinds give
+        /// NOTDEFINED.
+        /// </summary>
+        internal override ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum GetStructuralMemberType(ref string leg)
+        {
+            switch (mElemType)
+            {
+                case ELEMTYPE.BAR:
+                    return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER;
+                case ELEMTYPE.CABLE:
+                    return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.CABLE;
+                case ELEMTYPE.TIE:
+                    return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.TENSION_MEMBER;
+                case ELEMTYPE.STRUT:
+                    return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.COMPRESSION_MEMBER;
+                case ELEMTYPE.BEAM:
+                    return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.RIGID_JOINED_MEMBER;
+                default:
+                    return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.NOTDEFINED;
+            }
+        }
+        internal override ZenviNia.Ifc.IfcRepresentationItem __nb50c70715eb4c08cb9cacfe3(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
+        {
+            switch (mElemType)
+            {
+                // Dampers, spacers and springs get no representation item from this override.
+                case ELEMTYPE.DAMPER:
+                case ELEMTYPE.SPACER:
+                    return null; 
+                case ELEMTYPE.SPRING:
+                    return null;
+
+                default:
+                    break;
+            }
+            return base.__nb50c70715eb4c08cb9cacfe3(m, styleSelect);
+        }
+        /// <summary>
+        /// Returns the offset lines only when at least one offset exceeds the point tolerance.
+        /// Otherwise it returns an empty string. Invalid vectors are skipped, but their index is
+        /// still counted, so a line's index always matches its position in egi.
+        /// </summary>
+        internal string GetPointDescriptions()
+        {
+            if (egi == null)
+                return "";
+            string delimiter = EncodedStringTable.GetString(17634);
+            string ans = "";
+            bool use = false;
+            for (int i = 0; i < egi.Length; ++i)
+            {
+                Vector3d v = egi[i];
+                if (v.Length > StructureModel.DocOptions.pointTol)
+                    use = true;
+                if (v.IsValid)
+                    ans += EncodedStringTable.GetString(17606) + objectId.ToString() + delimiter + i.ToString() + delimiter + v.X.ToString() + delimiter + v.Y.ToString() + delimiter + v.Z.ToString();
+            }
+            if (use)
+                return ans;
+            return "";
+        }
+
+        internal override string[] GetDatabaseLines()
+        {
+            string delimiter = EncodedStringTable.GetString(18164);
+            string type = EncodedStringTable.GetString(17637);
+            // The checks run in order, and the first match sets the type. When no check matches,
+            // the default type text is kept.
+            if (edm())
+                type = EncodedStringTable.GetString(17842);
+            else if (mElemType == ELEMTYPE.SPRING)
+                type = "1D_SPRING";
+            else if (mElemType == ELEMTYPE.SPACER)
+                type = "1D_SPACER";
+            else if (mElemType == ELEMTYPE.MASS)
+                type = "0D";
+            else if (mElemType == ELEMTYPE.LINK)
+                type = "1D_LINK";
+            else if (mElemType == ELEMTYPE.CABLE)
+                type = "1D_CABLE";
+            return new string[] {delimiter + objectId.ToString() + delimiter, EncodedStringTable.GetString(18188) + groupId.ToString() + delimiter, EncodedStringTable.GetString(18177) + egd.ToString() + delimiter, delimiter + type + egd.ToString() + delimiter, EncodedStringTable.GetString(18182) };
+        }
+
+        #region Interface Implementations
+
+        #region IStructBeam
+        /// <summary>
+        /// Creates a two-slot array if none exists. The other end stays null until it is set.
+        /// </summary>
+        public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
+        {
+            if (egj == null)
+                egj = new StructElementRelease[2];
+            egj[0] = new StructElementRelease(x,y,z,xx,yy,zz);
+        }
+        public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
+        {
+            if (egj == null)
+                egj = new StructElementRelease[2];
+            egj[1] = new StructElementRelease(x,y,z,xx,yy,zz);
+        }      
+        /// <summary>
+        /// Returns null when no release for this end is held.
+        /// </summary>
+        public bool[] getReleaseA()
+        {
+            if (egj == null || egj.Length < 1)
+                return null;
+            StructElementRelease sr = egj[0];
+            return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
+        }
+        public bool[] getReleaseB()
+        {
+            if (egj == null || egj.Length < 2)
+                return null;
+            StructElementRelease sr = egj[1];
+            return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
+        }
+        #endregion
+
+        
+        #endregion
+
+        /// <summary>
+        /// A TIE counts as lumped here, while BAR, STRUT and BEAM do not.
+        /// </summary>
+        internal override bool IsLumpedElement { get { return mElemType == ELEMTYPE.TIE || mElemType == ELEMTYPE.DAMPER || mElemType == ELEMTYPE.MASS || mElemType == ELEMTYPE.SPACER || mElemType == ELEMTYPE.SPRING; } }
+    }
+    public class GSA2dElem : GSAElement, IStructFiniteElement
+    {
+        public GSA2dElem(int id, int prop, int nodeA, int nodeB, int nodeC) : base(id, prop, new int[3] { nodeA, nodeB, nodeC }) { mElemType = ELEMTYPE.TRI3; }
+        public GSA2dElem(int id, int prop, int nodeA, int nodeB, int nodeC, int nodeD) : base(id, prop, new int[4] { nodeA, nodeB, nodeC, nodeD }) { mElemType = ELEMTYPE.QUAD4; }
+
+        internal GSA2dElem(int i, int prop, int[] nds) : base(i, prop, nds) { }
+        protected GSA2dElem(IStructFiniteElement fe) : base(fe) { }
+        #region Properties
+        public int NodeC{get { return egf[2]; } }
+        /// <summary>
+        /// Triangles have no fourth node, so this returns 0 for them.
+        /// </summary>
+        public int NodeD { get { return egf.Length > 3 ? egf[3] : 0; } }
+        public List<GSANode> Nodes { get { return egf.Select(x => analysisModel.Analysis.cse[x]).ToList(); } }
+        #endregion
+        #region Methods
+        /// <summary>
+        /// Converts TRI3 to TRI6, or QUAD4 to QUAD8, by adding one node at each edge midpoint. For
+        /// example, A(0,0,0) and B(2,0,0) give AB at (1,0,0). maxInd is passed by reference so that
+        /// node numbering carries across calls. Corner nodes keep their order, and midside ids
+        /// follow in edge order (AB, BC, CA for triangles; AB, BC, CD, DA for quads).
+        /// </summary>
+        internal void AddMidsideNodes(ref int maxInd)
+        {
+            Point3d ptA = analysisModel.Analysis.cse[NodeA].raj;
+            Point3d ptB = analysisModel.Analysis.cse[NodeB].raj;
+            Point3d ptC = analysisModel.Analysis.cse[NodeC].raj;
+            Point3d ptAB = (ptA + ptB) / 2, ptBC = (ptB + ptC) / 2;
+            bool extended = false;
+            if (this is GSATri3)
+            {
+                Point3d ptCA = (ptC + ptA) / 2;
+                GSANode nA = analysisModel.Analysis.cur(ptAB, ref maxInd, out extended);
+                nA.cqa(ID);
+                GSANode nB = analysisModel.Analysis.cur(ptBC, ref maxInd, out extended);
+                nB.cqa(ID);
+                GSANode nC = analysisModel.Analysis.cur(ptCA, ref maxInd, out extended);
+                nC.cqa(ID);
+                // The type is changed only after all midside nodes have been obtained.
+                mElemType = ELEMTYPE.TRI6;
+                egf = new int[6] { NodeA, NodeB, NodeC, nA.ID, nB.ID, nC.ID};
+            }
+            else if (this is Quad4Elem)
+            {
+                Point3d ptD = analysisModel.Analysis.cse[NodeD].raj;
+                Point3d ptCD = (ptC + ptD) / 2, ptDA = (ptD + ptA) / 2;
+
+                GSANode nA = analysisModel.Analysis.cur(ptAB, ref maxInd, out extended);
+                nA.cqa(ID);
+                GSANode nB = analysisModel.Analysis.cur(ptBC, ref maxInd, out extended);
+                nB.cqa(ID);
+                GSANode nC = analysisModel.Analysis.cur(ptCD, ref maxInd, out extended);
+                nC.cqa(ID);
+                GSANode nD = analysisModel.Analysis.cur(ptDA, ref maxInd, out extended);
+                nD.cqa(ID);
+                mElemType = ELEMTYPE.QUAD8;
+                egf = new int[8] { NodeA, NodeB, NodeC, NodeD, nA.ID, nB.ID, nC.ID, nD.ID };
+            }
+        }
+        private GSANode GetNode(int i) { return analysisModel.Analysis.cse[i]; }
+        #endregion
+        public enum ShapeCheckAcceptance
+        {
+            ALL, SEVEREWARNING, WARNING, ACCEPTABLE
+        }
+    }
+}

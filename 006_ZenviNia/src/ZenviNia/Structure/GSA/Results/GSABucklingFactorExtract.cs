@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+
+namespace ZenviNia.Structure.GSA.Results
+{
+    /// <summary>
+    /// Reads one buckling factor per result case from its CASE_BUCK record.
+    /// </summary>
+    public class GSABucklingFactorExtract : ZenviNia.Structure.Results.ResultsExtract, GSAResultsExtract
+    {
+        public GSABucklingFactorExtract(List<string> resultcases, StructureAnalysisModel mb) : base(new List<int>(), resultcases, mb) { }
+
+        public List<object> getResults(GSAComAuto com)
+        {
+            List<object> ret = new List<object>();
+            for (int i = 0; i < ResultCases.Count; i++)
+            {
+                try
+                {
+                    // The factor is field 2 of the tab-delimited reply.
+                    object result = com.GwaCommand("GET,ANAL,CASE_BUCK," + ResultCases[i]);
+                    if (result is string)
+                    {
+                        string s = (string)result;
+                        if (string.IsNullOrEmpty(s) == false)
+                        {
+                            List<string> arr = TextParsing.SplitTabDelimitedLine(s);
+                            // Empty, short or non-string replies add nothing, so output positions
+                            // can drift from ResultCases.
+                            if (arr.Count > 2)
+                                ret.Add(double.Parse(arr[2], valleBex.niDOT));
+                        }
+                    }
+                }
+                catch (Exception) { }
+            }
+            return ret;
+        }
+    }
+}

@@ -1,0 +1,139 @@
+using Interop.Gsa_10_2;
+using System;
+using System.Collections.Generic;
+
+namespace ZenviNia.Structure
+{
+    /// <summary>
+    /// Adapter for the version 10.2 automation interop. All instances share one static COM object,
+    /// so every adapter of this version drives the same application process.
+    /// </summary>
+    public class GSAComAuto10_2 : GSAComAuto
+    {
+        /// <summary>
+        /// This is static so the application and its open model persist across adapter instances.
+        /// It is replaced only when the probe in the constructor throws.
+        /// </summary>
+        static private ComAuto caf;
+        public GSAComAuto10_2(bool forceNewFile)
+        {
+            if (caf != null)
+            {
+                try
+                {
+                    // This is a cheap liveness probe. If the application was closed or has died,
+                    // the call throws and the stale proxy is discarded.
+                    caf.VersionString();
+                }
+                catch (Exception)
+                {
+                    // Clearing the reference makes the block below start a fresh instance instead
+                    // of reusing a dead proxy.
+                    caf = null;
+                }
+            }
+            if (caf == null)
+            {
+                ggBasic.printMessage(BackgroundAppWarning(GSAVersion.v10_1));
+                caf = new ComAutoClass();
+                // A new file is created only together with a new instance. A live instance keeps
+                // its open model even when forceNewFile is true.
+                if (forceNewFile)
+                    caf.NewFile();
+            }
+        }
+        public override object ComAuto { get { return caf; } }
+        public override short NewFile()
+        {
+            return caf.NewFile();
+        }
+        public override short Close()
+        {
+            return caf.Close();
+        }
+        public override short Open(string filePath)
+        {
+            return caf.Open(filePath);
+        }
+        public override short SaveAs(string filePath)
+        {
+            return caf.SaveAs(filePath);
+        }
+        public override object GwaCommand(string command)
+        {
+            return caf.GwaCommand(command);
+        }
+        public override string VersionString()
+        {
+            return caf.VersionString();
+        }
+        public override short Delete(string sContent)
+        {
+            return caf.Delete(sContent);
+        }
+        public override short SetLocale(Gsa_10_0.Locale locale)
+        {
+            // Only US English is kept. Every other locale value is sent as British English.
+            return caf.SetLocale(locale == Gsa_10_0.Locale.LC_EN_US ? Locale.LC_EN_US : Locale.LC_EN_GB);
+        }
+        public override short Analyse(object task)
+        {
+            return caf.Analyse(task);
+        }
+        public override short Output_Init(int iFlags, string sAxis, string sCase, int iDataRef, int iNumEqInt1DPos)
+        {
+            return caf.Output_Init(iFlags, sAxis, sCase, iDataRef, iNumEqInt1DPos);
+        }
+        public override short Output_SetStage(int iStage)
+        {
+            return caf.Output_SetStage(iStage);
+        }
+        public override short Output_DataExist(int iRef)
+        {
+            return caf.Output_DataExist(iRef);
+        }
+        public override string Output_DataTitle(int iFlags)
+        {
+            return caf.Output_DataTitle(iFlags);
+        }
+        public override int Output_NumElemPos(int iRef)
+        {
+            return caf.Output_NumElemPos(iRef);
+        }
+        public override double Output_1DElemPos(int iRef)
+        {
+            return caf.Output_1DElemPos(iRef);
+        }
+        public override object Output_Extract(int iRef, int iPos)
+        {
+            return caf.Output_Extract(iRef, iPos);
+        }
+        public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
+        {
+            // The 10.0 header type is converted implicitly to this version's own header type.
+            ResHeader rh = header;
+            return caf.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
+        }
+        public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)
+        {
+            Interop.Gsa_10_2.GsaResults[] resultsI = new Interop.Gsa_10_2.GsaResults[0];
+            // The interop fills resultsI through ref, so the empty array only serves as a typed
+            // placeholder.
+            short ret = caf.Output_Extract_CutAssembly(assemblyRef, avg2DStress, disp, caseDescription, axis, ref resultsI);
+            List<GsaResultsWrapper> resultsL = new List<GsaResultsWrapper>();
+            foreach (Interop.Gsa_10_2.GsaResults result in resultsI)
+                resultsL.Add(new GsaResultsWrapper(result.NumComponents, result.dynaResults, result.Pos));
+            results = resultsL.ToArray();
+            return ret;
+        }
+
+        public override string Output_UnitString()
+        {
+            return caf.Output_UnitString();
+        }
+        public override void UpdateViews()
+        {
+            caf.UpdateViews();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows.Forms;
+using Rhino.Geometry;
+using Newtonsoft.Json;
+
+namespace ZenviNia
+{
+}
