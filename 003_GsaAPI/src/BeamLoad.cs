@@ -2,7 +2,6 @@ using System;
 using Pellenex.Data;
 using Pellenex.Gsa;
 using Pellenex.GH.Helpers;
-using Pellenex.GH.Attributes;
 using Pellenex;
 
 namespace GsaAPI
@@ -43,7 +42,7 @@ namespace GsaAPI
         /// <summary>
         /// Creates a new BeamLoad with default values.
         /// </summary>
-        public BeamLoad()
+        public unsafe BeamLoad()
         {
             // Flag stays true until every default has been set; if any setter throws, the finally
             // block disposes the wrapper so no native object leaks.
@@ -52,10 +51,10 @@ namespace GsaAPI
             {
                 // The type is set before the entity defaults, which matches the order the engine
                 // fields are filled.
-                Type = BeamLoadType.UNIFORM;
+                Wrapped()->SetType((int)BeamLoadType.UNIFORM);
 
                 //Defaults for this type of object
-                EntityType = GsaAPI.EntityType.Element;
+                Wrapped()->SetAtt(0, (int)Module1.ConvertEntityTypeToSelType(GsaAPI.EntityType.Element));
                 // An empty list means the load is not yet applied to any element.
                 EntityList = "";
 

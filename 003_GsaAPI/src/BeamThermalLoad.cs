@@ -2,7 +2,6 @@ using System;
 using Pellenex.Data;
 using Pellenex.Gsa;
 using Pellenex.GH.Helpers;
-using Pellenex.GH.Attributes;
 
 namespace GsaAPI
 {
@@ -51,7 +50,7 @@ namespace GsaAPI
                 Wrapped()->SetThermalType(Pellenex.Data.CBeamThermalLoad.ThermalType.UNIFORM);
 
                 //Defaults for this type of object
-                EntityType = GsaAPI.EntityType.Element;
+                Wrapped()->SetAtt(0, (int)Module1.ConvertEntityTypeToSelType(GsaAPI.EntityType.Element));
                 // An empty list means the load is not applied to any element yet.
                 EntityList = "";
 

@@ -69,6 +69,14 @@ namespace GsaAPI
         }
 
         /// <summary>
+        /// Copies six native values, stored in X, Y, Z, XX, YY, ZZ order.
+        /// </summary>
+        internal unsafe Double6(double* values)
+            : this(values[0], values[1], values[2], values[3], values[4], values[5])
+        {
+        }
+
+        /// <summary>
         /// Arguments come in X, Y, Z, XX, YY, ZZ order, not field order, so positional calls must
         /// follow the parameter list.
         /// </summary>

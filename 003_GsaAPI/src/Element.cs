@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using Pellenex.Data;
 using Pellenex.Gsa;
 using Pellenex.GH.Helpers;
-using Pellenex.GH.Attributes;
 
 namespace GsaAPI
 {
@@ -139,6 +138,11 @@ namespace GsaAPI
                 var value = ContainerHelper.ToReadOnlyCollection(Wrapped()->GetTopo());
                 GC.KeepAlive(this);
                 return value;
+            }
+            set
+            {
+                Wrapped()->SetTopo(value);
+                GC.KeepAlive(this);
             }
         }
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using Pellenex.Data;
 using Pellenex.Gsa;
 using Pellenex.GH.Helpers;
-using Pellenex.GH.Attributes;
 
 namespace GsaAPI
 {

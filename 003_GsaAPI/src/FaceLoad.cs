@@ -2,21 +2,19 @@ using System;
 using ATL;
 using Pellenex.Data;
 using Pellenex.Data.Design;
-using Pellenex.Data.Materials;
-using Pellenex.Profiles.Design;
 
 namespace GsaAPI
 {
   public partial class FaceLoad : FaceLoadBase
   {
     /// <summary>
-    /// The parameterless base constructor allocates the native load, which the property setters
-    /// below then write into.
+    /// The parameterless base constructor allocates the native load, which the native calls
+    /// below then write the defaults into.
     /// </summary>
-    public FaceLoad() : base()
+    public unsafe FaceLoad() : base()
     {
-      this.Type = FaceLoadType.CONSTANT;
-      this.EntityType = EntityType.Element;
+      Module1.SetFaceLoadType((CFaceLoadBase*)Wrapped(), CFaceLoadBase.Load2D.CONSTANT);
+      Module1.SetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)Wrapped()), 0, 15u, (uint)Module1.ConvertEntityTypeToSelType(EntityType.Element));
       this.EntityList = "";
     }
     internal unsafe FaceLoad(Pellenex.Data.CFaceLoad* faceLoad, object owner)

@@ -46,7 +46,7 @@ namespace GsaAPI
     {
       // The thermal type is set before the entity fields so a new load always starts as uniform.
       Module1.SetThermalType(this.Wrapped(), CFaceThermalLoad.ThermalType.UNIFORM);
-      this.EntityType = EntityType.Element;
+      Module1.SetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)this.Wrapped()), 0, 15u, (uint)Module1.ConvertEntityTypeToSelType(EntityType.Element));
       this.EntityList = "";
     }
     internal unsafe FaceThermalLoad(Pellenex.Data.CFaceThermalLoad* load, object owner)

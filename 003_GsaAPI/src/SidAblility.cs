@@ -28,7 +28,7 @@ namespace GsaAPI
 		{
 			get
 			{
-				string String = new string(Module1.cjd((ATL.OpaqueBlock8B*)Module1.dhg(m_pSidWrap)));
+				string String = new string(Module1.GetStringBuffer(Module1.dhg(m_pSidWrap)));
                 // Keeps this object alive until the native string has been copied.
                 GC.KeepAlive(this);
 				return String;

@@ -27,5 +27,14 @@ namespace GsaAPI
         internal Vector2()
         {
         }
+
+        /// <summary>
+        /// Copies a native 2-vector (X then Y).
+        /// </summary>
+        internal unsafe Vector2(double* xy)
+        {
+            this.x = xy[0];
+            this.y = xy[1];
+        }
     }
 }

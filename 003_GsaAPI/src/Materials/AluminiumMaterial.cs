@@ -50,7 +50,7 @@ namespace GsaAPI.Materials
             {
                 // Same name lookup as AnalysisMaterial, through the named-entity view. KeepAlive
                 // holds this object until the string has been copied.
-                string str = new string(Module1.cjd((ATL.OpaqueBlock8B*)Module1.cjb((Pellenex.NamedEntity*)Wrapped())));
+                string str = new string(Module1.GetStringBuffer(Module1.GetEntityName((Pellenex.NamedEntity*)Wrapped())));
                 GC.KeepAlive(this);
                 return str;
             }

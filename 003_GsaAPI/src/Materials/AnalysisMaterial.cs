@@ -19,7 +19,7 @@ namespace GsaAPI.Materials
             {
                 // Reads the wrapped material through its named-entity view to get the name.
                 // KeepAlive holds this object until the string has been copied.
-                string str = new string(Module1.cjd((ATL.OpaqueBlock8B*)Module1.cjb((Pellenex.NamedEntity*)Wrapped())));
+                string str = new string(Module1.GetStringBuffer(Module1.GetEntityName((Pellenex.NamedEntity*)Wrapped())));
                 GC.KeepAlive(this);
                 return str;
             }
