@@ -162,7 +162,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddParameter(pAxRef, "Axis Reference", "R", "Axis Reference " + valroLixBasic.summarizeEnum(axRef), GH_ParamAccess.item);
 
             ParameterDirection pDir = new ParameterDirection();
-            pDir.SetPersistentData((int)DIRECTION.x);
+            pDir.SetPersistentData((int)DIRECTION.X);
             valroLixBasic.setIntParameterWithEnum(pDir, Enum.GetNames(typeof(DIRECTION)));
             pManager.AddParameter(pDir, "Axis", "A", "Axis " + valroLixBasic.summarizeEnum(Enum.GetNames(typeof(DIRECTION))), GH_ParamAccess.item);
         }
@@ -428,9 +428,9 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("LoadCase", "C", "Load Case", GH_ParamAccess.item);
             pManager.AddBooleanParameter("Projected", "P", "Projected Loads", GH_ParamAccess.item, false);
 
-            // The default unit follows the active Rhino document: kip_per_ft when it is imperial,
-            // N_per_m otherwise.
-            Units.ForcePerLength units = isActiveRhinoImperial() ? Units.ForcePerLength.kip_per_ft : Units.ForcePerLength.N_per_m;
+            // The default unit follows the active Rhino document: kip_ft when it is imperial,
+            // N_m otherwise.
+            Units.ForcePerLength units = isActiveRhinoImperial() ? Units.ForcePerLength.kip_ft : Units.ForcePerLength.N_m;
             axis = Enum.GetNames(typeof(Units.ForcePerLength));
             pManager.AddIntegerParameter("Units", "U", "Units" + valroLixBasic.summarizeEnum(axis), GH_ParamAccess.item, (int)units);
             valroLixBasic.setIntParameterWithEnum(pManager[8] as Param_Integer, axis);

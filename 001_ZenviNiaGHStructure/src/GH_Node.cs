@@ -86,7 +86,7 @@ namespace ZenviNia.GH.Structure
         /// A node converts to a point (GH_Point or Point3d) or to its integer ID; the checks run in
         /// that order. The integer casts read Value.ID with no null check.
         /// </summary>
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             if(typeof(T).IsAssignableFrom(GH_TypeLib.t_gh_point))
             {

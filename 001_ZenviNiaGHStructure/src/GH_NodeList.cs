@@ -90,7 +90,7 @@ namespace ZenviNia.GH.Structure
             get { return System.Guid.Empty; }
             set { }
         }
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             // Curve targets receive a new polyline curve built from the cached vertices, not a
             // reference to the stored polyline.

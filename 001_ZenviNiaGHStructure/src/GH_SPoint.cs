@@ -99,7 +99,7 @@ namespace ZenviNia.GH.Structure
             return false;
         }
 
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             if (typeof(T).IsAssignableFrom(Grasshopper.Kernel.GH_TypeLib.t_gh_point))
             {

@@ -94,7 +94,7 @@ namespace ZenviNia.GH.Structure
             // Regions cannot be made from other data.
             return false;
         }
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             if (typeof(T).IsAssignableFrom(Grasshopper.Kernel.GH_TypeLib.t_gh_brep))
             {

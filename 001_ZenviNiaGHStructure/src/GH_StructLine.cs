@@ -106,7 +106,7 @@ namespace ZenviNia.GH.Structure
             GH_Convert.ToGHCurve(source, GH_Conversion.Both, ref crv);
             return false;
         }
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
             if (typeof(T).IsAssignableFrom(Grasshopper.Kernel.GH_TypeLib.t_gh_curve))
             {

@@ -64,7 +64,7 @@ namespace ZenviNia.GH.Structure
                 GH_NodeList ggNdLst = gPer as GH_NodeList;
                 if (ggNdLst != null)
                     perimeter = ggNdLst.Value;
-                else if (GH_Convert.ToBrep(gPer, out brep, GH_Conversion.Both))
+                else if (GH_Convert.ToBrep(gPer, ref brep, GH_Conversion.Both))
                 {
                     bool interiorVoids = false;
                     DA.GetData(4, ref interiorVoids);
@@ -99,7 +99,7 @@ namespace ZenviNia.GH.Structure
                         }
                     }
                 }
-                else if (GH_Convert.ToCurve(gPer, out curve, GH_Conversion.Both))
+                else if (GH_Convert.ToCurve(gPer, ref curve, GH_Conversion.Both))
                 {
                     NodeList per = curveToNodeList(curve, tol, true);
                     if (per != null)
@@ -124,7 +124,7 @@ namespace ZenviNia.GH.Structure
                         GH_NodeList ggNdLst = v as GH_NodeList;
                         if (ggNdLst != null)
                             voids.Add(ggNdLst.Value);
-                        else if (GH_Convert.ToCurve(v, out curve, GH_Conversion.Both))
+                        else if (GH_Convert.ToCurve(v, ref curve, GH_Conversion.Both))
                         {
                             NodeList nl = curveToNodeList(curve,tol, true);
                             if (nl != null)
@@ -142,7 +142,7 @@ namespace ZenviNia.GH.Structure
                         GH_NodeList ggNdLst = l as GH_NodeList;
                         if (ggNdLst != null)
                             lines.Add(ggNdLst.Value);
-                        else if (GH_Convert.ToCurve(l, out curve, GH_Conversion.Both))
+                        else if (GH_Convert.ToCurve(l, ref curve, GH_Conversion.Both))
                         {
                             // Internal lines may be open polylines, unlike perimeters and voids.
                             NodeList nl = curveToNodeList(curve, tol, false);
@@ -163,7 +163,7 @@ namespace ZenviNia.GH.Structure
                         GH_Node ggNd = n as GH_Node;
                         if (ggNd != null)
                             nodes.Add(ggNd.Value);
-                        else if (GH_Convert.ToPoint3d(n, out pt, GH_Conversion.Both))
+                        else if (GH_Convert.ToPoint3d(n, ref pt, GH_Conversion.Both))
                         {
                             StructNode nd = pelnoVan.allocateNode(pt,null, 1, tol);
                             if(nd != null)

@@ -38,7 +38,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Position", "P", "Position, -ve propotional, +ve distance rhino document units", GH_ParamAccess.item, -0.5);
             pManager.AddNumberParameter("Load Intensity", "L", "Load Intensity at Position 1", GH_ParamAccess.item);
             ParameterDirection paramDir = new ParameterDirection();
-            paramDir.SetPersistentData(new GH_Direction(DIRECTION.z));
+            paramDir.SetPersistentData(new GH_Direction(DIRECTION.Z));
             string[] values = Enum.GetNames(typeof(DIRECTION));
             valroLixBasic.setIntParameterWithEnum(paramDir, values);
             pManager.AddParameter(paramDir, "Direction", "D", "Direction " + valroLixBasic.summarizeEnum(values), GH_ParamAccess.item);
@@ -72,7 +72,7 @@ namespace ZenviNia.GH.Structure
                 return;
             if (!DA.GetData(3, ref dForce))
                 return;
-            DIRECTION dir = DIRECTION.z;
+            DIRECTION dir = DIRECTION.Z;
             int ii = 0;
             if(DA.GetData(4, ref ii))
             {

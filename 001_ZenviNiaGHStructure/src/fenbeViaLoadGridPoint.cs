@@ -80,7 +80,7 @@ namespace ZenviNia.GH.Structure
                     {
                         GH_Boolean gBProject = null;
                         DA.GetData<GH_Boolean>(6, ref gBProject);
-                        // The factor stays 1 when no unit is given or the unit is Undefined, so
+                        // The factor stays 1 when no unit is given or the unit is Default, so
                         // the load passes through unscaled.
                         double factor = 1;
                         if (DA.GetData<int>(7, ref i))
@@ -88,7 +88,7 @@ namespace ZenviNia.GH.Structure
                             try
                             {
                                 Units.ForcePerLength uI = (Units.ForcePerLength)i;
-                                if (uI != Units.ForcePerLength.Undefined)
+                                if (uI != Units.ForcePerLength.Default)
                                     factor = Units.getForcePerLengthUnitFactor(uI);
                             }
                             catch (Exception) { }

@@ -8,7 +8,6 @@ using ZenviNia.SolviFen;
 using Grasshopper.Kernel.Special;
 using ZenviNia.Structure;
 using Grasshopper.Kernel.Parameters;
-using ggKarambaGSA;
 
 namespace ZenviNia.GH.Structure
 {

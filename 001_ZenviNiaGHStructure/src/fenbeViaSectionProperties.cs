@@ -45,8 +45,8 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Ky", "Ky", "Ky", GH_ParamAccess.item);
             pManager.AddNumberParameter("Kz", "Kz", "Kz", GH_ParamAccess.item);
             // Defaults to the imperial unit when the active Rhino document is imperial, else to
-            // S1. Index 9 below must stay in step with the position of this input.
-            pManager.AddIntegerParameter("Units", "U", "Base Units " + valroLixBasic.summarizeEnum(Enum.GetNames(typeof(Units.Length))), GH_ParamAccess.item, isActiveRhinoImperial() ? (int)Units.Length.Imperial : (int)Units.Length.S1);
+            // m. Index 9 below must stay in step with the position of this input.
+            pManager.AddIntegerParameter("Units", "U", "Base Units " + valroLixBasic.summarizeEnum(Enum.GetNames(typeof(Units.Length))), GH_ParamAccess.item, isActiveRhinoImperial() ? (int)Units.Length.inch : (int)Units.Length.m);
             // Param(9) is the Units input. Adding or reordering inputs above it would attach the
             // enum list to the wrong parameter.
             valroLixBasic.setIntParameterWithEnum(pManager.Param(9) as Grasshopper.Kernel.Parameters.Param_Integer, Enum.GetNames(typeof(Units.Length)));
@@ -67,9 +67,9 @@ namespace ZenviNia.GH.Structure
             DA.GetData(8, ref asz);
             int ui = 0;
             DA.GetData(9, ref ui);
-            Units.Length units = Units.Length.S1;
+            Units.Length units = Units.Length.m;
             // An enum cast from an int never throws, so an out-of-range number is kept as is; the
-            // catch only guards the cast and never restores S1.
+            // catch only guards the cast and never restores m.
             try { units = (Units.Length)ui; } catch (Exception) { }
             // fLen is the reciprocal of the unit's length factor, so entered values are rescaled
             // into base units. If the factor were 1000, fLen would be 0.001, and an area of 5000

@@ -8,7 +8,6 @@ using General = ZenviNia.Structure.General;
 using Grasshopper.Kernel.Parameters;
 using System.Linq;
 using Rhino.Geometry;
-using ggKG = ggKarambaGSA;
 using static ZenviNia.Structure.StructLoads.StructTaskGss;
 using static ZenviNia.Structure.StructLoads.StructTaskGss.StructTaskInfoBuckling;
 using static ZenviNia.Structure.StructLoads;

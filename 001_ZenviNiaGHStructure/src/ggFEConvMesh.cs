@@ -252,7 +252,7 @@ namespace ZenviNia.GH.Structure
                     List<StructNode> nodesOut = new List<StructNode>();
                     Mesh badMesh = new Mesh();
                     // The option tolerance is given in metres and converted here to CAD units.
-                    double toleranceFromCAD = options.mToleranceMetre * SolviFen.mScaleToCAD;
+                    double toleranceFromCAD = options.mToleranceMetre * SolviFen.SolviFen.mScaleToCAD;
                     // A negative tolerance in metres is replaced by the active document's absolute
                     // tolerance. With no active document, the scaled negative value is kept.
                     if (options.mToleranceMetre < 0)

@@ -63,7 +63,7 @@ namespace ZenviNia.GH.Structure
             // Lengths typed in the model units are multiplied by this factor, so offsets and the
             // coincidence tolerance reach the attributes in the structural units rather than the
             // CAD units.
-            double colTol = 0, angle = 0, factor = SolviFen.mScaleFromCAD;
+            double colTol = 0, angle = 0, factor = SolviFen.SolviFen.mScaleFromCAD;
             // This starts as Color.Empty, so with no colour input the attributes receive an empty
             // colour rather than a default one.
             GH_Colour gh_c = new GH_Colour(Color.Empty);
@@ -205,7 +205,7 @@ namespace ZenviNia.GH.Structure
         protected override void SolveInstance(IGH_DataAccess DA)
         {
             string name = "";
-            double colTol = 0, angle = 0, factor = SolviFen.mScaleFromCAD;
+            double colTol = 0, angle = 0, factor = SolviFen.SolviFen.mScaleFromCAD;
             GH_Colour gh_c = new GH_Colour(Color.Empty);
             DA.GetData(0, ref name);
             GH_ElemRelease gh_rel = null;

@@ -140,7 +140,7 @@ namespace ZenviNia.GH.Structure
                 GH_Vector ghv = null;
                 if(DA.GetData(2, ref ghv))
                 {
-                    Units.Force fu = Units.Force.Kip;
+                    Units.Force fu = Units.Force.kip;
                     int u = 0;
                     DA.GetData(3, ref u);
                     try { fu = (Units.Force)u; }
@@ -400,7 +400,7 @@ namespace ZenviNia.GH.Structure
                         bool bpro = false, bloc = false;
                         DA.GetData(j++, ref bpro);
                         DA.GetData(j++, ref bloc);
-                        Units.ForcePerLength p = Units.ForcePerLength.Kip_ft;
+                        Units.ForcePerLength p = Units.ForcePerLength.kip_ft;
                         // The integer d is reused for the unit index after being used for the
                         // direction.
                         if (DA.GetData(j++, ref d))
@@ -408,12 +408,12 @@ namespace ZenviNia.GH.Structure
                             try { p = (Units.ForcePerLength)d; }
                             catch (Exception) { }
                         }
-                        // xf multiplies the intensities, and mN_m keeps xf at 1. m converts
+                        // xf multiplies the intensities, and N_m keeps xf at 1. m converts
                         // document units to model units and is applied only to positive positions.
                         // For example, with m = 1000, a position of 2.5 becomes 2500, while -0.5
                         // stays proportional and unscaled.
                         double xf = 1, m = ZenviNia.SolviFen.SolviFen.mScaleFromCAD;
-                        if (p != Units.ForcePerLength.mN_m)
+                        if (p != Units.ForcePerLength.N_m)
                             xf = Units.getForcePerLengthUnitFactor(p);
                         GH_List ghl = ggo as GH_List;
                         if (ghl != null)

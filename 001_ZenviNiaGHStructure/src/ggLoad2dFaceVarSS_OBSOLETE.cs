@@ -88,7 +88,7 @@ namespace ZenviNia.GH.Structure
                     // the unit's pressure factor, so with a factor of 1000 an input of 5 becomes
                     // 0.005.
                     double dulf = 1;
-                    if (unit != ggUnits.Stress.model)
+                    if (unit != ggUnits.Stress.Default)
                         dulf = 1 / ggUnits.GetPressureUnitFactor(unit);
 
                     if (parent is GH_List gh_l && gh_l.Value is StructList list)

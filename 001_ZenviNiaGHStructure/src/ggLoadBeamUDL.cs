@@ -35,7 +35,7 @@ namespace ZenviNia.GH.Structure
             // Direction is entered as an integer backed by the DIRECTION enum names, and it
             // persists as z when nothing is connected.
             ParameterDirection paramDir = new ParameterDirection();
-            paramDir.SetPersistentData(new GH_Direction(DIRECTION.z));
+            paramDir.SetPersistentData(new GH_Direction(DIRECTION.Z));
             string[] values = Enum.GetNames(typeof(DIRECTION));
             valroLixBasic.setIntParameterWithEnum(paramDir, values);
             pManager.AddParameter(paramDir, "Direction", "D", "Direction " + valroLixBasic.summarizeEnum(values), GH_ParamAccess.item);
@@ -71,7 +71,7 @@ namespace ZenviNia.GH.Structure
             double dVal = 0;
             if(!DA.GetData(2, ref dVal))
                 return;
-            DIRECTION dir = DIRECTION.z;
+            DIRECTION dir = DIRECTION.Z;
             // ii is reused for the direction index and then for the unit index. If unit data is
             // absent, the unit cast gets the direction value left in ii.
             int ii = 0;
@@ -183,7 +183,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Loaded Elements", "E", "Loaded Element or List of Elements", GH_ParamAccess.item);
             pManager.AddNumberParameter("Load Intensity", "V", "Load Intensity", GH_ParamAccess.item);
             ParameterDirection paramDir = new ParameterDirection();
-            paramDir.SetPersistentData(new GH_Direction(DIRECTION.z));
+            paramDir.SetPersistentData(new GH_Direction(DIRECTION.Z));
             string[] values = Enum.GetNames(typeof(DIRECTION));
             valroLixBasic.setIntParameterWithEnum(paramDir, values);
             pManager.AddParameter(paramDir, "Direction", "D", "Direction " + valroLixBasic.summarizeEnum(values), GH_ParamAccess.item);
@@ -211,7 +211,7 @@ namespace ZenviNia.GH.Structure
             double dVal = 0;
             if(!DA.GetData(2, ref dVal))
                 return;
-            DIRECTION dir = DIRECTION.z;
+            DIRECTION dir = DIRECTION.Z;
             int ii = 0;
             if (DA.GetData(3, ref ii))
             {

@@ -25,7 +25,7 @@ namespace ZenviNia.GH.Structure
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
             // factor is read here but never used in this method.
-            double factor = SolviFen.mScaleToCAD;
+            double factor = SolviFen.SolviFen.mScaleToCAD;
             string[] temp = Enum.GetNames(typeof(GSAVersion));
             // The detected installed version becomes the default for the Version input, so a new
             // component targets whatever is found at registration time.
@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
             // persists for later baking and for menu exports from other components.
             valroLixSettingsDocObject settings = valroLixSettingsDocObject.EnsureSettings(this);
             int i = 0;
-            GSAVersion version = GSAVersion.v4;
+            GSAVersion version = GSAVersion.v6;
             DA.GetData(0, ref i);
             // A cast from int to an enum never throws in C#, so an out-of-range integer passes
             // through as an undefined GSAVersion and the catch is never reached.
@@ -162,7 +162,7 @@ namespace ZenviNia.GH.Structure
 
         protected override void RegisterInputParams(GH_InputParamManager pManager)
         {
-            double factor = SolviFen.mScaleToCAD;
+            double factor = SolviFen.SolviFen.mScaleToCAD;
             string[] temp = Enum.GetNames(typeof(GSAVersion));
             GSAVersion gsaVersion = GSAComAuto.DetectVersion();
             pManager.AddIntegerParameter("Version", "V", "GSA Bake Version" + valroLixBasic.summarizeEnum(temp), GH_ParamAccess.item, (int)gsaVersion);
@@ -182,7 +182,7 @@ namespace ZenviNia.GH.Structure
             bool overWrite = true;
             valroLixSettingsDocObject settings = valroLixSettingsDocObject.EnsureSettings(this);
             int i = 0;
-            GSAVersion version = GSAVersion.v4;
+            GSAVersion version = GSAVersion.v6;
             DA.GetData(0, ref i);
             try
             {

@@ -65,7 +65,7 @@ namespace ZenviNia.GH.Structure
                     Units.Force forceUnit = Units.Force.kN;
                     int lUnit = 0;
                     // The factor stays 1 when the unit input is missing or resolves to
-                    // Units.Force.None, so the force is then used as entered.
+                    // Units.Force.Default, so the force is then used as entered.
                     double factor = 1;
                     if (DA.GetData(3, ref lUnit))
                     {
@@ -76,7 +76,7 @@ namespace ZenviNia.GH.Structure
                         catch (Exception)
                         {
                         }
-                        if (forceUnit != Units.Force.None)
+                        if (forceUnit != Units.Force.Default)
                             factor = 1 / Units.getForceUnitFactor(forceUnit);
                     }
                     // Lists are tried before single elements. A GH_List whose value is not a

@@ -180,16 +180,16 @@ namespace ZenviNia.GH.Structure
                 GH_Number gh_mass = null;
                 DA.GetData(2, ref gh_mass);
                 DA.GetData(3, ref iMass);
-                Units.Mass units = Units.Mass.NONE;
+                Units.Mass units = Units.Mass.Default;
                 // Casting an int to an enum never throws in C#, so an integer outside the enum's
-                // defined values is kept as is instead of falling back to NONE.
+                // defined values is kept as is instead of falling back to Default.
                 try { units = (Units.Mass)iMass; }
                 catch (Exception) { }
                 // The mass is multiplied by the inverse of the unit's factor. For example, if
                 // getMassFactor returns 1000 for the chosen unit, an input of 5 is passed on as
-                // 0.005. With NONE the value passes through unchanged.
+                // 0.005. With Default the value passes through unchanged.
                 double factor = 1;
-                if (units != Units.Mass.NONE)
+                if (units != Units.Mass.Default)
                     factor = 1 / Units.getMassFactor(units);
                 // Color.Empty stands for "no colour given" when the optional colour input is
                 // unset.

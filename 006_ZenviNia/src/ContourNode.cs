@@ -32,11 +32,11 @@ class ContourNode : StructNode
         AngularNeighbor neighbor = new AngularNeighbor(node, 0, sequence);
         for (int i = 0, count = Neighbors.Count; i < count; i++)
         {
-            if (Neighbors[i].Node.cyx == neighbor.Node.cyx)
+            if (Neighbors[i].Node.ID == neighbor.Node.ID)
                 return 0;
         }
         Neighbors.Add(neighbor);
-        return raj.DistanceTo(neighbor.Node.raj);
+        return Position.DistanceTo(neighbor.Node.Position);
     }
     /// <summary>
     /// Needs LocalPlane to be set already. The neighbour is inserted in place so the list stays in
@@ -45,7 +45,7 @@ class ContourNode : StructNode
     internal bool AddNeighborAngle(ContourNode node, int sequence)
     {
         ContourLevel++;
-        Point3d point = LocalPlane.ClosestPoint(node.raj);
+        Point3d point = LocalPlane.ClosestPoint(node.Position);
         Transform transform = Transform.ChangeBasis(Plane.WorldXY, LocalPlane);
         point.Transform(transform);
         Vector3d direction = new Vector3d(point.X, point.Y, point.Z);
@@ -59,7 +59,7 @@ class ContourNode : StructNode
         int i = 0, count = Neighbors.Count;
         for (; i < count; i++)
         {
-            if (Neighbors[i].Node.cyx == neighbor.Node.cyx)
+            if (Neighbors[i].Node.ID == neighbor.Node.ID)
                 return false;
             if (angle < Neighbors[i].Angle)
                 break;
@@ -74,7 +74,7 @@ class ContourNode : StructNode
         IsVisited = false;
         for (int i = 0; i < Neighbors.Count; i++)
         {
-            if (Neighbors[i].Node.cyx == node.cyx)
+            if (Neighbors[i].Node.ID == node.ID)
                 return false;
         }
         ContourLevel++;
@@ -90,11 +90,11 @@ class ContourNode : StructNode
     {
         if (IsVisited)
             return null;
-        Point3d origin = raj;
+        Point3d origin = Position;
         List<Point3d> points = new List<Point3d> ();
         for (int i = 0; i < Neighbors.Count; i++)
         {
-            Vector3d direction = Neighbors[i].Node.raj - origin;
+            Vector3d direction = Neighbors[i].Node.Position - origin;
             direction.Unitize();
             // The fitted points are unit vectors toward each neighbour, so a far neighbour does
             // not tilt the plane more than a near one.
@@ -152,7 +152,7 @@ class ContourNode : StructNode
             if (!Neighbors[i].Node.IsVisited)
             {
                 Neighbors[i].Node.ReferenceNormal = normal;
-                ids.Add(Neighbors[i].Node.cyx);
+                ids.Add(Neighbors[i].Node.ID);
             }
         }
         // The arrays are sized to the neighbour count, one entry for each neighbour.
@@ -172,10 +172,10 @@ class ContourNode : StructNode
     internal double MinAngle, MaxAngle;
     public override string ToString()
     {
-        string text = "EdgeNode " +  cyx.ToString() + " Connected to : ";
+        string text = "EdgeNode " +  ID.ToString() + " Connected to : ";
         for (int i = 0; i < Neighbors.Count; i++)
         {
-            text += (Neighbors[i].Node.cyx.ToString() + ", ");
+            text += (Neighbors[i].Node.ID.ToString() + ", ");
         }
         return text;
     }
@@ -189,7 +189,7 @@ class ContourNode : StructNode
         int count = Neighbors.Count, index = 0;
         for (; index < count; index++)
         {
-            if (Neighbors[index].Node.cyx == id)
+            if (Neighbors[index].Node.ID == id)
                 break;
         }
         if (index == 0)
@@ -205,7 +205,7 @@ class ContourNode : StructNode
         int count = Neighbors.Count, index = 0;
         for (; index < count; index++)
         {
-            if (Neighbors[index].Node.cyx == id)
+            if (Neighbors[index].Node.ID == id)
                 break;
         }
         if (index == count - 1)
@@ -222,7 +222,7 @@ internal class AngularNeighbor
 
     public override string ToString() 
     {
-        return "Node " + Node.cyx.ToString() + " at angle : " + Angle.ToString() + " at angle : "+ Sequence.ToString(); 
+        return "Node " + Node.ID.ToString() + " at angle : " + Angle.ToString() + " at angle : "+ Sequence.ToString(); 
     }
 
     internal AngularNeighbor(ContourNode node, double angle, int sequence)

@@ -64,7 +64,7 @@ internal class FreeformProfileProperties : StructGeomProperties
   private double parse(string txt)
   {
     double val;
-    if (txt.Contains(',') ? double.TryParse(txt, System.Globalization.NumberStyles.Any, valleBex.niCOMMA, out val) : double.TryParse(txt, System.Globalization.NumberStyles.Any, valleBex.niDOT, out val))
+    if (txt.Contains(',') ? double.TryParse(txt, System.Globalization.NumberStyles.Any, ggBasic.niCOMMA, out val) : double.TryParse(txt, System.Globalization.NumberStyles.Any, ggBasic.niDOT, out val))
       return val;
     return 0.0;
   }

@@ -46,7 +46,7 @@ internal class Quad4Elem : GSA2dElem
             elem.groupId = int.Parse(fields[3]);
             // Parsed without ggBasic.ni, unlike the line parsers, so the current culture decides
             // the decimal separator.
-            elem.rao = double.Parse(fields[8]);
+            elem.RotationAngle = double.Parse(fields[8]);
             elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
             if (fields.Count > 9)
             {

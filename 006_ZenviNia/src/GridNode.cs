@@ -63,11 +63,11 @@ internal class GridNode : GSANode
       // Restraint, support and position come from the model's existing node with the same id; a
       // fresh node at the origin is used when there is no model or no entry.
       if (model != null)
-        sn = model.Analysis.cse[index];
+        sn = model.Analysis.GsaNodes[index];
       if (sn == null)
         sn = new GSANode(index, new Point3d());
       Point3d p = sn.Position;
-      GridNode result = new GridNode(sn.objectId, p, sn.cpm, sn.cpg, sn.cph)
+      GridNode result = new GridNode(sn.objectId, p, sn.axis, sn.Restraint, sn.Support)
       {
         objectName = fields[2],
         AxisIndex = int.Parse(fields[3]),
@@ -110,9 +110,9 @@ internal class GridNode : GSANode
     Plane localPlane = Plane.WorldXY;
     double grid_z = 0;
     // Axis 0 or an index outside the grid plane table leaves the world XY plane at elevation 0.
-    if (AxisIndex <= analysisModel.Analysis.csk.Last && AxisIndex != 0 && analysisModel.Analysis.csk[AxisIndex] != null)
+    if (AxisIndex <= analysisModel.Analysis.GridPlanes.Last && AxisIndex != 0 && analysisModel.Analysis.GridPlanes[AxisIndex] != null)
     {
-      grid_z = analysisModel.Analysis.csk[AxisIndex].dau; StructAxis grid_axis = analysisModel.Analysis.csk[AxisIndex].Axis;
+      grid_z = analysisModel.Analysis.GridPlanes[AxisIndex].Elevation; StructAxis grid_axis = analysisModel.Analysis.GridPlanes[AxisIndex].Axis;
       if (grid_axis != null)
         localPlane = grid_axis.axisPlane;
       // The origin's Z is always replaced by the grid plane elevation, whatever Z the axis plane
@@ -123,10 +123,10 @@ internal class GridNode : GSANode
     {
       Curve gridA = null;
       Curve gridB = null;
-      int last = analysisModel.Analysis.csc.Last;
+      int last = analysisModel.Analysis.GridLines.Last;
       for (int i = 1; i <= last; i++)
       {
-        StructGridLine sgl = analysisModel.Analysis.csc[i];
+        StructGridLine sgl = analysisModel.Analysis.GridLines[i];
         if (sgl != null)
         {
           // Grid line names match case-insensitively, and a later line with the same name replaces

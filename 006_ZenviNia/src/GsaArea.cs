@@ -9,7 +9,7 @@ using System;
 using Rhino.Geometry;
 using Rhino;
 using ZenviNia.Structure.GSA;
-using static ZenviNia.valleBex;
+using static ZenviNia.ggBasic;
 using ZenviNia.Structure.StructLists;
 using GSA = ZenviNia.Structure.GSA;
 
@@ -80,24 +80,24 @@ internal class GsaArea : StructArea
         int level, group;
         // A numeric fourth field means the short layout with no colour; otherwise field 3 is a
         // colour and every later field shifts up by one.
-        if (double.TryParse(str[4], System.Globalization.NumberStyles.Any, valleBex.ni, out double val))
+        if (double.TryParse(str[4], System.Globalization.NumberStyles.Any, ggBasic.ni, out double val))
         {
             thickness = val;
             areaprop = (GSA.AREATYPE)Enum.Parse(typeof(GSA.AREATYPE), str[3]);
             level = int.Parse(str[5]);
             group = int.Parse(str[6]);
             nodeStr = str[7];
-            offset = double.Parse(str[8], valleBex.ni);
+            offset = double.Parse(str[8], ggBasic.ni);
         }
         else
         {
             color = GwaColorParser.Parse(str[3]);
             areaprop = (GSA.AREATYPE)System.Enum.Parse(typeof(GSA.AREATYPE), str[4]);
-            thickness = double.Parse(str[5], valleBex.ni);
-            level = int.Parse(str[6], valleBex.ni);
+            thickness = double.Parse(str[5], ggBasic.ni);
+            level = int.Parse(str[6], ggBasic.ni);
             group = int.Parse(str[7]);
             nodeStr = str[8];
-            offset = double.Parse(str[9], valleBex.ni);
+            offset = double.Parse(str[9], ggBasic.ni);
         }
         // An empty list or one whose first four characters match the "none" token leaves the node
         // list null rather than empty.

@@ -56,12 +56,12 @@ internal class GsaCommands
     internal GsaCommands(StructureAnalysisModel a)
     {
         model = a;
-        nextNodeId = model.Analysis.cse.cip(1);
-        nodeIdStart = model.Analysis.cse.cip(1);
-        nextLoadCaseId = model.Analysis.csl.cip(1);
-        nextMaterialId = model.Analysis.ctx.cip(1);
-        nextElementId = model.Analysis.csa.cip(1);
-        nextGroupId = model.Analysis.cta.cip(1);
+        nextNodeId = model.Analysis.GsaNodes.NextIndex(1);
+        nodeIdStart = model.Analysis.GsaNodes.NextIndex(1);
+        nextLoadCaseId = model.Analysis.Items.NextIndex(1);
+        nextMaterialId = model.Analysis.Members.NextIndex(1);
+        nextElementId = model.Analysis.Elements.NextIndex(1);
+        nextGroupId = model.Analysis.Entries.NextIndex(1);
     }
 
     /// <summary>
@@ -71,12 +71,12 @@ internal class GsaCommands
     /// </summary>
     GSANode addNode(RhinoDoc doc, Point3d pt, ref string sCAD)
     {
-        GSANode node = model.Analysis.cuu(pt);
+        GSANode node = model.Analysis.FindNode(pt);
         if (node == null)
         {
             node = new GSANode(nextNodeId++, pt);
-            model.Analysis.cve(node);
-            node.__nac604c3ff41ee254e6d5d064(doc);
+            model.Analysis.AddNode(node);
+            node.wipeOutRhinoGeom(doc);
             sCAD += node.ToString() + "\r\n";
         }
         return node;
@@ -101,8 +101,8 @@ internal class GsaCommands
         int iProperty = ZenviNia.Structure.StructureModel.DocOptions.defaultProperty;
         int iGroup = ZenviNia.Structure.StructureModel.DocOptions.defaultGroup;
 
-        nextElementId = model.Analysis.csa.cip(1);
-        nextNodeId = model.Analysis.cse.cip(1);
+        nextElementId = model.Analysis.Elements.NextIndex(1);
+        nextNodeId = model.Analysis.GsaNodes.NextIndex(1);
         Rhino.Input.Custom.OptionInteger index = new Rhino.Input.Custom.OptionInteger(nextElementId);
         Rhino.Input.Custom.OptionInteger node = new Rhino.Input.Custom.OptionInteger(nextNodeId);
         Rhino.Input.Custom.OptionInteger gsaProp = new Rhino.Input.Custom.OptionInteger(iProperty);
@@ -161,17 +161,17 @@ internal class GsaCommands
         }
         iConnCurves = cConnCurves.Count;
 
-        ZenviNia.SolviFenUtil.Instance.EventWatcher.aos();
+        ZenviNia.SolviFenUtil.Instance.EventWatcher.Disable();
         // dTol was scaled to CAD units for the prompt. It is scaled back here because all geometry
         // from this point on is in model space.
         dTol *= dScaleFromCAD;
         double dAbsTol = doc.ModelAbsoluteTolerance;
 
         string sCAD = model.BuildFileHeader(GSAVersion.v8_7);
-        ZenviNia.Structure.StructureModel.LayerManager.cwl(doc, model, true, true);
+        ZenviNia.Structure.StructureModel.LayerManager.createLayers(doc, model, true, true);
 
-        int iLayerIndex = ZenviNia.Structure.StructureModel.LayerManager.cwf.LayerIndex;
-        int iLayerIndexModel = ZenviNia.Structure.StructureModel.LayerManager.cwe.LayerIndex;
+        int iLayerIndex = ZenviNia.Structure.StructureModel.LayerManager.layerNodes.LayerIndex;
+        int iLayerIndexModel = ZenviNia.Structure.StructureModel.LayerManager.layer1D.LayerIndex;
 
         List<Curve> cGeom = new List<Curve>();
         List<ObjRef> orConnect = new List<ObjRef>();
@@ -288,10 +288,10 @@ internal class GsaCommands
                 GSAElement e = GSAElement.Parse(sUD, model);
                 if (e != null)
                 {
-                    matid = e.egd;
-                    iPropID = e.cyy;
-                    angle = e.rao;
-                    orientNode = e.ege;
+                    matid = e.Property;
+                    iPropID = e.Property;
+                    angle = e.RotationAngle;
+                    orientNode = e.OrientationNode;
                 }
             }
             for (; j0 < pars.Count; j0++)
@@ -301,16 +301,16 @@ internal class GsaCommands
                 // Two parameters that resolve to the same node, such as a repeated intersection,
                 // would give a zero-length element, so that pair is skipped and only next
                 // advances.
-                if (n2.cyx != next.cyx)
+                if (n2.ID != next.ID)
                 {
-                    GSAElement e = new GSAElement(nextElementId++, matid, next.cyx, n2.cyx);
-                    e.cyy = iPropID;
+                    GSAElement e = new GSAElement(nextElementId++, matid, next.ID, n2.ID);
+                    e.Property = iPropID;
 
-                    e.OrientNode = orientNode;
+                    e.OrientationNode = orientNode;
                     e.RotationAngle = angle;
-                    model.Analysis.cvd(e);
+                    model.Analysis.AddElement(e);
 
-                    e.__n7097acaff887f30a1ada2cdc(doc, iLayerIndexModel);
+                    e.baked(doc, iLayerIndexModel);
 
                     sCAD += e.ToString() + "\r\n";
                 }
@@ -325,15 +325,15 @@ internal class GsaCommands
             {
                 pt = end;
                 GSANode n2 = addNode(doc, pt, ref sCAD);
-                if (next.cyx != n2.cyx)
+                if (next.ID != n2.ID)
                 {
-                    GSALineElem le = new GSALineElem(nextElementId++, matid, next.cyx, n2.cyx);
-                    le.cyy = iPropID;
-                    le.OrientNode = orientNode;
+                    GSALineElem le = new GSALineElem(nextElementId++, matid, next.ID, n2.ID);
+                    le.Property = iPropID;
+                    le.OrientationNode = orientNode;
                     le.RotationAngle = angle;
-                    model.Analysis.cvd(le);
-                    le.__n7097acaff887f30a1ada2cdc(doc, iLayerIndexModel);
-                    le.__n63af4b98098c7671d356ce63(doc);
+                    model.Analysis.AddElement(le);
+                    le.baked(doc, iLayerIndexModel);
+                    le.bake(doc);
 
                     sCAD += le.ToString() + "\r\n";
                 }
@@ -345,7 +345,7 @@ internal class GsaCommands
 
         RhinoDoc.ActiveDoc.Views.Redraw();
 
-        ZenviNia.SolviFenUtil.Instance.EventWatcher.aor(false);
+        ZenviNia.SolviFenUtil.Instance.EventWatcher.Enable(false);
         return 0;
     }
 
@@ -362,7 +362,7 @@ internal class GsaCommands
         int iProperty = ZenviNia.Structure.StructureModel.DocOptions.defaultProperty;
         int iGroup = ZenviNia.Structure.StructureModel.DocOptions.defaultGroup;
         // Element ids continue after the highest existing element id.
-        nextElementId = model.Analysis.csa.Last + 1;
+        nextElementId = model.Analysis.Elements.Last + 1;
         NodePickTool props = new NodePickTool("Select Breps, Meshes or Surfaces", dNodeTol, iProperty, iGroup, nextElementId);
         Rhino.Input.GetResult rc = props.GetMultiple(1, 1);
         // An Option result is allowed through so the loop can handle the option change.
@@ -370,7 +370,7 @@ internal class GsaCommands
             return props.CommandResult();
 
         string sCAD = "";
-        Layer l = ZenviNia.Structure.StructureModel.LayerManager.cwe;
+        Layer l = ZenviNia.Structure.StructureModel.LayerManager.layer1D;
         // The loop repeats until the user neither picks an object nor changes an option, then the
         // collected text goes to the clipboard.
         while (rc == Rhino.Input.GetResult.Option || rc == Rhino.Input.GetResult.Object)
@@ -406,15 +406,15 @@ internal class GsaCommands
 
                 Transform XformFromCAD = Transform.Identity;
                 // The element is looked up again in the sub-model read from the document, so its
-                // curve (ran) and end nodes (egf) are available.
-                s = sub.Analysis.csa[s.cyx];
+                // curve (ran) and end nodes (NodeIndices) are available.
+                s = sub.Analysis.Elements[s.ID];
 
-                Curve c = s.ran;
+                Curve c = s.CentreLine;
                 Vector3d z = c.PointAtEnd - c.PointAtStart;
                 Point3d pt = c.PointAtEnd;
 
-                int iNode = s.cyx;
-                int iprevMoved = s.egf[1];
+                int iNode = s.ID;
+                int iprevMoved = s.NodeIndices[1];
                 bool bFlipped = false;
                 int len = 1;
                 string spacers = "";
@@ -422,10 +422,10 @@ internal class GsaCommands
                 doc.Objects.Hide(oref, true);
                 // The picked element itself gets a spacer running from its end node to its start
                 // node.
-                GSAElement spacer = new GSAElement(nextElementId++, iProperty, s.egf[1], s.egf[0]) { cyy = iGroup, mElemType = ELEMTYPE.SPACER };
+                GSAElement spacer = new GSAElement(nextElementId++, iProperty, s.NodeIndices[1], s.NodeIndices[0]) { Property = iGroup, mElemType = ELEMTYPE.SPACER };
                 sCAD += spacer.ToString() + "\r\n";
-                model.Analysis.cvd(spacer);
-                spacer.__n7097acaff887f30a1ada2cdc(doc, l.LayerIndex);
+                model.Analysis.AddElement(spacer);
+                spacer.baked(doc, l.LayerIndex);
                 // Walks forward: each step looks for an element aligned with direction z that
                 // continues from pt. The walk stops when none is found.
                 while (true)
@@ -435,43 +435,43 @@ internal class GsaCommands
                         break;
 
                     doc.Objects.Hide(t.Guid, true);
-                    c = t.ran;
+                    c = t.CentreLine;
 
                     // A flipped match runs opposite to the walk. Its start becomes the new free
                     // end, and the spacer takes its nodes in reverse order.
                     if (bFlipped == true)
                     {
-                        spacer = new GSALineElem(nextElementId++, iProperty, t.egf[1], t.egf[0]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.cyy = iGroup;
+                        spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[1], t.NodeIndices[0]) { mElemType = ELEMTYPE.SPACER };
+                        spacer.Property = iGroup;
 
-                        spacers += t.cyx.ToString() + " = ";
-                        c = t.ran;
+                        spacers += t.ID.ToString() + " = ";
+                        c = t.CentreLine;
                         pt = c.PointAtStart;
                         z = c.PointAtEnd - pt;
-                        iprevMoved = t.egf[0];
+                        iprevMoved = t.NodeIndices[0];
                     }
                     else
                     {
-                        spacer = new GSALineElem(nextElementId++, iProperty, t.egf[0], t.egf[1]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.cyy = iGroup;
+                        spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[0], t.NodeIndices[1]) { mElemType = ELEMTYPE.SPACER };
+                        spacer.Property = iGroup;
 
                         pt = c.PointAtEnd;
                         z = pt - c.PointAtStart;
-                        iprevMoved = t.egf[1];
+                        iprevMoved = t.NodeIndices[1];
                     }
                     sCAD += spacer.ToString() + "\r\n";
-                    model.Analysis.cvd(spacer);
-                    iNode = t.cyx;
+                    model.Analysis.AddElement(spacer);
+                    iNode = t.ID;
                     ++len;
                 }
 
                 // The second walk starts again from the picked element, this time going out from
                 // its start point.
-                c = s.ran;
+                c = s.CentreLine;
                 pt = c.PointAtStart;
                 z = c.PointAtEnd - pt;
-                iNode = s.cyx;
-                iprevMoved = s.egf[0];
+                iNode = s.ID;
+                iprevMoved = s.NodeIndices[0];
                 t = null;
                 while (true)
                 {
@@ -480,29 +480,29 @@ internal class GsaCommands
                         break;
 
                     doc.Objects.Hide(t.Guid, true);
-                    c = t.ran;
+                    c = t.CentreLine;
                     if (bFlipped == true)
                     {
-                        spacer = new GSALineElem(nextElementId++, iProperty, t.egf[1], t.egf[0]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.cyy = iGroup;
+                        spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[1], t.NodeIndices[0]) { mElemType = ELEMTYPE.SPACER };
+                        spacer.Property = iGroup;
 
                         pt = c.PointAtStart;
                         z = c.PointAtEnd - pt;
-                        iprevMoved = t.egf[0];
+                        iprevMoved = t.NodeIndices[0];
                     }
                     else
                     {
-                        spacer = new GSALineElem(nextElementId++, iProperty, t.egf[0], t.egf[1]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.cyy = iGroup;
+                        spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[0], t.NodeIndices[1]) { mElemType = ELEMTYPE.SPACER };
+                        spacer.Property = iGroup;
 
-                        spacers += t.cyx.ToString() + " = ";
+                        spacers += t.ID.ToString() + " = ";
                         pt = c.PointAtEnd;
                         z = pt - c.PointAtStart;
-                        iprevMoved = t.egf[1];
+                        iprevMoved = t.NodeIndices[1];
                     }
-                    iNode = t.cyx;
+                    iNode = t.ID;
                     sCAD += spacer.ToString() + "\r\n";
-                    model.Analysis.cvd(spacer);
+                    model.Analysis.AddElement(spacer);
                     ++len;
                 }
 
@@ -541,7 +541,7 @@ internal class GsaCommands
         StructureAnalysisModel sub = new StructureAnalysisModel();
         Rhino.Input.Custom.GetInteger getInteger = new Rhino.Input.Custom.GetInteger();
         getInteger.SetCommandPrompt(EncodedStringTable.GetString(189));
-        getInteger.SetDefaultInteger(sub.Analysis.cse.Last + 1);
+        getInteger.SetDefaultInteger(sub.Analysis.GsaNodes.Last + 1);
         getInteger.Get();
         string sCAD = "";
         int nodeIndex = getInteger.Number();
@@ -582,7 +582,7 @@ internal class GsaCommands
             if (node == null)
             {
                 // Ids already taken in this run are skipped, so two new points never share an id.
-                while (sub.Analysis.cse[nodeIndex] != null)
+                while (sub.Analysis.GsaNodes[nodeIndex] != null)
                     nodeIndex++;
                 node = new GSANode(nodeIndex++, pt);
             }
@@ -590,11 +590,11 @@ internal class GsaCommands
             sUD = node.ToString();
             attributes.SetUserString(ZenviNia.Structure.StructureAnalysisModel.UserStringKey, sUD);
             // The name is rewritten in the prefix form that the check above reads back.
-            attributes.Name = string.Concat(ZenviNia.Structure.StructureAnalysisModel.LayerName, EncodedStringTable.GetString(215), node.cyx.ToString());
+            attributes.Name = string.Concat(ZenviNia.Structure.StructureAnalysisModel.LayerName, EncodedStringTable.GetString(215), node.ID.ToString());
             sCAD = string.Concat(sCAD, sUD, EncodedStringTable.GetString(221));
             // Adding each node to sub lets the id check above see ids assigned earlier in this
             // run.
-            sub.Analysis.cve(node);
+            sub.Analysis.AddNode(node);
             RhinoDoc.ActiveDoc.Objects.ModifyAttributes(p.Id, attributes, true);
         }
         ZenviNia.ggBasic.printMessage(EncodedStringTable.GetString(247));
@@ -626,7 +626,7 @@ internal class GsaCommands
         PointSet firstSet = new PointSet(firstPoints);
         int prop = 1;
         int group = 1;
-        int index = model.Analysis.csa.Last + 1;
+        int index = model.Analysis.Elements.Last + 1;
 
         Rhino.Input.Custom.GetObject getSecond = new Rhino.Input.Custom.GetObject();
         getSecond.GeometryFilter = Rhino.DocObjects.ObjectType.Point;
@@ -681,7 +681,7 @@ internal class GsaCommands
         if (first[0].DistanceTo(second[second.Count - 1]) < distance)
             second.Reverse();
 
-        int nodeIndex = model.Analysis.cse.Last + 1;
+        int nodeIndex = model.Analysis.GsaNodes.Last + 1;
         GSANode node = null;
         string sCAD = "";
         List<StructNode> firstNodes = new List<StructNode>();
@@ -699,7 +699,7 @@ internal class GsaCommands
             if (node == null)
             {
                 node = new GSANode(nodeIndex++, first[i]);
-                model.Analysis.cve(node);
+                model.Analysis.AddNode(node);
                 sCAD += node.ToString() + EncodedStringTable.GetString(3152);
             }
             firstNodes.Add(node);
@@ -713,7 +713,7 @@ internal class GsaCommands
             if (node == null)
             {
                 node = new GSANode(nodeIndex++, second[i]);
-                model.Analysis.cve(node);
+                model.Analysis.AddNode(node);
                 sCAD += node.ToString() + EncodedStringTable.GetString(3152);
             }
             secondNodes.Add(node);
@@ -722,8 +722,8 @@ internal class GsaCommands
         {
             // Node order runs along row one and back along row two, so the four corners go round
             // the quad instead of crossing it.
-            Quad4Elem quad = new Quad4Elem(index++, prop, new int[] { firstNodes[i].cyx, firstNodes[i + 1].cyx, secondNodes[i + 1].cyx, secondNodes[i].cyx });
-            quad.cyy = group;
+            Quad4Elem quad = new Quad4Elem(index++, prop, new int[] { firstNodes[i].ID, firstNodes[i + 1].ID, secondNodes[i + 1].ID, secondNodes[i].ID });
+            quad.Property = group;
             sCAD += quad.ToString() + EncodedStringTable.GetString(3152);
         }
         Clipboard.SetText(sCAD);
@@ -776,7 +776,7 @@ internal class GsaCommands
         Mesh m = go2.Object(0).Object().Geometry as Mesh;
         m.Transform(ZenviNia.SolviFen.SolviFen.mXformFromCAD);
         int nc = m.Vertices.Count;
-        int index = model.Analysis.cse.cip(1);
+        int index = model.Analysis.GsaNodes.NextIndex(1);
 
         string sOut = "";
 
@@ -787,18 +787,18 @@ internal class GsaCommands
             Point3f pcrd = m.Vertices[i];
             Point3d pd = new Point3d((double)pcrd.X, (double)pcrd.Y, (double)pcrd.Z);
 
-            GSANode nop = model.Analysis.cuu(pd);
+            GSANode nop = model.Analysis.FindNode(pd);
             // A vertex that matches an existing node reuses that node's id. The id counter moves
             // on only when a new node is made.
             if (nop == null)
             {
                 nop = new GSANode(index, pd);
-                index = model.Analysis.cse.cip(index + 1);
+                index = model.Analysis.GsaNodes.NextIndex(index + 1);
             }
             sOut += nop.ToString() + "\r\n";
-            il.Add(nop.cyx);
+            il.Add(nop.ID);
         }
-        index = model.Analysis.csa.cip(1);
+        index = model.Analysis.Elements.NextIndex(1);
         int nf = m.Faces.Count;
 
         for (int i = 0; i < nf; i++)
@@ -842,41 +842,41 @@ internal class GsaCommands
                     if ((b2.DistanceTo(d) < a.DistanceTo(c)))
                     {
                         e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[3] });
-                        e2.cyy = group;
+                        e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
-                        index = model.Analysis.csa.cip(index + 1);
+                        index = model.Analysis.Elements.NextIndex(index + 1);
                         e2 = new GSATri3(index, prop, new int[] { indices[1], indices[2], indices[3] });
-                        e2.cyy = group;
+                        e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
-                        index = model.Analysis.csa.cip(index + 1);
+                        index = model.Analysis.Elements.NextIndex(index + 1);
                     }
                     else
                     {
                         // Both triangles keep the face winding A-B-C and C-D-A, so their normals
                         // match the mesh.
                         e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[2] });
-                        e2.cyy = group;
+                        e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
-                        index = model.Analysis.csa.cip(index + 1);
+                        index = model.Analysis.Elements.NextIndex(index + 1);
                         e2 = new GSATri3(index, prop, new int[] { indices[2], indices[3], indices[0] });
-                        e2.cyy = group;
+                        e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
-                        index = model.Analysis.csa.cip(index + 1);
+                        index = model.Analysis.Elements.NextIndex(index + 1);
                     }
                 }
                 else
                 {
                     Quad4Elem e3 = new Quad4Elem(index, prop, indices);
-                    e3.cyy = group;
-                    index = model.Analysis.csa.cip(index + 1);
+                    e3.Property = group;
+                    index = model.Analysis.Elements.NextIndex(index + 1);
                     sOut += e3.ToString() + "\r\n";
                 }
             }
             else
             {
                 GSATri3 e2 = new GSATri3(index, prop, new int[] { il[q.A], il[q.B], il[q.C] });
-                e2.cyy = group;
-                index = model.Analysis.csa.cip(index + 1);
+                e2.Property = group;
+                index = model.Analysis.Elements.NextIndex(index + 1);
                 sOut += e2.ToString() + "\r\n";
             }
         }
@@ -884,7 +884,7 @@ internal class GsaCommands
         Clipboard.SetText(sOut);
         ZenviNia.ggBasic.printMessage("Results have been copied to the clipboard. Paste results into GSA.");
         RhinoDoc.ActiveDoc.Views.Redraw();
-        ZenviNia.SolviFenUtil.Instance.EventWatcher.aor(false);
+        ZenviNia.SolviFenUtil.Instance.EventWatcher.Enable(false);
         ZenviNia.ggBasic.ni = numberFormat;
         return 0;
     }

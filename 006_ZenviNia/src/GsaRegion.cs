@@ -7,7 +7,7 @@ using ZenviNia.Ifc;
 using ZenviNia.Structure;
 using ZenviNia.Structure.GSA;
 using Rhino.Geometry;
-using static ZenviNia.valleBex;
+using static ZenviNia.ggBasic;
 using ZenviNia.Structure.StructLists;
 using GSA = ZenviNia.Structure.GSA;
 
@@ -50,9 +50,9 @@ class GsaRegion : StructObj, IStructRegion
     {
         string str = LoadNameFromDocument();
         string type = Attributes.mType.ToString().Replace(EncodedStringTable.GetString(21067), EncodedStringTable.GetString(21070));
-        // The record keyword depends on the format version, with gsa_8_7 and earlier using the old
+        // The record keyword depends on the format version, with v8_7 and earlier using the old
         // keyword.
-        string item = gsaFormat <= GSAVersion.gsa_8_7 ? EncodedStringTable.GetString(21113) : EncodedStringTable.GetString(21062);
+        string item = gsaFormat <= GSAVersion.v8_7 ? EncodedStringTable.GetString(21113) : EncodedStringTable.GetString(21062);
         string tab = EncodedStringTable.GetString(21142);
         string listSep = EncodedStringTable.GetString(21129);
         if (extraText != "" || analysisModel.IncludeHidden)
@@ -87,7 +87,7 @@ class GsaRegion : StructObj, IStructRegion
         {
             // Old formats end the record here with the whole QUADBUILD field set, mCad, band width
             // and mOption included; newer formats continue with the shared tail below.
-            if (gsaFormat <= GSAVersion.gsa_8_7)
+            if (gsaFormat <= GSAVersion.v8_7)
                 return item + tab + cm.mStep.ToString() + tab + cm.mDensity.ToString() + tab + cm.mSpeed.ToString() + tab + Attributes.mElem.ToString() + tab + Attributes.mCad.ToString() + tab +
                     Attributes.mBandWidth.ToString() + tab + Attributes.mOffset.ToString() + tab + Attributes.mMemb.ToString() + tab + Attributes.mSoilSpring.ToString() + tab
                         + Attributes.mOption.ToString() + tab;
@@ -289,8 +289,8 @@ class GsaRegion : StructObj, IStructRegion
                 }
             }
         }
-        int crsno = model.Analysis.Lines.NextFreeId(1);
-        int starno = model.Analysis.Areas.NextFreeId(1);
+        int crsno = model.Analysis.Lines.NextIndex(1);
+        int starno = model.Analysis.Items.NextIndex(1);
         int segstart = 1;
         for (int j = 0; j < crvs.Length; j++)
         {
@@ -305,13 +305,13 @@ class GsaRegion : StructObj, IStructRegion
                 bool newLine = false;
                 // getNode reuses a node within dTol or makes a new one; segstart carries the
                 // search position between calls.
-                ZenviNia.Structure.GSA.GSANode n1 = model.Analysis.getNode(seg.From, ref segstart, dTol, out newLine);
+                ZenviNia.Structure.GSA.GSANode n1 = model.Analysis.FindOrCreateNodeWithTolerance(seg.From, ref segstart, dTol, out newLine);
                 if (newLine)
                     n1.Status = status;
                 for (int l = 0; l < pc.SegmentCount; l++)
                 {
                     seg = pc.SegmentAt(l);
-                    ZenviNia.Structure.GSA.GSANode n2 = model.Analysis.getNode(seg.To, ref segstart, dTol, out newLine);
+                    ZenviNia.Structure.GSA.GSANode n2 = model.Analysis.FindOrCreateNodeWithTolerance(seg.To, ref segstart, dTol, out newLine);
                     // Zero-length segments whose ends merge into one node add no line.
                     if (n1.ID != n2.ID)
                     {
@@ -319,13 +319,13 @@ class GsaRegion : StructObj, IStructRegion
                             n2.Status = status;
                         // An existing line between the two nodes is reused, so adjacent faces
                         // share edges.
-                        LineMember bar = n1.connected(n2.objectId);
+                        LineMember bar = n1.connectedLine(n2.objectId);
                         if (bar == null)
                         {
                             bar = new LineMember(crsno, "", StructLine.LINETYPE.LINE, new int[] { n1.objectId, n2.objectId, 0 });
                             bar.Status = status;
-                            crsno = model.Analysis.Lines.NextFreeId(crsno + 1);
-                            model.Analysis.add(bar);
+                            crsno = model.Analysis.Lines.NextIndex(crsno + 1);
+                            model.Analysis.AddLine(bar);
                         }
                         // Traversing the same line twice in a row cancels it, which removes
                         // back-and-forth slivers from the loop.
@@ -341,10 +341,10 @@ class GsaRegion : StructObj, IStructRegion
                 {
                     GsaArea sl = new GsaArea(starno, j == 0 ? prop : ZenviNia.Structure.GSA.AREATYPE.VOID, sat.mfThickness, inLevelWidth, lstGridPoints, sat.mfOffset)
                     { groupId = sat.mGroup };
-                    model.Analysis.Areas.Add(sl);
+                    model.Analysis.Items.Add(sl);
                     sl.Status = status;
                     // The next free id search starts at the id just used, which is now taken.
-                    starno = model.Analysis.Areas.NextFreeId(starno);
+                    starno = model.Analysis.Items.NextIndex(starno);
                     newAreas.Add(sl.objectId);
                 }
             }
@@ -352,9 +352,9 @@ class GsaRegion : StructObj, IStructRegion
         // Returns null when no loop produced an area, so no empty region is added.
         if (newAreas.Count <= 0)
             return null;
-        GsaRegion sec = new GsaRegion(model.Analysis.Regions.NextFreeId(1), "", System.Drawing.Color.Empty, new List<int>(), new List<int>(), newAreas,
+        GsaRegion sec = new GsaRegion(model.Analysis.Entries.NextIndex(1), "", System.Drawing.Color.Empty, new List<int>(), new List<int>(), newAreas,
             att);
-        model.Analysis.Regions.Add(sec);
+        model.Analysis.Entries.Add(sec);
         sec.Status = status;
         return sec;
     }

@@ -14,11 +14,11 @@ using System.Text;
 internal class LineMember : StructLine
 {     
     /// <summary>
-    /// Copy constructor; cok is assigned the same attribute object, so both lines share it.
+    /// Copy constructor; Attributes is assigned the same attribute object, so both lines share it.
     /// </summary>
     public LineMember(LineMember l) : base(l) 
     {
-        cok = l.cok;
+        Attributes = l.Attributes;
     }
     public LineMember(IStructLine l) : base(l) {}
 
@@ -30,13 +30,13 @@ internal class LineMember : StructLine
     {
         objectId = nbr;
         objectName = name;
-        con = lineType;
-        coo = nodes;
-        cop = rotation;
-        // A null attr leaves cok unset, and ToString would then fail on cok.mAxisID.
+        LineType = lineType;
+        NodeIndices = nodes;
+        RotationAngle = rotation;
+        // A null attr leaves Attributes unset, and ToString would then fail on Attributes.mAxisID.
         if (attr != null)
         {
-            cok = attr;
+            Attributes = attr;
             objectColor = attr.mCol;
         }
     }
@@ -44,15 +44,15 @@ internal class LineMember : StructLine
     {
         objectId = nbr;
         objectName = name;
-        con = lineType;
-        coo = nodes;
+        LineType = lineType;
+        NodeIndices = nodes;
     }
     internal static LineMember Parse(string str)
     {
         return ParseLineFields(StructObj.getFields(str));
     }
     /// <summary>
-    /// Writes one record; the meshing fields differ between formats before and from GSA10_0.
+    /// Writes one record; the meshing fields differ between formats before and from v10.
     /// </summary>
     public override string ToString(GSAVersion ver)
     {
@@ -66,13 +66,13 @@ internal class LineMember : StructLine
                 extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(23293), EncodedStringTable.GetString(23280));
             s += EncodedStringTable.GetString(23286) + extraText;
         }
-        // coo must hold at least three entries because coo[2] is always written.
-        s += EncodedStringTable.GetString(23284) + objectId + EncodedStringTable.GetString(23284) + objectName + EncodedStringTable.GetString(23284) + stough + EncodedStringTable.GetString(23284) + con + EncodedStringTable.GetString(23284) + coo[0] + EncodedStringTable.GetString(23284) + coo[1] + EncodedStringTable.GetString(23284) + coo[2] + EncodedStringTable.GetString(23284) + cop.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + cok.mAxisID + EncodedStringTable.GetString(23284) + FormatRestraint() + EncodedStringTable.GetString(23284) + FormatSupport() + EncodedStringTable.GetString(23284);
+        // NodeIndices must hold at least three entries because NodeIndices[2] is always written.
+        s += EncodedStringTable.GetString(23284) + objectId + EncodedStringTable.GetString(23284) + objectName + EncodedStringTable.GetString(23284) + stough + EncodedStringTable.GetString(23284) + LineType + EncodedStringTable.GetString(23284) + NodeIndices[0] + EncodedStringTable.GetString(23284) + NodeIndices[1] + EncodedStringTable.GetString(23284) + NodeIndices[2] + EncodedStringTable.GetString(23284) + RotationAngle.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mAxisID + EncodedStringTable.GetString(23284) + FormatRestraint() + EncodedStringTable.GetString(23284) + FormatSupport() + EncodedStringTable.GetString(23284);
         // Older format writes size and ratio; a ratio of 0 is written as 1.
-        if (ver < GSAVersion.GSA10_0)
-            s += cok.mStepDefinition + EncodedStringTable.GetString(23284) + cok.mSize.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + cok.mNumElements + EncodedStringTable.GetString(23284) + (cok.mRatio == 0 ? 1 : cok.mRatio) + EncodedStringTable.GetString(23284) + cok.mTiedInterface;
+        if (ver < GSAVersion.v10)
+            s += Attributes.mStepDefinition + EncodedStringTable.GetString(23284) + Attributes.mSize.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mNumElements + EncodedStringTable.GetString(23284) + (Attributes.mRatio == 0 ? 1 : Attributes.mRatio) + EncodedStringTable.GetString(23284) + Attributes.mTiedInterface;
         else
-            s += EncodedStringTable.GetString(23310) + cok.mStepDefinition + EncodedStringTable.GetString(23284) + cok.mElemLenStart.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + cok.mElemLenEnd.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + cok.mNumElements + EncodedStringTable.GetString(23284) + cok.mTiedInterface;
+            s += EncodedStringTable.GetString(23310) + Attributes.mStepDefinition + EncodedStringTable.GetString(23284) + Attributes.mElemLenStart.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mElemLenEnd.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mNumElements + EncodedStringTable.GetString(23284) + Attributes.mTiedInterface;
         return s;
     }
     /// <summary>
@@ -80,7 +80,7 @@ internal class LineMember : StructLine
     /// </summary>
     string FormatRestraint()
     {
-        StructNodeRestraint i = cok.mRestraint;
+        StructNodeRestraint i = Attributes.mRestraint;
         return (i.X ? EncodedStringTable.GetString(24110) : EncodedStringTable.GetString(23384)) + EncodedStringTable.GetString(24098) + (i.Y ? EncodedStringTable.GetString(24110) : EncodedStringTable.GetString(23384)) + EncodedStringTable.GetString(24098) + (i.Z ? EncodedStringTable.GetString(24110) : EncodedStringTable.GetString(23384)) + EncodedStringTable.GetString(24098) + (i.XX ? EncodedStringTable.GetString(24110) : EncodedStringTable.GetString(23384)) + EncodedStringTable.GetString(24098) + (i.YY ? EncodedStringTable.GetString(24110) : EncodedStringTable.GetString(23384)) + EncodedStringTable.GetString(24098) + (i.ZZ ? EncodedStringTable.GetString(24110) : EncodedStringTable.GetString(23384));
     }
     /// <summary>
@@ -88,7 +88,7 @@ internal class LineMember : StructLine
     /// </summary>
     string FormatSupport()
     {
-        StructNodeSupport i = cok.mSupport;
+        StructNodeSupport i = Attributes.mSupport;
         return i.X.ToString(ggBasic.ni) + EncodedStringTable.GetString(24127) + i.Y.ToString(ggBasic.ni) + EncodedStringTable.GetString(24127) + i.Z.ToString(ggBasic.ni) + EncodedStringTable.GetString(24127) + i.XX.ToString(ggBasic.ni) + EncodedStringTable.GetString(24127) + i.YY.ToString(ggBasic.ni) + EncodedStringTable.GetString(24127) + i.ZZ.ToString(ggBasic.ni);
     }
 
@@ -159,8 +159,8 @@ internal class LineMember : StructLine
                     attr.mTiedInterface = (LINETIEDINT)Enum.Parse(typeof(LINETIEDINT), fields[26]);
                 }
                 line = new LineMember(int.Parse(fields[1]), fields[2], (LINETYPE)Enum.Parse(typeof(LINETYPE), fields[4]), nodes, double.Parse(fields[8], ggBasic.ni), attr);
-                // Sets cop again to the same field 8 value the constructor already received.
-                line.cop = double.Parse(fields[8], ggBasic.ni);
+                // Sets RotationAngle again to the same field 8 value the constructor already received.
+                line.RotationAngle = double.Parse(fields[8], ggBasic.ni);
             }
             return line;
         }

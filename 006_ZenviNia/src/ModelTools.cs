@@ -25,28 +25,28 @@ internal static class ModelTools {
         List<GSANode> lstGSANodes = new List<GSANode>();
         List<GSAElement> lstGSAElemBeam = new List<GSAElement>();
         string sPostSects = "";
-        int iLast = am.Analysis.cse.Last;
+        int iLast = am.Analysis.GsaNodes.Last;
         // Nodes and elements are written only when the table's last ID is above 0.
         if (iLast > 0) {
             for (int i = 0; i <= iLast; i++) {
-                GSANode gsan = am.Analysis.cse[i];
+                GSANode gsan = am.Analysis.GsaNodes[i];
                 if (gsan == null)
                     continue;
                 lstGSANodes.Add(gsan);
             }
         }
-        iLast = am.Analysis.csa.Last;
+        iLast = am.Analysis.Elements.Last;
         if (iLast > 0) {
             for (int i = 1; i <= iLast; i++) {
-                GSAElement gsae = am.Analysis.csa[i];
+                GSAElement gsae = am.Analysis.Elements[i];
                 if (gsae == null)
                     continue;
                 lstGSAElemBeam.Add(gsae);
             }
         }
-        iLast = am.Analysis.cru.Last;
+        iLast = am.Analysis.SectionProperties.Last;
         for (int i = 1; i <= iLast; i++) {
-            StructPropSec pps = am.Analysis.cru[i];
+            StructPropSec pps = am.Analysis.SectionProperties[i];
             if (pps == null)
                 continue;
             string stemp = pps.ToString();
@@ -80,8 +80,8 @@ internal static class ModelTools {
         double perxx = kv.ete - fieldValueFirst.ete;
         double pergg = kv.etf - fieldValueFirst.etf;
         double perkk = kv.etg - fieldValueFirst.etg;
-        int iLast = am.Analysis.cse.Last;
-        int iLastEl = am.Analysis.csa.Last;
+        int iLast = am.Analysis.GsaNodes.Last;
+        int iLastEl = am.Analysis.Elements.Last;
         Mesh mX = null, mY = null, mZ = null, mXX = null, mGG = null, mKK = null;
         bool xc = false, yc = false, zc = false, xxc = false, ggc = false, kkc = false;
         // A component gets a mesh only when its span is positive. This also keeps the divisions
@@ -114,10 +114,10 @@ internal static class ModelTools {
         int[] arrs = new int[iLast + 1];
         int count = 0;
         for (int i = 1; i <= iLast; i++) {
-            GSANode gsaN = am.Analysis.cse[i];
+            GSANode gsaN = am.Analysis.GsaNodes[i];
             if (gsaN == null)
                 continue;
-            Point3d pt = gsaN.raj;
+            Point3d pt = gsaN.Position;
             kv = ary[i];
             // A node with no result still gets a white vertex so that the vertex numbering stays
             // aligned with arrs across all meshes.
@@ -188,17 +188,17 @@ internal static class ModelTools {
             arrs[i] = count++;
         }
         for (int el = 1; el <= iLastEl; el++) {
-            GSAElement eleme = am.Analysis.csa[el];
+            GSAElement eleme = am.Analysis.Elements[el];
             if (eleme == null)
                 continue;
-            if (!eleme.edm())
+            if (!eleme.Is2D())
                 continue;
             // Corner IDs are mapped through arrs to mesh vertex indices, so every referenced node
             // must have been visited by the vertex loop above; arrs entries for skipped IDs stay
             // 0.
-            int nd0 = arrs[eleme.egf[0]], nd1 = arrs[eleme.egf[1]], nd2 = arrs[eleme.egf[2]];
-            if (eleme.egf.GetUpperBound(0) > 2) {
-                int nd3 = arrs[eleme.egf[3]];
+            int nd0 = arrs[eleme.NodeIndices[0]], nd1 = arrs[eleme.NodeIndices[1]], nd2 = arrs[eleme.NodeIndices[2]];
+            if (eleme.NodeIndices.GetUpperBound(0) > 2) {
+                int nd3 = arrs[eleme.NodeIndices[3]];
                 // A fourth corner mapped to 0, or equal to the first or third corner, is treated
                 // as a repeated corner, so the face is added as a triangle instead of a quad.
                 if (nd3 <= 0 || nd3 == nd0 || nd3 == nd2) {
@@ -296,8 +296,8 @@ internal static class ModelTools {
         double zz = kv.Range - fieldValueFirst.Range;
         double xy = kv.Sum - fieldValueFirst.Sum;
         double mag = kv.Total - fieldValueFirst.Total;
-        int iLast = am.Analysis.cse.Last;
-        int iLastEl = am.Analysis.csa.Last;
+        int iLast = am.Analysis.GsaNodes.Last;
+        int iLastEl = am.Analysis.Elements.Last;
         Mesh mX = null, mY = null, mZ = null, mXY = null, mMag = null;
         bool xc = false, yc = false, zc = false, xyc = false, magc = false;
         // Only components whose result span is positive get a mesh, which also keeps the
@@ -326,10 +326,10 @@ internal static class ModelTools {
         int[] arrs = new int[iLast + 1];
         int count = 0;
         for (int i = 1; i <= iLast; i++) {
-            GSANode gsaN = am.Analysis.cse[i];
+            GSANode gsaN = am.Analysis.GsaNodes[i];
             if (gsaN == null)
                 continue;
-            Point3d pt = gsaN.raj;
+            Point3d pt = gsaN.Position;
             kv = ary[i];
             if (kv == null) {
                 if (xc) {
@@ -387,14 +387,14 @@ internal static class ModelTools {
             arrs[i] = count++;
         }
         for (int el = 1; el <= iLastEl; el++) {
-            GSAElement eleme = am.Analysis.csa[el];
+            GSAElement eleme = am.Analysis.Elements[el];
             if (eleme == null)
                 continue;
-            if (!eleme.edm())
+            if (!eleme.Is2D())
                 continue;
-            int nd0 = arrs[eleme.egf[0]], nd1 = arrs[eleme.egf[1]], nd2 = arrs[eleme.egf[2]];
-            if (eleme.egf.GetUpperBound(0) > 2) {
-                int nd3 = arrs[eleme.egf[3]];
+            int nd0 = arrs[eleme.NodeIndices[0]], nd1 = arrs[eleme.NodeIndices[1]], nd2 = arrs[eleme.NodeIndices[2]];
+            if (eleme.NodeIndices.GetUpperBound(0) > 2) {
+                int nd3 = arrs[eleme.NodeIndices[3]];
                 // A fourth corner mapped to 0, or repeating the first or third corner, gives a
                 // triangle instead of a quad.
                 if (nd3 <= 0 || nd3 == nd0 || nd3 == nd2) {
@@ -494,25 +494,25 @@ internal static class ModelTools {
     /// Each node's ContourLevel ends up as the number of element corners that reference it.
     /// </summary>
     internal static ContourNode[] CreateNodeTallies(StructureAnalysisModel am) {
-        int iLastNode = am.Analysis.cse.Last;
+        int iLastNode = am.Analysis.GsaNodes.Last;
 
         ContourNode[] arrVertexInfo = new ContourNode[iLastNode + 1];
 
         for (int i = 0; i <= iLastNode; i++) {
-            GSANode gsaN = am.Analysis.cse[i];
+            GSANode gsaN = am.Analysis.GsaNodes[i];
             if (gsaN != null) {
-                Point3d pt = gsaN.raj;
+                Point3d pt = gsaN.Position;
                 arrVertexInfo[i] = new ContourNode(gsaN.objectId, pt);
                 arrVertexInfo[i].Guid = gsaN.Guid;
             }
         }
-        int iLast = am.Analysis.csa.Last;
+        int iLast = am.Analysis.Elements.Last;
         for (int iel = 0; iel <= iLast; iel++) {
-            StructElem structE = am.Analysis.csa[iel];
+            StructElem structE = am.Analysis.Elements[iel];
             if (structE == null)
                 continue;
-            for (int inode = 0; inode <= structE.egf.GetUpperBound(0); inode++) {
-                int iSt = structE.egf[inode];
+            for (int inode = 0; inode <= structE.NodeIndices.GetUpperBound(0); inode++) {
+                int iSt = structE.NodeIndices[inode];
                 // Corners pointing past the node table or at a missing node are reported and
                 // skipped instead of counted.
                 if (iSt > iLastNode) {
@@ -535,25 +535,25 @@ internal static class ModelTools {
     /// </summary>
     internal static StructureAnalysisModel CopyUsedModel(StructureAnalysisModel am) {
         StructureAnalysisModel amNew = new StructureAnalysisModel();
-        int iLast = am.Analysis.cse.Last;
-        amNew.Analysis.cse.resize(iLast);
+        int iLast = am.Analysis.GsaNodes.Last;
+        amNew.Analysis.GsaNodes.resize(iLast);
         for (int i = 0; i <= iLast; i++) {
-            GSANode gsan = am.Analysis.cse[i];
+            GSANode gsan = am.Analysis.GsaNodes[i];
             if (gsan != null && gsan.IsVisible())
-                amNew.Analysis.cve(gsan);
+                amNew.Analysis.AddNode(gsan);
         }
-        iLast = am.Analysis.csa.Last;
-        amNew.Analysis.csa.resize(iLast);
+        iLast = am.Analysis.Elements.Last;
+        amNew.Analysis.Elements.resize(iLast);
         for (int i = 0; i <= iLast; i++) {
-            GSAElement gsae = am.Analysis.csa[i];
+            GSAElement gsae = am.Analysis.Elements[i];
             if (gsae == null || !(gsae.IsVisible()))
                 continue;
-            amNew.Analysis.cvd(gsae);
-            int nLast = gsae.egf.GetUpperBound(0);
+            amNew.Analysis.AddElement(gsae);
+            int nLast = gsae.NodeIndices.GetUpperBound(0);
             for (int n = 0; n <= nLast; n++) {
-                int nn = gsae.egf[n];
-                if (amNew.Analysis.cse[nn] == null)
-                    amNew.Analysis.cve(am.Analysis.cse[nn]);
+                int nn = gsae.NodeIndices[n];
+                if (amNew.Analysis.GsaNodes[nn] == null)
+                    amNew.Analysis.AddNode(am.Analysis.GsaNodes[nn]);
             }
         }
         return amNew;
@@ -578,21 +578,21 @@ internal static class ModelTools {
 
                 if (!(System.String.IsNullOrEmpty(str))) {
                     GSAElement gsae = GSAElement.Parse(str, am);
-                    if (gsae != null && gsae.edl()) {
+                    if (gsae != null && gsae.IsLinear()) {
                         gsae.Guid = ro.Id;
-                        am2.Analysis.cvd((GSALineElem)gsae);
+                        am2.Analysis.AddElement((GSALineElem)gsae);
                         Curve cv = ro.Geometry as Curve;
-                        int nNodeStart1 = gsae.egf[0];
-                        if (am2.Analysis.cse[nNodeStart1] == null) {
+                        int nNodeStart1 = gsae.NodeIndices[0];
+                        if (am2.Analysis.GsaNodes[nNodeStart1] == null) {
                             Point3d pt1 = cv.PointAtStart;
                             GSANode gsaN = new GSANode(nNodeStart1, pt1);
-                            am2.Analysis.cve(gsaN);
+                            am2.Analysis.AddNode(gsaN);
                         }
-                        int nNodeEnd1 = gsae.egf[1];
-                        if (am2.Analysis.cse[nNodeEnd1] == null) {
+                        int nNodeEnd1 = gsae.NodeIndices[1];
+                        if (am2.Analysis.GsaNodes[nNodeEnd1] == null) {
                             Point3d pt2 = cv.PointAtEnd;
                             GSANode gsaN = new GSANode(nNodeEnd1, pt2);
-                            am2.Analysis.cve(gsaN);
+                            am2.Analysis.AddNode(gsaN);
                         }
                     }
                 }
@@ -616,14 +616,14 @@ internal static class ModelTools {
             if (gsan != null) {
                 Rhino.Geometry.Point pt = ro.Geometry as Rhino.Geometry.Point;
                 if (pt != null)
-                    gsan.raj = pt.Location * SolviFen.mScaleFromCAD;
-                am2.Analysis.cve(gsan);
+                    gsan.Position = pt.Location * SolviFen.mScaleFromCAD;
+                am2.Analysis.AddNode(gsan);
             }
 
             GSALineElem gsah = GSALineElem.Parse(str, am);
             if (gsah != null) {
                 gsah.Guid = ro.Id;
-                am2.Analysis.cvd(gsah);
+                am2.Analysis.AddElement(gsah);
             }
         }
         return am2;
@@ -670,7 +670,7 @@ internal static class ModelTools {
                         if (pt != null) {
                             Point3d pt3d = pt.Location;
                             pt3d.Transform(SolviFen.mXformFromCAD);
-                            gsan.raj = pt3d;
+                            gsan.Position = pt3d;
                             // Node text is written with the current culture's number format and
                             // the format is set back to the fixed culture straight after, so the
                             // shared ggBasic.ni must be restored on every path that changes it.
@@ -686,10 +686,10 @@ internal static class ModelTools {
         else {
             // Without the toggle every node in the model is visited by ID, and only those whose
             // document object exists and is visible are written.
-            iCurrMaxID = am.Analysis.cse.Last;
+            iCurrMaxID = am.Analysis.GsaNodes.Last;
             ggBasic.ni = System.Globalization.NumberFormatInfo.CurrentInfo;
             for (int i = 1; i <= iCurrMaxID; i++) {
-                GSANode gsan = am.Analysis.cse[i];
+                GSANode gsan = am.Analysis.GsaNodes[i];
                 if(gsan!=null) {
                     RhinoObject ro = doc.Objects.Find(gsan.Guid);
                     if (ro != null) {
@@ -699,7 +699,7 @@ internal static class ModelTools {
                             pt3d.Transform(SolviFen.mXformFromCAD);
                             // Node coordinates are refreshed from the document point before being
                             // written, so moved points export their current location.
-                            gsan.raj = pt3d;
+                            gsan.Position = pt3d;
                         }
 
                         if (!ro.IsHidden)
@@ -720,8 +720,8 @@ internal static class ModelTools {
         return 0;
     }
     internal static Rhino.Commands.Result ReportSelectedNodeRanges(StructureAnalysisModel am) {
-        int iLast = am.Analysis.cse.Last;
-        int iStKl = am.Analysis.csa.Last;
+        int iLast = am.Analysis.GsaNodes.Last;
+        int iStKl = am.Analysis.Elements.Last;
         StructList.SelectionFlag[] arrdNodes = new StructList.SelectionFlag[iLast + 1];
         StructList.SelectionFlag[] arrdEls = new StructList.SelectionFlag[iStKl + 1];
         string strPrint = "";
@@ -789,7 +789,7 @@ internal static class ModelTools {
             // Scan backwards to find the highest selected ID for the reported range.
             for (j = iLast; j > 0; j--) {
                 if (arrdNodes[j] == StructList.SelectionFlag.Selected) {
-                    strPrint += EncodedStringTable.GetString(32582) + nNumOnLine.ToString() + EncodedStringTable.GetString(32621) + iFirst.ToString() + EncodedStringTable.GetString(32641) + j.ToString() + EncodedStringTable.GetString(32675) + StructList.ebm(strLast) + EncodedStringTable.GetString( 32693);
+                    strPrint += EncodedStringTable.GetString(32582) + nNumOnLine.ToString() + EncodedStringTable.GetString(32621) + iFirst.ToString() + EncodedStringTable.GetString(32641) + j.ToString() + EncodedStringTable.GetString(32675) + StructList.ToRangeDefinition(strLast) + EncodedStringTable.GetString( 32693);
                     break;
                 }
             }
@@ -812,7 +812,7 @@ internal static class ModelTools {
             }
             for (j = iStKl; j > 0; j--) {
                 if (arrdEls[j] == StructList.SelectionFlag.Selected) {
-                    strPrint += EncodedStringTable.GetString(32715) + nNumOnLine.ToString() + EncodedStringTable.GetString(32732) + iFirst.ToString() + EncodedStringTable.GetString(24839) + j.ToString() + EncodedStringTable.GetString(25354) + StructList.ebm(strLast) + EncodedStringTable.GetString( 32693);
+                    strPrint += EncodedStringTable.GetString(32715) + nNumOnLine.ToString() + EncodedStringTable.GetString(32732) + iFirst.ToString() + EncodedStringTable.GetString(24839) + j.ToString() + EncodedStringTable.GetString(25354) + StructList.ToRangeDefinition(strLast) + EncodedStringTable.GetString( 32693);
                     break;
                 }
             }
@@ -871,15 +871,15 @@ internal static class ModelTools {
             strGSADef = ro.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
             if (!String.IsNullOrEmpty(strGSADef)) {
                 GSAElement gsae = GSAElement.Parse(strGSADef, SolviFenUtil.Instance.AnalysisModel);
-                if (gsae != null && gsae.egf != null) {
+                if (gsae != null && gsae.NodeIndices != null) {
                     bool bPrint = false;
                     // Both end nodes are checked, but the loop stops after the first misalignment
                     // found for this element.
                     for (int j = 0; j < 2; j++) {
                         if (bPrint)
                             break;
-                        int nNode = gsae.egf[j];
-                        GSANode gsan = SolviFenUtil.Instance.AnalysisModel.Analysis.cse[nNode];
+                        int nNode = gsae.NodeIndices[j];
+                        GSANode gsan = SolviFenUtil.Instance.AnalysisModel.Analysis.GsaNodes[nNode];
                         if (gsan != null) {
                             Curve cv = (ro.Geometry as Curve).DuplicateCurve();
                             Vector3d vec1 = cv.PointAtEnd - cv.PointAtStart;
@@ -891,18 +891,18 @@ internal static class ModelTools {
                                 continue;
                             }
                             vec1.Unitize();
-                            int len = gsan.cpn.Count;
+                            int len = gsan.ConnectedElements.Count;
                             for (int k = 0; k < len; k++) {
-                                int elID = gsan.cpn[k];
+                                int elID = gsan.ConnectedElements[k];
                                 if (elID == gsae.objectId)
                                     continue;
-                                GSAElement el2 = SolviFenUtil.Instance.AnalysisModel.Analysis.csa[elID];
-                                if (el2 == null || !(el2.edl()))
+                                GSAElement el2 = SolviFenUtil.Instance.AnalysisModel.Analysis.Elements[elID];
+                                if (el2 == null || !(el2.IsLinear()))
                                     continue;
-                                // Only neighbours whose egd matches this element's are compared.
-                                if (gsae.egd != el2.egd || el2.egf == null)
+                                // Only neighbours whose Property matches this element's are compared.
+                                if (gsae.Property != el2.Property || el2.NodeIndices == null)
                                     continue;
-                                Curve cv2 = el2.ran;
+                                Curve cv2 = el2.CentreLine;
                                 if (cv2 != null) {
                                     Vector3d vecDraw2 = cv2.TangentAt(cv2.Domain.Min);
                                     // The neighbour tangent is taken at the end touching the
@@ -910,12 +910,12 @@ internal static class ModelTools {
                                     // way along a straight continuation, making a dot product of 1
                                     // mean fully aligned.
                                     if (j == 0) {
-                                        if (el2.egf[1] == gsan.objectId)
+                                        if (el2.NodeIndices[1] == gsan.objectId)
                                             vecDraw2 = cv2.TangentAt(cv2.Domain.Max);
                                         else vecDraw2.Reverse();
                                     }
                                     else {
-                                        if (el2.egf[1] == gsan.objectId) {
+                                        if (el2.NodeIndices[1] == gsan.objectId) {
                                             vecDraw2 = cv2.TangentAt(cv2.Domain.Max);
                                             vecDraw2.Reverse();
                                         }
@@ -982,9 +982,9 @@ internal static class ModelTools {
             strGSADef = ro.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
             if (!String.IsNullOrEmpty(strGSADef)) {
                 GSAElement gsae = GSAElement.Parse(strGSADef, ss);
-                if (gsae != null && gsae.egf != null) {
+                if (gsae != null && gsae.NodeIndices != null) {
                     for (int j = 0; j < 2; j++) {
-                        int nID = gsae.egf[j];
+                        int nID = gsae.NodeIndices[j];
                         // Each end node is collected once even when it is shared by several picked
                         // elements.
                         if (!(lstNodeIndss.Contains(nID)))
@@ -1015,35 +1015,35 @@ internal static class ModelTools {
         if ((temm > ss.AngleCosTol) || (dotThree > ss.AngleCosTol)) {
             double t = 0;
             for (int i = 0; i < count; i++) {
-                GSANode gsan = ss.Analysis.cse[lstNodeIndss[i]];
+                GSANode gsan = ss.Analysis.GsaNodes[lstNodeIndss[i]];
                 if (gsan != null) {
-                    Point3d pt = gsan.raj;
+                    Point3d pt = gsan.Position;
                     Plane pl = new Plane(pt, Vector3d.ZAxis);
                     Intersection.LinePlane(ln, pl, out t);
-                    gsan.raj = ln.PointAt(t);
+                    gsan.Position = ln.PointAt(t);
                     if (rhinoDoc != null)
-                        gsan.__nac604c3ff41ee254e6d5d064(rhinoDoc);
+                        gsan.wipeOutRhinoGeom(rhinoDoc);
                 }
             }
             return Rhino.Commands.Result.Success;
         }
 
         for (int i = 0; i < count; i++) {
-            GSANode gsaN = ss.Analysis.cse[lstNodeIndss[i]];
+            GSANode gsaN = ss.Analysis.GsaNodes[lstNodeIndss[i]];
             if (gsaN == null)
                 continue;
-            Point3d pt3DDraw = gsaN.raj;
-            int strctElse = gsaN.cpn.Count;
+            Point3d pt3DDraw = gsaN.Position;
+            int strctElse = gsaN.ConnectedElements.Count;
             double dParam = 0;
             // Otherwise each node goes to the closest point on the extended line.
             crv.ClosestPoint(pt3DDraw, out dParam);
             Point3d ptBase = crv.PointAt(dParam);
             for (int j = 0; j < strctElse; j++) {
-                int elemNum = gsaN.cpn[j];
-                GSAElement nextElemNew = ss.Analysis.csa[elemNum];
+                int elemNum = gsaN.ConnectedElements[j];
+                GSAElement nextElemNew = ss.Analysis.Elements[elemNum];
                 if (nextElemNew == null)
                     continue;
-                Curve crvNext = nextElemNew.ran;
+                Curve crvNext = nextElemNew.CentreLine;
                 if (crvNext != null) {
                     Point3d pt = crvNext.PointAtStart;
                     Point3d pt2 = crvNext.PointAtEnd;
@@ -1055,8 +1055,8 @@ internal static class ModelTools {
                         crvNext.Reverse();
                 }
             }
-            gsaN.raj = ptBase;
-            gsaN.__nac604c3ff41ee254e6d5d064(rhinoDoc);
+            gsaN.Position = ptBase;
+            gsaN.wipeOutRhinoGeom(rhinoDoc);
         }
         return Rhino.Commands.Result.Success;
     }
@@ -1071,10 +1071,10 @@ internal static class ModelTools {
         // by more than longest. Example: a 20 unit curve gives an offset of 2 when longest is at
         // least 2.
         double longest = SolviFen.mScaleToCAD, shortest = .0;
-        int iLast = gsa.Analysis.csa.Last;
+        int iLast = gsa.Analysis.Elements.Last;
         RhinoDoc doc = RhinoDoc.ActiveDoc;
         for (int i = 1; i <= iLast; i++) {
-            GSAElement el = gsa.Analysis.csa[i];
+            GSAElement el = gsa.Analysis.Elements[i];
             if (el == null)
                 continue;
             RhinoObject strctEl = doc.Objects.Find(el.Guid);
@@ -1083,8 +1083,8 @@ internal static class ModelTools {
 
             // Line elements draw only the Y and Z axes, because the offset along X already shows
             // the X direction.
-            if (el.edl()) {
-                Curve crv = el.ran;
+            if (el.IsLinear()) {
+                Curve crv = el.CentreLine;
                 crv.Transform(SolviFen.mXformToCAD);
                 Plane pl = el.OrientationPlane();
                 pl.Transform(SolviFen.mXformToCAD);
@@ -1094,7 +1094,7 @@ internal static class ModelTools {
                 lsDrawNow.Add(new OrientationArrow(pt1, pt1 + pl.ZAxis, colorB));
             }
             else {
-                if (!el.edm())
+                if (!el.Is2D())
                     continue;
                 Plane pl = el.OrientationPlane();
                 // Elements without a usable orientation plane are skipped.
@@ -1116,7 +1116,7 @@ internal static class ModelTools {
         // cases fall through to a swept solid.
         if (bMirrorXAxis) {
             double elLen = 0;
-            StructElem se = new StructElem(0, -1, -2, -3) { rao = dRayleigh };
+            StructElem se = new StructElem(0, -1, -2, -3) { RotationAngle = dRayleigh };
             if (cv.IsLinear(dTolerance)) {
                 InstanceDefinition iDef = doc.InstanceDefinitions.Find(strXname, false);
                 if (iDef == null) {
@@ -1137,7 +1137,7 @@ internal static class ModelTools {
                 // The block holds a unit-length section along X; it is scaled to the member length
                 // along X and then moved into the member's frame.
                 Transform sx = Transform.Scale(Plane.WorldXY, elLen, 1, 1);
-                Transform shift = Transform.ChangeBasis(se.eea(cv.PointAtStart, cv.PointAtEnd, pt3DVert), Plane.WorldXY);
+                Transform shift = Transform.ChangeBasis(se.OrientationPlane(cv.PointAtStart, cv.PointAtEnd, pt3DVert), Plane.WorldXY);
                 return doc.Objects.AddInstanceObject(iDef.Index, shift * sx);
             }
         }

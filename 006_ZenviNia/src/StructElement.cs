@@ -17,6 +17,7 @@ internal class MemberEndState
 	internal bool IsLocked;
 	internal double ScaleFactor = 1;
 	internal bool IsActive = true;
+	internal bool dpi = true;
 	internal MemberEndState() { }
 }
 /// <summary>
@@ -56,7 +57,7 @@ internal class SurfaceBuilder
 			StructNode n = Model.Analysis.Nodes[i];
 			if (n != null)
 			{
-				Point3d tmp = n.pos;
+				Point3d tmp = n.Position;
 				NodePoints[i] = new ContourNode(n.objectId, tmp);
 			}
 		}
@@ -66,8 +67,8 @@ internal class SurfaceBuilder
 			// Flagged dummy elements contribute only when IncludeFlagged is set.
 			if (sa == null || (sa.isDummy && !IncludeFlagged))
 				continue;
-			ContourNode nA = NodePoints[sa.nde[0]];
-			ContourNode nB = NodePoints[sa.nde[1]];
+			ContourNode nA = NodePoints[sa.NodeIndices[0]];
+			ContourNode nB = NodePoints[sa.NodeIndices[1]];
 			// The reverse neighbour link and the edge are added only when the forward call returns
 			// a positive length.
 			double len = nA.AddNeighborDistance(nB, sa.objectId);
@@ -79,10 +80,10 @@ internal class SurfaceBuilder
 
 			// Elements with two nodes give one edge. Three nodes give the triangle AB, BC, CA.
 			// Four or more use only the first four, giving AB, BC, CD, DA.
-			int nno = sa.nde.GetUpperBound(0) + 1;
+			int nno = sa.NodeIndices.GetUpperBound(0) + 1;
 			if (nno <= 2)
 				continue;
-			ContourNode nC = NodePoints[sa.nde[2]];
+			ContourNode nC = NodePoints[sa.NodeIndices[2]];
 			len = nB.AddNeighborDistance(nC, sa.objectId);
 			if (len > 0)
 			{
@@ -91,7 +92,7 @@ internal class SurfaceBuilder
 			}
 			if (nno > 3)
 			{
-				ContourNode nD = NodePoints[sa.nde[3]];
+				ContourNode nD = NodePoints[sa.NodeIndices[3]];
 				len = nC.AddNeighborDistance(nD, sa.objectId);
 				if (len > 0)
 				{

@@ -42,13 +42,13 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
             {
                 double pos1 = StructObj.ParseLength(fields[6]);
                 double pos2 = StructObj.ParseLength(fields[8]);
-                return new StructLoadBeamTrapezoid(fields[1], int.Parse(fields[2]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[3]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[4]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos1, double.Parse(fields[7], valleBex.ni), pos2, double.Parse(fields[9], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
+                return new StructLoadBeamTrapezoid(fields[1], int.Parse(fields[2]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[3]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[4]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos1, double.Parse(fields[7], ggBasic.ni), pos2, double.Parse(fields[9], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
             }
             else
             {
                 double pos1 = StructObj.ParseLength(fields[7]);
                 double pos2 = StructObj.ParseLength(fields[9]);
-                return new StructLoadBeamTrapezoid(fields[2], int.Parse(fields[3]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[4]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[5]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), pos1, double.Parse(fields[8], valleBex.ni), pos2, double.Parse(fields[10], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                return new StructLoadBeamTrapezoid(fields[2], int.Parse(fields[3]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[4]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[5]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), pos1, double.Parse(fields[8], ggBasic.ni), pos2, double.Parse(fields[10], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
             }
         }
         return null;
@@ -66,7 +66,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
         }
         // Written as start position, start load, end position, end load, the order both parse
         // branches read.
-        return str + "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + AxisLabel() + "," + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + "," + mDir.ToString() + "," + StartLoad.ToString(valleBex.ni) + "," + loadValue.ToString(valleBex.ni) + "," + EndLoad.ToString(valleBex.ni) + "," + TailLoad.ToString(valleBex.ni);
+        return str + "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + AxisLabel() + "," + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + "," + mDir.ToString() + "," + StartLoad.ToString(ggBasic.ni) + "," + loadValue.ToString(ggBasic.ni) + "," + EndLoad.ToString(ggBasic.ni) + "," + TailLoad.ToString(ggBasic.ni);
     }
     /// <summary>
     /// Exports one linear curve action per listed element; returns early when the list gives no

@@ -31,9 +31,9 @@ internal class StructLoadBeamUniform : StructLoadDist, IStructDistributedLoad
             // An 8-field record has no name field; every other count is read as the named layout
             // with fields shifted by one.
             if (fields.Count == 8)
-                return new StructLoadBeamUniform(fields[1], int.Parse(fields[2]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[3]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[4]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), double.Parse(fields[6], valleBex.ni), double.Parse(fields[7], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
+                return new StructLoadBeamUniform(fields[1], int.Parse(fields[2]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[3]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[4]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
             else
-                return new StructLoadBeamUniform(fields[2], int.Parse(fields[3]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[4]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[5]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), double.Parse(fields[7], valleBex.ni), double.Parse(fields[8], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                return new StructLoadBeamUniform(fields[2], int.Parse(fields[3]), (AxisReference)Enum.Parse(typeof(AxisReference), fields[4]), (ACCEPT)Enum.Parse(typeof(ACCEPT), fields[5]) == ACCEPT.YES, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
         }
         return null;
     }
@@ -50,10 +50,10 @@ internal class StructLoadBeamUniform : StructLoadDist, IStructDistributedLoad
         }
         // The name field is written only after version 8.6, keeping the 8-field layout for older
         // files.
-        if (version > GSAVersion.V8_6)
+        if (version > GSAVersion.v8_6)
             str += "," + objectName;
         // The projected flag is written as the ACCEPT enum name, matching the parser's Enum.Parse
         // of that field.
-        return str + "," + listString(version) + "," + caseId.ToString() + "," + AxisLabel()  + "," + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + "," + mDir.ToString() + "," + loadValue.ToString(valleBex.ni) + "," + EndLoad.ToString(valleBex.ni);
+        return str + "," + listString(version) + "," + caseId.ToString() + "," + AxisLabel()  + "," + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + "," + mDir.ToString() + "," + loadValue.ToString(ggBasic.ni) + "," + EndLoad.ToString(ggBasic.ni);
     }
 }

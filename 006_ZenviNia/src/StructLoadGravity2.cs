@@ -26,10 +26,10 @@ internal class StructLoadGravity2 : StructLoad
             // than in the named form.
             if (fields.Count == 4)
             {
-                return new StructLoadGravity2(fields[1], int.Parse(fields[2]), double.Parse(fields[3], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
+                return new StructLoadGravity2(fields[1], int.Parse(fields[2]), double.Parse(fields[3], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
             }
             else
-                return new StructLoadGravity2(fields[2], int.Parse(fields[3]), double.Parse(fields[4], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                return new StructLoadGravity2(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
         }
         return null;
     }
@@ -48,6 +48,6 @@ internal class StructLoadGravity2 : StructLoad
                 extraText = TextParsing.ReplaceMatchingToken(extraText, "REF = ", "");
             str += "," + extraText;
         }
-        return str + "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + loadValue.ToString(valleBex.ni);
+        return str + "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + loadValue.ToString(ggBasic.ni);
     }
 }

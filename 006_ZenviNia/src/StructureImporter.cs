@@ -160,30 +160,30 @@ static class StructureImporter
                 nm.Finish();
                 // The loop keeps a running min and max per component across all finished nodes.
                 // These extremes feed the window trimming below.
-                if (offmaxx < nm.rOffsetX)
-                    offmaxx = nm.rOffsetX;
-                else if (offminx > nm.rOffsetX)
-                    offminx = nm.rOffsetX;
-                if (offmaxy < nm.rOffsetY)
-                    offmaxy = nm.rOffsetY;
-                else if (offminy > nm.rOffsetY)
-                    offminy = nm.rOffsetY;
-                if (offmaxz < nm.rOffsetZ)
-                    offmaxz = nm.rOffsetZ;
-                else if (offminz > nm.rOffsetZ)
-                    offminz = nm.rOffsetZ;
-                if (offmaxX < nm.rOffsetXX)
-                    offmaxX = nm.rOffsetXX;
-                else if (offminX > nm.rOffsetXX)
-                    offminX = nm.rOffsetXX;
-                if (offmaxY < nm.rOffsetYY)
-                    offmaxY = nm.rOffsetYY;
-                else if (offminY > nm.rOffsetYY)
-                    offminY = nm.rOffsetYY;
-                if (offmaxZ < nm.rOffsetZZ)
-                    offmaxZ = nm.rOffsetZZ;
-                else if (offminZ > nm.rOffsetZZ)
-                    offminZ = nm.rOffsetZZ;
+                if (offmaxx < nm.Average1)
+                    offmaxx = nm.Average1;
+                else if (offminx > nm.Average1)
+                    offminx = nm.Average1;
+                if (offmaxy < nm.Average2)
+                    offmaxy = nm.Average2;
+                else if (offminy > nm.Average2)
+                    offminy = nm.Average2;
+                if (offmaxz < nm.Average3)
+                    offmaxz = nm.Average3;
+                else if (offminz > nm.Average3)
+                    offminz = nm.Average3;
+                if (offmaxX < nm.Average4)
+                    offmaxX = nm.Average4;
+                else if (offminX > nm.Average4)
+                    offminX = nm.Average4;
+                if (offmaxY < nm.Average5)
+                    offmaxY = nm.Average5;
+                else if (offminY > nm.Average5)
+                    offminY = nm.Average5;
+                if (offmaxZ < nm.Average6)
+                    offmaxZ = nm.Average6;
+                else if (offminZ > nm.Average6)
+                    offminZ = nm.Average6;
             }
         }
         double diff = offmaxx - offminx;
@@ -373,7 +373,7 @@ static class StructureImporter
                             // of lines is added, so every curve carries its own element's id.
                             attsMid.SetUserString(EncodedStringTable.GetString(48090), cycleid.ToString());
                             attsBot.SetUserString(EncodedStringTable.GetString(48090), cycleid.ToString());
-                            var plane = se.getLCS();
+                            var plane = se.OrientationPlane();
                             Vector3d X = Vector3d.XAxis;
                             // Minimum holds an angle in degrees about local Z. The vector is
                             // rotated, scaled by the value times FVF, and mapped from world XY

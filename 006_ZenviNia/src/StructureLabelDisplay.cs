@@ -127,20 +127,20 @@ class StructureLabelDisplay
         NodePoints.Clear();
         // The model collections are indexed from 1 up to and including Last, and empty slots hold
         // null.
-        for (int i = 1; i <= model.Analysis.cse.Last; i++)
+        for (int i = 1; i <= model.Analysis.GsaNodes.Last; i++)
         {
-            GSA.GSANode node = model.Analysis.cse[i];
+            GSA.GSANode node = model.Analysis.GsaNodes[i];
             if (node != null)
             {
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(node.Guid);
                 // Nodes with no matching document object, or whose object is hidden, get no label.
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
-                Point3d point = node.raj;
+                Point3d point = node.Position;
                 // Node positions are in analysis coordinates and are moved into CAD space before
                 // drawing.
                 point.Transform(SolviFen.mXformToCAD);
-                LabelPoint label = new LabelPoint(node.cyx.ToString(), point);
+                LabelPoint label = new LabelPoint(node.ID.ToString(), point);
                 NodePoints.Add(label);
             }
         }
@@ -150,17 +150,17 @@ class StructureLabelDisplay
     internal bool CollectElementPoints(StructureAnalysisModel model)
     {
         ElementPoints.Clear();
-        for (int i = 1; i <= model.Analysis.csa.Last; i++)
+        for (int i = 1; i <= model.Analysis.Elements.Last; i++)
         {
-            GSA.GSAElement element = model.Analysis.csa[i];
+            GSA.GSAElement element = model.Analysis.Elements[i];
             if (element != null)
             {
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(element.Guid);
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
                 // Unlike CollectNamePoints, this position is not passed through mXformToCAD.
-                Point3d point = element.edv();
-                LabelPoint label = new LabelPoint(element.cyx.ToString(), point);
+                Point3d point = element.CentrePoint();
+                LabelPoint label = new LabelPoint(element.ID.ToString(), point);
                 ElementPoints.Add(label);
             }
         }
@@ -170,33 +170,33 @@ class StructureLabelDisplay
     internal bool CollectNamePoints(StructureAnalysisModel model)
     {
         NodeNames.Clear();
-        for (int i = 1; i <= model.Analysis.cse.Last; i++)
+        for (int i = 1; i <= model.Analysis.GsaNodes.Last; i++)
         {
-            GSA.GSANode node = model.Analysis.cse[i];
+            GSA.GSANode node = model.Analysis.GsaNodes[i];
             // Only named nodes are listed; an empty name gives no label.
-            if (node != null && node.cyz != "")
+            if (node != null && node.Name != "")
             {
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(node.Guid);
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
-                Point3d point = node.raj;
+                Point3d point = node.Position;
                 point.Transform(SolviFen.mXformToCAD);
-                LabelPoint label = new LabelPoint(node.cyz, point);
+                LabelPoint label = new LabelPoint(node.Name, point);
                 NodeNames.Add(label);
             }
         }
         ElementNames.Clear();
-        for (int i = 1; i <= model.Analysis.csa.Last; i++)
+        for (int i = 1; i <= model.Analysis.Elements.Last; i++)
         {
-            GSA.GSAElement element = model.Analysis.csa[i];
-            if (element != null && element.cyz != "")
+            GSA.GSAElement element = model.Analysis.Elements[i];
+            if (element != null && element.Name != "")
             {
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(element.Guid);
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
-                Point3d point = element.edv();
+                Point3d point = element.CentrePoint();
                 point.Transform(SolviFen.mXformToCAD);
-                LabelPoint label = new LabelPoint(element.cyz, point);
+                LabelPoint label = new LabelPoint(element.Name, point);
                 ElementNames.Add(label);
             }
         }
@@ -226,7 +226,7 @@ class StructureLabelDisplay
                     if (rhinoObject != null && !rhinoObject.IsHidden)
                     {
                         int level = node.ContourLevel;
-                        Point3d point = node.raj;
+                        Point3d point = node.Position;
                         point.Transform(SolviFen.mXformToCAD);
                         ContourPoints.Add(new ContourPoint(level, point));
                         if (level > ContourMax)

@@ -9,6 +9,7 @@ using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.StructLists;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 internal class StructureModelData
 {

@@ -75,7 +75,7 @@ internal static class TextParsing
     }
 
     /// <summary>
-    /// Needs exactly three comma-separated parts, each parsed with the valleBex.ni format. Any
+    /// Needs exactly three comma-separated parts, each parsed with the ggBasic.ni format. Any
     /// other count, or any part that fails to parse, gives Vector3d.Unset rather than a partial
     /// vector.
     /// </summary>
@@ -85,13 +85,13 @@ internal static class TextParsing
         if (parts.GetUpperBound(0) != 2)
             return Vector3d.Unset;
         Vector3d vector = new Vector3d();
-        if (double.TryParse(parts[0], System.Globalization.NumberStyles.Any, valleBex.ni, out double value))
+        if (double.TryParse(parts[0], System.Globalization.NumberStyles.Any, ggBasic.ni, out double value))
         {
             vector.X = value;
-            if (double.TryParse(parts[1], System.Globalization.NumberStyles.Any, valleBex.ni, out value))
+            if (double.TryParse(parts[1], System.Globalization.NumberStyles.Any, ggBasic.ni, out value))
             {
                 vector.Y = value;
-                if (double.TryParse(parts[2], System.Globalization.NumberStyles.Any, valleBex.ni, out value))
+                if (double.TryParse(parts[2], System.Globalization.NumberStyles.Any, ggBasic.ni, out value))
                 {
                     vector.Z = value;
                     return vector;
@@ -494,7 +494,7 @@ internal static class TextParsing
     }
     /// <summary>
     /// Expects "((x,y,z),(x,y,z))". Parsing starts at index 2 to skip "((". Numbers use the
-    /// valleBex.niDOT format, and bad input throws from double.Parse or indexing.
+    /// ggBasic.niDOT format, and bad input throws from double.Parse or indexing.
     /// </summary>
     internal static Tuple<double, double, double>[] ParseVector3Tuples(string text)
     {
@@ -508,7 +508,7 @@ internal static class TextParsing
         {
             while (text[index] != ',')
                 token += text[index++].ToString();
-            double x = double.Parse(token, valleBex.niDOT);
+            double x = double.Parse(token, ggBasic.niDOT);
             token = "";
             index++;
             for (; index < length; index++)
@@ -516,7 +516,7 @@ internal static class TextParsing
                 char character = text[index];
                 if (character == ',')
                 {
-                    double y = double.Parse(token, valleBex.niDOT);
+                    double y = double.Parse(token, ggBasic.niDOT);
                     token = "";
                     index++;
                     for (; index < length; index++)
@@ -524,7 +524,7 @@ internal static class TextParsing
                         char next = text[index];
                         if (next == ')')
                         {
-                            double z = double.Parse(token, valleBex.niDOT);
+                            double z = double.Parse(token, ggBasic.niDOT);
                             token = "";
                             // The buffer grows a hundredfold when full. The result is then copied
                             // into an array of exactly count items.
@@ -573,7 +573,7 @@ internal static class TextParsing
         {
             while (text[index] != ',')
                 token += text[index++].ToString();
-            double x = double.Parse(token, valleBex.niDOT);
+            double x = double.Parse(token, ggBasic.niDOT);
             token = "";
             index++;
             for (; index < length; index++)
@@ -581,7 +581,7 @@ internal static class TextParsing
                 char character = text[index];
                 if (character == ')')
                 {
-                    double y = double.Parse(token, valleBex.niDOT);
+                    double y = double.Parse(token, ggBasic.niDOT);
                     token = "";
                     if (count == capacity)
                     {
@@ -637,7 +637,7 @@ internal static class TextParsing
                     character = text[index];
                     if (character == ',')
                     {
-                        x = double.Parse(token, valleBex.niDOT); token = ""; break;
+                        x = double.Parse(token, ggBasic.niDOT); token = ""; break;
                     }
                     token += character.ToString();
                 }
@@ -647,7 +647,7 @@ internal static class TextParsing
                     character = text[index];
                     if (character == ',')
                     {
-                        y = double.Parse(token, valleBex.niDOT); token = ""; break;
+                        y = double.Parse(token, ggBasic.niDOT); token = ""; break;
                     }
                     token += character.ToString();
                 }
@@ -657,7 +657,7 @@ internal static class TextParsing
                     character = text[index];
                     if (character == ')')
                     {
-                        z = double.Parse(token, valleBex.niDOT); token = "";
+                        z = double.Parse(token, ggBasic.niDOT); token = "";
                         result.Add(new Tuple<double, double, double>(x, y, z));
                         break;
                     }

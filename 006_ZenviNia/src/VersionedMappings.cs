@@ -8,7 +8,7 @@ internal static partial class VersionedMappings
     {
         // Versions below GSA10 get the legacy table; GSA10 and every later version get the current
         // table.
-        return (v < ZenviNia.Structure.GSAVersion.GSA10 ? LegacyMappings : CurrentMappings);
+        return (v < ZenviNia.Structure.GSAVersion.v10 ? LegacyMappings : CurrentMappings);
     }
     static VersionedMappings()
     {

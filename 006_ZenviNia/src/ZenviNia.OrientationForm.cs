@@ -107,9 +107,9 @@ internal static class SelectionTool
         ZenviNia.Structure.GSA.GSAElement ge = model.Analysis.Elements[index]; if (ge == null) return null;
         // Curves are moved to CAD space so that direction and endpoint tests agree with
         // FindAlignedElement.
-        Curve crv = ge.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
+        Curve crv = ge.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
         Vector3d dir = crv.PointAtEnd - crv.PointAtStart;
-        Point3d pt = crv.PointAtEnd; int nid = ge.objectId, end = ge.mNodeIndex[1];
+        Point3d pt = crv.PointAtEnd; int nid = ge.objectId, end = ge.NodeIndices[1];
         bool reversed = false;
         ZenviNia.Structure.Elements.StructElem se = null;
         connIndices.Add(index);
@@ -117,37 +117,37 @@ internal static class SelectionTool
         // search point.
         while ((se = model.FindAlignedElement(dir, pt, nid, end, true, ref reversed)) != null)
         {
-            connIndices.Add(se.objectId); crv = se.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
+            connIndices.Add(se.objectId); crv = se.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
             if (reversed)
             {
                 reversals.Add(se.objectId); dir = crv.PointAtEnd - crv.PointAtStart;
-                pt = crv.PointAtStart; end = se.mNodeIndex[0];
+                pt = crv.PointAtStart; end = se.NodeIndices[0];
             }
             else
             {
                 dir = crv.PointAtEnd - crv.PointAtStart;
-                pt = crv.PointAtEnd; end = se.mNodeIndex[1];
+                pt = crv.PointAtEnd; end = se.NodeIndices[1];
             }
             nid = se.objectId;
         }
         // The start element is re-read before walking backward, and found members are inserted at
         // the front to keep the chain ordered.
-        crv = ge.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD); dir = crv.PointAtEnd - crv.PointAtStart;
-        pt = crv.PointAtStart; nid = ge.objectId; end = ge.mNodeIndex[0]; se = null;
+        crv = ge.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD); dir = crv.PointAtEnd - crv.PointAtStart;
+        pt = crv.PointAtStart; nid = ge.objectId; end = ge.NodeIndices[0]; se = null;
         while ((se = model.FindAlignedElement(dir, pt, nid, end, true, ref reversed)) != null)
         {
-            connIndices.Insert(0, se.objectId); crv = se.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
+            connIndices.Insert(0, se.objectId); crv = se.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
             if (reversed)
             {
                 pt = crv.PointAtStart; dir = crv.PointAtEnd - pt;
-                end = se.mNodeIndex[0];
+                end = se.NodeIndices[0];
             }
             else
             {
                 // When walking backward, a member that is not reversed relative to the search
                 // still runs against the chain, so it is recorded as reversed.
                 reversals.Add(se.objectId); pt = crv.PointAtEnd; dir = pt - crv.PointAtStart;
-                end = se.mNodeIndex[1];
+                end = se.NodeIndices[1];
             }
             nid = se.objectId;
         }
@@ -175,51 +175,51 @@ internal static class SelectionTool
         // Swaps the parsed element for the model's own instance so the model's connectivity is
         // used.
         element = m.Analysis.Elements[element.objectId];
-        Curve crv = element.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD); Point3d pt = crv.PointAtEnd;
-        Vector3d dir = pt - crv.PointAtStart; int nid = element.objectId, end = element.mNodeIndex[1];
+        Curve crv = element.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD); Point3d pt = crv.PointAtEnd;
+        Vector3d dir = pt - crv.PointAtStart; int nid = element.objectId, end = element.NodeIndices[1];
         bool reversed = false; int num = 1;
         string sl = (nid).ToString() + ","; string slReversed = ""; ZenviNia.Structure.Elements.StructElem nextBm = null;
         while ((nextBm = m.FindAlignedElement(dir, pt, nid, end, false, ref reversed)) != null)
         {
             Rhino.DocObjects.RhinoObject ro = RhinoDoc.ActiveDoc.Objects.Find(nextBm.Guid); if (ro != null) ro.Select(true);
-            crv = nextBm.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
+            crv = nextBm.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
             sl += (nextBm.objectId).ToString() + ",";
 
             if (reversed)
             {
                 slReversed += (nextBm.objectId).ToString() + ",";
                 pt = crv.PointAtStart; dir = crv.PointAtEnd - pt;
-                end = nextBm.mNodeIndex[0];
+                end = nextBm.NodeIndices[0];
             }
             else
             {
                 pt = crv.PointAtEnd; dir = pt - crv.PointAtStart;
-                end = nextBm.mNodeIndex[1];
+                end = nextBm.NodeIndices[1];
 
             }
             nid = nextBm.objectId; num++;
         }
-        crv = element.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
+        crv = element.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
         // pt is set to PointAtEnd while the node is the start node, so the backward search starts
         // from the end point.
-        pt = crv.PointAtEnd; dir = pt - crv.PointAtStart; nid = element.objectId; end = element.mNodeIndex[0]; nextBm = null;
+        pt = crv.PointAtEnd; dir = pt - crv.PointAtStart; nid = element.objectId; end = element.NodeIndices[0]; nextBm = null;
         while ((nextBm = m.FindAlignedElement(dir, pt, nid, end, false, ref reversed)) != null)
         {
             Rhino.DocObjects.RhinoObject ro = RhinoDoc.ActiveDoc.Objects.Find(nextBm.Guid); if (ro != null) ro.Select(true);
-            crv = nextBm.mRhinoCurve; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
+            crv = nextBm.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
             sl = (nextBm.objectId).ToString() + "," + sl;
             if (reversed)
             {
                 dir = crv.PointAtEnd - crv.PointAtStart;
                 pt = crv.PointAtStart;
-                end = nextBm.mNodeIndex[0];
+                end = nextBm.NodeIndices[0];
             }
             else
             {
                 slReversed += (nextBm.objectId).ToString() + ",";
                 dir = crv.PointAtEnd - crv.PointAtStart;
                 pt = crv.PointAtEnd;
-                end = nextBm.mNodeIndex[1];
+                end = nextBm.NodeIndices[1];
             }
             nid = nextBm.objectId; num++;
         }

@@ -436,7 +436,7 @@ namespace ZenviNia
         public override bool IsReferencedGeometry => false;
         public override Guid ReferenceID { get { return Guid.Empty; } set { } }
         public override bool CastFrom(object source) { return false; }
-        public override bool CastTo<T>(out T target)
+        public override bool CastTo<T>(ref T target)
         {
           // A GH_Mesh target, or any base of it, gets a new GH_Mesh around the current mesh. This
           // check runs before the RhinoCommon mesh check, so a generic target receives the

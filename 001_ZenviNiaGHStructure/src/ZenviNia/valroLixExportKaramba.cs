@@ -61,7 +61,7 @@ namespace ZenviNia
             pManager.AddBooleanParameter("ComBake", "C", "ComBake", GH_ParamAccess.item, false);
             pManager.AddTextParameter("FilePath", "P", "Path to save file", GH_ParamAccess.item, "");
             string[] strVersions = Enum.GetNames(typeof(GSAVersion));
-            pManager.AddIntegerParameter("Version", "V", "GSA Version " + GH.valroLixBasic.summarizeEnum(strVersions), GH_ParamAccess.item, (int)GSAVersion.GSA_10_0);
+            pManager.AddIntegerParameter("Version", "V", "GSA Version " + GH.valroLixBasic.summarizeEnum(strVersions), GH_ParamAccess.item, (int)GSAVersion.v10);
             // Index 4 is the Version input added just above, so reordering inputs breaks this
             // cast.
             GH.valroLixBasic.setIntParameterWithEnum(pManager[4] as Param_Integer, strVersions);

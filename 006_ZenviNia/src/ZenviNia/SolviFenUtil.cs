@@ -93,7 +93,7 @@ namespace ZenviNia
             {
                 // The folder is keyed on the major version so that side-by-side Rhino installs
                 // keep separate copies.
-                string destDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Grasshopper", "ZipLibraries" + Rhino.RhinoApp.Version.Major.ToString());
+                string destDir = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), "Grasshopper", "ZipLibraries" + Rhino.RhinoApp.Version.Major.ToString());
                 string assemblyPath = System.Reflection.Assembly.GetExecutingAssembly().Location;
                 string dllNoExtension = Path.GetFileNameWithoutExtension(assemblyPath); //solvifengsa
                 string dllDir = Path.GetDirectoryName(assemblyPath);

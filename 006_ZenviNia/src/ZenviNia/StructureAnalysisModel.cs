@@ -320,7 +320,7 @@ namespace ZenviNia
                         a.NewFile();
                     else
                         a.Delete("ALL");
-                    b.ComAuto.SetLocale(Gsa_10_0.Locale.LOC_EN_GB);
+                    b.ComAuto.SetLocale(Gsa_10_0.Locale.LC_EN_GB);
                     c.ForceUnits = (string)a.GwaCommand("GET,UNIT_LENGTH");
                     c.LengthUnits = (string)a.GwaCommand("GET,UNIT_DATA,LENGTH");
                     c.ProjectUnits = (string)a.GwaCommand("GET,UNIT_DATA,DISP");
@@ -403,7 +403,7 @@ namespace ZenviNia
             internal string BuildFileHeader(GSAVersion a)
             {
                 DateTime curTime = DateTime.Now;
-                return "SET_AT\t" + a.ToString() + "\tVERSION\t" + AppConstants.aho + "\tPROGRAM\t" + AppConstants.qyn + "\tDATE\t" + IfcDateTime.FormatSTEP(curTime) + EncodedStringTable.GetString(1093) + EncodedStringTable.GetString(1119);
+                return "SET_AT\t" + a.ToString() + "\tVERSION\t" + ggAssembly.Version + "\tPROGRAM\t" + ErrorMessages.ProductName + "\tDATE\t" + IfcDateTime.FormatSTEP(curTime) + EncodedStringTable.GetString(1093) + EncodedStringTable.GetString(1119);
             }
             internal string BakeFooter()
             {
@@ -646,9 +646,9 @@ namespace ZenviNia
                 GSAList tmp = GSAList.CreateListFromFields(a);
                 if (tmp != null)
                 {
-                    // A list with an empty eaf is still returned, so the record counts as
+                    // A list with an empty Definition is still returned, so the record counts as
                     // recognised, but it is not stored.
-                    if (tmp.eaf != "")
+                    if (tmp.Definition != "")
                         Analysis.AddList(tmp);
                     return tmp;
                 }
@@ -661,7 +661,7 @@ namespace ZenviNia
                 ZenviNia.Structure.Elements.StructMember curMem = ZenviNia.Structure.Elements.StructMember.ehl(a);
                 if (curMem != null)
                 {
-                    Analysis.ctx.Add(curMem);
+                    Analysis.Members.Add(curMem);
                     return curMem;
                 }
                 StructPolyLine curPolyline = StructPolyLine.FromFieldsWithScale(a, ScaleFactors2.NodeScale);
@@ -682,11 +682,11 @@ namespace ZenviNia
                     Analysis.Entries.Add(curRegion);
                     return curRegion;
                 }
-                GSASectionProperty cpg = GSASectionProperty.ParseSection(a);
-                if (cpg != null)
+                GSASectionProperty Restraint = GSASectionProperty.ParseSection(a);
+                if (Restraint != null)
                 {
-                    Analysis.SectionProperties.Add(cpg);
-                    return cpg;
+                    Analysis.SectionProperties.Add(Restraint);
+                    return Restraint;
                 }
                 StructPropSpring sps = StructPropSpring.FromFields(a);
                 if (sps != null)
@@ -711,7 +711,7 @@ namespace ZenviNia
                 {
                     // Loads and rigid links are given the next free id from their store instead of
                     // an id from the record.
-                    curS.objectId = Analysis.Loads.cip(1);
+                    curS.objectId = Analysis.Loads.NextIndex(1);
                     Analysis.Loads.Add(curS);
                     return curS;
                 }
@@ -735,7 +735,7 @@ namespace ZenviNia
                 RigidLink tmpSSL = RigidLink.ParseRigidLink(a);
                 if (tmpSSL != null)
                 {
-                    tmpSSL.objectId = Analysis.Constraints.cip(1);
+                    tmpSSL.objectId = Analysis.Constraints.NextIndex(1);
                     Analysis.Constraints.Add(tmpSSL);
                     return tmpSSL;
                 }
@@ -761,7 +761,7 @@ namespace ZenviNia
                         double mod = double.Parse(curVS[3], ggBasic.ni);
                         if (0 == string.Compare(curVS[1], "DIST", true))
                         {
-                            a.Analysis.Units.aim = Units.aix(curVS[2], mod);
+                            a.Analysis.Units.aim = Units.convertToUnits(curVS[2], mod);
                             c.NodeScale = 1.0 / mod;
                         }
                         else if (0 == string.Compare(curVS[1], "FORCE", true))
@@ -926,7 +926,7 @@ namespace ZenviNia
                 // and it is deleted afterwards.
                 if (0 == String.Compare(Path.GetExtension(b), EncodedStringTable.GetString(29775), true))
                 {
-                    curCA.SetLocale(Gsa_10_0.Locale.LOC_EN_GB);
+                    curCA.SetLocale(Gsa_10_0.Locale.LC_EN_GB);
                     tmpFile = Path.ChangeExtension(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), EncodedStringTable.GetString(30824));
                     if (File.Exists(tmpFile))
                         File.Delete(tmpFile);
@@ -934,7 +934,7 @@ namespace ZenviNia
                     curCA.Close();
                     // The locale is set back to EN_US after the export, so that later work in the
                     // program runs in its usual locale.
-                    curCA.SetLocale(Gsa_10_0.Locale.LOC_EN_US);
+                    curCA.SetLocale(Gsa_10_0.Locale.LC_EN_US);
                     if (!File.Exists(tmpFile))
                         throw (new System.Exception("Error extracting results"));
                     curCA.Open(b);
@@ -976,7 +976,7 @@ namespace ZenviNia
                         c.NewFile();
                     else
                         c.Delete(@"All");
-                    c.SetLocale(Gsa_10_0.Locale.LOC_EN_GB);
+                    c.SetLocale(Gsa_10_0.Locale.LC_EN_GB);
                     foreach (string curSetAt in d)
                     {
                         object curIJ = c.GwaCommand(curSetAt);
@@ -1014,7 +1014,7 @@ namespace ZenviNia
                         GSANode curN = GSANode.Parse(this, (string)curIJ);
                         if (curN != null)
                         {
-                            Rhino.Geometry.Point3d curP = curN.raj;
+                            Rhino.Geometry.Point3d curP = curN.Position;
                             curP.Transform(SolviFen.SolviFen.mXformToCAD);
                             l.Add(curP);
                         }
@@ -1043,7 +1043,7 @@ namespace ZenviNia
             {
                 Rhino.Runtime.HostUtils.DisplayOleAlerts(false);
                 a.Delete("RES");
-                a.SetLocale(Gsa_10_0.Locale.LOC_EN_GB);
+                a.SetLocale(Gsa_10_0.Locale.LC_EN_GB);
                 a.Analyse(b);
                 int hnn = Analysis.GsaNodes.Last + 1;
                 c.Clear();
@@ -1065,7 +1065,7 @@ namespace ZenviNia
                         GSANode curN = GSANode.Parse(this, curKey);
                         if (curN != null)
                         {
-                            Point3d curP = projectScale * curN.raj;
+                            Point3d curP = projectScale * curN.Position;
                             c.Add(curP);
                         }
                         else
@@ -1463,7 +1463,7 @@ namespace ZenviNia
                             curCA.GwaCommand("SET," + curCo.MassUnits);
                         if (!string.IsNullOrEmpty(curCo.TemperatureUnits))
                             curCA.GwaCommand("SET," + curCo.TemperatureUnits);
-                        curCA.SetLocale(Gsa_10_0.Locale.LOC_EN_US);
+                        curCA.SetLocale(Gsa_10_0.Locale.LC_EN_US);
                         ggBasic.ni = curNI;
                         curCA.UpdateViews();
                     }
@@ -1615,10 +1615,10 @@ namespace ZenviNia
                         a.SummaryText.Append(EncodedStringTable.GetString(21817) + n.ToString());
 
                     n = 0;
-                    hnn = Analysis.csv.Last + 1;
+                    hnn = Analysis.TimberMaterials.Last + 1;
                     for (int i = 1; i < hnn; i++)
                     {
-                        StructMaterialTimber cms = Analysis.csv[i];
+                        StructMaterialTimber cms = Analysis.TimberMaterials[i];
                         if (cms != null)
                         {
                             if ((int)a.Version < 3)
@@ -1927,10 +1927,10 @@ namespace ZenviNia
                         }
                     }
                     // Spring matix prop
-                    hnn = Analysis.css.Last + 1;
+                    hnn = Analysis.SpringMatrices.Last + 1;
                     for (int i = 1; i < hnn; i++)
                     {
-                        StructSpringMatrix cps = Analysis.css[i];
+                        StructSpringMatrix cps = Analysis.SpringMatrices[i];
                         if (cps != null)
                         {
                             string cur = cps.ToString(a.Version);
@@ -2147,7 +2147,7 @@ namespace ZenviNia
                         // which is keyed by the six values.
                         if ((int)a.Version > 4)
                         {
-                            StructNodeSupport curNS = cs.cph;
+                            StructNodeSupport curNS = cs.Support;
                             if (curNS != null)
                             {
                                 double tol = 0.000001;
@@ -2157,7 +2157,7 @@ namespace ZenviNia
                                     StructPropSpring csp = null;
                                     if (!b.SpringCache.TryGetValue(sprKey, out csp))
                                     {
-                                        int index = Analysis.Springs.cip(1);
+                                        int index = Analysis.Springs.NextIndex(1);
                                         csp = new StructPropSpring(index, "AUTOGEN " + index.ToString(), System.Drawing.Color.Empty, 0, StructPropSpring.TYPE.GENERAL, curNS.X, 0.0);
                                         csp.mStiffY = curNS.Y;
                                         csp.mStiffZ = curNS.Z;
@@ -2175,7 +2175,7 @@ namespace ZenviNia
                                         if (curCA != null)
                                             curCA.GwaCommand("SET," + cur);
                                     }
-                                    cs.cpi = csp.ID;
+                                    cs.SpringProperty = csp.ID;
                                 }
                             }
                         }
@@ -2381,11 +2381,11 @@ namespace ZenviNia
                         }
                     }
                 }
-                hnn = Analysis.ctx.Last + 1;
+                hnn = Analysis.Members.Last + 1;
                 n = 0;
                 for (int i = 1; i < hnn; i++)
                 {
-                    ZenviNia.Structure.Elements.StructMember cs = Analysis.ctx[i];
+                    ZenviNia.Structure.Elements.StructMember cs = Analysis.Members[i];
                     if (cs != null)
                     {
                         n++;
@@ -2825,25 +2825,25 @@ namespace ZenviNia
             internal StructureAnalysisModel() : this(RhinoDoc.ActiveDoc == null ? 0.001 : RhinoDoc.ActiveDoc.ModelAbsoluteTolerance) { }
             internal int ClearBakedObjects(RhinoDoc a, bool b)
             {
-                Layer curTop = LayerManager.cwm(a, LayerName, false);
+                Layer curTop = LayerManager.findRootLayer(a, LayerName, false);
                 if (Analysis != null)
                     Analysis.Reset(b);
                 if (Results != null)
                     Results.ClearResults();
-                LayerManager.cwk = false;
+                LayerManager.hasLayers = false;
                 return 0;
             }
-            internal Result DrawModel(RhinoDoc a)
+            internal Rhino.Commands.Result DrawModel(RhinoDoc a)
             {
                 System.Globalization.NumberFormatInfo curNI = ggBasic.ni;
                 ggBasic.ni = ggBasic.niDOT;
                 bool curWarn = false;
-                if (SolviFenUtil.Instance.EventWatcher.aon)
+                if (SolviFenUtil.Instance.EventWatcher.IsEnabled())
                 {
                     curWarn = true;
-                    SolviFenUtil.Instance.EventWatcher.aos();
+                    SolviFenUtil.Instance.EventWatcher.Disable();
                 }
-                LayerManager.cwl(a, this, true, false);
+                LayerManager.createLayers(a, this, true, false);
                 if (DocOptions.optDrawNodes && Analysis.GsaNodes.Last + Analysis.Nodes.Last > 0)
                 {
                     DrawNodes(a);
@@ -2877,9 +2877,9 @@ namespace ZenviNia
                 if (Analysis.GridLines.Last > 0)
                     DrawGridLines(a);
                 if (curWarn)
-                    SolviFenUtil.Instance.EventWatcher.aor(true);
+                    SolviFenUtil.Instance.EventWatcher.Enable(true);
                 ggBasic.ni = curNI;
-                return Result.Success;
+                return Rhino.Commands.Result.Success;
             }
 
             internal bool DrawNodes(RhinoDoc a)
@@ -2897,7 +2897,7 @@ namespace ZenviNia
                         StructNode curN = Analysis.GsaNodes[i];
                         if (curN != null)
                         {
-                            curN.__nac604c3ff41ee254e6d5d064(a);
+                            curN.wipeOutRhinoGeom(a);
                             curCount++;
                             if (curCount > curMax)
                             {
@@ -2914,7 +2914,7 @@ namespace ZenviNia
                     {
                         StructNode curN = Analysis.GsaNodes[i];
                         if (curN != null)
-                            curN.__nac604c3ff41ee254e6d5d064(a);
+                            curN.wipeOutRhinoGeom(a);
                     }
                     return true;
                 }
@@ -2933,18 +2933,18 @@ namespace ZenviNia
                     {
                         if (curEl.isDummy && !DocOptions.optDrawDummyNodes)
                         {
-                            for (int k = 0, curG_gf_Length = curEl.egf.GetUpperBound(0); curG_gf_Length >= k; k++)
+                            for (int k = 0, curG_gf_Length = curEl.NodeIndices.GetUpperBound(0); curG_gf_Length >= k; k++)
                             {
-                                int curJ = curEl.egf[k];
+                                int curJ = curEl.NodeIndices[k];
                                 if (curJ <= hnn && curJ >= 0)
                                     curNFEM[curJ] = true;
                             }
                         }
                         else
                         {
-                            for (int k = 0, curG_gf_Length = curEl.egf.GetUpperBound(0); curG_gf_Length >= k; k++)
+                            for (int k = 0, curG_gf_Length = curEl.NodeIndices.GetUpperBound(0); curG_gf_Length >= k; k++)
                             {
-                                int curJ = curEl.egf[k];
+                                int curJ = curEl.NodeIndices[k];
                                 if (curJ <= hnn && curJ >= 0)
                                     curNIBEM[curJ] = true;
                             }
@@ -2961,7 +2961,7 @@ namespace ZenviNia
                         if (curI >= 0 && curI <= hnn)
                             curNIBEM[curI] = true;
                         StructList curG = new StructList(0, "", StructListType.NODE, curL.NodeList);
-                        List<int> tmpG_gf = curG.ebn(Analysis.ListStore);
+                        List<int> tmpG_gf = curG.getIDs(Analysis.ListStore);
                         int curTmp = tmpG_gf.Count;
                         for (int j = 0; j < curTmp; j++)
                         {
@@ -2977,10 +2977,10 @@ namespace ZenviNia
                     MarkerRecord curL = Analysis.PendingMarkers[i];
                     if (curL != null)
                     {
-                        int curI = curL.cob;
+                        int curI = curL.slave;
                         if (curI >= 0 && curI <= hnn)
                             curNIBEM[curI] = true;
-                        curI = curL.coa;
+                        curI = curL.master;
                         if (curI >= 0 && curI <= hnn)
                             curNIBEM[curI] = true;
                     }
@@ -2991,7 +2991,7 @@ namespace ZenviNia
                 {
                     GSANode curN = Analysis.GsaNodes[i];
                     if (curN != null && (curNIBEM[i] || (curDummyNodes && curNFEM[i]) || (!curNFEM[i] && curUnused)))
-                        curN.__nac604c3ff41ee254e6d5d064(a);
+                        curN.wipeOutRhinoGeom(a);
                 }
                 return true;
             }
@@ -3012,7 +3012,7 @@ namespace ZenviNia
                             {
                                 ZenviNia.Structure.Elements.StructElem cs = Analysis.Elements[i];
                                 if (cs != null)
-                                    cs.__n7097acaff887f30a1ada2cdc(a, LayerManager.cwe.LayerIndex);
+                                    cs.baked(a, LayerManager.layer1D.LayerIndex);
                             }
                             break;
                         }
@@ -3024,7 +3024,7 @@ namespace ZenviNia
                                 ZenviNia.Structure.Elements.StructElem cs = Analysis.Elements[i];
                                 if (cs != null)
                                 {
-                                    cs.__n7097acaff887f30a1ada2cdc(a, LayerManager.cwe.LayerIndex);
+                                    cs.baked(a, LayerManager.layer1D.LayerIndex);
                                     curTE++;
                                     if (curTE > curLimit)
                                         return false;
@@ -3041,11 +3041,11 @@ namespace ZenviNia
                             ZenviNia.Structure.Elements.StructElem cs = Analysis.Elements[i];
                             if (cs != null)
                             {
-                                StructPropSec curProp = Analysis.SectionProperties[cs.egd];
+                                StructPropSec curProp = Analysis.SectionProperties[cs.Property];
                                 int tmpLayerIndex = 0;
                                 if (curProp != null)
                                     tmpLayerIndex = curProp.get3DLayer(a);
-                                cs.__n7097acaff887f30a1ada2cdc(a, tmpLayerIndex);
+                                cs.baked(a, tmpLayerIndex);
                             }
                         }
                         break;
@@ -3058,11 +3058,11 @@ namespace ZenviNia
                             ZenviNia.Structure.Elements.StructElem cs = Analysis.Elements[i];
                             if (cs != null)
                             {
-                                StructPropSec curProp = Analysis.SectionProperties[cs.egd];
+                                StructPropSec curProp = Analysis.SectionProperties[cs.Property];
                                 int tmpLayerIndex = 0;
                                 if (curProp != null)
                                     tmpLayerIndex = curProp.get3DLayer(a);
-                                cs.__n7097acaff887f30a1ada2cdc(a, tmpLayerIndex);
+                                cs.baked(a, tmpLayerIndex);
                                 curTE++;
                                 if (curTE > curLimit)
                                     return false;
@@ -3083,7 +3083,7 @@ namespace ZenviNia
                 {
                     StructLine cs = Analysis.Lines[i];
                     if (cs != null)
-                        cs.cpc();
+                        cs.drawLine();
                 }
                 a.Views.Redraw();
                 return true;
@@ -3095,7 +3095,7 @@ namespace ZenviNia
                 {
                     StructPolyLine cs = Analysis.PolyLines[i];
                     if (cs != null)
-                        cs.AddToDocument(LayerManager.cwg.LayerIndex);
+                        cs.AddToDocument(LayerManager.layerPolylines.LayerIndex);
                 }
                 a.Views.Redraw();
                 return true;
@@ -3133,7 +3133,7 @@ namespace ZenviNia
                     GsaArea curSAdd = Analysis.Items[i];
                     if (curSAdd != null)
                     {
-                        curSAdd.cne(a);
+                        curSAdd.drawArea(a);
                         if(DocOptions.optDraw3D && DocOptions.optExtrudeArea)
                             curSAdd.IsExcludedFromRhino(a);
                     }
@@ -3152,18 +3152,18 @@ namespace ZenviNia
                         GSAElement cs = Analysis.Elements[i];
                         if (cs != null)
                         {
-                            if (cs.edm())
+                            if (cs.Is2D())
                             {
                                 if (DocOptions.optExtrude2d)
-                                    cs.__n63af4b98098c7671d356ce63(a);
+                                    cs.bake(a);
                             }
                             else
-                                i = cs.__n63af4b98098c7671d356ce63(a);
+                                i = cs.bake(a);
                         }
                     }
                 }
                 if (DocOptions.optContourLayers)
-                    SolviFen.SolviFen.contourSubLayers(LayerManager.cwd, true, 0.0, 1.0);
+                    SolviFen.SolviFen.contourSubLayers(LayerManager.layerRoot, true, 0.0, 1.0);
                 a.Views.Redraw();
                 return true;
             }
@@ -3175,10 +3175,10 @@ namespace ZenviNia
                     StructList cs = Analysis.ListStore[i];
                     if (cs != null)
                     {
-                        string curName = cs.eat();
+                        string curName = cs.GetLayerName();
                         curName = StripGuidSuffix(curName);
                         if (!string.IsNullOrEmpty(curName))
-                            SolviFen.SolviFen.findLayer(a, curName, LayerManager.cwd, true);
+                            SolviFen.SolviFen.findLayer(a, curName, LayerManager.layerRoot, true);
                     }
                 }
                 return true;
@@ -3202,12 +3202,12 @@ namespace ZenviNia
                     StructList curList = Analysis.ListStore[i];
                     if (curList != null)
                     {
-                        string curLayerName = curList.eat();
+                        string curLayerName = curList.GetLayerName();
                         curLayerName = StripGuidSuffix(curLayerName);
                         if (string.IsNullOrEmpty(curLayerName))
                             continue;
                         string[] curFullName = StructList.ebl(curList.eav(Analysis.ListStore));
-                        Layer curTop = SolviFen.SolviFen.findLayer(a, curLayerName, LayerManager.cwd, true);
+                        Layer curTop = SolviFen.SolviFen.findLayer(a, curLayerName, LayerManager.layerRoot, true);
                         for (int k = 0; k <= curFullName.GetUpperBound(0); k++)
                         {
                             string curNodeName = curFullName[k];
@@ -3250,11 +3250,11 @@ namespace ZenviNia
                 for (int j = 1; j < hh; j++)
                 {
                     ZenviNia.Structure.Elements.StructElem curG = Analysis.Elements[j];
-                    if (curG != null && curG.edl() && curG.objectId != c)
+                    if (curG != null && curG.IsLinear() && curG.objectId != c)
                     {
-                        if (curG.egf[0] == d)
+                        if (curG.NodeIndices[0] == d)
                         {
-                            Curve curNC = curG.ran;
+                            Curve curNC = curG.CentreLine;
                             curNC.Transform(SolviFen.SolviFen.mXformToCAD);
                             if (curNC.PointAtEnd.DistanceTo(b) < DocOptions.dNodeTol)
                             {
@@ -3280,9 +3280,9 @@ namespace ZenviNia
                                 }
                             }
                         }
-                        if (curG.egf[1] == d)
+                        if (curG.NodeIndices[1] == d)
                         {
-                            Curve curNC = curG.ran;
+                            Curve curNC = curG.CentreLine;
                             curNC.Transform(SolviFen.SolviFen.mXformToCAD);
                             // The second-node case also measures distance from the end point. f
                             // set to true means the chosen element is flipped before it is
@@ -3325,7 +3325,7 @@ namespace ZenviNia
                     curStr = curRO.Attributes.GetUserString(UserStringKey);
                     if (curStr != null)
                     {
-                        string curKey = curStr.Split(ggBasic.cic)[0];
+                        string curKey = curStr.Split('@')[0];
                         GSAElement curEl = GSAElement.Parse(curKey, this);
                         if (curEl != null)
                         {
@@ -3370,7 +3370,7 @@ namespace ZenviNia
                     hnn = hy;
                 }
                 StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
-                string fp_gf = a.eax(d);
+                string fp_gf = a.eav(d);
                 StructListType curT = a.Type;
 
                 string curStr = "";
@@ -3381,7 +3381,7 @@ namespace ZenviNia
                 };
                 if (!c)
                     settings.HiddenObjects = false;
-                if (a.ean(Analysis.ListStore))
+                if (a.isNumeric(Analysis.ListStore))
                 {
                     string[] curJ = StructList.ebl(fp_gf);
                     int curFull_gf_Length = curJ.GetUpperBound(0);
@@ -3432,11 +3432,11 @@ namespace ZenviNia
                                             if (curEl2 != null)
                                                 curEl = curEl2;
                                         }
-                                        if (curEl.egf != null)
+                                        if (curEl.NodeIndices != null)
                                         {
-                                            for (int k = 0; k <= curEl.egf.GetUpperBound(0); k++)
+                                            for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
-                                                int curW = curEl.egf[k];
+                                                int curW = curEl.NodeIndices[k];
                                                 if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
@@ -3480,9 +3480,9 @@ namespace ZenviNia
                                     curListNI = curElList.ecs(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
-                                        for (int k = 0; k <= curEl.egf.GetUpperBound(0); k++)
+                                        for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
-                                            int curW = curEl.egf[k];
+                                            int curW = curEl.NodeIndices[k];
                                             curNList.ecq(curW);
                                         }
                                         if (b)
@@ -3529,15 +3529,15 @@ namespace ZenviNia
                 }
                 else
                 {
-                    a.ebb();
-                    if (a.eap(Analysis.ListStore))
+                    a.expand();
+                    if (a.isGeometric(Analysis.ListStore))
                     {
                         if (curT == StructListType.NODE)
                         {
                             for (int k = 1; k <= hh; k++)
                             {
                                 StructNode curN = Analysis.GsaNodes[k];
-                                if (curN != null && a.eba(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.raj }, curTol) == (StructList.SelectionFlag)1)
+                                if (curN != null && a.containsGeometry(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.Position }, curTol) == (StructList.SelectionFlag)1)
                                     curNList.ecq(k);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
@@ -3557,15 +3557,15 @@ namespace ZenviNia
                                             else
                                             {
                                                 Point3d curPt = curPO.PointGeometry.Location;
-                                                if (curPt.DistanceTo(Analysis.GsaNodes[curN.objectId].raj) < DocOptions.dNodeTol)
+                                                if (curPt.DistanceTo(Analysis.GsaNodes[curN.objectId].Position) < DocOptions.dNodeTol)
                                                     curListNI = curNList.ecs(curN.objectId, null);
                                             }
                                         }
                                         if (curListNI == (StructList.SelectionFlag)0)
                                         {
-                                            Point3d curPt = curN.raj;
+                                            Point3d curPt = curN.Position;
                                             curPO?.PointGeometry.Location.Transform(SolviFen.SolviFen.mXformFromCAD);
-                                            curListNI = a.eba(new string[] { @"+" + curN.objectId.ToString() + @"+" }, new List<Point3d> { curPt }, DocOptions.dNodeTol);
+                                            curListNI = a.containsGeometry(new string[] { @"+" + curN.objectId.ToString() + @"+" }, new List<Point3d> { curPt }, DocOptions.dNodeTol);
                                         }
                                         if (curListNI == (StructList.SelectionFlag)1)
                                         {
@@ -3595,9 +3595,9 @@ namespace ZenviNia
                                             if (curEl2 != null)
                                                 curEl = curEl2;
 
-                                            for (int k = 0; k <= curEl.egf.GetUpperBound(0); k++)
+                                            for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
-                                                int curW = curEl.egf[k];
+                                                int curW = curEl.NodeIndices[k];
                                                 if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
@@ -3626,7 +3626,7 @@ namespace ZenviNia
                             for (int k = 1; k <= hnn; k++)
                             {
                                 GSAElement curEl = Analysis.Elements[k];
-                                if (curEl != null && a.eba(curEl.GetDatabaseLines(), curEl.eed(), curTol) == (StructList.SelectionFlag)1)
+                                if (curEl != null && a.containsGeometry(curEl.GetDatabaseLines(), curEl.GetNodeCoordinates(), curTol) == (StructList.SelectionFlag)1)
                                     curElList.ecq(curEl.objectId);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
@@ -3645,9 +3645,9 @@ namespace ZenviNia
                                         curListNI = curElList.ecs(curEl.objectId, null);
                                         if (curListNI == (StructList.SelectionFlag)1)
                                         {
-                                            for (int k = 0; k <= curEl.egf.GetUpperBound(0); k++)
+                                            for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
-                                                int curW = curEl.egf[k];
+                                                int curW = curEl.NodeIndices[k];
                                                 curNList.ecq(curW);
                                             }
                                             if (b)
@@ -3691,7 +3691,7 @@ namespace ZenviNia
                     {
                         for (int k = 1; k <= hh; k++)
                         {
-                            if (Analysis.GsaNodes[k] != null && a.eaz(new string[] { @"+" + k.ToString() + @"+" }) == (StructList.SelectionFlag)1)
+                            if (Analysis.GsaNodes[k] != null && a.contains(new string[] { @"+" + k.ToString() + @"+" }) == (StructList.SelectionFlag)1)
                                 curNList.ecq(k);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
@@ -3734,9 +3734,9 @@ namespace ZenviNia
                                             if (curEl2 != null)
                                                 curEl = curEl2;
                                         }
-                                        for (int k = 0; k <= curEl.egf.GetUpperBound(0); k++)
+                                        for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
-                                            int curW = curEl.egf[k];
+                                            int curW = curEl.NodeIndices[k];
                                             if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
                                             {
                                                 curListNI = (StructList.SelectionFlag)1;
@@ -3775,12 +3775,12 @@ namespace ZenviNia
                                     GSAElement curEl2 = Analysis.Elements[curEl.objectId];
                                     if (curEl2 != null)
                                         curEl = curEl2;
-                                    curListNI = a.eaz(curEl.GetDatabaseLines());
+                                    curListNI = a.contains(curEl.GetDatabaseLines());
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
-                                        for (int k = 0; k <= curEl.egf.GetUpperBound(0); k++)
+                                        for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
-                                            int curW = curEl.egf[k];
+                                            int curW = curEl.NodeIndices[k];
                                             curNList.ecq(curW);
                                         }
                                         if (b)
@@ -3826,7 +3826,7 @@ namespace ZenviNia
             }
             internal DialogResult ChooseList(StructListType a, bool b, bool c, string d)
             {
-                string[] fv_ = Analysis.ListStore.ecv(a);
+                string[] fv_ = Analysis.ListStore.GetNames(a);
                 string curNomList = d;
                 if (curNomList == "")
                 {
@@ -3849,7 +3849,7 @@ namespace ZenviNia
                     curSL = new StructList(0, "Selection by Force Block", a, curNomList, (StructureAnalysisModel)null);
                 else
                     curSL = Analysis.ListStore.getByName(curNomList);
-                curSL.ebb();
+                curSL.expand();
                 if (ApplyListSelection(curSL, b, c, Analysis.ListStore))
                     return DialogResult.OK;
                 return DialogResult.Abort;
@@ -3941,7 +3941,7 @@ namespace ZenviNia
                 List<string> problems = new List<string>();
                 if (!ParseRecordList(vs_, ZenviNia.Structure.StructObj.STATUS.ACTIVE, true, ref problems))
                     return false;
-                if (DrawModel(a) == Result.Success)
+                if (DrawModel(a) == Rhino.Commands.Result.Success)
                     ggBasic.ni = tmpNumFormat;
                 else
                 {
@@ -4059,12 +4059,12 @@ namespace ZenviNia
                     GSAElement curEl = Analysis.Elements[j];
                     if (curEl != null)
                     {
-                        if (curEl.edl())
+                        if (curEl.IsLinear())
                         {
                             b.Add((IStructBeam)(GSALineElem)(object)curEl);
                             curStrings.Add(curEl.ToString());
                         }
-                        else if (curEl.edm())
+                        else if (curEl.Is2D())
                         {
                             c.Add((IStructFiniteElement)(GSA2dElem)(object)curEl);
                             curStrings2D.Add(curEl.ToString());
@@ -4116,8 +4116,8 @@ namespace ZenviNia
                 if (DocOptions.optMultipleModel)
                 {
                     ClearBakedObjects(a, false);
-                    if (DocOptions.optDeleteExisting && LayerManager.cwc != null)
-                        ModelTools.DeleteLayerObjects(this, LayerManager.cwc);
+                    if (DocOptions.optDeleteExisting && LayerManager.layerRoot != null)
+                        ModelTools.DeleteLayerObjects(this, LayerManager.layerRoot);
                     return true;
                 }
                 if (DocOptions.optDeleteExisting)
@@ -4137,12 +4137,12 @@ namespace ZenviNia
             }
             internal bool FinishImport(RhinoDoc a)
             {
-                bool curResult = SolviFenUtil.Instance.EventWatcher.aon;
-                SolviFenUtil.Instance.EventWatcher.aos();
+                bool curResult = SolviFenUtil.Instance.EventWatcher.IsEnabled();
+                SolviFenUtil.Instance.EventWatcher.Disable();
                 a.Objects.UnselectAll();
                 DrawModel(a);
                 if (curResult)
-                    SolviFenUtil.Instance.EventWatcher.aor(true);
+                    SolviFenUtil.Instance.EventWatcher.Enable(true);
                 Analysis.RefreshLists();
                 if (!DocOptions.optDeleteExisting)
                     ggBasic.printMessage(EncodedStringTable.GetString(61150));
@@ -4400,10 +4400,10 @@ namespace ZenviNia
                     GSANode endNode = Analysis.FindOrCreateNodeWithTolerance(curPt, ref nodeIndex, tol, out created);
                     // When b is set, a second element is not added between two nodes that are
                     // already joined.
-                    if (b && startNode.cqe(endNode.objectId) != null)
+                    if (b && startNode.connectedLine(endNode.objectId) != null)
                         continue;
                     GSALineElem curEl = GSALineElem.CreateFromId(elementIndex++);
-                    curEl.egf = new int[] { startNode.objectId, endNode.objectId };
+                    curEl.NodeIndices = new int[] { startNode.objectId, endNode.objectId };
                     curEl.mAxisCurve = curC;
                     Analysis.AddElement(curEl);
                 }

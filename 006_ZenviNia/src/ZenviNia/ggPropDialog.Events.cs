@@ -92,7 +92,7 @@ namespace ZenviNia
             // false.
             bSet = true;
             cbCardPoint.DataSource = StructPropSec.findBindingList();
-            dataGridView1.DataSource = SolviFenUtil.dll.gsaDocument.SectionProperties;
+            dataGridView1.DataSource = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties;
             Level.DataSource = StructPropSec.findBindingList();
             cbRegion.DataSource = StructureModel.mCatalogue.structRegions;
             int i = go.DefaultSelectRegion.regIndex;
@@ -171,13 +171,13 @@ namespace ZenviNia
         {
             try
             {
-                mNewID = SolviFenUtil.dll.gsaDocument.SectionProperties.FirstFreeIndex(1);
+                mNewID = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.NextIndex(1);
                 GSASectionProperty sps = new GSASectionProperty(mNewID, "NEWSET" + mNewID.ToString());
                 string def = buildDefString(sps);
                 sps.Def = def;
                 sps.IP = mCardPoint;
                 sps.Cap = go.DefaultCreateCaption;
-                SolviFenUtil.dll.gsaDocument.SectionProperties.Add(sps);
+                SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Add(sps);
                 dataGridView1.Refresh();
             }
             catch (Exception)
@@ -238,7 +238,7 @@ namespace ZenviNia
                         if (sps != null)
                         {
                             ids.Add(sps.Number);
-                            SolviFenUtil.dll.gsaDocument.SectionProperties.Add(sps);
+                            SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Add(sps);
                         }
                     }
                     if (ids.Count > 0)
@@ -264,10 +264,10 @@ namespace ZenviNia
             try
             {
                 string text = "";
-                int count = SolviFenUtil.dll.gsaDocument.SectionProperties.Count;
+                int count = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Count;
                 for (int i = 1; i <= count; i++)
                 {
-                    GSASectionProperty sps = SolviFenUtil.dll.gsaDocument.SectionProperties[i];
+                    GSASectionProperty sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[i];
                     if (sps != null && !sps.IsBlank)
                         text = text + sps.ToString() + Environment.NewLine;
                 }
@@ -344,7 +344,7 @@ namespace ZenviNia
                 string columnName = dataGridView1.Columns[e.ColumnIndex].Name;
                 if (string.Compare(columnName, update.Name) == 0)
                 {
-                    GSASectionProperty sps = SolviFenUtil.dll.gsaDocument.SectionProperties[e.RowIndex + 1];
+                    GSASectionProperty sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[e.RowIndex + 1];
                     if (sps == null)
                         return;
                     sps.updateText();
@@ -360,10 +360,10 @@ namespace ZenviNia
                     // On the last row the property is removed. On any other row a new property is
                     // added at that number.
                     int index = e.RowIndex + 1;
-                    if (index == SolviFenUtil.dll.gsaDocument.SectionProperties.Count)
-                        SolviFenUtil.dll.gsaDocument.SectionProperties.RemoveAt(e.RowIndex);
+                    if (index == SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Count)
+                        SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.RemoveAt(e.RowIndex);
                     else
-                        SolviFenUtil.dll.gsaDocument.SectionProperties.Add(new GSASectionProperty(index));
+                        SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Add(new GSASectionProperty(index));
                     SolviFenUtil.dll.updateAPI(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(new int[] { index }));
                 }
                 if (string.Compare(columnName, select.Name) == 0)
@@ -402,7 +402,7 @@ namespace ZenviNia
                 string columnName = dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].Name;
                 if (columnName == Captions.Name || columnName == Flag.Name || columnName == Blank.Name)
                     return;
-                StructPropSec sps = SolviFenUtil.dll.gsaDocument.SectionProperties[dataGridView1.CurrentCell.RowIndex + 1];
+                StructPropSec sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[dataGridView1.CurrentCell.RowIndex + 1];
                 if (sps != null)
                     sps.updateText();
                 List<int> ids = new List<int>();
@@ -423,7 +423,7 @@ namespace ZenviNia
             if (columnName == Captions.Name || columnName == Flag.Name || columnName == Blank.Name)
             {
                 dataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
-                StructPropSec sps = SolviFenUtil.dll.gsaDocument.SectionProperties[dataGridView1.CurrentCell.RowIndex + 1];
+                StructPropSec sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[dataGridView1.CurrentCell.RowIndex + 1];
                 if (sps != null)
                     sps.updateText();
             }
@@ -458,7 +458,7 @@ namespace ZenviNia
                 if (string.Compare(dataGridView1.Columns[info.ColumnIndex].Name, PropFEA.Name, true) == 0)
                 {
                     DataObject doo = new DataObject();
-                    doo.SetData(SolviFenUtil.dll.gsaDocument.SectionProperties[info.RowIndex + 1]);
+                    doo.SetData(SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[info.RowIndex + 1]);
                     DoDragDrop(doo, DragDropEffects.Copy);
                 }
             }
@@ -505,7 +505,7 @@ namespace ZenviNia
                 // The value is converted back with mScaleFromCAD so the defaults and the document
                 // hold model units, not the units shown in the box.
                 StructureModel.Defaults.ScaleText = dbl * SolviFen.SolviFen.mScaleFromCAD;
-                SolviFenUtil.dll.gsaDocument.setScaleText(dbl * SolviFen.SolviFen.mScaleFromCAD);
+                SolviFenUtil.Instance.AnalysisModel.Analysis.setScaleText(dbl * SolviFen.SolviFen.mScaleFromCAD);
             }
         }
         #endregion
@@ -544,13 +544,13 @@ namespace ZenviNia
             try
             {
                 int count = 0;
-                int last = SolviFenUtil.dll.gsaDocument.Elements.Last;
+                int last = SolviFenUtil.Instance.AnalysisModel.Analysis.Elements.Last;
                 for (int i = 1; i <= last; i++)
                 {
-                    GSAElement elem = SolviFenUtil.dll.gsaDocument.Elements[i];
-                    if (elem != null && elem.Property == ipIndex && elem.IsDisplayed() && RhinoDoc.ActiveDoc.Objects.Find(elem.RhinoGuid) != null)
+                    GSAElement elem = SolviFenUtil.Instance.AnalysisModel.Analysis.Elements[i];
+                    if (elem != null && elem.Property == ipIndex && elem.IsVisible() && RhinoDoc.ActiveDoc.Objects.Find(elem.Guid) != null)
                     {
-                        RhinoDoc.ActiveDoc.Objects.Select(elem.RhinoGuid);
+                        RhinoDoc.ActiveDoc.Objects.Select(elem.Guid);
                         count++;
                     }
                 }

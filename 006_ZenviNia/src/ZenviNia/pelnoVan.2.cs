@@ -28,15 +28,15 @@ namespace ZenviNia
             {
                 // The node is looked up in the analysis model by ID, so its stored position and
                 // attributes are used rather than the passed object's.
-                StructNode sn = AnalysisModel.Analysis.nodes[node.ID];
-                Rhino.Geometry.Point3d pt = sn.rp;
+                StructNode sn = AnalysisModel.Analysis.GsaNodes[node.ID];
+                Rhino.Geometry.Point3d pt = sn.Position;
                 // The node position is mapped into document space, the caller's transform is
                 // applied there, and the result is mapped back. The transform is expressed in
                 // document units, so the order of the three steps matters.
                 pt.Transform(SolviFen.SolviFen.mXformToCAD);
                 pt.Transform(xform);
                 pt.Transform(SolviFen.SolviFen.mXformFromCAD);
-                StructNodeAttributes atts = new StructNodeAttributes(sn.objectColor, sn.structType, sn.releases, sn.objectName, sn.localAxesId, loNode);
+                StructNodeAttributes atts = new StructNodeAttributes(sn.objectColor, sn.Restraint, sn.Support, sn.objectName, sn.axis, loNode);
                 // A node at the new position is allocated using the coincidence tolerance tol. Any
                 // failure yields null.
                 return allocateNode(pt, atts, loNode, tol, false);
@@ -55,34 +55,34 @@ namespace ZenviNia
             }
             try
             {
-                GSALineElem ge = (GSALineElem)AnalysisModel.Analysis.elements[id];
+                GSALineElem ge = (GSALineElem)AnalysisModel.Analysis.Elements[id];
                 if (ge == null)
                     return null;
                 // The copy is a new element. The original at id is left in place.
                 GSALineElem ge2 = new GSALineElem((IStructBeam)ge);
                 // The new element gets the next free ID at or above loId.
-                ge2.objectId = AnalysisModel.Analysis.elements.max(loId);
+                ge2.objectId = AnalysisModel.Analysis.Elements.NextIndex(loId);
                 if (group > 0)
                     ge2.groupId = group;
                 // A missing end node aborts the move and returns null.
-                if (!(AnalysisModel.Analysis.nodes[ge2.topology[0]] is StructNode sn))
+                if (!(AnalysisModel.Analysis.GsaNodes[ge2.NodeIndices[0]] is StructNode sn))
                     return null;
-                Rhino.Geometry.Point3d pt = sn.rp;
+                Rhino.Geometry.Point3d pt = sn.Position;
                 pt.Transform(SolviFen.SolviFen.mXformToCAD);
                 pt.Transform(xform);
                 pt.Transform(SolviFen.SolviFen.mXformFromCAD);
                 Rhino.Geometry.Point3d pt1 = pt;
-                ge2.topology[0] = TransformNode(sn, loNode, xform, tol).ID;
+                ge2.NodeIndices[0] = TransformNode(sn, loNode, xform, tol).ID;
 
-                if (!(AnalysisModel.Analysis.nodes[ge2.topology[1]] is StructNode sn1))
+                if (!(AnalysisModel.Analysis.GsaNodes[ge2.NodeIndices[1]] is StructNode sn1))
                     return null;
-                ge2.topology[1] = TransformNode(sn1, loNode, xform, tol).ID;
+                ge2.NodeIndices[1] = TransformNode(sn1, loNode, xform, tol).ID;
                 // The element is stored before its orientation is updated.
-                AnalysisModel.Analysis.setElement(ge2);
-                if (ge2.orientationNode > 0)
+                AnalysisModel.Analysis.AddElement(ge2);
+                if (ge2.OrientationNode > 0)
                 {
-                    sn = AnalysisModel.Analysis.nodes[ge2.orientationNode];
-                    ge2.orientationNode = TransformNode(sn, loNode, xform, tol).ID;
+                    sn = AnalysisModel.Analysis.GsaNodes[ge2.OrientationNode];
+                    ge2.OrientationNode = TransformNode(sn, loNode, xform, tol).ID;
                 }
                 else
                 {
@@ -97,7 +97,7 @@ namespace ZenviNia
                     // It is not stored as a point, so the new element keeps the same local axes
                     // relative to its new position.
                     Rhino.Geometry.Vector3d v = pt - pt1;
-                    ge2.setOrientationPoint(v, 0);
+                    ge2.SetOrientation(v, 0);
                 }
                 return ge2;
             }
@@ -110,47 +110,47 @@ namespace ZenviNia
         {
             // The event state is saved before suspension and restored at the end, so baking does
             // not trigger document event handlers.
-            bool enabled = SolviFenUtil.Instance.EventWatcher.getEvents();
-            SolviFenUtil.Instance.EventWatcher.suspendEvents();
-            GSAElement ge = AnalysisModel.Analysis.elements[elem.ID];
+            bool enabled = SolviFenUtil.Instance.EventWatcher.IsEnabled();
+            SolviFenUtil.Instance.EventWatcher.Disable();
+            GSAElement ge = AnalysisModel.Analysis.Elements[elem.ID];
             if (ge == null)
             {
                 ge = new GSAElement(elem);
-                AnalysisModel.Analysis.setElement(ge);
+                AnalysisModel.Analysis.AddElement(ge);
             }
             // The layer manager is initialised once, before anything is drawn to a layer.
-            if (!StructureModel.LayerManager.isSet)
-                StructureModel.LayerManager.set(rhinoDoc, AnalysisModel, true, false);
-            GSANode n = AnalysisModel.Analysis.nodes[ge.topology[0]];
+            if (!StructureModel.LayerManager.hasLayers)
+                StructureModel.LayerManager.createLayers(rhinoDoc, AnalysisModel, true, false);
+            GSANode n = AnalysisModel.Analysis.GsaNodes[ge.NodeIndices[0]];
             // Clashed nodes are not drawn.
             if (n != null && !n.isClashed)
                 bakeNode(rhinoDoc, n);
-            n = AnalysisModel.Analysis.nodes[ge.topology[1]];
+            n = AnalysisModel.Analysis.GsaNodes[ge.NodeIndices[1]];
             if (n != null && !n.isClashed)
                 bakeNode(rhinoDoc, n);
-            ge.baked(rhinoDoc, StructureModel.LayerManager.layer.LayerIndex);
+            ge.baked(rhinoDoc, StructureModel.LayerManager.layer1D.LayerIndex);
             if (StructureModel.DocOptions.optDraw3D)
             {
-                if (AnalysisModel.Analysis.sections[ge.offsetElementProperty] == null)
+                if (AnalysisModel.Analysis.SectionProperties[ge.Property] == null)
                 {
-                    GSASectionProperty gsp = new GSASectionProperty((StructPropSec)AnalysisModel.Analysis.sections[ge.offsetElementProperty]);
-                    AnalysisModel.Analysis.sections.Add(gsp);
+                    GSASectionProperty gsp = new GSASectionProperty((StructPropSec)AnalysisModel.Analysis.SectionProperties[ge.Property]);
+                    AnalysisModel.Analysis.SectionProperties.Add(gsp);
                 }
                 ge.bake(rhinoDoc);
             }
-            SolviFenUtil.Instance.EventWatcher.eventsEnabled = enabled;
+            SolviFenUtil.Instance.EventWatcher.setEvents(enabled);
             return ge.Guid;
         }
         public static void releaseElement(int id)
         {
-            GSAElement ge = AnalysisModel.Analysis.elements[id];
+            GSAElement ge = AnalysisModel.Analysis.Elements[id];
             List<int> nodes = new List<int>();
             if (ge != null)
             {
                 // Node IDs are copied before the element is released, so its nodes can be released
                 // afterwards.
-                nodes.AddRange(ge.topology);
-            AnalysisModel.Analysis.releaseElement(ge, false);
+                nodes.AddRange(ge.NodeIndices);
+            AnalysisModel.Analysis.DeleteElement(ge, false);
             }
             foreach (int i in nodes)
                 releaseNode(i);
@@ -167,9 +167,9 @@ namespace ZenviNia
             }
             try
             {
-                double cunv = SolviFen.SolviFen.cunv();
+                double cunv = SolviFen.SolviFen.GetModelScale();
                 int n1CID = nodeIDOne, n2CID = nodeIDTwo, cnCID = 0;
-                int loId = AnalysisModel.Analysis.nodes.max(atts.mLoNodeID);
+                int loId = AnalysisModel.Analysis.GsaNodes.NextIndex(atts.mLoNodeID);
                 StructLine.LINETYPE lineType = StructLine.LINETYPE.LINE;
                 bool created = false;
                 // A node ID of zero or less means "create from the point". An unset point with no
@@ -177,18 +177,18 @@ namespace ZenviNia
                 if (nodeIDOne <= 0 && nPt1 != Rhino.Geometry.Point3d.Unset)
                 {
                     Rhino.Geometry.Point3d pt = new Rhino.Geometry.Point3d(nPt1.X * cunv, nPt1.Y * cunv, nPt1.Z * cunv);
-                    GSANode n1 = AnalysisModel.Analysis.provisoNode(pt, ref loId, out created);
+                    GSANode n1 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref loId, out created);
                     n1CID = n1.objectId;
-                    // Each use of a provisional node increments its counter. This marks it as
+                    // Each use of a ReferenceCount node increments its counter. This marks it as
                     // referenced by the new line.
-                    n1.provisional++;
+                    n1.ReferenceCount++;
                 }
                 if (nodeIDTwo <= 0 && nPt2 != Rhino.Geometry.Point3d.Unset)
                 {
                     Rhino.Geometry.Point3d pt = new Rhino.Geometry.Point3d(nPt2.X * cunv, nPt2.Y * cunv, nPt2.Z * cunv);
-                    GSANode n2 = AnalysisModel.Analysis.provisoNode(pt, ref loId, out created);
+                    GSANode n2 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref loId, out created);
                     n2CID = n2.objectId;
-                    n2.provisional++;
+                    n2.ReferenceCount++;
                 }
                 if (cl != null)
                 {
@@ -196,20 +196,20 @@ namespace ZenviNia
                     // not changed.
                     Rhino.Geometry.Curve mCrv = cl.DuplicateCurve();
                     mCrv.Transform(SolviFen.SolviFen.mXformFromCAD);
-                    GSANode n1 = AnalysisModel.Analysis.provisoNode(mCrv.PointAtStart, ref loId, out created);
+                    GSANode n1 = AnalysisModel.Analysis.FindOrCreateNodeReport(mCrv.PointAtStart, ref loId, out created);
                     n1CID = n1.objectId;
-                    n1.provisional++;
-                    GSANode n2 = AnalysisModel.Analysis.provisoNode(mCrv.PointAtEnd, ref loId, out created);
+                    n1.ReferenceCount++;
+                    GSANode n2 = AnalysisModel.Analysis.FindOrCreateNodeReport(mCrv.PointAtEnd, ref loId, out created);
                     n2CID = n2.objectId;
-                    n2.provisional++;
+                    n2.ReferenceCount++;
                     // A non-linear curve becomes a three-point arc through its domain midpoint. A
                     // straight curve keeps the LINE type with a third node ID of 0.
                     if (!mCrv.IsLinear())
                     {
                         lineType = StructLine.LINETYPE.ARC_THIRD_PT;
-                        GSANode cn = AnalysisModel.Analysis.provisoNode(mCrv.PointAt(mCrv.Domain.Mid), ref loId, out created);
+                        GSANode cn = AnalysisModel.Analysis.FindOrCreateNodeReport(mCrv.PointAt(mCrv.Domain.Mid), ref loId, out created);
                         cnCID = cn.objectId;
-                        cn.provisional++;
+                        cn.ReferenceCount++;
                     }
                 }
                 // Both ends resolved to the same node and there is no arc point, so the line would
@@ -222,12 +222,12 @@ namespace ZenviNia
                     return null;
                 // An existing line between the same two nodes is returned instead of creating a
                 // duplicate.
-                LineMember sl = AnalysisModel.Analysis.nodes[n1CID].connectedLine(n2CID);
+                LineMember sl = AnalysisModel.Analysis.GsaNodes[n1CID].connectedLine(n2CID);
                 if (sl != null)
                     return sl;
                 // The line ID search starts from at least 1.
-                sl = new LineMember(AnalysisModel.Analysis.lines.max(Math.Max(1, atts.mLoID)), atts.mName, lineType, new int[] { n1CID, n2CID, cnCID }, 0, atts);
-                AnalysisModel.Analysis.addLine(sl);
+                sl = new LineMember(AnalysisModel.Analysis.Lines.NextIndex(Math.Max(1, atts.mLoID)), atts.mName, lineType, new int[] { n1CID, n2CID, cnCID }, 0, atts);
+                AnalysisModel.Analysis.AddLine(sl);
                 return sl;
             }
             catch (Exception e)
@@ -238,80 +238,80 @@ namespace ZenviNia
         }
         public static IStructLine duplicateLine(IStructLine line)
         {
-            LineMember sl = AnalysisModel.Analysis.lines[line.ID];
+            LineMember sl = AnalysisModel.Analysis.Lines[line.ID];
             if(sl != null)
                 return new LineMember(sl);
             return new LineMember(line);
         }
         public static System.Guid bakeLine(RhinoDoc rhinoDoc, IStructLine elem)
         {
-            bool enabled = SolviFenUtil.Instance.EventWatcher.getEvents();
-            LineMember sl = AnalysisModel.Analysis.lines[elem.ID];
+            bool enabled = SolviFenUtil.Instance.EventWatcher.IsEnabled();
+            LineMember sl = AnalysisModel.Analysis.Lines[elem.ID];
             if (sl == null)
             {
                 sl = new LineMember(elem);
-                AnalysisModel.Analysis.addLine(sl);
+                AnalysisModel.Analysis.AddLine(sl);
             }
-            if (!StructureModel.LayerManager.isSet)
-                StructureModel.LayerManager.set(rhinoDoc, AnalysisModel, true, false);
-            sl.baked();
-            GSANode n = AnalysisModel.Analysis.nodes[sl.nodes[0]];
+            if (!StructureModel.LayerManager.hasLayers)
+                StructureModel.LayerManager.createLayers(rhinoDoc, AnalysisModel, true, false);
+            sl.drawLine();
+            GSANode n = AnalysisModel.Analysis.GsaNodes[sl.NodeIndices[0]];
             if (n != null)
                 bakeNode(rhinoDoc, n);
-            n = AnalysisModel.Analysis.nodes[sl.nodes[1]];
+            n = AnalysisModel.Analysis.GsaNodes[sl.NodeIndices[1]];
             if (n != null)
                 bakeNode(rhinoDoc, n);
-            SolviFenUtil.Instance.EventWatcher.eventsEnabled = enabled;
+            SolviFenUtil.Instance.EventWatcher.setEvents(enabled);
             return sl.Guid;
 
         }
         public static void releaseCurve(int id)
         {
-            AnalysisModel.Analysis.releaseLine(id);
+            AnalysisModel.Analysis.RemoveLine(id);
         }
         public static System.Guid bakeArea(RhinoDoc doc, IStructArea area)
         {
-            GsaArea ga = AnalysisModel.Analysis.areas[area.ID];
+            GsaArea ga = AnalysisModel.Analysis.Items[area.ID];
             if (ga == null)
             {
                 ga = new GsaArea(area);
-                bool ok = AnalysisModel.Analysis.areas.Add(ga);
+                bool ok = AnalysisModel.Analysis.Items.Add(ga);
             }
             // If no area exists, an empty Guid is returned.
             if (ga == null)
                 return System.Guid.Empty;
-            if (!StructureModel.LayerManager.isSet)
-            StructureModel.LayerManager.set(doc, AnalysisModel, true, false);
-            bool enabled = SolviFenUtil.Instance.EventWatcher.getEvents();
-            ga.set(doc);
+            if (!StructureModel.LayerManager.hasLayers)
+            StructureModel.LayerManager.createLayers(doc, AnalysisModel, true, false);
+            bool enabled = SolviFenUtil.Instance.EventWatcher.IsEnabled();
+            ga.drawArea(doc);
             SolviFenUtil.Instance.EventWatcher.setEvents(enabled);
             return ga.Guid;
         }
         public static void releaseArea(int id)
         {
-            AnalysisModel.Analysis.areas.release(id, true);
+            AnalysisModel.Analysis.Items.RemoveById(id, true);
         }
         public static System.Guid bakeFE(RhinoDoc rhinoDoc, IStructFiniteElement elem)
         {
-            bool enabled = SolviFenUtil.Instance.EventWatcher.getEvents();
-            GSAElement ge = AnalysisModel.Analysis.elements[elem.ID];
+            bool enabled = SolviFenUtil.Instance.EventWatcher.IsEnabled();
+            GSAElement ge = AnalysisModel.Analysis.Elements[elem.ID];
             if (ge == null)
             {
             ge = new GSAElement((IStructElement)elem);
-            AnalysisModel.Analysis.setElement(ge);
+            AnalysisModel.Analysis.AddElement(ge);
         }
-            if (!StructureModel.LayerManager.isSet)
-            StructureModel.LayerManager.set(rhinoDoc, AnalysisModel, true, false);
-            ge.baked(rhinoDoc, StructureModel.LayerManager.layer.LayerIndex);
+            if (!StructureModel.LayerManager.hasLayers)
+            StructureModel.LayerManager.createLayers(rhinoDoc, AnalysisModel, true, false);
+            ge.baked(rhinoDoc, StructureModel.LayerManager.layer1D.LayerIndex);
             // Every topology node is drawn, however many the element has.
-            for (int i = 0; i <= ge.topology.GetUpperBound(0); i++)
+            for (int i = 0; i <= ge.NodeIndices.GetUpperBound(0); i++)
             {
-                GSANode n = AnalysisModel.Analysis.nodes[ge.topology[i]];
+                GSANode n = AnalysisModel.Analysis.GsaNodes[ge.NodeIndices[i]];
                 bakeNode(rhinoDoc, n);
 }
             if(StructureModel.DocOptions.optExtrude2d)
             ge.bake(rhinoDoc);
-            SolviFenUtil.Instance.EventWatcher.eventsEnabled = enabled;
+            SolviFenUtil.Instance.EventWatcher.setEvents(enabled);
             return ge.Guid;
 
         }
@@ -354,8 +354,8 @@ namespace ZenviNia
                 Rhino.Geometry.Point3f temp = mesh.Vertices[i];
                 // Vertices within the coincidence tolerance resolve to one shared node. The
                 // tolerance is scaled by the same factor as the coordinates.
-                GSANode n = AnalysisModel.Analysis.provisoNode(new Rhino.Geometry.Point3d(temp.X * fromCAD, temp.Y * fromCAD, temp.Z * fromCAD), ref loId, coincTol, out b);
-                n.provisional++;
+                GSANode n = AnalysisModel.Analysis.FindOrCreateNodeReport(new Rhino.Geometry.Point3d(temp.X * fromCAD, temp.Y * fromCAD, temp.Z * fromCAD), ref loId, coincTol, out b);
+                n.ReferenceCount++;
                 nodes.Add(n);
                 ns[i] = n.ID;
             }

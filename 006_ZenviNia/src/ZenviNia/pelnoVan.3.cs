@@ -63,22 +63,22 @@ namespace ZenviNia
                         // coordinates are held in the analysis model's units. For example, with a
                         // scale of 0.001 a corner at X = 2500 is looked up at X = 2.5.
                         Point3d pt = new Point3d(pt1.X * dScale, pt1.Y * dScale, pt1.Z * dScale);
-                        t1 = AnalysisModel.Analysis.cur(pt, ref lowNodeID, out bNew);
+                        t1 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref lowNodeID, out bNew);
                         n1 = t1.objectId;
-                        // cpp is raised each time an element takes the node. releaseFE later calls
+                        // ReferenceCount is raised each time an element takes the node. releaseFE later calls
                         // releaseNode for every node of an element it removes.
-                        t1.cpp = t1.cpp + 1;
+                        t1.ReferenceCount = t1.ReferenceCount + 1;
                         // The point is replaced with the stored node position, so the edge lengths
                         // and planarity below are measured on the nodes actually used, not on the
                         // raw input.
-                        pt1 = t1.raj;
+                        pt1 = t1.Position;
                     }
                 }
                 else
                 {
-                    GSANode t11 = AnalysisModel.Analysis.cse[n1];
+                    GSANode t11 = AnalysisModel.Analysis.GsaNodes[n1];
                     if (t11 != null)
-                        pt1 = t11.raj;
+                        pt1 = t11.Position;
                     else
                         b = false;
                 }
@@ -88,17 +88,17 @@ namespace ZenviNia
                     if (pt2 != Point3d.Unset)
                     {
                         Point3d pt = new Point3d(pt2.X * dScale, pt2.Y * dScale, pt2.Z * dScale);
-                        t2 = AnalysisModel.Analysis.cur(pt, ref lowNodeID, out bNew);
+                        t2 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref lowNodeID, out bNew);
                         n2 = t2.objectId;
-                        t2.cpp = t2.cpp + 1;
-                        pt2 = t2.raj;
+                        t2.ReferenceCount = t2.ReferenceCount + 1;
+                        pt2 = t2.Position;
                     }
                 }
                 else
                 {
-                    GSANode t11 = AnalysisModel.Analysis.cse[n2];
+                    GSANode t11 = AnalysisModel.Analysis.GsaNodes[n2];
                     if (t11 != null)
-                        pt2 = t11.raj;
+                        pt2 = t11.Position;
                     else
                         b = false;
                 }
@@ -109,17 +109,17 @@ namespace ZenviNia
                     if (pt3 != Point3d.Unset)
                     {
                         Point3d pt = new Point3d(pt3.X * dScale, pt3.Y * dScale, pt3.Z * dScale);
-                        t3 = AnalysisModel.Analysis.cur(pt, ref lowNodeID, out bNew);
+                        t3 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref lowNodeID, out bNew);
                         n3 = t3.objectId;
-                        t3.cpp = t3.cpp + 1;
-                        pt3 = t3.raj;
+                        t3.ReferenceCount = t3.ReferenceCount + 1;
+                        pt3 = t3.Position;
                     }
                 }
                 else
                 {
-                    GSANode t11 = AnalysisModel.Analysis.cse[n3];
+                    GSANode t11 = AnalysisModel.Analysis.GsaNodes[n3];
                     if (t11 != null)
-                        pt3 = t11.raj;
+                        pt3 = t11.Position;
                     else
                         b = false;
                 }
@@ -132,17 +132,17 @@ namespace ZenviNia
                     if (pt4 != Point3d.Unset)
                     {
                         Point3d pt = new Point3d(pt4.X * dScale, pt4.Y * dScale, pt4.Z * dScale);
-                        t4 = AnalysisModel.Analysis.cur(pt, ref lowNodeID, out bNew);
+                        t4 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref lowNodeID, out bNew);
                         n4 = t4.objectId;
-                        t4.cpp = t4.cpp + 1;
-                        pt4 = t4.raj;
+                        t4.ReferenceCount = t4.ReferenceCount + 1;
+                        pt4 = t4.Position;
                     }
                 }
                 else
                 {
-                    GSANode t11 = AnalysisModel.Analysis.cse[n4];
+                    GSANode t11 = AnalysisModel.Analysis.GsaNodes[n4];
                     if (t11 != null)
-                        pt4 = t11.raj;
+                        pt4 = t11.Position;
                     else
                         b = false;
                 }
@@ -158,66 +158,66 @@ namespace ZenviNia
                     // cip is given lowID and returns the ID to use, which is taken as the lowest
                     // free ID from that point on. The element is registered through cvd before its
                     // properties are set.
-                    t = new GSATri3(AnalysisModel.Analysis.csa.cip(lowID), propID, new int[] { n1, n2, n3 });
-                    AnalysisModel.Analysis.cvd(t);
+                    t = new GSATri3(AnalysisModel.Analysis.Elements.NextIndex(lowID), propID, new int[] { n1, n2, n3 });
+                    AnalysisModel.Analysis.AddElement(t);
                     // The element's local axis comes from the orientation node if one is given,
                     // otherwise from a valid direction vector, otherwise from the angle alone. The
                     // same order is used for every element made here.
                     if (orientNode != null)
                     {
-                        t.ege = orientNode.ID;
-                        t.rao = dAngle;
+                        t.OrientationNode = orientNode.ID;
+                        t.RotationAngle = dAngle;
                     }
                     else if (direction.IsValid)
-                        t.edw(direction, dAngle);
+                        t.SetOrientation(direction, dAngle);
                     else
-                        t.rao = dAngle;
+                        t.RotationAngle = dAngle;
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
-                    atts.efo(t);
-                    if (atts.efn)
+                    atts.Apply(t);
+                    if (atts.mMidsideNodes)
                         t.AddMidsideNodes(ref lowNodeID);
                     t.objectName = atts.Name;
                 }
                 else if (shapeCheck == GSA2dElem.ShapeCheckAcceptance.ALL)
                 {
-                    t = new Quad4Elem(AnalysisModel.Analysis.csa.cip(lowID), propID, new int[] { n1, n2, n3, n4 });
-                    AnalysisModel.Analysis.cvd(t);
+                    t = new Quad4Elem(AnalysisModel.Analysis.Elements.NextIndex(lowID), propID, new int[] { n1, n2, n3, n4 });
+                    AnalysisModel.Analysis.AddElement(t);
                     if (orientNode != null)
                     {
-                        t.ege = orientNode.ID;
-                        t.rao = dAngle;
+                        t.OrientationNode = orientNode.ID;
+                        t.RotationAngle = dAngle;
                     }
                     else if (direction.IsValid)
-                        t.edw(direction, dAngle);
+                        t.SetOrientation(direction, dAngle);
                     else
-                        t.rao = dAngle;
+                        t.RotationAngle = dAngle;
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
-                    atts.efo(t);
-                    if (atts.efn)
+                    atts.Apply(t);
+                    if (atts.mMidsideNodes)
                         t.AddMidsideNodes(ref lowNodeID);
                 }
                 else
                 {
-                    int i = AnalysisModel.Analysis.csa.cip(lowID);
+                    int i = AnalysisModel.Analysis.Elements.NextIndex(lowID);
                     if (!b)
                     {
                         t = new Quad4Elem(i, propID, new int[] { n1, n2, n3, n4 });
-                        AnalysisModel.Analysis.cvd(t);
+                        AnalysisModel.Analysis.AddElement(t);
                         if (orientNode != null)
                         {
-                            t.ege = orientNode.ID;
-                            t.rao = dAngle;
+                            t.OrientationNode = orientNode.ID;
+                            t.RotationAngle = dAngle;
                         }
                         else if (direction.IsValid)
-                            t.edw(direction, dAngle);
+                            t.SetOrientation(direction, dAngle);
                         else
-                            t.rao = dAngle;
+                            t.RotationAngle = dAngle;
                         t.groupId = atts.mGroup;
                         t.isDummy = atts.mDummy;
-                        atts.efo(t);
-                        if (atts.efn)
+                        atts.Apply(t);
+                        if (atts.mMidsideNodes)
                             t.AddMidsideNodes(ref lowNodeID);
                         return t;
                     }
@@ -301,7 +301,7 @@ namespace ZenviNia
                     // second triangle takes the next ID after i.
                     if (shape < shapeCheck)
                     {
-                        int j = AnalysisModel.Analysis.csa.cip(i + 1);
+                        int j = AnalysisModel.Analysis.Elements.NextIndex(i + 1);
                         // The split runs along the shorter diagonal. When the 2–4 diagonal is
                         // shorter the triangles are (1,2,4) and (2,3,4); otherwise they are
                         // (1,2,3) and (3,4,1).
@@ -315,43 +315,43 @@ namespace ZenviNia
                             t = new GSATri3(i, propID, new int[] { n1, n2, n3 });
                             triAdditional = new GSATri3(j, propID, new int[] { n3, n4, n1 });
                         }
-                        AnalysisModel.Analysis.cvd(t);
-                        AnalysisModel.Analysis.cvd(triAdditional);
+                        AnalysisModel.Analysis.AddElement(t);
+                        AnalysisModel.Analysis.AddElement(triAdditional);
                         if (orientNode != null)
                         {
-                            triAdditional.ege = orientNode.ID;
-                            triAdditional.rao = dAngle;
+                            triAdditional.OrientationNode = orientNode.ID;
+                            triAdditional.RotationAngle = dAngle;
                         }
                         else if (direction.IsValid)
-                            triAdditional.edw(direction, dAngle);
+                            triAdditional.SetOrientation(direction, dAngle);
                         else
-                            triAdditional.rao = dAngle;
+                            triAdditional.RotationAngle = dAngle;
                         triAdditional.groupId = atts.mGroup;
                         triAdditional.isDummy = atts.mDummy;
-                        atts.efo(triAdditional);
-                        if (atts.efn)
+                        atts.Apply(triAdditional);
+                        if (atts.mMidsideNodes)
                             triAdditional.AddMidsideNodes(ref lowNodeID);
                     }
                     else
                     {
                         t = new Quad4Elem(i, propID, new int[] { n1, n2, n3, n4 });
-                        AnalysisModel.Analysis.cvd(t);
+                        AnalysisModel.Analysis.AddElement(t);
                     }
                     // The orientation and attributes set here apply to t, whether t is the first
                     // triangle or the kept quad. The second triangle was handled above.
                     if (orientNode != null)
                     {
-                        t.ege = orientNode.ID;
-                        t.rao = dAngle;
+                        t.OrientationNode = orientNode.ID;
+                        t.RotationAngle = dAngle;
                     }
                     else if (direction.IsValid)
-                        t.edw(direction, dAngle);
+                        t.SetOrientation(direction, dAngle);
                     else
-                        t.rao = dAngle;
+                        t.RotationAngle = dAngle;
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
-                    atts.efo(t);
-                    if (atts.efn)
+                    atts.Apply(t);
+                    if (atts.mMidsideNodes)
                         t.AddMidsideNodes(ref lowNodeID);
                 }
 
@@ -367,7 +367,7 @@ namespace ZenviNia
         {
             // The stored element is copied in preference to the one passed in. The passed element
             // is copied only when no element with its ID is stored.
-            GSA2dElem elementTemp = (GSA2dElem)AnalysisModel.Analysis.csa[elem.ID];
+            GSA2dElem elementTemp = (GSA2dElem)AnalysisModel.Analysis.Elements[elem.ID];
             if (elementTemp != null)
             {
                 if (elementTemp is GSATri3)
@@ -380,16 +380,16 @@ namespace ZenviNia
         }
         public static void releaseFE(int id)
         {
-            GSA2dElem elementTemp = AnalysisModel.Analysis.csa[id] as GSA2dElem;
+            GSA2dElem elementTemp = AnalysisModel.Analysis.Elements[id] as GSA2dElem;
             if (elementTemp != null)
             {
                 // The node IDs are copied into a list before the element is released, so that each
                 // node can still be released after the element's node list changes.
-                List<int> nodes = elementTemp.egf.ToList();
-                AnalysisModel.Analysis.cvt(elementTemp, false);
+                List<int> nodes = elementTemp.NodeIndices.ToList();
+                AnalysisModel.Analysis.RemoveElement(elementTemp, false);
                 foreach (int nodeId in nodes)
                     releaseNode(nodeId);
-                AnalysisModel.Analysis.cvt(elementTemp, true);
+                AnalysisModel.Analysis.RemoveElement(elementTemp, true);
             }
         }
         public static IStructAxis allocateAxis(int loID, string name, Plane plane, STRUCTAXISTYPE type)
@@ -401,8 +401,8 @@ namespace ZenviNia
                 {
                     // cip is given loID and returns the ID to use. An invalid plane creates no
                     // axis and returns null.
-                    StructAxis a = new StructAxis(AnalysisModel.Analysis.csj.cip(loID), name, type, plane);
-                    AnalysisModel.Analysis.csj.Add(a);
+                    StructAxis a = new StructAxis(AnalysisModel.Analysis.Axes.NextIndex(loID), name, type, plane);
+                    AnalysisModel.Analysis.Axes.Add(a);
                     return a;
                 }
             }
@@ -413,12 +413,12 @@ namespace ZenviNia
         }
         public static void releaseAxis(int id)
         {
-            AnalysisModel.Analysis.csj.cir(id, false);
+            AnalysisModel.Analysis.Axes.RemoveById(id, false);
         }
         public static void releasePaths(List<int> ids)
         {
             foreach (int id in ids)
-                AnalysisModel.Analysis.ctt.cir(id, false);
+                AnalysisModel.Analysis.PathVehicles.RemoveById(id, false);
         }
         public static UserVehicle allocateUserVehicle(string name, double width, List<VehicleAxle> axles)
         {
@@ -426,8 +426,8 @@ namespace ZenviNia
             try
             {
                 // A vehicle always asks cip for an ID starting from 1.
-                UserVehicle uv = new UserVehicle(AnalysisModel.Analysis.ctu.cip(1), name, width, axles);
-                AnalysisModel.Analysis.ctu.Add(uv);
+                UserVehicle uv = new UserVehicle(AnalysisModel.Analysis.UserVehicles.NextIndex(1), name, width, axles);
+                AnalysisModel.Analysis.UserVehicles.Add(uv);
                 return uv;
             }
             catch (Exception e)
@@ -438,22 +438,22 @@ namespace ZenviNia
         public static void releaseUserVehicle(List<int> ids)
         {
             foreach (int id in ids)
-                AnalysisModel.Analysis.ctu.cir(id, false);
+                AnalysisModel.Analysis.UserVehicles.RemoveById(id, false);
         }
         public static void releaseMovingBridgeLoad(List<int> ids)
         {
             foreach (int id in ids)
-                AnalysisModel.Analysis.ctw.cir(id, false);
+                AnalysisModel.Analysis.MovingLoads.RemoveById(id, false);
         }
         public static void releasePathLoad(List<int> ids)
         {
             foreach (int id in ids)
-                AnalysisModel.Analysis.ctv.cir(id, false);
+                AnalysisModel.Analysis.PathLoads.RemoveById(id, false);
         }
         public static void releaseAlignments(List<int> ids)
         {
             foreach (int id in ids)
-                AnalysisModel.Analysis.cts.cir(id, false);
+                AnalysisModel.Analysis.Alignments.RemoveById(id, false);
         }
         public static int allocateStage(StructStage st)
         {
@@ -461,14 +461,14 @@ namespace ZenviNia
             int lowID = st.objectId;
             // The stage keeps its own ID only when that ID is positive and the slot is free.
             // Otherwise it takes a new ID from cip, starting at 1.
-            if (lowID <= 0 || AnalysisModel.Analysis.ctf[st.ID] != null)
-                st.objectId = AnalysisModel.Analysis.ctf.cip(1);
-            AnalysisModel.Analysis.ctf.Add(st);
+            if (lowID <= 0 || AnalysisModel.Analysis.Stages[st.ID] != null)
+                st.objectId = AnalysisModel.Analysis.Stages.NextIndex(1);
+            AnalysisModel.Analysis.Stages.Add(st);
             return st.objectId;
         }
         public static void releaseStage(int id)
         {
-            AnalysisModel.Analysis.ctf.cir(id, false);
+            AnalysisModel.Analysis.Stages.RemoveById(id, false);
         }
         public static StructList allocateList(StructListType type, int loiD, string name, List<string> ids, Color col)
         {
@@ -477,34 +477,34 @@ namespace ZenviNia
             if (ids.Count == 0) return null;
             // Math.Max keeps the requested ID at 1 or above, so a loID of zero or less asks cip
             // for an ID starting from 1.
-            int iNum = AnalysisModel.Analysis.cum.cip(Math.Max(1, loiD));
+            int iNum = AnalysisModel.Analysis.ListStore.NextIndex(Math.Max(1, loiD));
             // An empty name is replaced by a fixed prefix followed by the list number.
             string sName = name == "" ? EncodedStringTable.GetString(11374) + iNum.ToString() : name;
             string sList = string.Join(EncodedStringTable.GetString(11386), ids);
             StructList l = new StructList(iNum, sName, type, sList, AnalysisModel);
-            l.ebg();
+            l.expand();
             l.objectColor = col;
-            AnalysisModel.Analysis.cum.Add(l);
+            AnalysisModel.Analysis.ListStore.Add(l);
             return l;
         }
         public static List<int> expandList(StructList list)
         {
             ValidateLicense();
-            return list.ebn(AnalysisModel.Analysis.cum);
+            return list.getIDs(AnalysisModel.Analysis.ListStore);
         }
         public static void bakeList(int id)
         {
-            StructList list = AnalysisModel.Analysis.cum[id];
+            StructList list = AnalysisModel.Analysis.ListStore[id];
             if (list != null)
             {
                 // A new list is built from the stored list's ID, name, type and definition text,
                 // and added back under the same ID.
-                AnalysisModel.Analysis.cum.Add(new StructList(list.objectId, list.objectName, list.Type, list.eaf, AnalysisModel));
+                AnalysisModel.Analysis.ListStore.Add(new StructList(list.objectId, list.objectName, list.Type, list.Definition, AnalysisModel));
             }
         }
         public static void releaseList(int id)
         {
-            AnalysisModel.Analysis.cum.cir(id, false);
+            AnalysisModel.Analysis.ListStore.RemoveById(id, false);
         }
         public static void remoteOpen(GSAVersion version, string path)
         {
@@ -541,12 +541,12 @@ namespace ZenviNia
             List<StructLoad> sl = new List<StructLoad>(nodeLoads.Count);
             // New loads take IDs that follow on from the current last load ID, in the order they
             // are returned.
-            int index = AnalysisModel.Analysis.cub.Last + 1;
+            int index = AnalysisModel.Analysis.Loads.Last + 1;
             for (int i = 0; i < nodeLoads.Count; i++)
             {
                 StructLoad ld = nodeLoads[i];
                 ld.objectId = index++;
-                AnalysisModel.Analysis.cub.Add(ld);
+                AnalysisModel.Analysis.Loads.Add(ld);
                 sl.Add(ld);
             }
 
@@ -569,9 +569,9 @@ namespace ZenviNia
             StructLoadCase sla = lc;
             // The case is always renumbered through cip, starting from its own ID or from 1,
             // whichever is larger.
-            int i = AnalysisModel.Analysis.cua.cip(Math.Max(lc.objectId, 1));
+            int i = AnalysisModel.Analysis.LoadCases.NextIndex(Math.Max(lc.objectId, 1));
             sla.objectId = i;
-            AnalysisModel.Analysis.cua.Add(lc);
+            AnalysisModel.Analysis.LoadCases.Add(lc);
             return lc.objectId;
         }
         public static int allocateAnalysisCase(StructAnalysisCase ac)
@@ -580,61 +580,61 @@ namespace ZenviNia
             int id = ac.objectId;
             // The case keeps its own ID only when it is positive and not already in use. Otherwise
             // it takes one from cip.
-            if (id <= 0 || AnalysisModel.Analysis.cud[ac.objectId] != null)
+            if (id <= 0 || AnalysisModel.Analysis.AnalysisCases[ac.objectId] != null)
             {
                 StructAnalysisCase sac = ac;
-                sac.objectId = AnalysisModel.Analysis.cud.cip(Math.Max(1, ac.objectId));
+                sac.objectId = AnalysisModel.Analysis.AnalysisCases.NextIndex(Math.Max(1, ac.objectId));
             }
             // The case is also added to its task's list of cases when the task exists, and
             // releaseAnalysisCase removes it from that list again.
-            StructTask st = AnalysisModel.Analysis.cue[ac.TaskId];
+            StructTask st = AnalysisModel.Analysis.Tasks[ac.TaskId];
             if (st != null)
                 st.Cases.Add(ac);
-            AnalysisModel.Analysis.cud.Add(ac);
+            AnalysisModel.Analysis.AnalysisCases.Add(ac);
             return ac.objectId;
         }
         public static void releaseAnalysisCase(int id)
         {
-            StructAnalysisCase sc = AnalysisModel.Analysis.cud[id];
+            StructAnalysisCase sc = AnalysisModel.Analysis.AnalysisCases[id];
             if (sc != null)
             {
-                StructTask st = AnalysisModel.Analysis.cue[sc.TaskId];
+                StructTask st = AnalysisModel.Analysis.Tasks[sc.TaskId];
                 if (st != null)
                     st.Cases.Remove(sc);
             }
-            AnalysisModel.Analysis.cud.cir(id, false);
+            AnalysisModel.Analysis.AnalysisCases.RemoveById(id, false);
         }
         public static void releaseLoadCase(int id)
         {
-            AnalysisModel.Analysis.cua.cir(id, false);
+            AnalysisModel.Analysis.LoadCases.RemoveById(id, false);
         }
         public static StructLoadCaseCombination allocateCaseCombination(int loID, string name, string combination)
         {
             ValidateLicense();
-            StructLoadCaseCombination c = new StructLoadCaseCombination(AnalysisModel.Analysis.cuc.cip(Math.Max(1, loID)), name, combination);
-            AnalysisModel.Analysis.cuc.Add(c);
+            StructLoadCaseCombination c = new StructLoadCaseCombination(AnalysisModel.Analysis.LoadCombinations.NextIndex(Math.Max(1, loID)), name, combination);
+            AnalysisModel.Analysis.LoadCombinations.Add(c);
             return c;
         }
         public static void releaseCaseCombination(int id)
         {
-            AnalysisModel.Analysis.cuc.cir(id, false);
+            AnalysisModel.Analysis.LoadCombinations.RemoveById(id, false);
         }
         public static void resetDatabase()
         {
-            AnalysisModel.Analysis.cup(false);
+            AnalysisModel.Analysis.Reset(false);
         }
         public static void clearLoads(List<int> existing)
         {
             foreach (int id in existing)
-                AnalysisModel.Analysis.cub.cir(id, false);
+                AnalysisModel.Analysis.Loads.RemoveById(id, false);
         }
         public static GSASectionProperty findSection(string name)
         {
-            return AnalysisModel.Analysis.cru.getByName(name);
+            return AnalysisModel.Analysis.SectionProperties.getByName(name);
         }
         public static StructMaterial findMaterial(string name)
         {
-            return AnalysisModel.Analysis.csm.getByName(name);
+            return AnalysisModel.Analysis.Materials.getByName(name);
         }
         public static GSASectionProperty allocateSection(StructBaseProperties profile, string def, string name, StructMaterial material, StructPropSec.Parameters prms, GSAVersion version)
         {
@@ -653,7 +653,7 @@ namespace ZenviNia
             }
 
             // The section ID comes from cjc using the local ID in prms.
-            GSASectionProperty sp = new GSASectionProperty(AnalysisModel.Analysis.cru.cjc(prms.LocalId), name, material, prms);
+            GSASectionProperty sp = new GSASectionProperty(AnalysisModel.Analysis.SectionProperties.NextIndex(prms.LocalId), name, material, prms);
             {
                 StructBaseProperties t = profile;
                 // A non-null profile is stored directly with its definition text, and the method
@@ -665,13 +665,13 @@ namespace ZenviNia
                         sp.DefinitionText = def;
                     else
                         sp.DefinitionText = sp.SectionProperties.ToString();
-                    AnalysisModel.Analysis.cru.Add(sp);
+                    AnalysisModel.Analysis.SectionProperties.Add(sp);
                     return sp;
                 }
             }
             if (sp.SetFromProperties(profile, name, 1, version))
             {
-                AnalysisModel.Analysis.cru.Add(sp);
+                AnalysisModel.Analysis.SectionProperties.Add(sp);
                 return sp;
             }
             return null;
@@ -679,7 +679,7 @@ namespace ZenviNia
         public static GSASectionProperty allocateSection(string profile, string name, StructMaterial material, StructPropSec.Parameters prms)
         {
             ValidateLicense();
-            int loId = AnalysisModel.Analysis.cru.cjc(prms.LocalId);
+            int loId = AnalysisModel.Analysis.SectionProperties.NextIndex(prms.LocalId);
             StructBaseProperties sp = null;
             if (string.IsNullOrEmpty(profile))
                 sp = new StructBaseProperties(name);
@@ -713,13 +713,13 @@ namespace ZenviNia
                 sp.mIsCatalogue = true;
             else
                 temp.DefinitionText = sp.ToString();
-            AnalysisModel.Analysis.cru.Add(temp);
+            AnalysisModel.Analysis.SectionProperties.Add(temp);
             return temp;
         }
         public static GSASectionProperty allocateSection(GeometryBase profile, string name, StructMaterial material, StructPropSec.Parameters prms)
         {
             ValidateLicenseSecondary();
-            GSASectionProperty sp = new GSASectionProperty(AnalysisModel.Analysis.cru.cjc(prms.LocalId), name, material, prms);
+            GSASectionProperty sp = new GSASectionProperty(AnalysisModel.Analysis.SectionProperties.NextIndex(prms.LocalId), name, material, prms);
             // The profile geometry is duplicated before use, so the caller's geometry is left
             // unchanged.
             GeometryBase g = profile.Duplicate();
@@ -729,7 +729,7 @@ namespace ZenviNia
                 d = 0.0001;
             if (sp.SetFromGeometry(g, d, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians))
             {
-                AnalysisModel.Analysis.cru.Add(sp);
+                AnalysisModel.Analysis.SectionProperties.Add(sp);
                 return sp;
             }
 
@@ -740,13 +740,13 @@ namespace ZenviNia
             // An ID equal to the current count is removed from the end of the collection. Any
             // other ID instead adds a dummy section with that ID, so that later sections keep
             // their numbers.
-            if (id == AnalysisModel.Analysis.cru.Count)
+            if (id == AnalysisModel.Analysis.SectionProperties.Count)
             {
-                AnalysisModel.Analysis.cru.RemoveAt(id - 1);
+                AnalysisModel.Analysis.SectionProperties.RemoveAt(id - 1);
                 return;
             }
             GSASectionProperty temp = new GSASectionProperty(id) { isDummy = true };
-            AnalysisModel.Analysis.cru.Add(temp);
+            AnalysisModel.Analysis.SectionProperties.Add(temp);
         }
     }
 }

@@ -25,14 +25,14 @@ namespace ZenviNia
             {
                 int id = ids[index];
 
-                int count = AnalysisModel.Analysis.cru.Count;
+                int count = AnalysisModel.Analysis.SectionProperties.Count;
 
                 // Only an id equal to the current count, the last slot, is actually removed. Any
                 // other id gets a dummy placeholder instead, so the positions of the other entries
                 // are not shifted.
                 if (id == count)
                 {
-                    AnalysisModel.Analysis.cru.RemoveAt(id - 1);
+                    AnalysisModel.Analysis.SectionProperties.RemoveAt(id - 1);
                 }
                 else
                 {
@@ -41,7 +41,7 @@ namespace ZenviNia
                     var dummy = new GSASectionProperty(id);
                     dummy.isDummy = true;
 
-                    AnalysisModel.Analysis.cru.Add(dummy);
+                    AnalysisModel.Analysis.SectionProperties.Add(dummy);
                 }
             }
         }
@@ -50,13 +50,13 @@ namespace ZenviNia
         {
             ValidateLicense();
 
-            int id = AnalysisModel.Analysis.csi.cip(loid);
+            int id = AnalysisModel.Analysis.Springs.NextIndex(loid);
 
             // A null or empty name becomes a table prefix followed by the id, so default names
             // follow the allocated number. Each overload uses its own prefix.
             var spring = new StructPropSpring(id, string.IsNullOrEmpty(name) ? EncodedStringTable.GetString(11735) + id.ToString() : name, col, axis, matrix, damping);
 
-            AnalysisModel.Analysis.csi.Add(spring);
+            AnalysisModel.Analysis.Springs.Add(spring);
 
             return spring;
         }
@@ -65,11 +65,11 @@ namespace ZenviNia
         {
             ValidateLicense();
 
-            int id = AnalysisModel.Analysis.csi.cip(loid);
+            int id = AnalysisModel.Analysis.Springs.NextIndex(loid);
 
             var spring = new StructPropSpring(id, string.IsNullOrEmpty(name) ? EncodedStringTable.GetString(4547) + id.ToString() : name, col, axis, StructPropSpring.TYPE.LOCKUP, posLockUP, negLockUp, stiffness, damping);
 
-            AnalysisModel.Analysis.csi.Add(spring);
+            AnalysisModel.Analysis.Springs.Add(spring);
 
             return spring;
         }
@@ -78,7 +78,7 @@ namespace ZenviNia
         {
             ValidateLicense();
 
-            int id = AnalysisModel.Analysis.csi.cip(loid);
+            int id = AnalysisModel.Analysis.Springs.NextIndex(loid);
 
             StructPropSpring.TYPE springType;
 
@@ -99,7 +99,7 @@ namespace ZenviNia
 
             var spring = new StructPropSpring(id, string.IsNullOrEmpty(name) ? EncodedStringTable.GetString(5198) + id.ToString() : name, col, axis, springType, stiffness, damping);
 
-            AnalysisModel.Analysis.csi.Add(spring);
+            AnalysisModel.Analysis.Springs.Add(spring);
 
             return spring;
         }
@@ -108,13 +108,13 @@ namespace ZenviNia
         {
             ValidateLicense();
 
-            int id = AnalysisModel.Analysis.csi.cip(loid);
+            int id = AnalysisModel.Analysis.Springs.NextIndex(loid);
 
             // Only x, y and z are taken from the caller. The interleaved arguments are passed as
             // 0.
             var spring = new StructPropSpring(id, string.IsNullOrEmpty(name) ? EncodedStringTable.GetString(6081) + id.ToString() : name, col, axis, translational, 0, x, 0, y, 0, z, damping);
 
-            AnalysisModel.Analysis.csi.Add(spring);
+            AnalysisModel.Analysis.Springs.Add(spring);
 
             return spring;
         }
@@ -123,13 +123,13 @@ namespace ZenviNia
         {
             ValidateLicense();
 
-            int id = AnalysisModel.Analysis.csi.cip(loid);
+            int id = AnalysisModel.Analysis.Springs.NextIndex(loid);
 
             // The six stiffness values go in the odd positions, and every slot between them is
             // passed as 0.
             var spring = new StructPropSpring(id, string.IsNullOrEmpty(name) ? EncodedStringTable.GetString(6991) + id.ToString() : name, col, axis, StructPropSpring.TYPE.GENERAL, x, 0, y, 0, z, 0, xx, 0, yy, 0, zz, 0, damping);
 
-            AnalysisModel.Analysis.csi.Add(spring);
+            AnalysisModel.Analysis.Springs.Add(spring);
 
             return spring;
         }
@@ -140,16 +140,16 @@ namespace ZenviNia
 
             // An id of zero or below is raised to 1 before the free-id search, so a spring without
             // an id starts searching from 1. A positive id starts the search from that value.
-            spring.objectId = AnalysisModel.Analysis.csi.cip(System.Math.Max(1, spring.objectId));
+            spring.objectId = AnalysisModel.Analysis.Springs.NextIndex(System.Math.Max(1, spring.objectId));
 
-            AnalysisModel.Analysis.csi.Add(spring);
+            AnalysisModel.Analysis.Springs.Add(spring);
 
             return spring;
         }
 
         public static void releaseSpringProperty(int id)
         {
-            AnalysisModel.Analysis.csi.cir(id, false);
+            AnalysisModel.Analysis.Springs.RemoveById(id, false);
         }
 
         public static int allocateMaterial(StructMaterial sm, bool isReference = false)
@@ -160,10 +160,10 @@ namespace ZenviNia
             // taken. A nonzero id is added as it stands.
             if (sm.objectId == 0)
             {
-                sm.objectId = AnalysisModel.Analysis.csm.cip(1);
+                sm.objectId = AnalysisModel.Analysis.Materials.NextIndex(1);
             }
 
-            AnalysisModel.Analysis.csm.Add(sm);
+            AnalysisModel.Analysis.Materials.Add(sm);
 
             if (isReference)
             {
@@ -176,7 +176,7 @@ namespace ZenviNia
 
         public static void releaseMaterial(int id)
         {
-            AnalysisModel.Analysis.csm.cir(id, false);
+            AnalysisModel.Analysis.Materials.RemoveById(id, false);
         }
 
         public static int allocate2dProp(Struct2DProp p, int loID)
@@ -185,11 +185,11 @@ namespace ZenviNia
 
             // The search for a free id starts at loID, and the id found is written back to the
             // property and returned.
-            int id = AnalysisModel.Analysis.crw.cip(loID);
+            int id = AnalysisModel.Analysis.Properties2D.NextIndex(loID);
 
             p.objectId = id;
 
-            AnalysisModel.Analysis.crw.Add(p);
+            AnalysisModel.Analysis.Properties2D.Add(p);
 
             return id;
         }
@@ -202,10 +202,10 @@ namespace ZenviNia
             // free-id search.
             if (p.objectId == 0)
             {
-                p.objectId = AnalysisModel.Analysis.crw.cip(1);
+                p.objectId = AnalysisModel.Analysis.Properties2D.NextIndex(1);
             }
 
-            AnalysisModel.Analysis.crw.Add(p);
+            AnalysisModel.Analysis.Properties2D.Add(p);
         }
 
         public static Struct2DProp allocate2dPropByRef(string name)
@@ -214,34 +214,34 @@ namespace ZenviNia
 
             // Properties created by reference take the next free id from 1 and are marked external
             // before they are added.
-            var prop = new Struct2DProp(AnalysisModel.Analysis.crw.cip(1), name);
+            var prop = new Struct2DProp(AnalysisModel.Analysis.Properties2D.NextIndex(1), name);
 
             prop.Status = StructObj.STATUS.EXTERNAL;
 
-            AnalysisModel.Analysis.crw.Add(prop);
+            AnalysisModel.Analysis.Properties2D.Add(prop);
 
             return prop;
         }
 
         public static void release2dProp(int id)
         {
-            AnalysisModel.Analysis.crw.cir(id, false);
+            AnalysisModel.Analysis.Properties2D.RemoveById(id, false);
         }
 
         public static SteelBeamDesign allocateSteelDesign(int loid, string name, string grade, double areaRatio, double plasticElastic, SteelBeamDesign.Exposure exposure)
         {
             ValidateLicense();
 
-            var design = new SteelBeamDesign(AnalysisModel.Analysis.ctm.cip(loid), name, grade, areaRatio, plasticElastic, exposure);
+            var design = new SteelBeamDesign(AnalysisModel.Analysis.SteelBeamDesigns.NextIndex(loid), name, grade, areaRatio, plasticElastic, exposure);
 
-            AnalysisModel.Analysis.ctm.Add(design);
+            AnalysisModel.Analysis.SteelBeamDesigns.Add(design);
 
             return design;
         }
 
         public static void releaseSteelDesign(int id)
         {
-            AnalysisModel.Analysis.ctm.cir(id, false);
+            AnalysisModel.Analysis.SteelBeamDesigns.RemoveById(id, false);
         }
 
         public static StructLoad allocateLoadGravity(string elems, StructLoadCase lc, Rhino.Geometry.Vector3d grav)
@@ -249,9 +249,9 @@ namespace ZenviNia
             StructLoad load = new StructLoadGravity(elems, lc.ID, grav);
 
             // A single gravity load takes the next free id counted from 1.
-            load.objectId = AnalysisModel.Analysis.cub.cip(1);
+            load.objectId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
-            AnalysisModel.Analysis.cub.Add(load);
+            AnalysisModel.Analysis.Loads.Add(load);
 
             return load;
         }
@@ -262,7 +262,7 @@ namespace ZenviNia
 
             var loads = new List<StructLoad>();
 
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             // An invalid vector, such as one holding NaN, skips the whole force group. A zero
             // component adds no load, so a zero force and a zero moment return an empty list.
@@ -275,11 +275,11 @@ namespace ZenviNia
                     loadX.objectName = name;
                     loadX.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadX);
+                    AnalysisModel.Analysis.Loads.Add(loadX);
                     // The next id is searched from the one just used, after the Add, so every
                     // component gets its own number. Searching before the Add could hand the same
                     // id to two loads.
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadX);
                 }
@@ -291,8 +291,8 @@ namespace ZenviNia
                     loadY.objectName = name;
                     loadY.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadY);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadY);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadY);
                 }
@@ -304,8 +304,8 @@ namespace ZenviNia
                     loadZ.objectName = name;
                     loadZ.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadZ);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadZ);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadZ);
                 }
@@ -321,8 +321,8 @@ namespace ZenviNia
                     loadXX.objectName = name;
                     loadXX.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadXX);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadXX);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadXX);
                 }
@@ -333,8 +333,8 @@ namespace ZenviNia
                     loadYY.objectName = name;
                     loadYY.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadYY);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadYY);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadYY);
                 }
@@ -346,8 +346,8 @@ namespace ZenviNia
                     loadZZ.objectName = name;
                     loadZZ.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadZZ);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadZZ);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadZZ);
                 }
@@ -362,7 +362,7 @@ namespace ZenviNia
 
             var loads = new List<StructLoad>();
 
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             // Components whose magnitude is at or below 1e-6 count as zero and produce no load. A
             // value of 5e-7 is dropped, while 2e-6 is kept.
@@ -378,8 +378,8 @@ namespace ZenviNia
 
                     loadX.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadX);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadX);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadX);
                 }
@@ -390,8 +390,8 @@ namespace ZenviNia
 
                     loadY.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadY);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadY);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadY);
                 }
@@ -402,8 +402,8 @@ namespace ZenviNia
 
                     loadZ.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadZ);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadZ);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadZ);
                 }
@@ -417,8 +417,8 @@ namespace ZenviNia
 
                     loadXX.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadXX);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadXX);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadXX);
                 }
@@ -429,8 +429,8 @@ namespace ZenviNia
 
                     loadYY.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadYY);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadYY);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadYY);
                 }
@@ -441,8 +441,8 @@ namespace ZenviNia
 
                     loadZZ.objectId = loadId;
 
-                    AnalysisModel.Analysis.cub.Add(loadZZ);
-                    loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                    AnalysisModel.Analysis.Loads.Add(loadZZ);
+                    loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                     loads.Add(loadZZ);
                 }
@@ -475,9 +475,9 @@ namespace ZenviNia
 
             // Each face load is a single load with the next free id from 1. The element is
             // referred to by its numeric id as text.
-            load.objectId = AnalysisModel.Analysis.cub.cip(1);
+            load.objectId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
-            AnalysisModel.Analysis.cub.Add(load);
+            AnalysisModel.Analysis.Loads.Add(load);
 
             return load;
         }
@@ -486,9 +486,9 @@ namespace ZenviNia
         {
             StructLoad load = new StructLoad2DFace(EncodedStringTable.GetString(7526) + elems.Name + EncodedStringTable.GetString(7526), lc.objectId, axis, proj, dir, val);
 
-            load.objectId = AnalysisModel.Analysis.cub.cip(1);
+            load.objectId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
-            AnalysisModel.Analysis.cub.Add(load);
+            AnalysisModel.Analysis.Loads.Add(load);
 
             return load;
         }
@@ -499,7 +499,7 @@ namespace ZenviNia
 
             var loads = new List<StructLoad>();
 
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             // An exact zero component adds no settlement. Unlike the list nodal loads, no
             // tolerance is applied here.
@@ -509,8 +509,8 @@ namespace ZenviNia
 
                 loadX.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadX);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadX);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadX);
             }
@@ -521,8 +521,8 @@ namespace ZenviNia
 
                 loadY.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadY);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadY);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadY);
             }
@@ -533,8 +533,8 @@ namespace ZenviNia
 
                 loadZ.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadZ);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadZ);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadZ);
             }
@@ -548,7 +548,7 @@ namespace ZenviNia
 
             var loads = new List<StructLoad>();
 
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             if (dir.X != 0)
             {
@@ -556,8 +556,8 @@ namespace ZenviNia
 
                 loadX.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadX);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadX);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadX);
             }
@@ -568,8 +568,8 @@ namespace ZenviNia
 
                 loadY.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadY);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadY);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadY);
             }
@@ -580,8 +580,8 @@ namespace ZenviNia
 
                 loadZ.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadZ);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadZ);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadZ);
             }
@@ -595,7 +595,7 @@ namespace ZenviNia
 
             var loads = new List<StructLoad>();
 
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             // This tolerance is 1e-8, tighter than the 1e-6 used for list nodal loads, so smaller
             // displacements still produce a load here.
@@ -607,8 +607,8 @@ namespace ZenviNia
 
                 loadX.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadX);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadX);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadX);
             }
@@ -619,8 +619,8 @@ namespace ZenviNia
 
                 loadY.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadY);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadY);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadY);
             }
@@ -631,7 +631,7 @@ namespace ZenviNia
 
                 loadZ.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadZ);
+                AnalysisModel.Analysis.Loads.Add(loadZ);
 
                 loads.Add(loadZ);
             }
@@ -645,7 +645,7 @@ namespace ZenviNia
 
             var loads = new List<StructLoad>();
 
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             if (dir.X != 0)
             {
@@ -653,8 +653,8 @@ namespace ZenviNia
 
                 loadX.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadX);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadX);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadX);
             }
@@ -665,8 +665,8 @@ namespace ZenviNia
 
                 loadY.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadY);
-                loadId = AnalysisModel.Analysis.cub.cip(loadId);
+                AnalysisModel.Analysis.Loads.Add(loadY);
+                loadId = AnalysisModel.Analysis.Loads.NextIndex(loadId);
 
                 loads.Add(loadY);
             }
@@ -677,7 +677,7 @@ namespace ZenviNia
 
                 loadZ.objectId = loadId;
 
-                AnalysisModel.Analysis.cub.Add(loadZ);
+                AnalysisModel.Analysis.Loads.Add(loadZ);
 
                 loads.Add(loadZ);
             }
@@ -691,7 +691,7 @@ namespace ZenviNia
 
             // The id is reserved before the load is built, and the name is set even when it is
             // empty, the default.
-            int loadId = AnalysisModel.Analysis.cub.cip(1);
+            int loadId = AnalysisModel.Analysis.Loads.NextIndex(1);
 
             var beamLoad = new StructLoadBeamUDL(EncodedStringTable.GetString(7639) + elem.Name + EncodedStringTable.GetString(7639), lc.objectId, axis, projected, dir, load);
 
@@ -699,7 +699,7 @@ namespace ZenviNia
 
             beamLoad.objectId = loadId;
 
-            AnalysisModel.Analysis.cub.Add(beamLoad);
+            AnalysisModel.Analysis.Loads.Add(beamLoad);
 
             return beamLoad;
         }

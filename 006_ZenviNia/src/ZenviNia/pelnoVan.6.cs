@@ -96,7 +96,7 @@ namespace ZenviNia
             if (batts != null && batts.Count > 0)
                 elemAtts = batts[0];
 
-            StructNode startNode = allocateNode(c.PointAtStart, null, elemAtts.mLowNodeID, elemAtts.systemID, true);
+            StructNode startNode = allocateNode(c.PointAtStart, null, elemAtts.mLowNodeID, elemAtts.mTolerance, true);
             nodes.Add(startNode);            
 
             Point3d[] testPts = new Point3d[0];
@@ -104,7 +104,7 @@ namespace ZenviNia
             {
                 if (batts != null && k - 1 < batts.Count) elemAtts = batts[k - 1];
                 if (satts != null && k - 1 < satts.Count) secAtts = satts[k - 1];
-                StructNode endNode = allocateNode(c.PointAt(cds[k]), null, elemAtts.mLowNodeID, elemAtts.systemID, true);
+                StructNode endNode = allocateNode(c.PointAt(cds[k]), null, elemAtts.mLowNodeID, elemAtts.mTolerance, true);
                 nodes.Add(endNode);
 
                 // The section is cut at the parameter midpoint, not the chord midpoint. On a
@@ -150,7 +150,7 @@ namespace ZenviNia
                     StructGeoPerim prof = new StructGeoPerim(polys, tol, 1.0);
                     // The section name is the element name plus the 1-based segment number.
                     StructPropSec section = allocateSection(prof.Title, elemAtts.Name + " - " + (k).ToString(), mat, secAtts);
-                    elem.mSectionID = section.ID;
+                    elem.Property = section.ID;
                     sections.Add(section);
                 }
 
@@ -173,7 +173,7 @@ namespace ZenviNia
             if (batts != null && batts.Count > 0)
                 elemAtts = batts[0];
 
-            StructNode startNode = allocateNode(c.PointAtStart, null, elemAtts.mLowNodeID, elemAtts.systemID, true);
+            StructNode startNode = allocateNode(c.PointAtStart, null, elemAtts.mLowNodeID, elemAtts.mTolerance, true);
             nodes.Add(startNode);            
 
             // Here the tolerances come from the active document, not from a parameter.
@@ -184,7 +184,7 @@ namespace ZenviNia
             {
                 if (batts != null && k - 1 < batts.Count) elemAtts = batts[k - 1];
                 if (satts != null && k - 1 < satts.Count) secAtts = satts[k - 1];
-                StructNode endNode = allocateNode(c.PointAt(cds[k]), null, elemAtts.mLowNodeID, elemAtts.systemID, true);
+                StructNode endNode = allocateNode(c.PointAt(cds[k]), null, elemAtts.mLowNodeID, elemAtts.mTolerance, true);
                 nodes.Add(endNode);
 
                 double cd = (cds[k] + cds[k - 1]) / 2.0;
@@ -218,7 +218,7 @@ namespace ZenviNia
                     }
                     FreeformProperties lineThick = new FreeformProperties(polys, new List<double>() { thick });
                     StructPropSec section = allocateSection(lineThick.Title, elemAtts.Name + " - " + (k).ToString(), mat, secAtts);
-                    elem.mSectionID = section.ID;
+                    elem.Property = section.ID;
                     sections.Add(section);
                 }
 
@@ -245,8 +245,8 @@ namespace ZenviNia
             try
             {
                 // The ID is the next one free at or above minId.
-                StructPolyLine sp = new StructPolyLine(AnalysisModel.Analysis.StructurePolylines.getNextAvailableID(minId), name, polyline2d);
-                AnalysisModel.Analysis.StructurePolylines.Add(sp);
+                StructPolyLine sp = new StructPolyLine(AnalysisModel.Analysis.PolyLines.NextIndex(minId), name, polyline2d);
+                AnalysisModel.Analysis.PolyLines.Add(sp);
                 return sp;
             }
             catch (Exception e)
@@ -257,7 +257,7 @@ namespace ZenviNia
         }
         public static void releasePolyline(int id)
         {
-            AnalysisModel.Analysis.StructurePolylines.RemoveById(id, true);
+            AnalysisModel.Analysis.PolyLines.RemoveById(id, true);
         }
     
         /// <summary>
@@ -356,9 +356,9 @@ namespace ZenviNia
                     bool newNode = false;
                     Point3f p = dm.Vertices[j];
                     Point3d pt = new Point3d(p.X * scale, p.Y * scale, p.Z * scale);
-                    GSANode nd = AnalysisModel.Analysis.allocateOrReuseNode(pt, ref i1, out newNode);
-                    // mIndex counts how many vertices refer to this node.
-                    nd.mIndex++;
+                    GSANode nd = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref i1, out newNode);
+                    // ReferenceCount counts how many vertices refer to this node.
+                    nd.ReferenceCount++;
                     if (newNode == true)
                     {
                         // A new node is registered on at most two edge builders, the first and the
@@ -545,8 +545,8 @@ namespace ZenviNia
             try
             {
                 // A null axis is stored as axis ID 0.
-                StructGridPlane gp = new StructGridPlane(AnalysisModel.Analysis.StructureGridPlanes.getNextAvailableID(loID), name, axis == null ? 0 : axis.ID, elev);
-                AnalysisModel.Analysis.StructureGridPlanes.Add(gp);
+                StructGridPlane gp = new StructGridPlane(AnalysisModel.Analysis.GridPlanes.NextIndex(loID), name, axis == null ? 0 : axis.ID, elev);
+                AnalysisModel.Analysis.GridPlanes.Add(gp);
                 return gp;
             }
             catch (Exception ) { }
@@ -554,15 +554,15 @@ namespace ZenviNia
         }
         public static void releaseGridPlane(int id)
         {
-            AnalysisModel.Analysis.StructureGridPlanes.RemoveById(id, false);
+            AnalysisModel.Analysis.GridPlanes.RemoveById(id, false);
         }
         public static StructGridSurface allocateGridSurface(int loID, string name, int gridPlaneID)
         {
             ValidateLicense();
             try
             {
-                StructGridSurface gp = new StructGridSurface(AnalysisModel.Analysis.StructureGridSurfaces.getNextAvailableID(loID), name, gridPlaneID);
-                AnalysisModel.Analysis.StructureGridSurfaces.Add(gp);
+                StructGridSurface gp = new StructGridSurface(AnalysisModel.Analysis.GridSurfaces.NextIndex(loID), name, gridPlaneID);
+                AnalysisModel.Analysis.GridSurfaces.Add(gp);
                 return gp;
             }
             catch (Exception ) { }
@@ -570,7 +570,7 @@ namespace ZenviNia
         }
         public static void releaseGridSurface(int id)
         {
-            AnalysisModel.Analysis.StructureGridSurfaces.RemoveById(id, false);
+            AnalysisModel.Analysis.GridSurfaces.RemoveById(id, false);
         }
         public static PathVehicle allocatePath(string name, GsaPathType type, int group, Alignment alignment, double left, double right, double factor)
         {
@@ -578,8 +578,8 @@ namespace ZenviNia
             try
             {
                 // Bridge objects number from 1 upward, taking the next free ID.
-                PathVehicle gp = new PathVehicle(AnalysisModel.Analysis.PathsVehicle.getNextAvailableID(1), name, type, group, alignment, left, right, factor);
-                AnalysisModel.Analysis.PathsVehicle.Add(gp);
+                PathVehicle gp = new PathVehicle(AnalysisModel.Analysis.PathVehicles.NextIndex(1), name, type, group, alignment, left, right, factor);
+                AnalysisModel.Analysis.PathVehicles.Add(gp);
                 return gp;
             }
             catch (Exception ) { }
@@ -590,8 +590,8 @@ namespace ZenviNia
             ValidateLicense();
             try
             {
-                MovingLoadBridge gp = new MovingLoadBridge(AnalysisModel.Analysis.BridgeMovingLoads.getNextAvailableID(1), name, group, path, vehicle, start, end, interval, intensity);
-                AnalysisModel.Analysis.BridgeMovingLoads.Add(gp);
+                MovingLoadBridge gp = new MovingLoadBridge(AnalysisModel.Analysis.MovingLoads.NextIndex(1), name, group, path, vehicle, start, end, interval, intensity);
+                AnalysisModel.Analysis.MovingLoads.Add(gp);
                 return gp;
             }
             catch (Exception ) { }
@@ -602,8 +602,8 @@ namespace ZenviNia
             ValidateLicense();
             try
             {
-                PathLoad gp = new PathLoad(AnalysisModel.Analysis.BridgePathLoads.getNextAvailableID(1), path, type, vUDL, vUDLFactor, kel, vehicle, vehicleFactor, exclusionLength);
-                AnalysisModel.Analysis.BridgePathLoads.Add(gp);
+                PathLoad gp = new PathLoad(AnalysisModel.Analysis.PathLoads.NextIndex(1), path, type, vUDL, vUDLFactor, kel, vehicle, vehicleFactor, exclusionLength);
+                AnalysisModel.Analysis.PathLoads.Add(gp);
                 return gp;
             }
             catch (Exception ) { }
@@ -614,8 +614,8 @@ namespace ZenviNia
             ValidateLicense();
             try
             {
-                Alignment gp = new Alignment(AnalysisModel.Analysis.BridgeAlignments.getNextAvailableID(1), name, gridPlane, points);
-                AnalysisModel.Analysis.BridgeAlignments.Add(gp);
+                Alignment gp = new Alignment(AnalysisModel.Analysis.Alignments.NextIndex(1), name, gridPlane, points);
+                AnalysisModel.Analysis.Alignments.Add(gp);
                 return gp;
             }
             catch (Exception ) { }
@@ -626,7 +626,7 @@ namespace ZenviNia
             ValidateLicense();
             try
             {
-                int index = AnalysisModel.Analysis.InfluenceNodes.getNextAvailableID(1);
+                int index = AnalysisModel.Analysis.InfluenceNodes.NextIndex(1);
                 // An effect of 0 means the influence node forms its own effect, numbered by its
                 // own ID.
                 GsaInfluenceNode gp = new GsaInfluenceNode(index, name, effect == 0 ? index : effect, node, factor, displacementInfluence, dir);
@@ -646,7 +646,7 @@ namespace ZenviNia
             ValidateLicense();
             try
             {
-                int index = AnalysisModel.Analysis.InfluenceBeams.getNextAvailableID(1);
+                int index = AnalysisModel.Analysis.InfluenceBeams.NextIndex(1);
                 // As with influence nodes, an effect of 0 falls back to this beam influence's own
                 // ID.
                 GsaInfluenceBeam gp = new GsaInfluenceBeam(index, name, effect == 0 ? index : effect, beam, pos, factor, displacementInfluence, dir);

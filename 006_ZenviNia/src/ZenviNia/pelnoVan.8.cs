@@ -22,20 +22,20 @@ public partial class pelnoVan
         List<List<int>> memberLists = new List<List<int>>();
         double c = constantloadIntensity;
         if (loadIntensityRef > 0) {
-          var structLoadIntensity = AnalysisModel.Analysis.cte[loadIntensityRef];
+          var structLoadIntensity = AnalysisModel.Analysis.Groups[loadIntensityRef];
         }
         // Builds an ordered node chain per line. The first element gives both of its ends and each
         // later element only its second end, so the elements must run end to start in list order.
         // An empty list throws at elems[0].
         foreach (var list in elemLists) {
-          List<int> elems = list.ebn(AnalysisModel.Analysis.cum);
+          List<int> elems = list.getIDs(AnalysisModel.Analysis.ListStore);
           List<int> nodes = new List<int>(elems.Count + 1);
-          Structure.Elements.StructElem structElem = AnalysisModel.Analysis.csa[elems[0]];
-          nodes.Add(structElem.egf[0]);
-          nodes.Add(structElem.egf[1]);
+          Structure.Elements.StructElem structElem = AnalysisModel.Analysis.Elements[elems[0]];
+          nodes.Add(structElem.NodeIndices[0]);
+          nodes.Add(structElem.NodeIndices[1]);
           for (int i = 1 ; i < elems.Count ; i++) {
-            structElem = AnalysisModel.Analysis.csa[elems[i]];
-            nodes.Add(structElem.egf[1]);
+            structElem = AnalysisModel.Analysis.Elements[elems[i]];
+            nodes.Add(structElem.NodeIndices[1]);
           }
           nodeLists.Add(nodes);
           memberLists.Add(elems);
@@ -68,20 +68,20 @@ public partial class pelnoVan
           // last node for the remaining nodes of this line.
           int mI = prv.Count - 1, nI = lst.Count - 1;
           
-          Structure.GSA.GSANode prvNode = AnalysisModel.Analysis.cse[nxt[0]];
-          ZenviNia.Structure.StructNode ndPrv = AnalysisModel.Analysis.cse[prv[0]], ndNxt = AnalysisModel.Analysis.cse[lst[0]];
-          Point3d pos = prvNode.raj, prvPos = prvNode.raj;
+          Structure.GSA.GSANode prvNode = AnalysisModel.Analysis.GsaNodes[nxt[0]];
+          ZenviNia.Structure.StructNode ndPrv = AnalysisModel.Analysis.GsaNodes[prv[0]], ndNxt = AnalysisModel.Analysis.GsaNodes[lst[0]];
+          Point3d pos = prvNode.Position, prvPos = prvNode.Position;
           // Tributary width at the first node of the line, which is the start value of the first
           // beam.
-          double prevLength = (pos.DistanceTo(ndPrv.raj) + pos.DistanceTo (ndNxt.raj)) / 2 ;
+          double prevLength = (pos.DistanceTo(ndPrv.Position) + pos.DistanceTo (ndNxt.Position)) / 2 ;
           
           for (int j = 1 ; j < nxt.Count ; j++) {
-            pos = AnalysisModel.Analysis.cse[nxt[j]].raj ;
-            ndPrv = AnalysisModel.Analysis.cse[prv[Math.Min(j, mI)]] ;
-            ndNxt = AnalysisModel.Analysis.cse[lst[Math.Min(j, nI)]] ;
+            pos = AnalysisModel.Analysis.GsaNodes[nxt[j]].Position ;
+            ndPrv = AnalysisModel.Analysis.GsaNodes[prv[Math.Min(j, mI)]] ;
+            ndNxt = AnalysisModel.Analysis.GsaNodes[lst[Math.Min(j, nI)]] ;
             // Tributary width at the far end of the current beam, using the nodes at the same
             // index on the neighbouring lines.
-            double nxtLength = (pos.DistanceTo (ndPrv.raj) + pos.DistanceTo (ndNxt.raj)) / 2 ;
+            double nxtLength = (pos.DistanceTo (ndPrv.Position) + pos.DistanceTo (ndNxt.Position)) / 2 ;
             int elemID = nxtElem[j - 1] ;
             // Beam length, used only to add this beam's share to the resultant.
             double ln = pos.DistanceTo(prvPos);
@@ -95,9 +95,9 @@ public partial class pelnoVan
                 StructLoadBeamUniform str = new StructLoadBeamUniform (elemID.ToString(), lc, Structure.StructLoads.AxisReference.GLOBAL, project, DIRECTION.X, load_1_X, load_2_X) ;
                 // The id is taken from the collection before Add, so each load gets the next free
                 // id. allocatedLoads keeps these ids so the caller can remove the loads later.
-                str.objectId = AnalysisModel.Analysis.cub.cip(1) ;
+                str.objectId = AnalysisModel.Analysis.Loads.NextIndex(1) ;
                 allocatedLoads.Add(str.objectId) ;
-                AnalysisModel.Analysis.cub.Add (str) ;
+                AnalysisModel.Analysis.Loads.Add (str) ;
                 sl.Add((Structure.StructLoads.IStructDistributedLoad)str) ;
               }
               if(bln_allocateLoad_Y) {
@@ -105,9 +105,9 @@ public partial class pelnoVan
                 loadY += (load_1_Y + load_2_Y) / 2 * ln ;
 
                 StructLoadBeamUniform str = new StructLoadBeamUniform (elemID.ToString(), lc, Structure.StructLoads.AxisReference.GLOBAL, project, DIRECTION.Y, load_1_Y, load_2_Y) ;
-                str.objectId = AnalysisModel.Analysis.cub.cip(1) ;
+                str.objectId = AnalysisModel.Analysis.Loads.NextIndex(1) ;
                 allocatedLoads.Add(str.objectId) ;
-                AnalysisModel.Analysis.cub.Add (str) ;
+                AnalysisModel.Analysis.Loads.Add (str) ;
                 sl.Add((Structure.StructLoads.IStructDistributedLoad)str) ;
               }
               if(bln_allocateLoad_Z) {
@@ -115,9 +115,9 @@ public partial class pelnoVan
                 loadZ += (load_1_Z + load_2_Z) / 2 * ln ;
 
                 StructLoadBeamUniform str = new StructLoadBeamUniform (elemID.ToString(), lc, Structure.StructLoads.AxisReference.GLOBAL, project, DIRECTION.Z, load_1_Z, load_2_Z) ;
-                str.objectId = AnalysisModel.Analysis.cub.cip(1) ;
+                str.objectId = AnalysisModel.Analysis.Loads.NextIndex(1) ;
                 allocatedLoads.Add(str.objectId) ;
-                AnalysisModel.Analysis.cub.Add (str) ;
+                AnalysisModel.Analysis.Loads.Add (str) ;
                 sl.Add((Structure.StructLoads.IStructDistributedLoad)str) ;
               }
             }
@@ -125,9 +125,9 @@ public partial class pelnoVan
               double load_1 = prevLength * c, load_2 = nxtLength * c;
 
               StructLoadBeamUniform str = new StructLoadBeamUniform (elemID.ToString(), lc, dir.mDefinedBy, project, dir.mDir, load_1, load_2) ;
-              str.objectId = AnalysisModel.Analysis.cub.cip(1) ;
+              str.objectId = AnalysisModel.Analysis.Loads.NextIndex(1) ;
               allocatedLoads.Add(str.objectId) ;
-              AnalysisModel.Analysis.cub.Add (str) ;
+              AnalysisModel.Analysis.Loads.Add (str) ;
               sl.Add((Structure.StructLoads.IStructDistributedLoad)str) ;
             }
             // The end width of this beam becomes the start width of the next, so intensity is
@@ -148,16 +148,16 @@ public partial class pelnoVan
       /// </summary>
       public static int allocateLoadIntensity(Brep brp, Plane p,  ref Mesh rep)  {
         ValidateLicense();
-        int loadIntensityRef = AnalysisModel.Analysis.cte.cip(1) ;
+        int loadIntensityRef = AnalysisModel.Analysis.Groups.NextIndex(1) ;
         BrepLoadIntensity str = new BrepLoadIntensity (brp, p) ;
         str.objectId = loadIntensityRef ;
-        AnalysisModel.Analysis.cte.Add(str) ;
+        AnalysisModel.Analysis.Groups.Add(str) ;
         rep = str.eab ;
         return loadIntensityRef ;
       }
 
       public static void releaseLoadIntensity(int id) {
-        AnalysisModel.Analysis.cte.cir(id, false);
+        AnalysisModel.Analysis.Groups.RemoveById(id, false);
       }
 
       /// <summary>
@@ -167,7 +167,7 @@ public partial class pelnoVan
       /// </summary>
       public static Structure.GSA.GSASectionProperty allocateLineSection(List<Polyline> segments, List<double> thicknesses, string name, StructMaterial material, Structure.Props.StructPropSec.Parameters prms) {
         ValidateLicenseSecondary();
-        Structure.GSA.GSASectionProperty prop = new Structure.GSA.GSASectionProperty(AnalysisModel.Analysis.cru.cjc(prms.LocalId), name, material, prms);
+        Structure.GSA.GSASectionProperty prop = new Structure.GSA.GSASectionProperty(AnalysisModel.Analysis.SectionProperties.NextIndex(prms.LocalId), name, material, prms);
         double tol = 0.0001;
         double angleTol = Math.PI / 1800;
         List<Polyline> projected = new List<Polyline>();
@@ -201,188 +201,188 @@ public partial class pelnoVan
         // The definition text comes from the freeform data, so it is flagged as not parseable back
         // into a section.
         prop.DefinitionParseable = false;
-        AnalysisModel.Analysis.cru.Add(prop);
+        AnalysisModel.Analysis.SectionProperties.Add(prop);
         return prop;
       }
 
       public static Structure.Props.StructSpringMatrix allocateSpringMatrix(int loid, string name) {
         ValidateLicense();
-        int id = AnalysisModel.Analysis.css.cip(loid) ;
+        int id = AnalysisModel.Analysis.SpringMatrices.NextIndex(loid) ;
         // An empty or null name is replaced by a fixed prefix followed by the allocated id.
         Structure.Props.StructSpringMatrix prop = new Structure.Props.StructSpringMatrix(id, string.IsNullOrEmpty (name) ? EncodedStringTable.GetString(4094) + id.ToString() : name) ;
-        AnalysisModel.Analysis.css.Add(prop) ;
+        AnalysisModel.Analysis.SpringMatrices.Add(prop) ;
         return prop ;
       }
 
       public static void releaseSpringMatrix(int id) {
-        AnalysisModel.Analysis.css.cir(id, false) ;
+        AnalysisModel.Analysis.SpringMatrices.RemoveById(id, false) ;
       }
       public static StructObj allocateSpacerProp(int id, string name, System.Drawing.Color col, int axis, Structure.GSA.SPACERTYPE type, Structure.GSA.SPACERLENGTHTYPE lenType, double stiffness, double ratio)       {
         ValidateLicense();
         Structure.GSA.StructPropSpacer prop = new Structure.GSA.StructPropSpacer(id, string.IsNullOrEmpty(name) ? EncodedStringTable.GetString(28673) + id.ToString() : name, col, axis, type, lenType, stiffness, ratio);
-        AnalysisModel.Analysis.cso.Add(prop) ;
+        AnalysisModel.Analysis.Spacers.Add(prop) ;
         return prop;
       }
 
       public static void releaseSpacerProperty(int id)
       {
-        AnalysisModel.Analysis.cso.cir(id, false) ;
+        AnalysisModel.Analysis.Spacers.RemoveById(id, false) ;
       }
       public static StructObj allocateSoapStress1Prop(int id, string name, int axis, double stress)       {
         ValidateLicense();
         Structure.GSA.StructSoapStress1D prop = new Structure.GSA.StructSoapStress1D(id, name, axis, stress);
-        AnalysisModel.Analysis.csq.Add(prop);
+        AnalysisModel.Analysis.SoapStresses1D.Add(prop);
         return prop;
       }
 
       public static void releaseSoapStress1Property(int id)
       {
-        AnalysisModel.Analysis.csq.cir(id, false);
+        AnalysisModel.Analysis.SoapStresses1D.RemoveById(id, false);
       }
       public static StructObj allocateSoapStress2Prop(int id, string name, double stressX, double stressY)       {
         ValidateLicense();
         Structure.GSA.StructSoapStress2D prop = new Structure.GSA.StructSoapStress2D(id, name, stressX, stressY) ;
-        AnalysisModel.Analysis.csr.Add(prop);
+        AnalysisModel.Analysis.SoapStresses2D.Add(prop);
         return prop ;
       }
 
       public static void releaseSoapStress2Property(int id)
       {
-        AnalysisModel.Analysis.csr.cir(id, false) ;
+        AnalysisModel.Analysis.SoapStresses2D.RemoveById(id, false) ;
       }
       public static StructObj allocatePropMass(int loid, string name, double massKg, System.Drawing.Color col)       {
         ValidateLicense();
         // Requested ids below 1 are raised to 1 before the next free id is looked up.
-        Structure.Props.StructPropMass prop = new Structure.Props.StructPropMass(AnalysisModel.Analysis.cth.cip(Math.Max(1, loid)), name, massKg, col);
-        AnalysisModel.Analysis.cth.Add(prop);
+        Structure.Props.StructPropMass prop = new Structure.Props.StructPropMass(AnalysisModel.Analysis.MassProperties.NextIndex(Math.Max(1, loid)), name, massKg, col);
+        AnalysisModel.Analysis.MassProperties.Add(prop);
         return prop;
       }
 
       public static void releaseMassProperty(int id)
       {
-        AnalysisModel.Analysis.cth.cir(id, false);
+        AnalysisModel.Analysis.MassProperties.RemoveById(id, false);
       }
       public static StructObj allocatePropLink(int loid, string name, System.Drawing.Color col, Structure.GSA.StructPropLink.TYPE type, string custom)       {
         ValidateLicense();
-        Structure.GSA.StructPropLink prop = new Structure.GSA.StructPropLink(AnalysisModel.Analysis.cti.cip(Math.Max(1, loid)), name, col, type, custom);
-        AnalysisModel.Analysis.cti.Add(prop);
+        Structure.GSA.StructPropLink prop = new Structure.GSA.StructPropLink(AnalysisModel.Analysis.LinkProperties.NextIndex(Math.Max(1, loid)), name, col, type, custom);
+        AnalysisModel.Analysis.LinkProperties.Add(prop);
         return prop;
       }
 
       public static void releaseLinkProperty(int id)
       {
-        AnalysisModel.Analysis.cti.cir(id, false);
+        AnalysisModel.Analysis.LinkProperties.RemoveById(id, false);
       }
       public static StructObj allocatePropDamper(int loid, string name, System.Drawing.Color col, Structure.GSA.StructPropDamper.TYPE type, double x, double y, double z, double xx, double yy, double zz)       {
         ValidateLicense();
-        Structure.GSA.StructPropDamper prop = new Structure.GSA.StructPropDamper(AnalysisModel.Analysis.ctj.cip(Math.Max(1, loid)), name, col, type, x, y, z, xx, yy, zz);
-        AnalysisModel.Analysis.ctj.Add(prop);
+        Structure.GSA.StructPropDamper prop = new Structure.GSA.StructPropDamper(AnalysisModel.Analysis.DamperProperties.NextIndex(Math.Max(1, loid)), name, col, type, x, y, z, xx, yy, zz);
+        AnalysisModel.Analysis.DamperProperties.Add(prop);
         return prop;
       }
 
       public static void releaseDamperProperty(int id)
       {
-        AnalysisModel.Analysis.ctj.cir(id, false);
+        AnalysisModel.Analysis.DamperProperties.RemoveById(id, false);
       }
 
       public static Structure.Props.StructPropSec allocatePropCable(int loid, string name, System.Drawing.Color col, double stiff, double mass, double therm, double damping) {
         ValidateLicense();
-        Structure.GSA.GSACableProperty prop = new Structure.GSA.GSACableProperty(AnalysisModel.Analysis.ctk.cip(Math.Max(1, loid)), name, col, stiff, mass, therm, damping);
-        AnalysisModel.Analysis.ctk.Add(prop);
+        Structure.GSA.GSACableProperty prop = new Structure.GSA.GSACableProperty(AnalysisModel.Analysis.CableProperties.NextIndex(Math.Max(1, loid)), name, col, stiff, mass, therm, damping);
+        AnalysisModel.Analysis.CableProperties.Add(prop);
         return prop;
       }
 
       public static void releaseCableProperty(int id) {
-        AnalysisModel.Analysis.ctk.cir(id, false);
+        AnalysisModel.Analysis.CableProperties.RemoveById(id, false);
       }
       public static Structure.GSA.ForceDensity1D allocateForceDensity1D(string name, int id, double density) {
         ValidateLicense();
         Structure.GSA.ForceDensity1D prop = new Structure.GSA.ForceDensity1D(id, name, density) ;
-        AnalysisModel.Analysis.ctd.Add(prop);
+        AnalysisModel.Analysis.ForceDensities.Add(prop);
         return prop;
       }
 
       public static void releaseForceDensity1D(int id) {
-        AnalysisModel.Analysis.ctd.cir(id, true) ;
+        AnalysisModel.Analysis.ForceDensities.RemoveById(id, true) ;
       }
 
       public static StructMaterialCurve allocateMaterialCurve(StructMaterialCurve matCurve) {
         ValidateLicenseSecondary();
         var mt = matCurve;
-        var id = AnalysisModel.Analysis.csx.cip(Math.Min (1, matCurve.ID));
+        var id = AnalysisModel.Analysis.CurveMaterials.NextIndex(Math.Min (1, matCurve.ID));
         mt.ID = id;
-        AnalysisModel.Analysis.csx.Add(matCurve);
+        AnalysisModel.Analysis.CurveMaterials.Add(matCurve);
         return matCurve;
       }
       public static void releaseMaterialCurve(int id) {
-        AnalysisModel.Analysis.csx.cir(id, true);
+        AnalysisModel.Analysis.CurveMaterials.RemoveById(id, true);
       }
 
       public static StructMaterialSteel allocateSteel(StructMaterialSteel mat) {
         ValidateLicenseSecondary();
         var mt = mat;
-        var id = AnalysisModel.Analysis.cst.cip(Math.Min (1, mat.ID));
+        var id = AnalysisModel.Analysis.SteelMaterials.NextIndex(Math.Min (1, mat.ID));
         mt.ID = id;
-        AnalysisModel.Analysis.cst.Add(mat);
+        AnalysisModel.Analysis.SteelMaterials.Add(mat);
         return mat;
       }
       public static void releaseMaterialSteel(int id) {
-        AnalysisModel.Analysis.cst.cir(id, true);
+        AnalysisModel.Analysis.SteelMaterials.RemoveById(id, true);
       }
 
       public static StructMaterialRebar allocateRebar(StructMaterialRebar mat) {
         ValidateLicenseSecondary();
         var mt = mat;
-        var id = AnalysisModel.Analysis.csu.cip(Math.Min (1, mat.ID));
+        var id = AnalysisModel.Analysis.RebarMaterials.NextIndex(Math.Min (1, mat.ID));
         mt.ID = id;
-        AnalysisModel.Analysis.csu.Add(mat);
+        AnalysisModel.Analysis.RebarMaterials.Add(mat);
         return mat;
       }
       public static void releaseMaterialRebar(int id) {
-        AnalysisModel.Analysis.csu.cir(id, true);
+        AnalysisModel.Analysis.RebarMaterials.RemoveById(id, true);
       }
 
       public static StructMaterialConcrete allocateConcrete(StructMaterialConcrete mat) {
         ValidateLicenseSecondary();
         var mt = mat;
-        var id = AnalysisModel.Analysis.csw.cip(Math.Min (1, mat.ID));
+        var id = AnalysisModel.Analysis.ConcreteMaterials.NextIndex(Math.Min (1, mat.ID));
         mt.ID = id;
-        AnalysisModel.Analysis.csw.Add(mat);
+        AnalysisModel.Analysis.ConcreteMaterials.Add(mat);
         return mat;
       }
       public static void releaseMaterialConcrete(int id) {
-        AnalysisModel.Analysis.csw.cir(id, true);
+        AnalysisModel.Analysis.ConcreteMaterials.RemoveById(id, true);
       }
 
       public static StructMaterialTimber allocateTimber(StructMaterialTimber mat) {
         ValidateLicenseSecondary();
         var mt = mat;
-        var id = AnalysisModel.Analysis.csv.cip(Math.Min (1, mat.ID));
+        var id = AnalysisModel.Analysis.TimberMaterials.NextIndex(Math.Min (1, mat.ID));
         mt.ID = id;
-        AnalysisModel.Analysis.csv.Add(mat);
+        AnalysisModel.Analysis.TimberMaterials.Add(mat);
         return mat;
       }
       public static void releaseMaterialTimber(int id) {
-        AnalysisModel.Analysis.csv.cir(id, true);
+        AnalysisModel.Analysis.TimberMaterials.RemoveById(id, true);
       }
 
       public static StructMaterialFRP allocateFRP(StructMaterialFRP mat) {
         ValidateLicenseSecondary();
         var mt = mat;
-        var id = AnalysisModel.Analysis.csm.cip(Math.Min (1, mat.ID));
+        var id = AnalysisModel.Analysis.Materials.NextIndex(Math.Min (1, mat.ID));
         mt.ID = id;
-        AnalysisModel.Analysis.csy.Add(mat);
+        AnalysisModel.Analysis.FrpMaterials.Add(mat);
         return mat;
       }
       public static void releaseMaterialFRP(int id) {
-        AnalysisModel.Analysis.csy.cir(id, true);
+        AnalysisModel.Analysis.FrpMaterials.RemoveById(id, true);
       }
 
       public static StructMaterial allocateMaterial(StructMaterial.StandardMaterials type) {
         ValidateLicenseSecondary();
         // The id is reserved before the material object exists, and the same number is passed to
         // whichever catalogue material is built below.
-        int num = AnalysisModel.Analysis.csm.cip(1);
+        int num = AnalysisModel.Analysis.Materials.NextIndex(1);
         StructMaterial str = new StructMaterial(type);
         str.objectId = num;
         switch (type) {
@@ -406,7 +406,7 @@ public partial class pelnoVan
         }
         // Each material from this method is flagged as a catalogue entry before it is stored.
         str.IsCatalouge = true ;
-        AnalysisModel.Analysis.csm.Add(str) ;
+        AnalysisModel.Analysis.Materials.Add(str) ;
         return str;
       }
 
@@ -415,17 +415,17 @@ public partial class pelnoVan
         int num = p.objectId;
         // An objectId of zero means no id was chosen, so the next free id is taken. Any other
         // value is kept as given.
-        p.objectId = num == 0 ? AnalysisModel.Analysis.csp.cip(1) : num;
-        AnalysisModel.Analysis.csp.Add(p);
+        p.objectId = num == 0 ? AnalysisModel.Analysis.ConcreteSlabProperties.NextIndex(1) : num;
+        AnalysisModel.Analysis.ConcreteSlabProperties.Add(p);
       }
 
       public static void releaseConcreteSlabProp(int id) {
-        AnalysisModel.Analysis.csp.cir(id, false);
+        AnalysisModel.Analysis.ConcreteSlabProperties.RemoveById(id, false);
       }
 
       public static Structure.Elements.SteelRestraint allocateCommonSteelRestraint(int loid, Structure.Elements.SteelRestraint.CommonRestraint restraint) {
         ValidateLicense();
-        int id = AnalysisModel.Analysis.ctn.cip(loid);
+        int id = AnalysisModel.Analysis.SteelRestraints.NextIndex(loid);
         Structure.Elements.SteelRestraint prop = null;
         switch (restraint) {
           case Structure.Elements.SteelRestraint.CommonRestraint.Fixed:
@@ -444,19 +444,19 @@ public partial class pelnoVan
         // Only the four listed kinds build a restraint. Any other value returns null and adds
         // nothing.
         if (prop != null)
-          AnalysisModel.Analysis.ctn.Add(prop);
+          AnalysisModel.Analysis.SteelRestraints.Add(prop);
         return prop;
       }
 
       public static Structure.Elements.SteelRestraint allocateSteelRestraint(int loid, string name, List<Structure.Elements.SteelRestraint.Restraint> restraints) {
         ValidateLicense();
-        Structure.Elements.SteelRestraint structure = new Structure.Elements.SteelRestraint(AnalysisModel.Analysis.ctn.cip(loid), name, restraints);
-        AnalysisModel.Analysis.ctn.Add(structure);
+        Structure.Elements.SteelRestraint structure = new Structure.Elements.SteelRestraint(AnalysisModel.Analysis.SteelRestraints.NextIndex(loid), name, restraints);
+        AnalysisModel.Analysis.SteelRestraints.Add(structure);
         return structure;
       }
 
       public static void releaseSteelRestraint(int id) {
-        AnalysisModel.Analysis.ctn.cir(id, false);
+        AnalysisModel.Analysis.SteelRestraints.RemoveById(id, false);
       }
 
       /// <summary>
@@ -467,8 +467,8 @@ public partial class pelnoVan
       /// </summary>
       public static Structure.Elements.StructMember1d allocateMember1d(int propID, int nodeIDOne, int nodeIDTwo, Rhino.Geometry.Point3d nPt1, Rhino.Geometry.Point3d nPt2, Rhino.Geometry.Curve cl, int nodeIDOrient, Rhino.Geometry.Point3d ptOrient, double angle, Structure.Elements.StructElem.StructCurveElemAtts atts, Structure.Elements.StructMember1d.StructMember1dAtts memberAtts) {
         ValidateLicense();
-        double lenScale = SolviFen.SolviFen.amb();
-        Structure.Elements.StructMember1d structElemMember = new Structure.Elements.StructMember1d(AnalysisModel.Analysis.ctx.cip(Math.Max(1, atts.mLowID)));
+        double lenScale = SolviFen.SolviFen.GetModelScale();
+        Structure.Elements.StructMember1d structElemMember = new Structure.Elements.StructMember1d(AnalysisModel.Analysis.Members.NextIndex(Math.Max(1, atts.mLowID)));
         structElemMember.Guid = atts.mGlobalID;
         int ID1 = nodeIDOne;
         int ID2 = nodeIDTwo;
@@ -483,9 +483,9 @@ public partial class pelnoVan
         if (nodeIDOne <= 0) {
           if (nPt1 != Rhino.Geometry.Point3d.Unset) {
             Point3d pt = lenScale * nPt1;
-            gsaNode1 = (Structure.GSA.GSANode) allocateNode(nPt1, null, lowId, atts.efk * SolviFen.SolviFen.mScaleToCAD, true) ;
+            gsaNode1 = (Structure.GSA.GSANode) allocateNode(nPt1, null, lowId, atts.mTolerance * SolviFen.SolviFen.mScaleToCAD, true) ;
             ID1 = gsaNode1.objectId;
-            Point3d nodePT = gsaNode1.raj;
+            Point3d nodePT = gsaNode1.Position;
             // A node lying farther from the point than the scaled model tolerance records the
             // difference as the end offset.
             if (nodePT.DistanceTo(pt) > tol2)
@@ -493,27 +493,27 @@ public partial class pelnoVan
           }
         }
         else {
-          gsaNode1 = AnalysisModel.Analysis.cse[ID1];
+          gsaNode1 = AnalysisModel.Analysis.GsaNodes[ID1];
           // Existing nodes have their usage count raised, so the count follows how many members
           // refer to them.
           if (gsaNode1 != null)
-            ++gsaNode1.cpp;
+            ++gsaNode1.ReferenceCount;
         }
 
         if (nodeIDTwo <= 0) {
           if (nPt2 != Rhino.Geometry.Point3d.Unset) {
             Point3d pt = lenScale * nPt2;
-            gsaNode2 = (Structure.GSA.GSANode) allocateNode(nPt2, null, lowId, atts.efk * SolviFen.SolviFen.mScaleToCAD, true) ;
+            gsaNode2 = (Structure.GSA.GSANode) allocateNode(nPt2, null, lowId, atts.mTolerance * SolviFen.SolviFen.mScaleToCAD, true) ;
             ID2 = gsaNode2.objectId;
-            Point3d nodePT = gsaNode2.raj;
+            Point3d nodePT = gsaNode2.Position;
             if (nodePT.DistanceTo(pt) > tol2)
               ori2 = pt - nodePT;
           }
         }
         else {
-          gsaNode2 = AnalysisModel.Analysis.cse[ID2];
+          gsaNode2 = AnalysisModel.Analysis.GsaNodes[ID2];
           if (gsaNode2 != null)
-            ++gsaNode2.cpp;
+            ++gsaNode2.ReferenceCount;
         }
 
         // Any non-positive orientation node id is stored as 0.
@@ -522,16 +522,16 @@ public partial class pelnoVan
         // When cl is given, its end points replace any ids or points passed in for the two ends.
         if (cl != null) {
           orientationPt = cl.PointAtStart;
-          gsaNode1 = (Structure.GSA.GSANode) allocateNode(orientationPt, null, lowId, atts.efk * SolviFen.SolviFen.mScaleToCAD, true) ;
+          gsaNode1 = (Structure.GSA.GSANode) allocateNode(orientationPt, null, lowId, atts.mTolerance * SolviFen.SolviFen.mScaleToCAD, true) ;
           ID1 = gsaNode1.objectId;
-          Point3d nodePT = gsaNode1.raj;
+          Point3d nodePT = gsaNode1.Position;
           orientationPt *= SolviFen.SolviFen.mScaleFromCAD;
           if (nodePT.DistanceTo(orientationPt) > tol2 * SolviFen.SolviFen.mScaleFromCAD)
             ori1 = orientationPt - nodePT;
           orientationPt = cl.PointAtEnd;
-          gsaNode2 = (Structure.GSA.GSANode) allocateNode(orientationPt, null, lowId, atts.efk * SolviFen.SolviFen.mScaleToCAD, true) ;
+          gsaNode2 = (Structure.GSA.GSANode) allocateNode(orientationPt, null, lowId, atts.mTolerance * SolviFen.SolviFen.mScaleToCAD, true) ;
           ID2 = gsaNode2.objectId;
-          nodePT = gsaNode2.raj;
+          nodePT = gsaNode2.Position;
           orientationPt *= SolviFen.SolviFen.mScaleFromCAD;
           if (nodePT.DistanceTo(orientationPt) > tol2 * SolviFen.SolviFen.mScaleFromCAD)
             ori2 = orientationPt - nodePT;
@@ -539,48 +539,48 @@ public partial class pelnoVan
         // A member whose two ends share one node is rejected. The message includes the node id and
         // its position when the node exists.
         if (ID1 == ID2) {
-          StructNode structNode = AnalysisModel.Analysis.cse[ID1];
+          StructNode structNode = AnalysisModel.Analysis.GsaNodes[ID1];
           string str = "";
           if (structNode != null)
-            str = structNode.raj.ToString();
-          --gsaNode1.cpp;
-          --gsaNode2.cpp;
+            str = structNode.Position.ToString();
+          --gsaNode1.ReferenceCount;
+          --gsaNode2.ReferenceCount;
           throw new Exception(EncodedStringTable.GetString(28793) + ID1.ToString() + EncodedStringTable.GetString(28877) + str);
         }
-        structElemMember.egd = propID;
-        structElemMember.ege = ior;
+        structElemMember.Property = propID;
+        structElemMember.OrientationNode = ior;
         // Offsets no longer than the distance tolerance are ignored. Offsets that pass are added
         // to any valid offsets the member already holds.
         if (ori1.IsValid && ori1.Length > tol) {
           if (ori2.IsValid && ori2.Length > tol) {
-            if (structElemMember.egi == null)
-              structElemMember.egi = new Vector3d[2] { ori1, ori2 };
+            if (structElemMember.mOffsets == null)
+              structElemMember.mOffsets = new Vector3d[2] { ori1, ori2 };
             else {
-              structElemMember.egi[0] = ori1 + (structElemMember.egi[0].IsValid ? structElemMember.egi[0] : Rhino.Geometry.Vector3d.Zero);
-              structElemMember.egi[1] = ori2 + (structElemMember.egi[1].IsValid ? structElemMember.egi[1] : Rhino.Geometry.Vector3d.Zero);
+              structElemMember.mOffsets[0] = ori1 + (structElemMember.mOffsets[0].IsValid ? structElemMember.mOffsets[0] : Rhino.Geometry.Vector3d.Zero);
+              structElemMember.mOffsets[1] = ori2 + (structElemMember.mOffsets[1].IsValid ? structElemMember.mOffsets[1] : Rhino.Geometry.Vector3d.Zero);
             }
           }
-          else if (structElemMember.egi == null)
-            structElemMember.egi = new Vector3d[2] { ori1, Rhino.Geometry.Vector3d.Zero };
+          else if (structElemMember.mOffsets == null)
+            structElemMember.mOffsets = new Vector3d[2] { ori1, Rhino.Geometry.Vector3d.Zero };
           else
-            structElemMember.egi[0] = ori1 + (structElemMember.egi[0].IsValid ? structElemMember.egi[0] : Rhino.Geometry.Vector3d.Zero);
+            structElemMember.mOffsets[0] = ori1 + (structElemMember.mOffsets[0].IsValid ? structElemMember.mOffsets[0] : Rhino.Geometry.Vector3d.Zero);
         }
         else if (ori2.IsValid && ori2.Length > tol) {
-          if (structElemMember.egi == null)
-            structElemMember.egi = new Vector3d[2] { Rhino.Geometry.Vector3d.Zero, ori2 };
+          if (structElemMember.mOffsets == null)
+            structElemMember.mOffsets = new Vector3d[2] { Rhino.Geometry.Vector3d.Zero, ori2 };
           else
-            structElemMember.egi[1] = ori2 + (structElemMember.egi[1].IsValid ? structElemMember.egi[1] : Rhino.Geometry.Vector3d.Zero);
+            structElemMember.mOffsets[1] = ori2 + (structElemMember.mOffsets[1].IsValid ? structElemMember.mOffsets[1] : Rhino.Geometry.Vector3d.Zero);
         }
 
         // The end node ids must be set before the member is registered with the analysis.
-        structElemMember.egf = new int[2] { ID1, ID2 };
-        AnalysisModel.Analysis.cvc(structElemMember);
+        structElemMember.NodeIndices = new int[2] { ID1, ID2 };
+        AnalysisModel.Analysis.AddMember(structElemMember);
         // A valid orientation point sets the orientation from that scaled point together with the
         // angle. Otherwise only the angle is stored.
         if (ptOrient.IsValid)
-          structElemMember.edu(ptOrient * lenScale, angle);
+          structElemMember.SetOrientation(ptOrient * lenScale, angle);
         else
-          structElemMember.rao = angle;
+          structElemMember.RotationAngle = angle;
         structElemMember.setAtts(atts);
         structElemMember.ApplyAttributes(memberAtts, atts.mType);
         return structElemMember;

@@ -22,10 +22,10 @@ namespace ZenviNia
             ValidateLicense();
             // The id is reserved first, then the section and end nodes are set, and the member is
             // only added to the model after its attributes are applied.
-            StructMember1d mbr = new StructMember1d(AnalysisModel.Analysis.ctx.cip(loid), memberAtts.mType, section, nodeA, nodeB); 
+            StructMember1d mbr = new StructMember1d(AnalysisModel.Analysis.Members.NextIndex(loid), memberAtts.mType, section, nodeA, nodeB); 
             mbr.setAtts(analyticalAtts);
             mbr.ApplyAttributes(memberAtts, analyticalAtts.mType);
-            AnalysisModel.Analysis.ctx.Add(mbr);
+            AnalysisModel.Analysis.Members.Add(mbr);
             return mbr;
         }
 
@@ -34,9 +34,9 @@ namespace ZenviNia
             ValidateLicense();
             // The low id comes from the attributes rather than a separate argument, unlike the
             // one-dimensional variant.
-            Structure.Elements.StructMember2d mbr = new Structure.Elements.StructMember2d(AnalysisModel.Analysis.ctx.cip(atts.mLowID), section, topo);
+            Structure.Elements.StructMember2d mbr = new Structure.Elements.StructMember2d(AnalysisModel.Analysis.Members.NextIndex(atts.mLowID), section, topo);
             mbr.ApplyAttributes(atts);
-            AnalysisModel.Analysis.ctx.Add(mbr);
+            AnalysisModel.Analysis.Members.Add(mbr);
             return mbr;
         }
         /// <summary>
@@ -48,28 +48,28 @@ namespace ZenviNia
             ValidateLicense();
             // The legacy path stores design and restraint as raw options and always sets the
             // material to steel.
-            StructMember1d mbr = new StructMember1d(AnalysisModel.Analysis.ctx.cip(loid), beam ? StructMember.MemberType.BEAM : StructMember.MemberType.COLUMN, section, nodeA, nodeB);
+            StructMember1d mbr = new StructMember1d(AnalysisModel.Analysis.Members.NextIndex(loid), beam ? StructMember.MemberType.BEAM : StructMember.MemberType.COLUMN, section, nodeA, nodeB);
             mbr.Option1 = design;
             mbr.Option2 = restraint;
             mbr.Material = StructMember1d.MembMaterial.STEEL;
-            AnalysisModel.Analysis.ctx.Add(mbr);
+            AnalysisModel.Analysis.Members.Add(mbr);
             return mbr;
         }
         public static void releaseMember(int id)
         {
-            AnalysisModel.Analysis.ctx.cir(id,false);
+            AnalysisModel.Analysis.Members.RemoveById(id,false);
         }
 
         public static StructMemberEnd allocateMemberEnd(int loid, string name, StructMemberEnd.Restraint restraint, StructMemberEnd.Release translation, StructMemberEnd.Release rotation)
         {
             ValidateLicense();
-            StructMemberEnd recd = new StructMemberEnd(AnalysisModel.Analysis.cto.cip(loid), name, restraint, translation, rotation);
-            AnalysisModel.Analysis.cto.Add(recd);
+            StructMemberEnd recd = new StructMemberEnd(AnalysisModel.Analysis.MemberEnds.NextIndex(loid), name, restraint, translation, rotation);
+            AnalysisModel.Analysis.MemberEnds.Add(recd);
             return recd;
         }
         public static void releaseMemberEnd(int id)
         {
-            AnalysisModel.Analysis.cto.cir(id,false);
+            AnalysisModel.Analysis.MemberEnds.RemoveById(id,false);
         }
 
         public static StructMember2d.NodeList allocateNodeList(Polyline outline, StructNodeAttributes atts, int loID, double tol)
@@ -88,67 +88,67 @@ namespace ZenviNia
             ValidateLicense();
             // A requested low id below 1 is raised to 1 before an id is asked for; the same clamp
             // is used for the other springs, links and lists below.
-            GroundSpringElem ss = new GroundSpringElem(AnalysisModel.Analysis.csa.cip(Math.Max(loid, 1)), prop, node.ID);
+            GroundSpringElem ss = new GroundSpringElem(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(loid, 1)), prop, node.ID);
             ss.objectName = name;
             ss.groupId = group;
             ss.objectColor = col;
-            AnalysisModel.Analysis.csa.Add(ss);
+            AnalysisModel.Analysis.Elements.Add(ss);
             return ss;
         }
 
         public static StructObj allocateMass(IStructNode node, string name, int loid, int prop, int group, Color col)
         {
             ValidateLicense();
-            MassElem ma = new MassElem(AnalysisModel.Analysis.csa.cip(Math.Max(loid, 1)), prop, node.ID);
+            MassElem ma = new MassElem(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(loid, 1)), prop, node.ID);
             ma.objectName = name;
             ma.groupId = group;
             ma.objectColor = col;
-            AnalysisModel.Analysis.csa.Add(ma);
+            AnalysisModel.Analysis.Elements.Add(ma);
             return ma;
         }
         public static IStructBeam allocateLink(IStructNode A, IStructNode B, string name, int loid, int prop, int group, Color col)
         {
             ValidateLicense();
-            LinkLineElem li = new LinkLineElem(AnalysisModel.Analysis.csa.cip(Math.Max(loid, 1)), prop, A.ID, B.ID);
+            LinkLineElem li = new LinkLineElem(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(loid, 1)), prop, A.ID, B.ID);
             li.objectName = name;
             li.groupId = group;
             li.objectColor = col;
-            AnalysisModel.Analysis.csa.Add(li);
+            AnalysisModel.Analysis.Elements.Add(li);
 
             return li;
         }
         public static IStructBeam allocateDamper(IStructNode A, IStructNode B, string name, int loid, int prop, int group, Color col)
         {
             ValidateLicense();
-            DamperLineElem da = new DamperLineElem(AnalysisModel.Analysis.csa.cip(Math.Max(loid, 1)), prop, A.ID, B.ID);
+            DamperLineElem da = new DamperLineElem(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(loid, 1)), prop, A.ID, B.ID);
             da.objectName = name;
             da.groupId = group;
             da.objectColor = col;
-            AnalysisModel.Analysis.csa.Add(da);
+            AnalysisModel.Analysis.Elements.Add(da);
 
             return da;
         }
         public static IStructBeam allocateCable(IStructNode A, IStructNode B, string name, int loid, int prop, int group, Color col)
         {
             ValidateLicense();
-            Structure.GSA.GSACable ca = new Structure.GSA.GSACable(AnalysisModel.Analysis.csa.cip(Math.Max(loid, 1)), prop, A.ID, B.ID);
+            Structure.GSA.GSACable ca = new Structure.GSA.GSACable(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(loid, 1)), prop, A.ID, B.ID);
             ca.objectName = name;
             ca.groupId = group;
             ca.objectColor = col;
-            AnalysisModel.Analysis.csa.Add(ca);
+            AnalysisModel.Analysis.Elements.Add(ca);
 
             return ca;
         }
         public static Structure.StructLists.StructList allocateList(Structure.StructLists.StructListType type, int loiD, string name, string listDef, System.Drawing.Color col)
         {
             ValidateLicense();
-            int call = AnalysisModel.Analysis.cum.cip(Math.Max(1, loiD));
+            int call = AnalysisModel.Analysis.ListStore.NextIndex(Math.Max(1, loiD));
             // A missing name is replaced by a fixed prefix followed by the id that was actually
             // allocated.
             if (string.IsNullOrEmpty(name))
                 name = EncodedStringTable.GetString(28996) + call;
             Structure.StructLists.StructList list = new Structure.StructLists.StructList(call, name, type, listDef) { objectColor = col };
-            AnalysisModel.Analysis.cum.Add(list);
+            AnalysisModel.Analysis.ListStore.Add(list);
             return list;
         }
 
@@ -159,11 +159,11 @@ namespace ZenviNia
             // callers must check for null.
             try
             {
-                GsaArea a = new GsaArea(AnalysisModel.Analysis.csl.cip(Math.Max(1, atts.mLowID)), type, atts.cnp, prop, lines, atts.cnq);
+                GsaArea a = new GsaArea(AnalysisModel.Analysis.Items.NextIndex(Math.Max(1, atts.mLowID)), type, atts.mfThickness, prop, lines, atts.mfOffset);
                 a.objectName = atts.Name;
                 a.groupId = atts.mGroup;
                 a.objectColor = atts.objectColor;
-                AnalysisModel.Analysis.csl.Add(a);
+                AnalysisModel.Analysis.Items.Add(a);
                 return a;
             }
             catch (Exception ex)
@@ -192,8 +192,8 @@ namespace ZenviNia
             ValidateLicense();
             try
             {
-                GsaRegion r = new GsaRegion(AnalysisModel.Analysis.cta.cip(Math.Max(1, atts.mLoID)), atts.mName, atts.mCol, nodes, lines, areas, atts);
-                AnalysisModel.Analysis.cta.Add(r);
+                GsaRegion r = new GsaRegion(AnalysisModel.Analysis.Entries.NextIndex(Math.Max(1, atts.mLoID)), atts.mName, atts.mCol, nodes, lines, areas, atts);
+                AnalysisModel.Analysis.Entries.Add(r);
                 return r;
             }
             catch (Exception ex)
@@ -204,27 +204,27 @@ namespace ZenviNia
         }
         public static Guid bakeRegion(IStructRegion reg, Rhino.RhinoDoc doc)
         {
-            // The event watcher's previous state is kept so it can be restored after baking; an
-            // exception in between would leave it changed.
-            bool wasEnabled = SolviFenUtil.Instance.EventWatcher.aos();
-            GsaRegion r = AnalysisModel.Analysis.cta[reg.ID];
+            // The event watcher is off while baking and on again afterwards; its previous state
+            // decides whether the views are redrawn. An exception in between would leave it off.
+            bool wasEnabled = SolviFenUtil.Instance.EventWatcher.Disable();
+            GsaRegion r = AnalysisModel.Analysis.Entries[reg.ID];
             // A region not yet in the collection is copied from the given interface and added
             // under its id, so baking works for regions made elsewhere.
             if (r == null)
             {
                 r = new GsaRegion(reg);
-                AnalysisModel.Analysis.cta.Add(r);
+                AnalysisModel.Analysis.Entries.Add(r);
             }
             // Model defaults are only written to the document when the flag is not already set.
-            if (!Structure.StructureModel.ModelDefaults.cwk)
-                Structure.StructureModel.ModelDefaults.cwl(doc, AnalysisModel, true, false);
-            SolviFenUtil.Instance.EventWatcher.aor(wasEnabled);
+            if (!Structure.StructureModel.ModelDefaults.hasLayers)
+                Structure.StructureModel.ModelDefaults.createLayers(doc, AnalysisModel, true, false);
+            SolviFenUtil.Instance.EventWatcher.Enable(wasEnabled);
             return r.Guid;
         }
         public static void releaseRegion(int id)
         {
             // Regions are released with true, whereas members and member ends pass false.
-            AnalysisModel.Analysis.cta.cir(id, true);
+            AnalysisModel.Analysis.Entries.RemoveById(id, true);
         }
 
         /// <summary>
@@ -345,8 +345,8 @@ namespace ZenviNia
                 ExtraRecord tie = new ExtraRecord(ExtraRecord.TiedIntefaceType.NODE, str2, str, Tolerance, 0);
                 // The object id is asked for from the tie collection with a requested id of 1
                 // rather than the builder's own value.
-                tie.objectId = pelnoVan.AnalysisModel.Analysis.ctc.cip(1);
-                pelnoVan.AnalysisModel.Analysis.ctc.Add(tie);
+                tie.objectId = pelnoVan.AnalysisModel.Analysis.Extras.NextIndex(1);
+                pelnoVan.AnalysisModel.Analysis.Extras.Add(tie);
                 return tie;
             }
 

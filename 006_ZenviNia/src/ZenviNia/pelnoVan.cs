@@ -290,10 +290,10 @@ namespace ZenviNia
         }
         public static Guid bakeNode(RhinoDoc rhinoDoc, IStructNode node)
         {
-            // Event handling is unlocked while the node is written and restored to its previous
+            // Event handling is turned off while the node is written and restored to its previous
             // state afterwards, so the edits made here are not handled as user modifications.
             bool oldVal = SolviFenUtil.Instance.EventWatcher.IsEnabled();
-            SolviFenUtil.Instance.EventWatcher.UnLockMethod();
+            SolviFenUtil.Instance.EventWatcher.Disable();
             if (!StructureModel.ModelDefaults.bAddViaBakeCommand)
                 StructureModel.ModelDefaults.removeViaBakeCommandEnabled(rhinoDoc, AnalysisModel, true, false);
             GSANode gsaNode = AnalysisModel.Analysis.GsaNodes[node.ID];
@@ -306,7 +306,7 @@ namespace ZenviNia
             }
             gsaNode.Point = node.Point;
             gsaNode.wipeOutRhinoGeom(rhinoDoc);
-            SolviFenUtil.Instance.EventWatcher.ableHandleRhinoModifyObjects = oldVal;
+            SolviFenUtil.Instance.EventWatcher.setEvents(oldVal);
             return gsaNode.Guid;
         }
         public static IStructNode Node(int index)
@@ -316,11 +316,11 @@ namespace ZenviNia
         public static void releaseConstraint(List<int> ids)
         {
             foreach (int id in ids)
-                AnalysisModel.Analysis.Constraints.release(id, false);
+                AnalysisModel.Analysis.Constraints.RemoveById(id, false);
         }
         public static void releaseConstraint(int id)
         {
-            AnalysisModel.Analysis.Constraints.release(id, false);
+            AnalysisModel.Analysis.Constraints.RemoveById(id, false);
         }
         public static StructNode allocateNode(Point3d pt, StructNodeAttributes atts, int loID, double tol, bool scaleToSI)
         {
@@ -350,7 +350,7 @@ namespace ZenviNia
             GSANode node = model.Analysis.FindOrCreateNodeWithTolerance(point, ref lowestId, t, out duplicate);
             // This count is what releaseNode and the error path in CreateLineElement lower again.
             // Every allocation must be paired with one release.
-            node.aIdCount++;
+            node.ReferenceCount++;
             if (atts != null)
                 node.SetAttributes(atts);
             return node;
@@ -390,7 +390,7 @@ namespace ZenviNia
             if (StructureModel.ModelDefaults.bAddViaBakeCommand == false)
                 StructureModel.ModelDefaults.removeViaBakeCommandEnabled(rhinoDoc, AnalysisModel, true, false);
             structNode.wipeOutRhinoGeom(rhinoDoc);
-            SolviFenUtil.Instance.EventWatcher.SetHandleModifyObjects(oldVal);
+            SolviFenUtil.Instance.EventWatcher.setEvents(oldVal);
             return structNode.Guid;
         }
         /// <summary>
@@ -427,9 +427,9 @@ namespace ZenviNia
             double scale = ZenviNia.SolviFen.SolviFen.GetModelScale();
             GSALineElem elem;
             if (atts.mType == ELEMTYPE.STRUT || atts.mType == ELEMTYPE.TIE || atts.mType == ELEMTYPE.SPACER)
-                elem = new GenericLineElem(AnalysisModel.Analysis.Elements.GetNextId(Math.Max(1, atts.mLowID)));
+                elem = new GenericLineElem(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(1, atts.mLowID)));
             else
-                elem = new GSALineElem(AnalysisModel.Analysis.Elements.GetNextId(Math.Max(1, atts.mLowID)));
+                elem = new GSALineElem(AnalysisModel.Analysis.Elements.NextIndex(Math.Max(1, atts.mLowID)));
             elem.Guid = atts.mGlobalID;
             int nodeOne = nodeIDOne;
             int nodeTwo = nodeIDTwo;
@@ -454,7 +454,7 @@ namespace ZenviNia
                     // and the scaled copy above is used only to measure the snap gap.
                     startNode = (GSANode)allocateNode(nPt1, null, lowId, tol, true);
                     nodeOne = startNode.objectId;
-                    Point3d nodePt = startNode.mPoint;
+                    Point3d nodePt = startNode.Position;
                     // The start end compares the gap against a fixed 0.001, while the end node and
                     // the curve ends below compare against tol.
                     if (nodePt.DistanceTo(scaled) > 0.001)
@@ -465,7 +465,7 @@ namespace ZenviNia
             {
                 startNode = AnalysisModel.Analysis.GsaNodes[nodeOne];
                 if (startNode != null)
-                    startNode.aIdCount++;
+                    startNode.ReferenceCount++;
             }
             if (nodeIDTwo <= 0)
             {
@@ -474,7 +474,7 @@ namespace ZenviNia
                     Point3d scaled = scale * nPt2;
                     endNode = (GSANode)allocateNode(nPt2, null, lowId, tol, true);
                     nodeTwo = endNode.objectId;
-                    Point3d nodePt = endNode.mPoint;
+                    Point3d nodePt = endNode.Position;
                     if (nodePt.DistanceTo(scaled) > tol)
                         offsetTwo = scaled - nodePt;
                 }
@@ -483,7 +483,7 @@ namespace ZenviNia
             {
                 endNode = AnalysisModel.Analysis.GsaNodes[nodeTwo];
                 if (endNode != null)
-                    endNode.aIdCount++;
+                    endNode.ReferenceCount++;
             }
             if (nodeIDOrient <= 0)
                 nodeOrient = 0;
@@ -494,7 +494,7 @@ namespace ZenviNia
                 pt = cl.PointAtStart;
                 startNode = (GSANode)allocateNode(pt, null, lowId, tol, true);
                 nodeOne = startNode.objectId;
-                Point3d nodePt = startNode.mPoint;
+                Point3d nodePt = startNode.Position;
                 // The node position is in SI, so the curve point is scaled by the same factor
                 // before the gap is measured. For example, with a factor of 0.001, a CAD point at
                 // 1500 maps to 1.5.
@@ -504,7 +504,7 @@ namespace ZenviNia
                 pt = cl.PointAtEnd;
                 endNode = (GSANode)allocateNode(pt, null, lowId, tol, true);
                 nodeTwo = endNode.objectId;
-                nodePt = endNode.mPoint;
+                nodePt = endNode.Position;
                 pt *= ZenviNia.SolviFen.SolviFen.mScaleFromCAD;
                 if (nodePt.DistanceTo(pt) > tol)
                     offsetTwo = pt - nodePt;
@@ -516,15 +516,15 @@ namespace ZenviNia
                 StructNode existing = AnalysisModel.Analysis.GsaNodes[nodeOne];
                 string location = "";
                 if (existing != null)
-                    location = existing.mPoint.ToString();
+                    location = existing.Position.ToString();
                 if (startNode != null)
-                    startNode.aIdCount--;
+                    startNode.ReferenceCount--;
                 if (endNode != null)
-                    endNode.aIdCount--;
+                    endNode.ReferenceCount--;
                 throw new Exception(EncodedStringTable.GetString(10287) + nodeOne.ToString() + EncodedStringTable.GetString(10366) + location);
             }
-            elem.mPropertyId = prop;
-            elem.mOrientNodeId = nodeOrient;
+            elem.Property = prop;
+            elem.OrientationNode = nodeOrient;
             // An offset is stored only when it exceeds the model distance tolerance. If an offset
             // array already exists, each new gap is added to the stored value, and an invalid
             // stored value counts as zero. The slot for an end without an offset is filled with
@@ -555,12 +555,12 @@ namespace ZenviNia
             }
             // Node ids must be set before AddElement, and the element must be added before
             // SetOrientation, which works on the element as placed.
-            elem.mNodeIds = new int[] { nodeOne, nodeTwo };
+            elem.NodeIndices = new int[] { nodeOne, nodeTwo };
             AnalysisModel.Analysis.AddElement(elem);
             if (ptOrient.IsValid)
                 elem.SetOrientation(ptOrient * scale, angle);
             else
-                elem.mOrientAngle = angle;
+                elem.RotationAngle = angle;
             elem.setAtts(atts);
             return elem;
         }

@@ -230,7 +230,7 @@ namespace ZenviNia.GH
                 settings.BakeOptions.PlaceInClipboard = clip;
             }
             string ss = "";
-            GSAVersion vv = GSAVersion.GSA_10_1;
+            GSAVersion vv = GSAVersion.v10_1;
             // An unknown or unparsable version name leaves the stored version unchanged.
             if (reader.TryGetString("GSAVersion", ref ss) && Enum.TryParse<GSAVersion>(ss, out vv))
                 settings.BakeOptions.Version = vv;

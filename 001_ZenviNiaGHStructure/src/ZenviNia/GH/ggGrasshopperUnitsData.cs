@@ -185,8 +185,8 @@ namespace ZenviNia.GH
                 bool b = false;
                 if(settingsData.TryGetString("Version",ref str))
                 {
-                    ZenviNia.Structure.GSAVersion version = ZenviNia.Structure.GSAVersion.v64;
-                    // A name that does not parse leaves the current version unchanged; the v64
+                    ZenviNia.Structure.GSAVersion version = ZenviNia.Structure.GSAVersion.v6;
+                    // A name that does not parse leaves the current version unchanged; the v6
                     // starting value is only a placeholder for the out parameter.
                     if(Enum.TryParse(str, out version))
                         BakeOptions.Version = version;

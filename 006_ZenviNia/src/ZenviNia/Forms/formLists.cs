@@ -22,9 +22,9 @@ namespace ZenviNia.Forms
             selLowNode.Image = Properties.Resources.quz;
             selLoElem.Image = Properties.Resources.quz;
             btClearLists.Image = Properties.Resources.qva;
-            cbNodeListNames.DataSource = SolviFenUtil.ActiveModel.Data.NodeListNames;
-            cbElemListNames.DataSource = SolviFenUtil.ActiveModel.Data.ElementListNames;
-            cbStageNames.DataSource = SolviFenUtil.ActiveModel.Data.StageNames;
+            cbNodeListNames.DataSource = SolviFenUtil.Instance.AnalysisModel.Analysis.NodeListNames;
+            cbElemListNames.DataSource = SolviFenUtil.Instance.AnalysisModel.Analysis.ElementListNames;
+            cbStageNames.DataSource = SolviFenUtil.Instance.AnalysisModel.Analysis.StageNames;
         }
         private void button1_Click(object sender, EventArgs e)
         { }
@@ -74,9 +74,9 @@ namespace ZenviNia.Forms
                         if (!string.IsNullOrEmpty(test))
                         {
                             lowNode = GSANode.Parse(SolviFenUtil.ActiveModel, test);
-                            if (lowNode != null && lowNode.Index > i)
+                            if (lowNode != null && lowNode.ID > i)
                             {
-                                i = lowNode.Index;
+                                i = lowNode.ID;
                                 testRhinoObj = obj;
                             }
                         }
@@ -103,9 +103,9 @@ namespace ZenviNia.Forms
                         if (!string.IsNullOrEmpty(test))
                         {
                             lowNode = GSANode.Parse(SolviFenUtil.ActiveModel, test);
-                            if (lowNode != null && lowNode.Index < i)
+                            if (lowNode != null && lowNode.ID < i)
                             {
-                                i = lowNode.Index;
+                                i = lowNode.ID;
                                 testRhinoObj = obj;
                             }
                         }
@@ -133,9 +133,9 @@ namespace ZenviNia.Forms
                         if (!string.IsNullOrEmpty(test))
                         {
                             bemel = GSAElement.Parse(test, SolviFenUtil.ActiveModel);
-                            if (bemel != null && bemel.Index > i)
+                            if (bemel != null && bemel.ID > i)
                             {
-                                i = bemel.Index;
+                                i = bemel.ID;
                                 testRhinoObj = obj;
                             }
                         }
@@ -159,9 +159,9 @@ namespace ZenviNia.Forms
                         if (!string.IsNullOrEmpty(test))
                         {
                             bemel = GSAElement.Parse(test, SolviFenUtil.ActiveModel);
-                            if (bemel != null && bemel.Index < i)
+                            if (bemel != null && bemel.ID < i)
                             {
-                                i = bemel.Index;
+                                i = bemel.ID;
                                 testRhinoObj = obj;
                             }
                         }
@@ -265,14 +265,14 @@ namespace ZenviNia.Forms
             // stepping to 0 wraps to 4. Slot 0 is never reached by stepping.
             int index = (int)udElems.Value;
 
-            if (index >= SolviFenUtil.ActiveModel.Data.ElementListNames.Count)
+            if (index >= SolviFenUtil.Instance.AnalysisModel.Analysis.ElementListNames.Count)
             {
                 index = 1;
                 udElems.Value = 1;
             }
             else if (index < 1)
             {
-                index = SolviFenUtil.ActiveModel.Data.ElementListNames.Count - 1;
+                index = SolviFenUtil.Instance.AnalysisModel.Analysis.ElementListNames.Count - 1;
                 udElems.Value = index;
             }
 
@@ -292,14 +292,14 @@ namespace ZenviNia.Forms
 
             mFlagInternal = true;
             int index = (int)udNodes.Value;
-            if (index >= SolviFenUtil.ActiveModel.Data.NodeListNames.Count)
+            if (index >= SolviFenUtil.Instance.AnalysisModel.Analysis.NodeListNames.Count)
             {
                 index = 1;
                 udNodes.Value = 1;
             }
             else if (index < 1)
             {
-                index = SolviFenUtil.ActiveModel.Data.NodeListNames.Count - 1;
+                index = SolviFenUtil.Instance.AnalysisModel.Analysis.NodeListNames.Count - 1;
                 udNodes.Value = index;
             }
 
@@ -315,14 +315,14 @@ namespace ZenviNia.Forms
             mFlagInternal = true;
             // Wraps the same way as the node and element steppers, using StageNames.Count.
             int index = (int)udStage.Value;
-            if (index >= SolviFenUtil.ActiveModel.Data.StageNames.Count)
+            if (index >= SolviFenUtil.Instance.AnalysisModel.Analysis.StageNames.Count)
             {
                 index = 1;
                 udStage.Value = 1;
             }
             else if (index < 1)
             {
-                index = SolviFenUtil.ActiveModel.Data.StageNames.Count - 1;
+                index = SolviFenUtil.Instance.AnalysisModel.Analysis.StageNames.Count - 1;
                 udStage.Value = index;
             }
 

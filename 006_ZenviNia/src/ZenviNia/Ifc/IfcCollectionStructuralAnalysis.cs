@@ -258,17 +258,17 @@ namespace ZenviNia.Ifc
                     }
                     // Each entry takes the next free load index, counting from 1.
                     if (Math.Abs(l1.ForceX) > mDatabase.Tolerance)
-                        lc.AnalysisModel.ModelData.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.X, place, l1.ForceX * a.mVL) { mIndex = lc.AnalysisModel.ModelData.Loads.NextIndex(1) });
+                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.X, place, l1.ForceX * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.ForceY) > mDatabase.Tolerance)
-                        lc.AnalysisModel.ModelData.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.Y, place, l1.ForceY * a.mVL) { mIndex = lc.AnalysisModel.ModelData.Loads.NextIndex(1) });
+                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.Y, place, l1.ForceY * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.ForceZ) > mDatabase.Tolerance)
-                        lc.AnalysisModel.ModelData.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.Z, place, l1.ForceZ * a.mVL) { mIndex = lc.AnalysisModel.ModelData.Loads.NextIndex(1) });
+                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.Z, place, l1.ForceZ * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentX) > mDatabase.Tolerance)
-                        lc.AnalysisModel.ModelData.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.XX, place, l1.MomentX * a.mVL) { mIndex = lc.AnalysisModel.ModelData.Loads.NextIndex(1) });
+                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.XX, place, l1.MomentX * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentY) > mDatabase.Tolerance)
-                        lc.AnalysisModel.ModelData.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.YY, place, l1.MomentY * a.mVL) { mIndex = lc.AnalysisModel.ModelData.Loads.NextIndex(1) });
+                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.YY, place, l1.MomentY * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentZ) > mDatabase.Tolerance)
-                        lc.AnalysisModel.ModelData.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.ZZ, place, l1.MomentZ * a.mVL) { mIndex = lc.AnalysisModel.ModelData.Loads.NextIndex(1) });
+                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.ZZ, place, l1.MomentZ * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
                 }
             }
         }
@@ -338,16 +338,16 @@ namespace ZenviNia.Ifc
                 p.Transform(xform);
                 // maxId is advanced on every call, even when the Name or Description id ends up
                 // being used instead.
-                maxId = m.ModelData.GsaNodes.NextIndex(maxId);
+                maxId = m.Analysis.GsaNodes.NextIndex(maxId);
                 string name = Name;
                 int candidateId = maxId;
                 // A positive numeric Name that is not already a node id becomes the node id, and
                 // the name is cleared because the id carries it. Failing that, a numeric
                 // Description is tried and the name is kept. For example, Name "12" with node 12
                 // free gives node 12 with an empty name.
-                if (Int32.TryParse(name, out int id) && id > 0 && m.ModelData.GsaNodes[id] == null)
+                if (Int32.TryParse(name, out int id) && id > 0 && m.Analysis.GsaNodes[id] == null)
                 { candidateId = id; name = ""; }
-                else if (Int32.TryParse(Description, out id) && id > 0 && m.ModelData.GsaNodes[id] == null)
+                else if (Int32.TryParse(Description, out id) && id > 0 && m.Analysis.GsaNodes[id] == null)
                     candidateId = id;
                 GSANode node = new GSANode(candidateId, name, p);
                 // The chosen node id is stored on the connection. ApplyLoads later skips
@@ -355,7 +355,7 @@ namespace ZenviNia.Ifc
                 ID = candidateId;
                 if (AppliedCondition is IfcBoundaryNodeCondition bnc)
                     bnc.addRestraint(node);
-                m.ModelData.AddNode(node);
+                m.Analysis.AddNode(node);
                 if (mConditionCoordinateSystem != null)
                 {
                     Plane local = mConditionCoordinateSystem.Plane();
@@ -363,7 +363,7 @@ namespace ZenviNia.Ifc
                     // Angular tolerance of one degree, in radians.
                     double aTol = Math.PI / 180;
                     int axisid = 0;
-                    foreach (StructAxis sa in m.ModelData.Axes)
+                    foreach (StructAxis sa in m.Analysis.Axes)
                     {
                         Plane global = sa.axisPlane;
                         // An existing axis is reused only if its origin is within the length
@@ -379,8 +379,8 @@ namespace ZenviNia.Ifc
                     // the next free index, named for example "GEN3".
                     if (axisid == 0)
                     {
-                        axisid = m.ModelData.Axes.NextIndex(1);
-                        m.ModelData.Axes.Add(new StructAxis(axisid, "GEN" + axisid.ToString(), STRUCTAXISTYPE.CART, local));
+                        axisid = m.Analysis.Axes.NextIndex(1);
+                        m.Analysis.Axes.Add(new StructAxis(axisid, "GEN" + axisid.ToString(), STRUCTAXISTYPE.CART, local));
                     }
                     node.axis = axisid;
                 }

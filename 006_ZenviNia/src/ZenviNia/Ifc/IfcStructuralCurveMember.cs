@@ -158,15 +158,15 @@ namespace ZenviNia.Ifc
 				// The ref id always takes the value from cip, even when Name or Description
 				// supplies the element number. For example, Name "12" with csa[12] empty gives
 				// element 12, while id still advances.
-				int elemId = id = model.cga.csa.cip(id);
+				int elemId = id = model.Analysis.Elements.NextIndex(id);
 				int parsed;
-				if (int.TryParse(Name, out parsed) && parsed > 0 && model.cga.csa[parsed] == null)
+				if (int.TryParse(Name, out parsed) && parsed > 0 && model.Analysis.Elements[parsed] == null)
 					elemId = parsed;
-				else if (int.TryParse(Description, out parsed) && parsed > 0 && model.cga.csa[parsed] == null)
+				else if (int.TryParse(Description, out parsed) && parsed > 0 && model.Analysis.Elements[parsed] == null)
 					elemId = parsed;
 				// The chosen number is also written back to this member's ID.
-				elem.cyx = ID = elemId;
-				elem.cyz = string.IsNullOrEmpty(Name) ? "El" + ID.ToString() : Name;
+				elem.ID = ID = elemId;
+				elem.Name = string.IsNullOrEmpty(Name) ? "El" + ID.ToString() : Name;
 				// The member's own material comes first. The related element's material is the
 				// fallback.
 				IfcMaterialSelect matSelect = MaterialSelect;
@@ -176,7 +176,7 @@ namespace ZenviNia.Ifc
 				// The spring property set is consulted only when no section property was found and
 				// the type is SPRING.
 				if (prop != null)
-					elem.egd = prop.cyx;
+					elem.Property = prop.ID;
 				else if (elem.mElemType == ELEMTYPE.SPRING) {
 					IfcPropertySet pset = FindPropertySet("Ifc Precast Shear Spring", true) as IfcPropertySet;
 					if (pset != null) {
@@ -225,11 +225,11 @@ namespace ZenviNia.Ifc
 						}
 						// The spring ID is one past cru.Last. The six values go into alternating
 						// slots, with zeros between them.
-						StructPropSpring spring = new StructPropSpring(model.cga.cru.Last + 1, name, Color.Empty, 0, StructPropSpring.TYPE.GENERAL, value1, 0, value2, 0, value3, 0, value4, 0, value5, 0, value6, 0, 0);
-						elem.egd = spring.ID;
+						StructPropSpring spring = new StructPropSpring(model.Analysis.SectionProperties.Last + 1, name, Color.Empty, 0, StructPropSpring.TYPE.GENERAL, value1, 0, value2, 0, value3, 0, value4, 0, value5, 0, value6, 0, 0);
+						elem.Property = spring.ID;
 					}
 				}
-				elem.egf = new int[2];
+				elem.NodeIndices = new int[2];
 				List<IfcEdge> edges = Representation.Extract<IfcEdge>();
 				Transform transform = ifcModel.jdr(this);
 				// A curve is taken only from exactly one edge. Otherwise mAxisCurve stays null,
@@ -253,49 +253,49 @@ namespace ZenviNia.Ifc
 						elem.mAxisCurve = curve;
 					}
 				}
-				elem.egf[0] = rcs[0].RelatedStructuralConnection.ID;
+				elem.NodeIndices[0] = rcs[0].RelatedStructuralConnection.ID;
 				// A release pair is created only when the start carries a boundary condition. The
 				// end slot gets a default release until it is set below.
 				if (rcs[0].AppliedCondition is IfcBoundaryNodeCondition bnc)
-					elem.egj = new StructElementRelease[2] { bnc.fsd(), new StructElementRelease() };
-				elem.egf[1] = rcs[1].RelatedStructuralConnection.ID;
-				// This runs after both end node ids are set. The point passed to edu is node A
+					elem.mReleases = new StructElementRelease[2] { bnc.fsd(), new StructElementRelease() };
+				elem.NodeIndices[1] = rcs[1].RelatedStructuralConnection.ID;
+				// This runs after both end node ids are set. The point passed to SetOrientation is node A
 				// moved by the cross product of the plane X axis and Axis.
 				if (Axis != null) {
 					Plane plane = elem.OrientationPlane();
 					Vector3d normal = Vector3d.CrossProduct(plane.XAxis, Axis.Vector3d);
-					elem.edu(model.cga.cse[elem.NodeA].raj + normal, 0);
+					elem.SetOrientation(model.Analysis.GsaNodes[elem.NodeA].Position + normal, 0);
 				}
 				if (rcs[1].AppliedCondition is IfcBoundaryNodeCondition) {
 					IfcBoundaryNodeCondition bnc2 = rcs[1].AppliedCondition as IfcBoundaryNodeCondition;
 					// A start release that already exists is kept. Only the end slot is replaced.
-					if (elem.egj != null)
-						elem.egj[1] = bnc2.fsd();
+					if (elem.mReleases != null)
+						elem.mReleases[1] = bnc2.fsd();
 					else
-						elem.egj = new StructElementRelease[2] { new StructElementRelease(), bnc2.fsd() };
+						elem.mReleases = new StructElementRelease[2] { new StructElementRelease(), bnc2.fsd() };
 				}
 				if (elem.mAxisCurve != null) {
-					Point3d startNode = model.cga.cse[elem.egf[0]].raj, endNode = model.cga.cse[elem.egf[1]].raj;
+					Point3d startNode = model.Analysis.GsaNodes[elem.NodeIndices[0]].Position, endNode = model.Analysis.GsaNodes[elem.NodeIndices[1]].Position;
 					// Offsets are recorded only when either end lies farther than tol from its
 					// node. Each offset is the curve end minus the node. Example: curve start
-					// (0,0,0.2) and node (0,0,0) give egi[0] = (0,0,0.2). The curve is cleared
+					// (0,0,0.2) and node (0,0,0) give mOffsets[0] = (0,0,0.2). The curve is cleared
 					// afterwards.
 					if (elem.mAxisCurve.PointAtStart.DistanceTo(startNode) > tol || elem.mAxisCurve.PointAtEnd.DistanceTo(endNode) > tol)
-						elem.egi = new Vector3d[2] { elem.mAxisCurve.PointAtStart - startNode, elem.mAxisCurve.PointAtEnd - endNode };
+						elem.mOffsets = new Vector3d[2] { elem.mAxisCurve.PointAtStart - startNode, elem.mAxisCurve.PointAtEnd - endNode };
 					elem.mAxisCurve = null;
 				}
 				else {
 					Plane plane = elem.OrientationPlane();
 					// Without an axis curve, offsets come from the eccentricity relations instead.
 					if (rcs[0] is IfcRelConnectsWithEccentricity startRel) {
-						elem.egi = new Vector3d[2] { Vector3d.Zero, Vector3d.Zero };
+						elem.mOffsets = new Vector3d[2] { Vector3d.Zero, Vector3d.Zero };
 						if (startRel.ConnectionConstraint is IfcConnectionPointEccentricity startEccentricity) {
 							if (startEccentricity.PointOnRelatingElement is IfcPointOrVertexPoint startPoint) {
 								// A local point (x,y,z) is scaled to SI and mapped to x·XAxis +
 								// y·YAxis + z·ZAxis of the orientation plane.
 								Point3d location = startPoint.Location * exo.ScaleSI;
 								Point3d point = plane.PointAt(location.X, location.Y, location.Z);
-								elem.egi[0] = point - plane.Origin;
+								elem.mOffsets[0] = point - plane.Origin;
 							}
 							else {
 								Vector3d offset = startEccentricity.rbq;
@@ -303,7 +303,7 @@ namespace ZenviNia.Ifc
 								if (offset.IsValid) {
 									offset = startEccentricity.rbq * exo.ScaleSI;
 									Point3d point = plane.PointAt(offset.X, offset.Y, offset.Z);
-									elem.egi[0] = point - plane.Origin;
+									elem.mOffsets[0] = point - plane.Origin;
 								}
 							}
 						}
@@ -312,19 +312,19 @@ namespace ZenviNia.Ifc
 						if (endRel.ConnectionConstraint is IfcConnectionPointEccentricity endEccentricity) {
 							// The array is created here when the start end did not already create
 							// it.
-							if (elem.egi == null)
-								elem.egi = new Vector3d[2] { Vector3d.Zero, Vector3d.Zero };
+							if (elem.mOffsets == null)
+								elem.mOffsets = new Vector3d[2] { Vector3d.Zero, Vector3d.Zero };
 							if (endEccentricity.PointOnRelatingElement is IfcPointOrVertexPoint endPoint) {
 								Point3d location = endPoint.Location * exo.ScaleSI;
 								Point3d point = plane.PointAt(location.X, location.Y, location.Z);
-								elem.egi[1] = point - model.cga.cse[elem.egf[1]].Point;
+								elem.mOffsets[1] = point - model.Analysis.GsaNodes[elem.NodeIndices[1]].Point;
 							}
 							else {
 								Vector3d offset = endEccentricity.rbq;
 								if (offset.IsValid) {
 									offset = endEccentricity.rbq * exo.ScaleSI;
 									Point3d point = plane.PointAt(offset.X, offset.Y, offset.Z);
-									elem.egi[1] = point - plane.Origin;
+									elem.mOffsets[1] = point - plane.Origin;
 								}
 							}
 						}
@@ -332,23 +332,23 @@ namespace ZenviNia.Ifc
 				}
 				// Default pin releases apply only when no boundary condition supplied releases.
 				// Both ends release Yy and Zz, and the start also releases Xx.
-				if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER && elem.egj == null) {
-					elem.egj = new StructElementRelease[2] { new StructElementRelease(false, false, false, true, true, true), new StructElementRelease(false, false, false, false, true, true) };
+				if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER && elem.mReleases == null) {
+					elem.mReleases = new StructElementRelease[2] { new StructElementRelease(false, false, false, true, true, true), new StructElementRelease(false, false, false, false, true, true) };
 					elem.mElemType = ELEMTYPE.BAR;
 				}
 				else if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.TENSION_MEMBER)
 					elem.mElemType = ELEMTYPE.TIE;
 				else if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.COMPRESSION_MEMBER)
 					elem.mElemType = ELEMTYPE.STRUT;
-				else if (elem.egj != null) {
-					StructElementRelease startRelease = elem.egj[0], endRelease = elem.egj[1];
+				else if (elem.mReleases != null) {
+					StructElementRelease startRelease = elem.mReleases[0], endRelease = elem.mReleases[1];
 					// BAR requires X fixed and all five other directions released at both ends.
 					if (!startRelease.ReleaseX && startRelease.ReleaseY && startRelease.ReleaseZ && startRelease.ReleaseXx && startRelease.ReleaseYy && startRelease.ReleaseZz && !endRelease.ReleaseX && endRelease.ReleaseY && endRelease.ReleaseZ && endRelease.ReleaseXx && endRelease.ReleaseYy && endRelease.ReleaseZz)
 						elem.mElemType = ELEMTYPE.BAR;
 				}
 				// The element is handed to cvd only after its type, ids, releases and offsets are
 				// all final.
-				model.cga.cvd(elem);
+				model.Analysis.AddElement(elem);
 				return true;
 			}
 			return false;
@@ -442,7 +442,7 @@ B.Vertex.VertexGeometry as IfcCartesianPoint), true), A, start, B, end, mp, dir,
 			if (dir.IsValid)
 				Axis = IfcDirection.gkk(exo, dir, impactedStepIds);
 			else
-				valleBex.printMessage("might be a xyz");
+				ggBasic.printMessage("might be a xyz");
 			model.mCurveMembers.Add(this);
 		}
 		#region Display

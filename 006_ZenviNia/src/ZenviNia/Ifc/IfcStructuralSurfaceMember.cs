@@ -238,7 +238,7 @@ namespace ZenviNia.Ifc
 				if (mat != null)
 				{
 					matID = mat.mStructMaterial.mIndex;
-					int lastSec = s.mStructure.Properties2D.Last;
+					int lastSec = s.Analysis.Properties2D.Last;
 					if (string.IsNullOrEmpty(name))
 						name = mls != null ? mls.Name : (mat != null ? mat.Name + "_" + thickness.ToString() : "IfcStructuralSurfaceMember");
 					// Properties2D is searched from index 1 up to and including Last. An existing
@@ -246,7 +246,7 @@ namespace ZenviNia.Ifc
 					// thickness (within tolerance) all match.
 					for (int i = 1; i <= lastSec; i++)
 					{
-						ZenviNia.Structure.Props.Struct2DProp prop = s.mStructure.Properties2D[i];
+						ZenviNia.Structure.Props.Struct2DProp prop = s.Analysis.Properties2D[i];
 						if (prop != null && string.Compare(name, prop.Name, true) == 0 && prop.mMatIndex == matID && Math.Abs(prop.mThickness - thickness) < tolerance)
 						{
 							secID = prop.mIndex;
@@ -256,16 +256,16 @@ namespace ZenviNia.Ifc
 					if (secID == 0)
 					{
 						// No match was found, so a new section is created at the first free index.
-						secID = s.mStructure.Properties2D.getFreeIndex(1);
+						secID = s.Analysis.Properties2D.NextIndex(1);
 						if (string.IsNullOrEmpty(name))
 							name = "GSAProp" + secID.ToString();
 						ZenviNia.Structure.Props.Struct2DProp prop = new ZenviNia.Structure.Props.Struct2DProp(secID, name, thickness, mat.mStructMaterial, new ZenviNia.Structure.Props.Struct2DProp.Parameters());
 						prop.mMatIndex = matID;
-						s.mStructure.Properties2D.Add(prop);
+						s.Analysis.Properties2D.Add(prop);
 					}
 				}
 			}
-			StructureModelData refContainer = s.mStructure;
+			StructureModelData refContainer = s.Analysis;
 			foreach (IfcRepresentationItem ifcRI in Representation.Representations.SelectMany(r => r.Items).ToList())
 			{
 				IfcFace face = ifcRI as IfcFace;
@@ -335,14 +335,14 @@ namespace ZenviNia.Ifc
 						{
 							// maxID is updated so the next member searches for a free index from
 							// here.
-							maxID = ID = s.mStructure.Elements.getFreeIndex(maxID);
-							s.mStructure.AddElement(new ZenviNia.Structure.GSA.GSATri3(maxID, secID, nodes.ToArray()));
+							maxID = ID = s.Analysis.Elements.NextIndex(maxID);
+							s.Analysis.AddElement(new ZenviNia.Structure.GSA.GSATri3(maxID, secID, nodes.ToArray()));
 							return true;
 						}
 						else if (nodes.Count == 4)
 						{
-							maxID = ID = s.mStructure.Elements.getFreeIndex(maxID);
-							s.mStructure.AddElement(new Quad4Elem(maxID, secID, nodes.ToArray()));
+							maxID = ID = s.Analysis.Elements.NextIndex(maxID);
+							s.Analysis.AddElement(new Quad4Elem(maxID, secID, nodes.ToArray()));
 							return true;
 						}
 					}
@@ -353,51 +353,51 @@ namespace ZenviNia.Ifc
 						return false;
 					List<int> lines = new List<int>();
 					List<int> nodeIndices = new List<int>();
-					int lineID = s.mStructure.Lines.getFreeIndex(1);
+					int lineID = s.Analysis.Lines.NextIndex(1);
 					Curve crv = pc.SegmentCurve(0);
-					ZenviNia.Structure.StructNode lastNode = s.mStructure.FindOrCreateNode(crv.PointAtStart * exo.ScaleSI);
+					ZenviNia.Structure.StructNode lastNode = s.Analysis.FindOrCreateNode(crv.PointAtStart * exo.ScaleSI);
 					// Nodes are taken as the start of the first segment and then the end of each
 					// segment. On a closed loop the last end is the first start, and the Contains
 					// check keeps that node from appearing twice.
-					nodeIndices.Add(lastNode.mIndex);
+					nodeIndices.Add(lastNode.ID);
 					for (int i = 0; i < pc.SegmentCount; i++)
 					{
 						crv = pc.SegmentCurve(i);
-						ZenviNia.Structure.StructNode node = s.mStructure.FindOrCreateNode(crv.PointAtEnd * exo.ScaleSI);
-						if (!nodeIndices.Contains(node.mIndex))
-							nodeIndices.Add(node.mIndex);
+						ZenviNia.Structure.StructNode node = s.Analysis.FindOrCreateNode(crv.PointAtEnd * exo.ScaleSI);
+						if (!nodeIndices.Contains(node.ID))
+							nodeIndices.Add(node.ID);
 						if (crv.IsLinear(tolerance))
 						{
 							// A straight segment needs no third node, so 0 is passed.
-							LineMember line = new LineMember(lineID, "", ZenviNia.Structure.StructLine.LINETYPE.LINE, new int[3] { lastNode.mIndex, node.mIndex, 0 } );
-							s.mStructure.Lines.Add(line);
-							lines.Add(line.mIndex);
+							LineMember line = new LineMember(lineID, "", ZenviNia.Structure.StructLine.LINETYPE.LINE, new int[3] { lastNode.ID, node.ID, 0 } );
+							s.Analysis.Lines.Add(line);
+							lines.Add(line.ID);
 						}
 						else
 						{
 							// An arc is defined by three points, with the third taken at the
 							// middle of the segment's domain.
-							ZenviNia.Structure.StructNode mid = s.mStructure.FindOrCreateNode(crv.PointAt(crv.Domain.Mid) * exo.ScaleSI);
-							if(!nodeIndices.Contains(mid.mIndex))
-								nodeIndices.Add(mid.mIndex);
-							LineMember line = new LineMember(lineID, "", ZenviNia.Structure.StructLine.LINETYPE.ARC_THIRD_PT, new int[3] { lastNode.mIndex, node.mIndex, mid.mIndex });
-							s.mStructure.Lines.Add(line);
-							lines.Add(line.mIndex);
+							ZenviNia.Structure.StructNode mid = s.Analysis.FindOrCreateNode(crv.PointAt(crv.Domain.Mid) * exo.ScaleSI);
+							if(!nodeIndices.Contains(mid.ID))
+								nodeIndices.Add(mid.ID);
+							LineMember line = new LineMember(lineID, "", ZenviNia.Structure.StructLine.LINETYPE.ARC_THIRD_PT, new int[3] { lastNode.ID, node.ID, mid.ID });
+							s.Analysis.Lines.Add(line);
+							lines.Add(line.ID);
 						}
 						// The line was added above, so searching from lineID yields the next
 						// unused id.
-						lineID = s.mStructure.Lines.getFreeIndex(lineID);
+						lineID = s.Analysis.Lines.NextIndex(lineID);
 						lastNode = node;
 					}
-					int elemID = s.mStructure.Items.getFreeIndex(1);
+					int elemID = s.Analysis.Items.NextIndex(1);
 					GsaArea gsaRegion = new GsaArea(elemID, ZenviNia.Structure.GSA.AREATYPE.TWO_WAY, 0, secID, lines, 0);
-					s.mStructure.Items.Add(gsaRegion);
-					maxID = ID = s.mStructure.Entries.getFreeIndex(maxID);
+					s.Analysis.Items.Add(gsaRegion);
+					maxID = ID = s.Analysis.Entries.NextIndex(maxID);
 					List<int> poly_elems = new List<int>();
 					poly_elems.Add(elemID);
 					// The "Topological " prefix is dropped from the region name.
 					GsaRegion gsaPoly = new GsaRegion(ID, Name.Replace("Topological ", ""), System.Drawing.Color.Empty, nodeIndices, lines, poly_elems, new ZenviNia.Structure.GSA.RegionAttributes());
-					s.mStructure.Entries.Add(gsaPoly);
+					s.Analysis.Entries.Add(gsaPoly);
 					return true;
 				}
 				else
@@ -414,19 +414,19 @@ namespace ZenviNia.Ifc
 						double scale = exo.ScaleSI;
 						// lastNode is passed by reference to each node lookup.
 						int lastNode = 1;
-						int polyId = s.mStructure.Elements.getFreeIndex(1);
+						int polyId = s.Analysis.Elements.NextIndex(1);
 						bool found = false;
 						for (int i = 0; i < m.Vertices.Count; i++)
 						{
 							Point3f pt = m.Vertices[i];
-							nodeIndices.Add(s.mStructure.FindOrCreateNodeReport(scale * new Point3d(pt.X, pt.Y, pt.Z), ref lastNode, out found).mIndex);
+							nodeIndices.Add(s.Analysis.FindOrCreateNodeReport(scale * new Point3d(pt.X, pt.Y, pt.Z), ref lastNode, out found).ID);
 						}
 						foreach (MeshFace meshFace in m.Faces)
 						{
 							ElementIds.Add(polyId);
 							// Only corners A, B and C are read, so each mesh face becomes a TRI3.
-							s.mStructure.Elements.Add(new ZenviNia.Structure.GSA.GSAElement(polyId, secID, new int[3] { nodeIndices[meshFace.A], nodeIndices[meshFace.B], nodeIndices[meshFace.C] }) { mElemType = ZenviNia.Structure.GSA.ELEMTYPE.TRI3 });
-							polyId = s.mStructure.Elements.getFreeIndex(polyId);
+							s.Analysis.Elements.Add(new ZenviNia.Structure.GSA.GSAElement(polyId, secID, new int[3] { nodeIndices[meshFace.A], nodeIndices[meshFace.B], nodeIndices[meshFace.C] }) { mElemType = ZenviNia.Structure.GSA.ELEMTYPE.TRI3 });
+							polyId = s.Analysis.Elements.NextIndex(polyId);
 						}
 						return true;
 					}
@@ -435,7 +435,7 @@ namespace ZenviNia.Ifc
 						IfcConnectedFaceSet cfs = ifcRI as IfcConnectedFaceSet;
 						if (cfs != null)
 						{
-							int polyId = s.mStructure.Elements.getFreeIndex(1);
+							int polyId = s.Analysis.Elements.NextIndex(1);
 							foreach (IfcFace fi in cfs.CfsFaces)
 							{
 								Polyline polyline = fi.Bounds[0].Bound.Polyline(tolerance);
@@ -443,9 +443,9 @@ namespace ZenviNia.Ifc
 								{
 									List<int> nodeIndices = new List<int>();
 									for (int i = 0; i < polyline.Count; i++)
-										nodeIndices.Add(s.mStructure.FindOrCreateNode(polyline[i]).mIndex);
+										nodeIndices.Add(s.Analysis.FindOrCreateNode(polyline[i]).ID);
 									ElementIds.Add(polyId);
-									polyId = s.mStructure.Elements.getFreeIndex(polyId);
+									polyId = s.Analysis.Elements.NextIndex(polyId);
 								}
 							}
 							return true;

@@ -51,7 +51,7 @@ namespace ZenviNia.Structure
             int num = int.Parse(a[4]);
             List<AlignmentPoint> l = new List<AlignmentPoint>(num);
             for (int i = 0; i < num; i++)
-                l.Add(new AlignmentPoint(double.Parse(a[5 + i * 2], ggBasic.NumberFormat), double.Parse(a[5 + i * 2 + 1], ggBasic.NumberFormat)));
+                l.Add(new AlignmentPoint(double.Parse(a[5 + i * 2], ggBasic.ni), double.Parse(a[5 + i * 2 + 1], ggBasic.ni)));
             // Field 3 becomes Code, and field 1 becomes the identifier.
             return new Alignment(int.Parse(a[1]), a[2], l, int.Parse(a[3])) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
         }
@@ -78,7 +78,7 @@ namespace ZenviNia.Structure
             }
             // Each point writes its chainage, then 1/Radius; radii under 0.001 in magnitude write
             // 0 so a zero radius never divides. For example, a radius of 250 writes 0.004.
-            return s + "\tALIGN\t" + objectId.ToString() + "\t" + objectName + "\t" + Code.ToString() + "\t" + Points.Count.ToString() + "\t" + string.Join("\t", Points.ConvertAll(a => a.Chainage.ToString(ggBasic.NumberFormat) + "\t" + (Math.Abs(a.Radius) < 0.001 ? 0 : 1.0 / a.Radius).ToString(ggBasic.NumberFormat)));
+            return s + "\tALIGN\t" + objectId.ToString() + "\t" + objectName + "\t" + Code.ToString() + "\t" + Points.Count.ToString() + "\t" + string.Join("\t", Points.ConvertAll(a => a.Chainage.ToString(ggBasic.ni) + "\t" + (Math.Abs(a.Radius) < 0.001 ? 0 : 1.0 / a.Radius).ToString(ggBasic.ni)));
         }
     }
     /// <summary>
@@ -100,7 +100,7 @@ namespace ZenviNia.Structure
         /// <returns>A <see cref="string" /> that represents the current object.</returns>
         public override string ToString()
         {
-            return "[" + Chainage.ToString(ggBasic.NumberFormat) + "m, " + Radius.ToString(ggBasic.NumberFormat) + "m]";
+            return "[" + Chainage.ToString(ggBasic.ni) + "m, " + Radius.ToString(ggBasic.ni) + "m]";
         }
         /// <summary>
         /// Initializes a new instance of the <see cref="AlignmentPoint"/> class.

@@ -110,8 +110,8 @@ namespace ZenviNia.Structure
         }
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
         {
-            // The header is converted implicitly from the 10.0 type to the 10.1 type.
-            ResHeader rh = header;
+            // The header is cast by value from the 10.0 type to the 10.1 type.
+            ResHeader rh = (ResHeader)header;
             return caf.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)

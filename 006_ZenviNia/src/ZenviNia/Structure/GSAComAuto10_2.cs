@@ -110,8 +110,8 @@ namespace ZenviNia.Structure
         }
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
         {
-            // The 10.0 header type is converted implicitly to this version's own header type.
-            ResHeader rh = header;
+            // The 10.0 header type is cast by value to this version's own header type.
+            ResHeader rh = (ResHeader)header;
             return caf.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)

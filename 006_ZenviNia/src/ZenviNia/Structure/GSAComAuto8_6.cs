@@ -112,8 +112,8 @@ namespace ZenviNia.Structure
 
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
         {
-            ResHeader rh = header;
-            // The header is converted implicitly from the shared 10.0 type.
+            ResHeader rh = (ResHeader)header;
+            // The header is cast by value from the shared 10.0 type.
             return cak.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)

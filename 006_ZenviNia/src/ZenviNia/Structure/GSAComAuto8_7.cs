@@ -113,8 +113,8 @@ namespace ZenviNia.Structure
 
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
         {
-            ResHeader rh = header;
-            // The header is converted implicitly from the shared 10.0 type.
+            ResHeader rh = (ResHeader)header;
+            // The header is cast by value from the shared 10.0 type.
             return caj.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)
@@ -122,6 +122,8 @@ namespace ZenviNia.Structure
             Interop.gsa_8_7.GsaResults[] resultsI = new Interop.gsa_8_7.GsaResults[0];
             List<GsaResultsWrapper> resultsL = new List<GsaResultsWrapper>();
             short ret = caj.Output_Extract_CutAssembly(assemblyRef, avg2DStress, caseDescription, axis, ref resultsI);
+            foreach (Interop.gsa_8_7.GsaResults result in resultsI)
+                resultsL.Add(new GsaResultsWrapper(result.NumComponents, result.dynaResults, result.Pos));
             results = resultsL.ToArray();
             return ret;
         }

@@ -113,8 +113,8 @@ namespace ZenviNia.Structure
 
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
         {
-            // The 10.0 header converts implicitly to this version's header type.
-            ResHeader rh = header;
+            // The 10.0 header is cast by value to this version's header type.
+            ResHeader rh = (ResHeader)header;
             return caf.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)

@@ -41,8 +41,8 @@ namespace ZenviNia.Structure
             if (extraText != "" || ModelState.ExportLocked) { if (ModelState.ExportLocked) extraText = TextParsing.ReplaceMatchingToken(extraText, "MOV_LOAD_BRIDGE", "SET_AT"); s += at(extraText); }
             // The sixth column is NONE when Reference is null or empty and TABLE otherwise;
             // Reference itself is written after Scale.
-            return s + "\tMOV_LOAD_BRIDGE\t" + objectId.ToString() + "\t" + objectName + "\t" + Lane.ToString() + "\t" + VehicleId.ToString() + "\t" + (string.IsNullOrEmpty(Reference) ? "NONE" : "TABLE") + "\t" + StartPosition.ToString(ggBasic.NumberFormat)
-                + "\t" + EndPosition.ToString(ggBasic.NumberFormat) + "\t" + Scale.ToString(ggBasic.NumberFormat) + "\t" + Reference + "\t" + Factor.ToString(ggBasic.NumberFormat);
+            return s + "\tMOV_LOAD_BRIDGE\t" + objectId.ToString() + "\t" + objectName + "\t" + Lane.ToString() + "\t" + VehicleId.ToString() + "\t" + (string.IsNullOrEmpty(Reference) ? "NONE" : "TABLE") + "\t" + StartPosition.ToString(ggBasic.ni)
+                + "\t" + EndPosition.ToString(ggBasic.ni) + "\t" + Scale.ToString(ggBasic.ni) + "\t" + Reference + "\t" + Factor.ToString(ggBasic.ni);
         }
         internal string Reference = "";
         internal int Lane = 1;
@@ -60,7 +60,7 @@ namespace ZenviNia.Structure
                 return null;
             // Field 5, the NONE or TABLE flag, is not read; fields 6 to 8 give start, end and
             // scale, field 9 gives Reference and field 10 gives Factor, matching the write order.
-            return new MovingLoadBridge(int.Parse(a[1]), a[2], int.Parse(a[3]), int.Parse(a[4]), a[9], double.Parse(a[6], ggBasic.NumberFormat), double.Parse(a[7], ggBasic.NumberFormat), double.Parse(a[8], ggBasic.NumberFormat), double.Parse(a[10], ggBasic.NumberFormat)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
+            return new MovingLoadBridge(int.Parse(a[1]), a[2], int.Parse(a[3]), int.Parse(a[4]), a[9], double.Parse(a[6], ggBasic.ni), double.Parse(a[7], ggBasic.ni), double.Parse(a[8], ggBasic.ni), double.Parse(a[10], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
         }
         internal int VehicleId;
     }

@@ -46,8 +46,8 @@ namespace ZenviNia.Structure
             // LoadType indexes pathLoadTypes by its integer value, so a value of 14 or more throws
             // IndexOutOfRangeException.
             return s + "\tLOAD_PATH_UDL\t" + objectId.ToString() + "\t" + VehicleId.ToString() + "\t" + pathLoadTypes[(int)LoadType] + "\t" + udlTypeOld.ToString()
-                + "\t" + LoadValue.ToString(ggBasic.NumberFormat) + "\t" + Distance.ToString(ggBasic.NumberFormat) + "\t" + Direction + "\t" + Scale.ToString(ggBasic.NumberFormat)
-                + "\t" + Offset.ToString(ggBasic.NumberFormat) + "\t" + Label + "\t" + Multiplier.ToString(ggBasic.NumberFormat) + "\t" + Extent.ToString(ggBasic.NumberFormat);
+                + "\t" + LoadValue.ToString(ggBasic.ni) + "\t" + Distance.ToString(ggBasic.ni) + "\t" + Direction + "\t" + Scale.ToString(ggBasic.ni)
+                + "\t" + Offset.ToString(ggBasic.ni) + "\t" + Label + "\t" + Multiplier.ToString(ggBasic.ni) + "\t" + Extent.ToString(ggBasic.ni);
         }
         /// <summary>
         /// An entry's position must equal the integer value of the matching GsaPathLoadType member.
@@ -63,7 +63,7 @@ namespace ZenviNia.Structure
                 return null;
             // Fields 5 to 9 map to LoadValue, Distance, Direction, Scale and Offset; Label,
             // Multiplier and Extent keep their defaults.
-            return new PathLoad(int.Parse(a[1]), int.Parse(a[2]), GSA.GsaPathLoadType.HA_UK, GSA.GsaPathLoadVariableUDL.HA_UK, double.Parse(a[5], ggBasic.NumberFormat), double.Parse(a[6], ggBasic.NumberFormat), a[7], double.Parse(a[8], ggBasic.NumberFormat), double.Parse(a[9], ggBasic.NumberFormat)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
+            return new PathLoad(int.Parse(a[1]), int.Parse(a[2]), GSA.GsaPathLoadType.HA_UK, GSA.GsaPathLoadVariableUDL.HA_UK, double.Parse(a[5], ggBasic.ni), double.Parse(a[6], ggBasic.ni), a[7], double.Parse(a[8], ggBasic.ni), double.Parse(a[9], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
         }
         internal GSA.GsaPathLoadType LoadType;
         internal GSA.GsaPathLoadVariableUDL VariableUdl;

@@ -33,7 +33,7 @@ namespace ZenviNia.Structure
             // Field order is id, name, path type name, lane count, alignment id, position, length,
             // factor; FromFields reads them back from indices 1 to 8 in the same order.
             return s + "\tPATH_VEHICLE\t" + objectId.ToString() + "\t" + objectName + "\t" + PathType.ToString() + "\t" + LaneCount.ToString()
-                + "\t" + AlignmentId.ToString() + "\t" + Position.ToString(ggBasic.NumberFormat) + "\t" + Length.ToString(ggBasic.NumberFormat) + "\t" + Factor.ToString(ggBasic.NumberFormat);
+                + "\t" + AlignmentId.ToString() + "\t" + Position.ToString(ggBasic.ni) + "\t" + Length.ToString(ggBasic.ni) + "\t" + Factor.ToString(ggBasic.ni);
         }
 
         internal GSA.GsaPathType PathType;
@@ -70,7 +70,7 @@ namespace ZenviNia.Structure
             // to the LANE assigned just before.
             GSA.GsaPathType pt = GSA.GsaPathType.LANE; Enum.TryParse(a[3], true, out pt);
             // Field 4 is read into LaneCount and field 5 into AlignmentId.
-            return new PathVehicle(int.Parse(a[1], ggBasic.NumberFormat), a[2], pt, int.Parse(a[4]), int.Parse(a[5]), double.Parse(a[6], ggBasic.NumberFormat), double.Parse(a[7], ggBasic.NumberFormat), double.Parse(a[8], ggBasic.NumberFormat)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
+            return new PathVehicle(int.Parse(a[1], ggBasic.ni), a[2], pt, int.Parse(a[4]), int.Parse(a[5]), double.Parse(a[6], ggBasic.ni), double.Parse(a[7], ggBasic.ni), double.Parse(a[8], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
         }
     }
 }

@@ -20,7 +20,7 @@ namespace ZenviNia.Structure
                 if (AxisIndex == 0)
                     return new StructAxis(0, GSA_KEYWORD.GLOBAL, STRUCTAXISTYPE.CART, new Rhino.Geometry.Plane(new Rhino.Geometry.Point3d(0, 0, Elevation), Rhino.Geometry.Vector3d.ZAxis));
 
-                return analysisModel.Analysis.mAxes[AxisIndex];
+                return analysisModel.Analysis.Axes[AxisIndex];
             }
         }
         internal int AxisIndex;

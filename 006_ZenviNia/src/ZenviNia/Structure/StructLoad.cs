@@ -100,7 +100,7 @@ namespace ZenviNia.Structure
             }
             public StructLoadCase getLoadCase()
             {
-                return analysisModel.Analysis.mCases[caseId];
+                return analysisModel.Analysis.LoadCases[caseId];
             }
             public double getLoad(double scaleFactor)
             {
@@ -123,12 +123,12 @@ namespace ZenviNia.Structure
                         lstNew = lstNew.Substring(1, lstNew.Length - 2);
                     if (lstNew[0] == '"')
                     {
-                        StructList sl = analysisModel.Analysis.mLists.establishByName(lstNew.Replace("\"", ""));
+                        StructList sl = analysisModel.Analysis.ListStore.establishByName(lstNew.Replace("\"", ""));
                         if (sl != null)
-                            return sl.getIDs(analysisModel.Analysis.mLists);
+                            return sl.getIDs(analysisModel.Analysis.ListStore);
                     }
                     StructList sll = new StructList(0, "", type, lstNew);
-                    return sll.getIDs(analysisModel.Analysis.mLists);
+                    return sll.getIDs(analysisModel.Analysis.ListStore);
                 }
             }
             protected string listString(GSAVersion version)
@@ -146,7 +146,7 @@ namespace ZenviNia.Structure
                 List<IfcStructuralPointConnection> results = new List<IfcStructuralPointConnection>(ids.Count);
                 foreach (int id in ids)
                 {
-                    StructNode pln = analysisModel.Analysis.mNodes[id];
+                    StructNode pln = analysisModel.Analysis.GsaNodes[id];
                     if (pln == null)
                         continue;
                     results.Add(pln.mIFC);
@@ -164,7 +164,7 @@ namespace ZenviNia.Structure
                 List<IfcStructuralCurveMember> results = new List<IfcStructuralCurveMember>(ids.Count);
                 foreach (int id in ids)
                 {
-                    StructElem memb = analysisModel.Analysis.mElements[id];
+                    StructElem memb = analysisModel.Analysis.Elements[id];
                     if (memb == null)
                         continue;
                     IfcStructuralCurveMember el = memb.mIFC as IfcStructuralCurveMember;
@@ -181,7 +181,7 @@ namespace ZenviNia.Structure
                 List<IfcStructuralSurfaceMember> results = new List<IfcStructuralSurfaceMember>(ids.Count);
                 foreach (int id in ids)
                 {
-                    StructElem el = analysisModel.Analysis.mElements[id];
+                    StructElem el = analysisModel.Analysis.Elements[id];
                     if (el == null)
                         continue;
                     if (!(el.mIFC is IfcStructuralSurfaceMember))

@@ -167,7 +167,7 @@ namespace ZenviNia.Structure
                 }
                 // Both branches currently produce the same line, so the version has no effect on
                 // the output.
-                if ((int)version < (int)GSAVersion.V10)
+                if ((int)version < (int)GSAVersion.v10)
                     return str + "," + objectId.ToString() + "," + objectName + "," + mType.ToString() + "," + (mBridge ? "BRIDGE" : "CASE");
                 return str + "," + objectId.ToString() + "," + objectName + "," + mType.ToString() + "," +  (mBridge ? "BRIDGE" : "CASE");
             }
@@ -193,7 +193,7 @@ namespace ZenviNia.Structure
             public List<StructLoad> getLoads(List<string> types)
             {
                 List<StructLoad> results = new List<StructLoad>();
-                foreach (StructLoad sl in analysisModel.Analysis.mLoads)
+                foreach (StructLoad sl in analysisModel.Analysis.Loads)
                 {
                     if (sl == null)
                         continue;
@@ -224,8 +224,8 @@ namespace ZenviNia.Structure
                 // to this case, so the two collections stay in step.
                 StructLoadNode loadNew = new StructLoadNode(list, objectId, axisID, dir, load);
                 loadNew.Name = name;
-                loadNew.objectId = analysisModel.Analysis.mLoads.getIndex(1);
-                analysisModel.Analysis.mLoads.Add(loadNew);
+                loadNew.objectId = analysisModel.Analysis.Loads.NextIndex(1);
+                analysisModel.Analysis.Loads.Add(loadNew);
                 loads.Add(loadNew);
             }
             /// <summary>
@@ -246,8 +246,8 @@ namespace ZenviNia.Structure
                 }
                 StructLoadBeamUDL loadNew = new StructLoadBeamUDL(list, objectId, axis, proj, dir, load);
                 loadNew.Name = name;
-                loadNew.objectId = analysisModel.Analysis.mLoads.getIndex(1);
-                analysisModel.Analysis.mLoads.Add(loadNew);
+                loadNew.objectId = analysisModel.Analysis.Loads.NextIndex(1);
+                analysisModel.Analysis.Loads.Add(loadNew);
                 loads.Add(loadNew);
             }
             public void createOrAddUniform(string name, string list, AxisReference axis, bool proj, CARTAXIS dir, double load)
@@ -268,8 +268,8 @@ namespace ZenviNia.Structure
                 }
                 StructLoad2DFace loadNew = new StructLoad2DFace(list, objectId, axis, proj, dir, load);
                 loadNew.Name = name;
-                loadNew.objectId = analysisModel.Analysis.mLoads.getIndex(1);
-                analysisModel.Analysis.mLoads.Add(loadNew);
+                loadNew.objectId = analysisModel.Analysis.Loads.NextIndex(1);
+                analysisModel.Analysis.Loads.Add(loadNew);
                 loads.Add(loadNew);
             }
             /// <summary>
@@ -286,8 +286,8 @@ namespace ZenviNia.Structure
                 }
                 StructLoadBeamPrestress loadNew = new StructLoadBeamPrestress(list, objectId, load);
                 loadNew.Name = name;
-                loadNew.objectId = analysisModel.Analysis.mLoads.getIndex(1);
-                analysisModel.Analysis.mLoads.Add(loadNew);
+                loadNew.objectId = analysisModel.Analysis.Loads.NextIndex(1);
+                analysisModel.Analysis.Loads.Add(loadNew);
                 loads.Add(loadNew);
             }
             /// <summary>
@@ -306,8 +306,8 @@ namespace ZenviNia.Structure
                 }
                 StructLoadBeamTemp loadNew = new StructLoadBeamTemp(list, objectId, type, load);
                 loadNew.Name = name;
-                loadNew.objectId = analysisModel.Analysis.mLoads.getIndex(1);
-                analysisModel.Analysis.mLoads.Add(loadNew);
+                loadNew.objectId = analysisModel.Analysis.Loads.NextIndex(1);
+                analysisModel.Analysis.Loads.Add(loadNew);
                 loads.Add(loadNew);
             }
             public void createCurveStrain(string name, string list, double load)
@@ -321,8 +321,8 @@ namespace ZenviNia.Structure
                 }
                 StructLoadBeamStrain loadNew = new StructLoadBeamStrain(list, objectId, load);
                 loadNew.Name = name;
-                loadNew.objectId = analysisModel.Analysis.mLoads.getIndex(1);
-                analysisModel.Analysis.mLoads.Add(loadNew);
+                loadNew.objectId = analysisModel.Analysis.Loads.NextIndex(1);
+                analysisModel.Analysis.Loads.Add(loadNew);
                 loads.Add(loadNew);
             }
             internal IfcStructuralLoadCase ifcLoadCase;

@@ -92,7 +92,7 @@ namespace ZenviNia.Structure
                         if (int.TryParse(str, out id))
                         {
                             // Case ids that do not resolve to a case are skipped without error.
-                            StructLoadCase slc = analysisModel.Analysis.mCases[id];
+                            StructLoadCase slc = analysisModel.Analysis.LoadCases[id];
                             if (slc != null)
                                 results.Add(new Tuple<double, StructLoadCase>(fac * multiplier, slc));
                         }

@@ -72,7 +72,7 @@ namespace ZenviNia.Structure
                 s += at(extraText);
             // Points are written as nested tuples, e.g. (0,0) and (0.002,350) become
             // ((0,0),(0.002,350)), and an empty list writes ().
-            string table = "(" + string.Join(",", Points.Select(a => "(" + a.X.ToString(ggBasic.NumberFormat) + "," + a.Y.ToString(ggBasic.NumberFormat) + ")")) + ")";
+            string table = "(" + string.Join(",", Points.Select(a => "(" + a.X.ToString(ggBasic.ni) + "," + a.Y.ToString(ggBasic.ni) + ")")) + ")";
             return s +"\tCURVE\t" + objectId.ToString() + "\t" + objectName + "\t" + XLabel + "\t" + YLabel + "\t" + table;
         }
         /// <summary>

@@ -78,9 +78,9 @@ namespace ZenviNia.Structure
             // grade record; an empty name still writes an empty column, and other names are
             // wrapped in quotes.
             return s + "\tMAT_CURVE_PARAM\t" + (nested ? "" : objectId.ToString() + "\t") + (string.IsNullOrEmpty(objectName) ? "\t" : "\"" + objectName + "\"\t") + CurveModel.ToString()
-                + (SecondaryModel != Model.UNDEF ? "\t" + SecondaryModel.ToString() : "") + "\t" + ElasticCompressionStrain.ToString(ggBasic.NumberFormat) + "\t" + ElasticTensionStrain.ToString(ggBasic.NumberFormat)
-                + "\t" + PlasticCompressionStrain.ToString(ggBasic.NumberFormat) + "\t" + PlasticTensionStrain.ToString(ggBasic.NumberFormat) + "\t" + FailureCompressionStrain.ToString(ggBasic.NumberFormat) + "\t" + FailureTensionStrain.ToString(ggBasic.NumberFormat)
-                + "\t" + PartialFactorF.ToString(ggBasic.NumberFormat) + "\t" + PartialFactorE.ToString(ggBasic.NumberFormat);
+                + (SecondaryModel != Model.UNDEF ? "\t" + SecondaryModel.ToString() : "") + "\t" + ElasticCompressionStrain.ToString(ggBasic.ni) + "\t" + ElasticTensionStrain.ToString(ggBasic.ni)
+                + "\t" + PlasticCompressionStrain.ToString(ggBasic.ni) + "\t" + PlasticTensionStrain.ToString(ggBasic.ni) + "\t" + FailureCompressionStrain.ToString(ggBasic.ni) + "\t" + FailureTensionStrain.ToString(ggBasic.ni)
+                + "\t" + PartialFactorF.ToString(ggBasic.ni) + "\t" + PartialFactorE.ToString(ggBasic.ni);
         }
         /// <summary>
         /// Enum Model

@@ -72,18 +72,18 @@ namespace ZenviNia.Structure
             double MAT_SHEAR_MODULUS = (Math.Abs(ShearModulusValue) > 0.000001 ? ElasticModulusValue / (2 * (1 + PoissonRatioValue)) : ShearModulusValue);
             // With n = 11, ShearModulus2 follows the elastic modulus; with n above 6, the derived
             // shear modulus follows Poisson's ratio.
-            s += (nested ? "" : "SET_AT\t" + objectId.ToString()) + "\t" + objectName + (n > 8 ? "\t" : "\t") + ElasticModulusValue.ToString(ggBasic.NumberFormat) + (n > 8 ? "\t" + ShearModulus2.ToString(ggBasic.NumberFormat) : "")
-                + "\t" + PoissonRatioValue.ToString(ggBasic.NumberFormat) + (n > 6 ? "\t" + MAT_SHEAR_MODULUS.ToString(ggBasic.NumberFormat) : "") + "\t" + DensityValue.ToString(ggBasic.NumberFormat) + "\t" + ThermalExpansionValue.ToString(ggBasic.NumberFormat);
+            s += (nested ? "" : "SET_AT\t" + objectId.ToString()) + "\t" + objectName + (n > 8 ? "\t" : "\t") + ElasticModulusValue.ToString(ggBasic.ni) + (n > 8 ? "\t" + ShearModulus2.ToString(ggBasic.ni) : "")
+                + "\t" + PoissonRatioValue.ToString(ggBasic.ni) + (n > 6 ? "\t" + MAT_SHEAR_MODULUS.ToString(ggBasic.ni) : "") + "\t" + DensityValue.ToString(ggBasic.ni) + "\t" + ThermalExpansionValue.ToString(ggBasic.ni);
             if (n > 6)
             {
                 // With n above 6, a second SET_AT block repeats the properties and ends with the
                 // damping ratio.
-                s += "\tSET_AT\t" + objectName + "\t" + ElasticModulusValue.ToString(ggBasic.NumberFormat) + "\t" + PoissonRatioValue.ToString(ggBasic.NumberFormat) + "\t" + DensityValue.ToString(ggBasic.NumberFormat)
-                    + "\t" + ThermalExpansionValue.ToString(ggBasic.NumberFormat) + "\t" + MAT_SHEAR_MODULUS.ToString(ggBasic.NumberFormat) + "\t" + DampingRatioValue.ToString(ggBasic.NumberFormat);
+                s += "\tSET_AT\t" + objectName + "\t" + ElasticModulusValue.ToString(ggBasic.ni) + "\t" + PoissonRatioValue.ToString(ggBasic.ni) + "\t" + DensityValue.ToString(ggBasic.ni)
+                    + "\t" + ThermalExpansionValue.ToString(ggBasic.ni) + "\t" + MAT_SHEAR_MODULUS.ToString(ggBasic.ni) + "\t" + DampingRatioValue.ToString(ggBasic.ni);
             }
             // The compression and tension parameters are written nested, so they carry no ids.
-            s += "\tSET\tMAT_MC_BUCK_EXP\t-2\t" + ThermalCoefficient.ToString(ggBasic.NumberFormat) + "\t" + CompressionParam.ToString(true)
-                + "\t" + TensionParam.ToString(true) + "\t" + Ductility.ToString(ggBasic.NumberFormat);
+            s += "\tSET\tMAT_MC_BUCK_EXP\t-2\t" + ThermalCoefficient.ToString(ggBasic.ni) + "\t" + CompressionParam.ToString(true)
+                + "\t" + TensionParam.ToString(true) + "\t" + Ductility.ToString(ggBasic.ni);
             // Only variant 11 adds the material type column and a trailing tab.
             if( n> 8)
                 s += "\t" + MaterialType.ToString() + (n > 10 ? "\t" : "");
@@ -103,7 +103,7 @@ namespace ZenviNia.Structure
             objectName = arrText[icounter++];
             icounter++;
             // These parse with the current culture, unlike the writers, which use
-            // ggBasic.NumberFormat; a field that fails to parse sets the value to 0.
+            // ggBasic.ni; a field that fails to parse sets the value to 0.
             double.TryParse(arrText[icounter++], out ElasticModulusValue);
             double.TryParse(arrText[icounter++], out PoissonRatioValue);
             double.TryParse(arrText[icounter++], out DensityValue);

@@ -71,9 +71,9 @@ namespace ZenviNia.Structure
             // The field order sets the column layout that the reader expects, and moving a field
             // shifts every later column. The trailing HARDWOOD value is always written, whatever
             // the instance holds.
-            s += "\t" + objectId.ToString() + "\t" + objectName + "\t" + ElasticModulusValue.ToString(valleBex.ni) + "\t" + YieldStrengthValue.ToString(valleBex.ni) + "\t" + PoissonRatioValue.ToString(valleBex.ni) + "\t" + ShearModulusValue.ToString(valleBex.ni) + "\t" + DensityValue.ToString(valleBex.ni) + "\t" +
-                ThermalExpansionValue.ToString(valleBex.ni) + "\t" + ElasticIso.ToString(version, true) + "\t" + ThermalCoefficient.ToString(valleBex.ni) + "\t" + CompressionParam.ToString(true) + "\t" + TensionParam.ToString(true) + "\t" +
-                Ductility.ToString(valleBex.ni) + "\tHARDWOOD";
+            s += "\t" + objectId.ToString() + "\t" + objectName + "\t" + ElasticModulusValue.ToString(ggBasic.ni) + "\t" + YieldStrengthValue.ToString(ggBasic.ni) + "\t" + PoissonRatioValue.ToString(ggBasic.ni) + "\t" + ShearModulusValue.ToString(ggBasic.ni) + "\t" + DensityValue.ToString(ggBasic.ni) + "\t" +
+                ThermalExpansionValue.ToString(ggBasic.ni) + "\t" + ElasticIso.ToString(version, true) + "\t" + ThermalCoefficient.ToString(ggBasic.ni) + "\t" + CompressionParam.ToString(true) + "\t" + TensionParam.ToString(true) + "\t" +
+                Ductility.ToString(ggBasic.ni) + "\tHARDWOOD";
             return s;
         }
         /// <summary>
@@ -171,7 +171,7 @@ namespace ZenviNia.Structure
             }
             // ToString(version, true) writes the common grade fields, and the steel-specific
             // strengths and strains follow in this fixed order.
-            return s + "\t" + objectId.ToString() + "\t" + ToString(version, true) + "\t" + YieldStrengthValue.ToString(valleBex.ni) + "\t" + Fu.ToString(valleBex.ni) + "\t" + HardeningFactor.ToString(valleBex.ni) + "\t" + RuptureStrain.ToString(valleBex.ni);
+            return s + "\t" + objectId.ToString() + "\t" + ToString(version, true) + "\t" + YieldStrengthValue.ToString(ggBasic.ni) + "\t" + Fu.ToString(ggBasic.ni) + "\t" + HardeningFactor.ToString(ggBasic.ni) + "\t" + RuptureStrain.ToString(ggBasic.ni);
         }
         /// <summary>
         /// Fundamental Material Type of this instance
@@ -346,10 +346,10 @@ namespace ZenviNia.Structure
             }
             // The bar type is written as its enum name (STEEL, TENDON or FRP), so renaming an enum
             // member changes the file text.
-            return s + "\t" + objectId.ToString() + "\t" + ToString(version, true) + "\t" + mBarType.ToString() + "\t" + YieldStrengthValue.ToString(valleBex.ni) + "\t" + mFu.ToString(valleBex.ni) + "\t" + mEh.ToString(valleBex.ni) + "\t" +
-                mk.ToString(valleBex.ni) + "\t" + mFyd.ToString(valleBex.ni) + "\t" + mFydc.ToString(valleBex.ni) + "\t" + mFlim.ToString(valleBex.ni) + "\t" + mEpsY.ToString(valleBex.ni) + "\t" +
-                mEpsP.ToString(valleBex.ni) + "\t" + mEpsPC.ToString(valleBex.ni) + "\t" + mEpsU.ToString(valleBex.ni) + "\t" + mBetaC.ToString(valleBex.ni) + "\t" + mBetaT.ToString(valleBex.ni) + "\t" +
-                mEta1.ToString(valleBex.ni) + "\t" + mEta2.ToString(valleBex.ni) + "\t" + mk1.ToString(valleBex.ni) + "\t" + mXi.ToString(valleBex.ni) + "\t" + mCe.ToString(valleBex.ni) + "\t" + mDuctility + "\t" + mRelax.ToString() + "\t" + mGradeLabel;
+            return s + "\t" + objectId.ToString() + "\t" + ToString(version, true) + "\t" + mBarType.ToString() + "\t" + YieldStrengthValue.ToString(ggBasic.ni) + "\t" + mFu.ToString(ggBasic.ni) + "\t" + mEh.ToString(ggBasic.ni) + "\t" +
+                mk.ToString(ggBasic.ni) + "\t" + mFyd.ToString(ggBasic.ni) + "\t" + mFydc.ToString(ggBasic.ni) + "\t" + mFlim.ToString(ggBasic.ni) + "\t" + mEpsY.ToString(ggBasic.ni) + "\t" +
+                mEpsP.ToString(ggBasic.ni) + "\t" + mEpsPC.ToString(ggBasic.ni) + "\t" + mEpsU.ToString(ggBasic.ni) + "\t" + mBetaC.ToString(ggBasic.ni) + "\t" + mBetaT.ToString(ggBasic.ni) + "\t" +
+                mEta1.ToString(ggBasic.ni) + "\t" + mEta2.ToString(ggBasic.ni) + "\t" + mk1.ToString(ggBasic.ni) + "\t" + mXi.ToString(ggBasic.ni) + "\t" + mCe.ToString(ggBasic.ni) + "\t" + mDuctility + "\t" + mRelax.ToString() + "\t" + mGradeLabel;
         }
         /// <summary>
         /// Fundamental Material Type of this instance
@@ -670,13 +670,13 @@ namespace ZenviNia.Structure
             // The cement class is written as its first letter only (N, S or R). A new member whose
             // name starts with one of these letters would be written the same way.
             return s + "\t" + objectId.ToString() + "\t" + ToString(version, true) + "\t" + (mIsCubeStrength ? "Cube" : "Cylinder") + "\t" + MaterialAttributes.CementClass.ToString().Substring(0, 1) + "\t" +
-                    Reserve.ToString(valleBex.ni) + "\t" + ShearModulus2.ToString(valleBex.ni) + "\t" + MaterialAttributes.DesignCompressiveStrength.ToString(valleBex.ni) + "\t" + MaterialAttributes.DesignTensileStrength.ToString(valleBex.ni) + "\t" + MaterialAttributes.FibreStrength.ToString(valleBex.ni) + "\t" +
-                    MaterialAttributes.SecantModulus.ToString(valleBex.ni) + "\t" + MaterialAttributes.StressBlockExponent.ToString(valleBex.ni) + "\t" + MaterialAttributes.ElasticModulus.ToString(valleBex.ni) + "\t" +
-                    DesignParams.PeakStrain.ToString(valleBex.ni) + "\t" + DesignParams.MaxStrain.ToString(valleBex.ni) + "\t" + DesignParams.UltimateStrain.ToString(valleBex.ni) + "\t" + DesignParams.AxialStrain.ToString(valleBex.ni) + "\t" +
-                    DesignParams.TransverseStrain.ToString(valleBex.ni) + "\t" + DesignParams.ShearFactor.ToString(valleBex.ni) +
-                    (MaterialAttributes.LightweightAggregate ? EncodedStringTable.GetString(6285) : EncodedStringTable.GetString(6260)) + MaterialAttributes.AggregateSize.ToString(valleBex.ni) + EncodedStringTable.GetString(6301) +
-                    DesignParams.MinDepth.ToString(valleBex.ni) + "\t" + DesignParams.MaxDepth.ToString(valleBex.ni) + "\t" + DesignParams.Beta.ToString(valleBex.ni) + "\t" + DesignParams.ShrinkageFactor.ToString(valleBex.ni) + "\t" +
-                    DesignParams.ConfinementFactor.ToString(valleBex.ni) + "\t" + DesignParams.ConfinedStrength.ToString(valleBex.ni) + "\t" + DesignParams.PlasticStrainC.ToString(valleBex.ni) + "\t" + DesignParams.UltimateStrainC.ToString(valleBex.ni);
+                    Reserve.ToString(ggBasic.ni) + "\t" + ShearModulus2.ToString(ggBasic.ni) + "\t" + MaterialAttributes.DesignCompressiveStrength.ToString(ggBasic.ni) + "\t" + MaterialAttributes.DesignTensileStrength.ToString(ggBasic.ni) + "\t" + MaterialAttributes.FibreStrength.ToString(ggBasic.ni) + "\t" +
+                    MaterialAttributes.SecantModulus.ToString(ggBasic.ni) + "\t" + MaterialAttributes.StressBlockExponent.ToString(ggBasic.ni) + "\t" + MaterialAttributes.ElasticModulus.ToString(ggBasic.ni) + "\t" +
+                    DesignParams.PeakStrain.ToString(ggBasic.ni) + "\t" + DesignParams.MaxStrain.ToString(ggBasic.ni) + "\t" + DesignParams.UltimateStrain.ToString(ggBasic.ni) + "\t" + DesignParams.AxialStrain.ToString(ggBasic.ni) + "\t" +
+                    DesignParams.TransverseStrain.ToString(ggBasic.ni) + "\t" + DesignParams.ShearFactor.ToString(ggBasic.ni) +
+                    (MaterialAttributes.LightweightAggregate ? EncodedStringTable.GetString(6285) : EncodedStringTable.GetString(6260)) + MaterialAttributes.AggregateSize.ToString(ggBasic.ni) + EncodedStringTable.GetString(6301) +
+                    DesignParams.MinDepth.ToString(ggBasic.ni) + "\t" + DesignParams.MaxDepth.ToString(ggBasic.ni) + "\t" + DesignParams.Beta.ToString(ggBasic.ni) + "\t" + DesignParams.ShrinkageFactor.ToString(ggBasic.ni) + "\t" +
+                    DesignParams.ConfinementFactor.ToString(ggBasic.ni) + "\t" + DesignParams.ConfinedStrength.ToString(ggBasic.ni) + "\t" + DesignParams.PlasticStrainC.ToString(ggBasic.ni) + "\t" + DesignParams.UltimateStrainC.ToString(ggBasic.ni);
         }
         /// <summary>
         /// Fundamental Material Type of this instance
@@ -759,7 +759,7 @@ namespace ZenviNia.Structure
             }
             // Here the parameterless base ToString is used, not the versioned overload the other
             // grades use, so the output does not vary with version.
-            return s + "\t" + objectId.ToString() + "\t" + base.ToString() + "\t" + Strength.ToString(valleBex.ni) + "\t" + BondStrength.ToString(valleBex.ni) + "\t" + EnvironmentalFactor.ToString(valleBex.ni);
+            return s + "\t" + objectId.ToString() + "\t" + base.ToString() + "\t" + Strength.ToString(ggBasic.ni) + "\t" + BondStrength.ToString(ggBasic.ni) + "\t" + EnvironmentalFactor.ToString(ggBasic.ni);
         }
         /// <summary>
         /// Fundamental Material Type of this instance

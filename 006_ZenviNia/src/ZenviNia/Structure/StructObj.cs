@@ -16,7 +16,7 @@ namespace ZenviNia.Structure
 	/// </summary>
 	public abstract class StructObj : IStructObj, System.Runtime.Serialization.ISerializable, IDisposable
 	{
-		public enum STATUS { ACTIVE, EXTERNAL};
+		public enum STATUS { ACTIVE, EXTERNAL, DEFINING, ADDING};
 		private STATUS status;
 
 		public string Name { get { return objectName; } set { objectName = value; } }

@@ -30,8 +30,8 @@ namespace ZenviNia.Structure
         {
             // Each axle writes location, offset and the Z components of its left and right forces;
             // with no axles the count 0 is still followed by a tab.
-            return "SET\tUSER_VEHICLE\t" + objectId.ToString() + "\t" + objectName + "\t" + Length.ToString(ggBasic.NumberFormat) + "\t" + Axles.Count.ToString()
-                + "\t" + string.Join("\t", Axles.ConvertAll(a => a.Location.ToString(ggBasic.NumberFormat) + "\t" + a.Offset.ToString(ggBasic.NumberFormat) + "\t" + a.LeftForce.Z.ToString(ggBasic.NumberFormat) + "\t" + a.RightForce.Z.ToString(ggBasic.NumberFormat)));
+            return "SET\tUSER_VEHICLE\t" + objectId.ToString() + "\t" + objectName + "\t" + Length.ToString(ggBasic.ni) + "\t" + Axles.Count.ToString()
+                + "\t" + string.Join("\t", Axles.ConvertAll(a => a.Location.ToString(ggBasic.ni) + "\t" + a.Offset.ToString(ggBasic.ni) + "\t" + a.LeftForce.Z.ToString(ggBasic.ni) + "\t" + a.RightForce.Z.ToString(ggBasic.ni)));
         }
         internal static new UserVehicle Parse(string str)
         {

@@ -198,8 +198,8 @@ namespace ZenviNia.Structure
         {
             // Redraw is turned back on at the end only if it was on when this method started, so a
             // caller that had already disabled it keeps control.
-            bool wasEnabled = SolviFenUtil.Instance.EventWatcher.IsRedrawEnabled;
-            SolviFenUtil.Instance.EventWatcher.DisableRedraw();
+            bool wasEnabled = SolviFenUtil.Instance.EventWatcher.IsEnabled();
+            SolviFenUtil.Instance.EventWatcher.Disable();
             List<int> mBrep = new List<int>();
             // The caller's hideNodes list is used directly rather than copied.
             if (hideNodes != null) mBrep = hideNodes;
@@ -212,7 +212,7 @@ namespace ZenviNia.Structure
             {
                 nd = Analysis.GsaNodes[nodes[ii].objectId]; if (nd != null)
                 {
-                    t = nd.mElements.Count; for (j = 0; j < t; j++) { if (!additionalIndiceesRef.Contains(nd.mElements[j])) additionalIndiceesRef.Add(nd.mElements[j]); }
+                    t = nd.ConnectedElements.Count; for (j = 0; j < t; j++) { if (!additionalIndiceesRef.Contains(nd.ConnectedElements[j])) additionalIndiceesRef.Add(nd.ConnectedElements[j]); }
                     t = nd.mAreas.Count; for (k = 0; k < t; k++) { if (!additionalIndiceesRef.Contains(nd.mAreas[k])) additionalIndiceesRef.Add(nd.mAreas[k]); }
                 }
             }
@@ -220,7 +220,7 @@ namespace ZenviNia.Structure
             q = Analysis.Elements.Last;
             int i1, j1; ZenviNia.Structure.GSA.GSAElement e; for (i1 = 0; i1 <= q; i1++)
             {
-                e = Analysis.Elements[i1]; if ((e != null) && (e.isLine()) && (mBrep.Contains(e.topologyIndex)) && (!additionalIndiceesRef.Contains(e.objectId)))
+                e = Analysis.Elements[i1]; if ((e != null) && (e.IsLinear()) && (mBrep.Contains(e.NodeIndices)) && (!additionalIndiceesRef.Contains(e.objectId)))
                     additionalIndiceesRef.Add(e.objectId);
             }
             // q is captured before the loop, so ranges appended inside it are not themselves
@@ -270,12 +270,12 @@ namespace ZenviNia.Structure
                                 l.drawLine();
                                 indices1dLabelRef.Add(i1);
                             }
-                            else if (l.mNodeIndices != null)
+                            else if (l.NodeIndices != null)
                             {
-                                j1 = l.mNodeIndices.Length;
+                                j1 = l.NodeIndices.Length;
                                 for (int s = 0; s < j1; s++)
                                 {
-                                    if (nodeIndices.Contains(l.mNodeIndices[s]))
+                                    if (nodeIndices.Contains(l.NodeIndices[s]))
                                     {
                                         l.drawLine();
                                         indices1dLabelRef.Add(i1);
@@ -327,10 +327,10 @@ namespace ZenviNia.Structure
                 q = Analysis.Elements.Last; for (int i = 0; i <= q; i++)
                 {
                     ZenviNia.Structure.Elements.StructElem elem = Analysis.Elements[i];
-                    if (elem != null && additionalIndiceesRef.Contains(i)) i = elem.drawExtrusion(doc);
+                    if (elem != null && additionalIndiceesRef.Contains(i)) i = elem.bake(doc);
                 }
             }
-            if (wasEnabled) SolviFenUtil.Instance.EventWatcher.EnableRedraw(true);
+            if (wasEnabled) SolviFenUtil.Instance.EventWatcher.Enable(true);
             return true;
         }
         internal class MaterialCache

@@ -38,7 +38,7 @@ namespace ZenviNia.Structure.Elements {
     }
 
     internal StructMember1d(int id, StructMember.MemberType type, int property, int nodeA, int nodeB) : base(id) {
-      egd = property;
+      Property = property;
       ehf = type;
       NodeA = nodeA;
       NodeB = nodeB;
@@ -100,10 +100,10 @@ namespace ZenviNia.Structure.Elements {
     public override string ToString(GSAVersion version) {
       string record = "";
       string delimiter = EncodedStringTable.GetString(28339);
-      if (version < GSAVersion.v9_0) {
+      if (version < GSAVersion.v9) {
         record += EncodedStringTable.GetString(27446);
         record = AppendExtraText(record);
-        record = record + delimiter + objectId.ToString() + delimiter + egd.ToString() + delimiter + Option1.ToString() + delimiter + Option2.ToString() + delimiter + groupId.ToString() + delimiter + NodeA.ToString() + delimiter + NodeB.ToString() + delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni);
+        record = record + delimiter + objectId.ToString() + delimiter + Property.ToString() + delimiter + Option1.ToString() + delimiter + Option2.ToString() + delimiter + groupId.ToString() + delimiter + NodeA.ToString() + delimiter + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni);
       } else if (version < GSAVersion.v10_1) {
         record += EncodedStringTable.GetString(20994);
         record = AppendExtraText(record);
@@ -111,21 +111,21 @@ namespace ZenviNia.Structure.Elements {
         // Only BEAM and COLUMN get their own text here. Every other type falls to the third
         // string.
         string memberType = ehf == StructMember.MemberType.BEAM ? EncodedStringTable.GetString(21059) : ehf == StructMember.MemberType.COLUMN ? EncodedStringTable.GetString(21043) : EncodedStringTable.GetString(21034);
-        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + EncodedStringTable.GetString(21282) + Material.ToString() + EncodedStringTable.GetString(21285) + memberType + delimiter + egd.ToString() + delimiter;
+        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + EncodedStringTable.GetString(21282) + Material.ToString() + EncodedStringTable.GetString(21285) + memberType + delimiter + Property.ToString() + delimiter;
         // In the 9.x layout, only steel members get the option, group, node and orientation
         // fields. Other materials end after the property id.
         if (Material == MembMaterial.STEEL) {
-          record = record + Option1.ToString() + delimiter + Option2.ToString() + delimiter + groupId.ToString() + delimiter + NodeA.ToString() + delimiter + NodeB.ToString() + delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni) + delimiter;
+          record = record + Option1.ToString() + delimiter + Option2.ToString() + delimiter + groupId.ToString() + delimiter + NodeA.ToString() + delimiter + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter;
         }
       } else if (version < GSAVersion.v10_2) {
         record += EncodedStringTable.GetString(21302);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
         string memberType = ehm(ehf);
-        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + egd.ToString() + delimiter + groupId.ToString() + delimiter;
+        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
         // The two end nodes are joined by a token rather than the column delimiter, so together
         // they form one column.
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehe.ToString() + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehe.ToString() + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
           + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(21341))
           + RestraintEndOne.ToString() + delimiter + RestraintEndTwo.ToString();
@@ -143,21 +143,21 @@ namespace ZenviNia.Structure.Elements {
         string memberType = ehm(ehf);
         // In this layout ehj sits right after the member type. In the 10.1 layout it is the last
         // field.
-        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + ehj.ToString() + delimiter + egd.ToString() + delimiter + groupId.ToString() + delimiter;
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter
+        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + ehj.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter
           + (ehd ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter + ehh.ToString(ggBasic.ni) + delimiter
           + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(22566));
         // With no release array a fixed string is written. Otherwise each entry's formatted text
         // is followed by its suffix, and one trailing delimiter closes the group.
-        if (egj == null) {
+        if (mReleases == null) {
           record += EncodedStringTable.GetString(17784);
         } else {
           // GetUpperBound(0) is the last index, so the loop covers every entry in the first
           // dimension.
-          for (int i = 0; i <= egj.GetUpperBound(0); i++) {
+          for (int i = 0; i <= mReleases.GetUpperBound(0); i++) {
             string suffix;
-            record = record + delimiter + GSAElement.FormatReleases(egj[i], out suffix);
+            record = record + delimiter + GSAElement.FormatReleases(mReleases[i], out suffix);
             record += suffix;
           }
           record += delimiter;
@@ -165,7 +165,7 @@ namespace ZenviNia.Structure.Elements {
         record = record + RestraintStart.ToString() + delimiter + RestraintEnd.ToString()
           + (EffectiveLength != null ? delimiter + EffectiveLength.ToString() : EncodedStringTable.GetString(21391))
           + LoadHeight.ToString(ggBasic.ni) + delimiter + LoadReference.ToString();
-        // The axis values are refreshed from egi only in this branch, and the refresh must come
+        // The axis values are refreshed from mOffsets only in this branch, and the refresh must come
         // before they are appended. The 10.1 branch writes whatever values are stored.
         UpdateAxisComponents();
         record = record + EncodedStringTable.GetString(17855)
@@ -177,15 +177,15 @@ namespace ZenviNia.Structure.Elements {
     }
 
     /// <summary>
-    /// Only the X part of the second vector is kept. With egi null the stored values stay as they
-    /// are. An egi with fewer than two entries throws.
+    /// Only the X part of the second vector is kept. With mOffsets null the stored values stay as they
+    /// are. An mOffsets with fewer than two entries throws.
     /// </summary>
     private void UpdateAxisComponents() {
-      if (egi == null) {
+      if (mOffsets == null) {
         return;
       }
-      Vector3d first = egi[0];
-      Vector3d second = egi[1];
+      Vector3d first = mOffsets[0];
+      Vector3d second = mOffsets[1];
       AxisOneX = first.X;
       AxisTwoX = second.X;
       AxisOneY = first.Y;

@@ -22,7 +22,7 @@ namespace ZenviNia.Structure.Elements {
     }
 
     internal StructMember2d(int id, int property, Topology2dMember topology) : base(id) {
-      egd = property;
+      Property = property;
       Topology = topology;
     }
 
@@ -73,10 +73,10 @@ namespace ZenviNia.Structure.Elements {
       string delimiter = EncodedStringTable.GetString(21493);
       // The column order is fixed by the file format. Inserting or moving a field shifts every
       // later column.
-      record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + egd.ToString() + delimiter + groupId.ToString() + delimiter;
+      record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
       // ehi may be null. In that case a placeholder string is written so the number of columns
       // stays the same. Numbers are formatted with ggBasic.ni rather than the current culture.
-      record = record + Topology.ToString() + delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehe.ToString() + delimiter + AnalysisType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
+      record = record + Topology.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehe.ToString() + delimiter + AnalysisType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
         + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
         + (isDummy ? EncodedStringTable.GetString(21534) : EncodedStringTable.GetString(21515))
         + (OffsetAutoInternal ? EncodedStringTable.GetString(21564) : EncodedStringTable.GetString(21546))

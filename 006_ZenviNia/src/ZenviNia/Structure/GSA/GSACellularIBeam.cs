@@ -23,6 +23,6 @@ namespace ZenviNia.Structure.GSA
         /// dimensions, then hole size and pitch.
         /// </summary>
         public override string ToString()
-        { return (Castelated ? (":SPAWN_I(" + ASD.ToString(ggBasic.ni) + ", " + BSD.ToString(ggBasic.ni) + ", " + CSD.ToString(ggBasic.ni) + ", " + DSD.ToString(ggBasic.ni) + ", " + HoleSize.ToString(ggBasic.ni) + ", " + Pitch.ToString(ggBasic.ni)) : (":COMB_I(" + ASD.ToString(ggBasic.ni) + ", " + BSD.ToString(ggBasic.ni) + ", " + CSD.ToString(ggBasic.ni) + ", " + DSD.ToString(ggBasic.ni) + ", " + HoleSize.ToString(ggBasic.ni) + ", " + Pitch.ToString(ggBasic.ni))); }
+        { return (Castelated ? (":SPAWN_I(" + h.ToString(ggBasic.ni) + ", " + b.ToString(ggBasic.ni) + ", " + tw.ToString(ggBasic.ni) + ", " + tf.ToString(ggBasic.ni) + ", " + HoleSize.ToString(ggBasic.ni) + ", " + Pitch.ToString(ggBasic.ni)) : (":COMB_I(" + h.ToString(ggBasic.ni) + ", " + b.ToString(ggBasic.ni) + ", " + tw.ToString(ggBasic.ni) + ", " + tf.ToString(ggBasic.ni) + ", " + HoleSize.ToString(ggBasic.ni) + ", " + Pitch.ToString(ggBasic.ni))); }
     }
 }

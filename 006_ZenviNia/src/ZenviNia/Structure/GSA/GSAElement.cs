@@ -48,10 +48,10 @@ namespace ZenviNia.Structure.GSA
             // orientation vector is read per node.
             if (string.Compare(s, "axis", true) == 0 || string.Compare(s, EncodedStringTable.GetString(21541), true) == 0)
             {
-                egj = new StructElementRelease[N];
+                mReleases = new StructElementRelease[N];
                 for (int i = 0; i < N; i++)
                 {
-                    StructElementRelease release = egj[i] = new StructElementRelease();
+                    StructElementRelease release = mReleases[i] = new StructElementRelease();
                     s = bits[c++];
                     // A three-letter code carries only the rotational flags; 'P' marks a released
                     // rotation and any other letter leaves it fixed.
@@ -71,7 +71,7 @@ namespace ZenviNia.Structure.GSA
                         if (s[0] == 'K')
                             release.Sx = double.Parse(bits[c++], ggBasic.ni) * factor;
                         else if (s[0] == 'R')
-                            egj[i].ReleaseX = true;
+                            mReleases[i].ReleaseX = true;
                         if (s[1] == 'K')
                             release.Sy = double.Parse(bits[c++], ggBasic.ni) * factor;
                         else if (s[1] == 'R')
@@ -113,7 +113,7 @@ namespace ZenviNia.Structure.GSA
                         c += 3;
                         vecs.Add(v);
                     }
-                    egi = vecs.ToArray();
+                    mOffsets = vecs.ToArray();
                 }
             }
             else
@@ -133,16 +133,16 @@ namespace ZenviNia.Structure.GSA
                     // A further field is read only if at least two fields remain after the cursor.
                     if (c + 1 < bits.Count)
                         double.TryParse(bits[c++], out zby);
-                    if (edl())
+                    if (IsLinear())
                     {
-                        egi = new Vector3d[2] { new Vector3d(da, ybz, zby), new Vector3d(zb, ybz, zby) };
+                        mOffsets = new Vector3d[2] { new Vector3d(da, ybz, zby), new Vector3d(zb, ybz, zby) };
                     }
                     else
                     {
                         List<Vector3d> verts = new List<Vector3d>();
-                        foreach (int i in egf)
+                        foreach (int i in NodeIndices)
                             verts.Add(new Vector3d(yb, ybz, zby));
-                        egi = verts.ToArray();
+                        mOffsets = verts.ToArray();
                     }
                 }
             }
@@ -193,8 +193,8 @@ namespace ZenviNia.Structure.GSA
             return ans;
         }
         /// <summary>
-        /// Builds one record line. Field order is id, name, version text, type, egd, group, the
-        /// node list, then (except for masses) ege, rotation, releases, orientation, and the ADDREL
+        /// Builds one record line. Field order is id, name, version text, type, Property, group, the
+        /// node list, then (except for masses) OrientationNode, rotation, releases, orientation, and the ADDREL
         /// or member id tail.
         /// </summary>
         public override string ToString(GSAVersion version)
@@ -210,27 +210,27 @@ namespace ZenviNia.Structure.GSA
             ans += delimiter + objectId.ToString() + delimiter;
 
             string ver = LoadNameFromDocument();
-            ans += objectName + delimiter + ver + delimiter + mElemType.ToString() + delimiter + egd.ToString() + delimiter + groupId.ToString();
-            for (int i = 0, c = egf.GetUpperBound(0); i <= c; ++i)
-                ans += delimiter + egf[i].ToString();
+            ans += objectName + delimiter + ver + delimiter + mElemType.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString();
+            for (int i = 0, c = NodeIndices.GetUpperBound(0); i <= c; ++i)
+                ans += delimiter + NodeIndices[i].ToString();
             // Mass records end after the node list and carry no topology, rotation, releases or
             // orientation.
             if (mElemType == ELEMTYPE.MASS)
                 return ans;
-            ans += delimiter + ege.ToString() + delimiter + rao.ToString(ggBasic.ni) + delimiter;
+            ans += delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter;
             // Bars, struts and ties are always written as NO_RLS, even when release data is held.
-            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || egj == null)
+            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || mReleases == null)
                 ans += "NO_RLS";
             else
             {
-                int c = egj.GetUpperBound(0);
+                int c = mReleases.GetUpperBound(0);
                 ans += "RLS";
                 for (int i = 0; i <= c; ++i)
                 {
                     string addend = "";
                     // Each end's code is followed directly by its stiffness values, so a reader
                     // expects exactly one number per 'K'.
-                    ans += delimiter + FormatReleases(egj[i], out addend) + addend;
+                    ans += delimiter + FormatReleases(mReleases[i], out addend) + addend;
                 }
                 ans += delimiter;
             }
@@ -239,18 +239,18 @@ namespace ZenviNia.Structure.GSA
             {
                 string orient = "";
                 bool useit = false;
-                if (egi != null)
+                if (mOffsets != null)
                 {
                     orient += (egh ? "" : "-") + "notUsed";
-                    for (int i = 0, c = egi.GetUpperBound(0); i <= c; i++)
+                    for (int i = 0, c = mOffsets.GetUpperBound(0); i <= c; i++)
                     {
-                        if (!egi[i].IsValid)
+                        if (!mOffsets[i].IsValid)
                             orient += EncodedStringTable.GetString(16867);
                         else
                         {
-                            if (egi[i].Length > 0)
+                            if (mOffsets[i].Length > 0)
                                 useit = true;
-                            orient += egi[i].X.ToString(ggBasic.ni) + delimiter + egi[i].Y.ToString(ggBasic.ni) + delimiter + egi[i].Z.ToString(ggBasic.ni) + delimiter;
+                            orient += mOffsets[i].X.ToString(ggBasic.ni) + delimiter + mOffsets[i].Y.ToString(ggBasic.ni) + delimiter + mOffsets[i].Z.ToString(ggBasic.ni) + delimiter;
                         }
                     }
                 }
@@ -263,13 +263,13 @@ namespace ZenviNia.Structure.GSA
             }
             else
             {
-                if(egi == null)
+                if(mOffsets == null)
                     ans += "NODE.2 0 0 1";
                 else
                 {
-                    Vector3d v1 = egi[0];
-                    if (edl())
-                        ans += v1.X + delimiter + egi[1].X + delimiter + v1.Y + delimiter + v1.Z + delimiter;
+                    Vector3d v1 = mOffsets[0];
+                    if (IsLinear())
+                        ans += v1.X + delimiter + mOffsets[1].X + delimiter + v1.Y + delimiter + v1.Z + delimiter;
                     else
                         ans += EncodedStringTable.GetString(16867) + v1.Z + delimiter;
                 }
@@ -342,8 +342,8 @@ namespace ZenviNia.Structure.GSA
                         ge.objectColor = col;
                         ge.mElemType = element;
                         ge.groupId = groupId;
-                        ge.ege = eleTopo;
-                        ge.rao = rot1;
+                        ge.OrientationNode = eleTopo;
+                        ge.RotationAngle = rot1;
                         // ic is the index parsed from the record keyword, and it selects the
                         // orientation layout in ParseOptionalFields.
                         ge.ParseOptionalFields(bits, off, 2, sm.ScaleFactors2, ic);
@@ -522,18 +522,18 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// Returns the offset lines only when at least one offset exceeds the point tolerance.
         /// Otherwise it returns an empty string. Invalid vectors are skipped, but their index is
-        /// still counted, so a line's index always matches its position in egi.
+        /// still counted, so a line's index always matches its position in mOffsets.
         /// </summary>
         internal string GetPointDescriptions()
         {
-            if (egi == null)
+            if (mOffsets == null)
                 return "";
             string delimiter = EncodedStringTable.GetString(17634);
             string ans = "";
             bool use = false;
-            for (int i = 0; i < egi.Length; ++i)
+            for (int i = 0; i < mOffsets.Length; ++i)
             {
-                Vector3d v = egi[i];
+                Vector3d v = mOffsets[i];
                 if (v.Length > StructureModel.DocOptions.pointTol)
                     use = true;
                 if (v.IsValid)
@@ -550,7 +550,7 @@ namespace ZenviNia.Structure.GSA
             string type = EncodedStringTable.GetString(17637);
             // The checks run in order, and the first match sets the type. When no check matches,
             // the default type text is kept.
-            if (edm())
+            if (Is2D())
                 type = EncodedStringTable.GetString(17842);
             else if (mElemType == ELEMTYPE.SPRING)
                 type = "1D_SPRING";
@@ -562,7 +562,7 @@ namespace ZenviNia.Structure.GSA
                 type = "1D_LINK";
             else if (mElemType == ELEMTYPE.CABLE)
                 type = "1D_CABLE";
-            return new string[] {delimiter + objectId.ToString() + delimiter, EncodedStringTable.GetString(18188) + groupId.ToString() + delimiter, EncodedStringTable.GetString(18177) + egd.ToString() + delimiter, delimiter + type + egd.ToString() + delimiter, EncodedStringTable.GetString(18182) };
+            return new string[] {delimiter + objectId.ToString() + delimiter, EncodedStringTable.GetString(18188) + groupId.ToString() + delimiter, EncodedStringTable.GetString(18177) + Property.ToString() + delimiter, delimiter + type + Property.ToString() + delimiter, EncodedStringTable.GetString(18182) };
         }
 
         #region Interface Implementations
@@ -573,31 +573,31 @@ namespace ZenviNia.Structure.GSA
         /// </summary>
         public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (egj == null)
-                egj = new StructElementRelease[2];
-            egj[0] = new StructElementRelease(x,y,z,xx,yy,zz);
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[0] = new StructElementRelease(x,y,z,xx,yy,zz);
         }
         public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (egj == null)
-                egj = new StructElementRelease[2];
-            egj[1] = new StructElementRelease(x,y,z,xx,yy,zz);
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[1] = new StructElementRelease(x,y,z,xx,yy,zz);
         }      
         /// <summary>
         /// Returns null when no release for this end is held.
         /// </summary>
         public bool[] getReleaseA()
         {
-            if (egj == null || egj.Length < 1)
+            if (mReleases == null || mReleases.Length < 1)
                 return null;
-            StructElementRelease sr = egj[0];
+            StructElementRelease sr = mReleases[0];
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         public bool[] getReleaseB()
         {
-            if (egj == null || egj.Length < 2)
+            if (mReleases == null || mReleases.Length < 2)
                 return null;
-            StructElementRelease sr = egj[1];
+            StructElementRelease sr = mReleases[1];
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         #endregion
@@ -618,12 +618,12 @@ namespace ZenviNia.Structure.GSA
         internal GSA2dElem(int i, int prop, int[] nds) : base(i, prop, nds) { }
         protected GSA2dElem(IStructFiniteElement fe) : base(fe) { }
         #region Properties
-        public int NodeC{get { return egf[2]; } }
+        public int NodeC{get { return NodeIndices[2]; } }
         /// <summary>
         /// Triangles have no fourth node, so this returns 0 for them.
         /// </summary>
-        public int NodeD { get { return egf.Length > 3 ? egf[3] : 0; } }
-        public List<GSANode> Nodes { get { return egf.Select(x => analysisModel.Analysis.cse[x]).ToList(); } }
+        public int NodeD { get { return NodeIndices.Length > 3 ? NodeIndices[3] : 0; } }
+        public List<GSANode> Nodes { get { return NodeIndices.Select(x => analysisModel.Analysis.GsaNodes[x]).ToList(); } }
         #endregion
         #region Methods
         /// <summary>
@@ -634,42 +634,42 @@ namespace ZenviNia.Structure.GSA
         /// </summary>
         internal void AddMidsideNodes(ref int maxInd)
         {
-            Point3d ptA = analysisModel.Analysis.cse[NodeA].raj;
-            Point3d ptB = analysisModel.Analysis.cse[NodeB].raj;
-            Point3d ptC = analysisModel.Analysis.cse[NodeC].raj;
+            Point3d ptA = analysisModel.Analysis.GsaNodes[NodeA].Position;
+            Point3d ptB = analysisModel.Analysis.GsaNodes[NodeB].Position;
+            Point3d ptC = analysisModel.Analysis.GsaNodes[NodeC].Position;
             Point3d ptAB = (ptA + ptB) / 2, ptBC = (ptB + ptC) / 2;
             bool extended = false;
             if (this is GSATri3)
             {
                 Point3d ptCA = (ptC + ptA) / 2;
-                GSANode nA = analysisModel.Analysis.cur(ptAB, ref maxInd, out extended);
-                nA.cqa(ID);
-                GSANode nB = analysisModel.Analysis.cur(ptBC, ref maxInd, out extended);
-                nB.cqa(ID);
-                GSANode nC = analysisModel.Analysis.cur(ptCA, ref maxInd, out extended);
-                nC.cqa(ID);
+                GSANode nA = analysisModel.Analysis.FindOrCreateNodeReport(ptAB, ref maxInd, out extended);
+                nA.AttachElement(ID);
+                GSANode nB = analysisModel.Analysis.FindOrCreateNodeReport(ptBC, ref maxInd, out extended);
+                nB.AttachElement(ID);
+                GSANode nC = analysisModel.Analysis.FindOrCreateNodeReport(ptCA, ref maxInd, out extended);
+                nC.AttachElement(ID);
                 // The type is changed only after all midside nodes have been obtained.
                 mElemType = ELEMTYPE.TRI6;
-                egf = new int[6] { NodeA, NodeB, NodeC, nA.ID, nB.ID, nC.ID};
+                NodeIndices = new int[6] { NodeA, NodeB, NodeC, nA.ID, nB.ID, nC.ID};
             }
             else if (this is Quad4Elem)
             {
-                Point3d ptD = analysisModel.Analysis.cse[NodeD].raj;
+                Point3d ptD = analysisModel.Analysis.GsaNodes[NodeD].Position;
                 Point3d ptCD = (ptC + ptD) / 2, ptDA = (ptD + ptA) / 2;
 
-                GSANode nA = analysisModel.Analysis.cur(ptAB, ref maxInd, out extended);
-                nA.cqa(ID);
-                GSANode nB = analysisModel.Analysis.cur(ptBC, ref maxInd, out extended);
-                nB.cqa(ID);
-                GSANode nC = analysisModel.Analysis.cur(ptCD, ref maxInd, out extended);
-                nC.cqa(ID);
-                GSANode nD = analysisModel.Analysis.cur(ptDA, ref maxInd, out extended);
-                nD.cqa(ID);
+                GSANode nA = analysisModel.Analysis.FindOrCreateNodeReport(ptAB, ref maxInd, out extended);
+                nA.AttachElement(ID);
+                GSANode nB = analysisModel.Analysis.FindOrCreateNodeReport(ptBC, ref maxInd, out extended);
+                nB.AttachElement(ID);
+                GSANode nC = analysisModel.Analysis.FindOrCreateNodeReport(ptCD, ref maxInd, out extended);
+                nC.AttachElement(ID);
+                GSANode nD = analysisModel.Analysis.FindOrCreateNodeReport(ptDA, ref maxInd, out extended);
+                nD.AttachElement(ID);
                 mElemType = ELEMTYPE.QUAD8;
-                egf = new int[8] { NodeA, NodeB, NodeC, NodeD, nA.ID, nB.ID, nC.ID, nD.ID };
+                NodeIndices = new int[8] { NodeA, NodeB, NodeC, NodeD, nA.ID, nB.ID, nC.ID, nD.ID };
             }
         }
-        private GSANode GetNode(int i) { return analysisModel.Analysis.cse[i]; }
+        private GSANode GetNode(int i) { return analysisModel.Analysis.GsaNodes[i]; }
         #endregion
         public enum ShapeCheckAcceptance
         {

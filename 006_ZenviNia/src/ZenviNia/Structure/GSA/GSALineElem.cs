@@ -90,21 +90,21 @@ namespace ZenviNia.Structure.GSA
             mElemType = (ELEMTYPE)Enum.Parse(typeof(ELEMTYPE), TextParsing.TruncateAtMarker(fields[0]).Substring(3));
             int index = 1;
             objectId = int.Parse(fields[index++]);
-            egd = int.Parse(fields[index++]);
+            Property = int.Parse(fields[index++]);
             groupId = int.Parse(fields[index++]);
             // The two node indices sit in consecutive fields after the group; index then skips
             // both.
-            egf = new int[] { int.Parse(fields[index]), int.Parse(fields[index + 1]) };
+            NodeIndices = new int[] { int.Parse(fields[index]), int.Parse(fields[index + 1]) };
             index += 2;
 
             // Spacer and cable records carry no extra integer and angle fields, so reading them
             // would shift every later field.
             if (mElemType != ELEMTYPE.SPACER && mElemType != ELEMTYPE.CABLE)
             {
-                ege = int.Parse(fields[index++]);
+                OrientationNode = int.Parse(fields[index++]);
                 // The angle is parsed with the shared ggBasic.ni format provider so the decimal
                 // separator does not depend on the machine culture.
-                rao = double.Parse(fields[index++], ggBasic.ni);
+                RotationAngle = double.Parse(fields[index++], ggBasic.ni);
             }
             // The trailing dummy flag is optional; a missing field leaves isDummy at its default.
             if (index < fields.Count)
@@ -183,7 +183,7 @@ internal class MassElem : GSAElement
         return null;
     }
 
-    internal override bool __n7097acaff887f30a1ada2cdc(Rhino.RhinoDoc doc, int index)
+    internal override bool baked(Rhino.RhinoDoc doc, int index)
     {
         return false;
     }
@@ -224,7 +224,7 @@ internal class GroundSpringElem : GSAElement
         return null;
     }
 
-    internal override bool __n7097acaff887f30a1ada2cdc(Rhino.RhinoDoc doc, int index)
+    internal override bool baked(Rhino.RhinoDoc doc, int index)
     {
         return false;
     }

@@ -29,9 +29,9 @@ namespace ZenviNia.Structure.GSA
       Offset = node.Offset;
       Rotation = node.Rotation;
       HasExtendedData = node.HasExtendedData;
-      cpi = node.cpi;
-      cpk = node.cpk;
-      cpl = node.cpl;
+      SpringProperty = node.SpringProperty;
+      MassProperty = node.MassProperty;
+      DamperProperty = node.DamperProperty;
     }
     #endregion
 
@@ -83,7 +83,7 @@ namespace ZenviNia.Structure.GSA
             restraint.ZZ = int.Parse(sl[restraintSeparatorIndex + 5]) == 1;
             // Coordinates are scaled by rae but stiffnesses by rag/rae, so both end up in model
             // units; for example rag 1000 and rae 0.001 give a stiffness factor of 1,000,000.
-            double scaleUnit = mb.ScaleFactors2.rag / mb.ScaleFactors2.rae;
+            double scaleUnit = mb.ScaleFactors2.LoadScale / mb.ScaleFactors2.NodeScale;
             springStiffness.X = double.Parse(sl[restraintSeparatorIndex + 6], ggBasic.ni) * scaleUnit;
             springStiffness.Y = double.Parse(sl[restraintSeparatorIndex + 7], ggBasic.ni) * scaleUnit;
             springStiffness.Z = double.Parse(sl[restraintSeparatorIndex + 8], ggBasic.ni) * scaleUnit;
@@ -94,19 +94,19 @@ namespace ZenviNia.Structure.GSA
             // or the call throws.
             if (string.Compare(EncodedStringTable.GetString(23335), sl[5], true) != 0)
               axisIndex = int.Parse(sl[5]);
-            Point3d p = new Point3d(double.Parse(sl[2], ggBasic.ni), double.Parse(sl[3], ggBasic.ni), double.Parse(sl[4], ggBasic.ni)) * mb.ScaleFactors2.rae;
+            Point3d p = new Point3d(double.Parse(sl[2], ggBasic.ni), double.Parse(sl[3], ggBasic.ni), double.Parse(sl[4], ggBasic.ni)) * mb.ScaleFactors2.NodeScale;
             n = new GSANode(int.Parse(sl[1]), p, axisIndex, restraint, springStiffness);
           }
           else
           {
-            Point3d p = new Point3d(double.Parse(sl[2], ggBasic.ni), double.Parse(sl[3], ggBasic.ni), double.Parse(sl[4], ggBasic.ni)) * mb.ScaleFactors2.rae;
+            Point3d p = new Point3d(double.Parse(sl[2], ggBasic.ni), double.Parse(sl[3], ggBasic.ni), double.Parse(sl[4], ggBasic.ni)) * mb.ScaleFactors2.NodeScale;
             n = new GSANode(int.Parse(sl[1]), p, axisIndex, restraint, springStiffness);
           }
           return n;
         }
         // The newer layout keeps the name in field 2, colour in field 3 and coordinates in fields
         // 4-6, which is why the older layout's indices cannot be reused.
-        Point3d x = new Point3d(double.Parse(sl[coordOffset], ggBasic.ni), double.Parse(sl[coordOffset + 1], ggBasic.ni), double.Parse(sl[coordOffset + 2], ggBasic.ni)) * mb.ScaleFactors2.rae;
+        Point3d x = new Point3d(double.Parse(sl[coordOffset], ggBasic.ni), double.Parse(sl[coordOffset + 1], ggBasic.ni), double.Parse(sl[coordOffset + 2], ggBasic.ni)) * mb.ScaleFactors2.NodeScale;
         n = new GSANode(index, sl[2], x) { Color = GwaColorParser.Parse(sl[colourIndex]) };
         // Any text after the keyword marker is kept so ToString can write it back.
         n.extraText = TextParsing.GetTextAfterMarker(sl[0]);
@@ -136,7 +136,7 @@ namespace ZenviNia.Structure.GSA
           return n;
         int axis = 0;
         if (int.TryParse(sl[j++], out axis))
-          n.cpm = axis;
+          n.axis = axis;
         if (j > i)
           return n;
         if (string.Compare(sl[j++], EncodedStringTable.GetString(22794), true) == 0)
@@ -158,15 +158,15 @@ namespace ZenviNia.Structure.GSA
             f = a == 1;
           if (int.TryParse(j < sl.Count ? sl[j++] : "", out a))
             g = a == 1;
-          n.cpg = new StructNodeRestraint(b, bx, d, e, f, g);
+          n.Restraint = new StructNodeRestraint(b, bx, d, e, f, g);
         }
         if (j > i)
           return n;
         if (string.Compare(sl[j++], EncodedStringTable.GetString(22807), true) == 0)
         {
-          double scaleUnit = mb.ScaleFactors2.rag / mb.ScaleFactors2.rae;
+          double scaleUnit = mb.ScaleFactors2.LoadScale / mb.ScaleFactors2.NodeScale;
           // Unlike the restraint flags, all six stiffness values must be present and numeric.
-          n.cph = new StructNodeSupport(double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit);
+          n.Support = new StructNodeSupport(double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit, double.Parse(sl[j++], ggBasic.ni) * scaleUnit);
         }
         // Uses >= rather than >, so a lone trailing field after the support group is ignored
         // instead of being read as the extended keyword.
@@ -215,18 +215,18 @@ namespace ZenviNia.Structure.GSA
       if (version > GSAVersion.v6)
       {
         string rest = "";
-        StructNodeRestraint r = cpg;
+        StructNodeRestraint r = Restraint;
         if (r != null)
           rest = (r.X ? EncodedStringTable.GetString(16412) : "") + (r.Y ? EncodedStringTable.GetString(16402) : "") + (r.Z ? EncodedStringTable.GetString(17252) : "") + (r.XX ? EncodedStringTable.GetString(17274) : "") + (r.YY ? EncodedStringTable.GetString(17339) : "") + (r.ZZ ? EncodedStringTable.GetString(17336) : "");
-        str += rest + sep + cpm.ToString() + sep + cpj.ToString() + sep + cpi.ToString() + sep + cpk.ToString() + sep + cpl.ToString();
+        str += rest + sep + axis.ToString() + sep + MeshSize.ToString() + sep + SpringProperty.ToString() + sep + MassProperty.ToString() + sep + DamperProperty.ToString();
         return str;
       }
       str += gridString();
-      str += cpm.ToString() + sep;
+      str += axis.ToString() + sep;
       // Null restraint or support writes a fixed token, and the separator is part of that token,
       // which is why sep is only added in the non-null branch.
-      str += cpg == null ? EncodedStringTable.GetString(17985) : EncodedStringTable.GetString(17341) + restraintToString() + sep;
-      str += cph == null ? EncodedStringTable.GetString(18140) : EncodedStringTable.GetString(18016) + supportToString() + sep;
+      str += Restraint == null ? EncodedStringTable.GetString(17985) : EncodedStringTable.GetString(17341) + restraintToString() + sep;
+      str += Support == null ? EncodedStringTable.GetString(18140) : EncodedStringTable.GetString(18016) + supportToString() + sep;
       // The extended group writes StiffnessFactor where the parser reads ReleaseIndex, so field
       // order here is not symmetric with parsing.
       if (HasExtendedData)

@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.GSA
                 GSATri3 elem = new GSATri3(int.Parse(fields[1]), int.Parse(fields[2]), nodes);
                 elem.groupId = int.Parse(fields[3]);
                 // The angle is parsed with the current culture, as no format provider is passed.
-                elem.rao = double.Parse(fields[7]);
+                elem.RotationAngle = double.Parse(fields[7]);
                 elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
                 if (fields.Count > 8)
                 {

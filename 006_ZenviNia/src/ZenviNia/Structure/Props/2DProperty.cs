@@ -304,18 +304,18 @@ namespace ZenviNia.Structure.Props
         /// </summary>
         public override string ToString(GSAVersion version)
         {
-            if (version < GSAVersion.v9_0)
+            if (version < GSAVersion.v9)
             {
                 return EncodedStringTable.GetString(25187) + objectId.ToString() + "," + objectName + "," + ggBasic.colorString(objectColor) + (GlobalAxis ? EncodedStringTable.GetString(25241) : EncodedStringTable.GetString(25200)) + getMaterial() + "," + ProfileType.ToString() + "," + mThickness.ToString(ggBasic.ni) + "," + AddMass.ToString(ggBasic.ni) + "," + Bending.ToString(ggBasic.ni) +
                    (BendPercent ? "%" : "") + "," + InPlane.ToString(ggBasic.ni) + (InPlanePercent ? "%" : "") + "," + "NONE" + ",";
             }
             string s = "";
-            s += (version > GSAVersion.v10_0 ? EncodedStringTable.GetString(25266) : EncodedStringTable.GetString(25295));
+            s += (version > GSAVersion.v10 ? EncodedStringTable.GetString(25266) : EncodedStringTable.GetString(25295));
             // The axis token is inserted straight after the type name, so its encoded string has
             // to supply its own separators.
             s += objectId.ToString() + "," + objectName + "," + ggBasic.colorString(objectColor) + "," + ProfileType.ToString() + (GlobalAxis ? EncodedStringTable.GetString(25241) : EncodedStringTable.GetString(25200)) + mMatIndex.ToString() + ",";
             s += MaterialType.ToString() + "," + MaterialId.ToString() + "," + mDesignProp.ToString() + "," + mThickness.ToString(ggBasic.ni);
-            if (version > GSAVersion.v10_0)
+            if (version > GSAVersion.v10)
                 s += (m2DProfileDefinition == null ? "" : m2DProfileDefinition.ToString());
 
             s += "," + mSurfaceReference.ToString() + "," + mOffsetReference.ToString(ggBasic.ni) + "," + AddMass.ToString(ggBasic.ni) + "," + Bending.ToString(ggBasic.ni);
@@ -337,8 +337,8 @@ namespace ZenviNia.Structure.Props
         {
             if (mInd3DLayer < 0)
             {
-                int digit = (int)System.Math.Floor(Math.Log10(Math.Max(analysisModel.Analysis.crw.Last, 1)));
-                mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, this.genName(digit), StructureModel.ModelDefaults.cwd, true, this.objectColor).LayerIndex;
+                int digit = (int)System.Math.Floor(Math.Log10(Math.Max(analysisModel.Analysis.Properties2D.Last, 1)));
+                mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, this.genName(digit), StructureModel.ModelDefaults.layerRoot, true, this.objectColor).LayerIndex;
             }
             return mInd3DLayer;
         }
@@ -377,7 +377,7 @@ namespace ZenviNia.Structure.Props
         }
         public override string ToString(GSAVersion version)
         {
-            if (version < GSAVersion.v9_0)
+            if (version < GSAVersion.v9)
                 return EncodedStringTable.GetString(29347) + objectId.ToString() + "," + objectName + "," + ggBasic.colorString(objectColor) + "," + "NONE" + "," + "NONE" + "," + SupportPattern.ToString() + "," + Edge.ToString();
             // From v9 on, the "SUP_" prefix (4 characters) is dropped. FromFieldList adds it back
             // when reading.

@@ -186,7 +186,7 @@ namespace ZenviNia.Structure.Props
 			string str = "";
 			// Before GSA9 the record is written as MEMB.11 STIF. Any negative axis is written as
 			// GLOBAL.
-			if (version < GSAVersion.GSA9)
+			if (version < GSAVersion.v9)
 			{
 				str = "MEMB.11\tSTIF\t" + objectId.ToString() + "\t" + objectName + "\t" + ggBasic.colorString(objectColor) + "\t" + (Axis < 0 ? "GLOBAL" : Axis.ToString());
 				// A rotational spring writes its XX, YY, ZZ values in the slots where a
@@ -209,7 +209,7 @@ namespace ZenviNia.Structure.Props
 				axis = "LOCAL";
 			// PROP_SPR.3, used up to one version past GSA9, includes the axis field. PROP_SPR.4
 			// omits it.
-			if (version <= GSAVersion.GSA9 + 1)
+			if (version <= GSAVersion.v9 + 1)
 				str = "PROP_SPR.3\t" + objectId.ToString() + "\t" + objectName + "\t" + ggBasic.colorString(objectColor) + "\t" + axis + "\t" + t.ToString() + "\t";
 			else
 				str = "PROP_SPR.4\t" + objectId.ToString() + "\t" + objectName + "\t" + ggBasic.colorString(objectColor) + "\t" + t.ToString() + "\t";
@@ -229,6 +229,7 @@ namespace ZenviNia.Structure.Props
 			return str + mStiffX.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\t" + mDamping.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\t0\t0\t0\t0\t0";
 
 		}
+		public override string ListToken() { return SpreadsheetUtility.SpreadheetKeyword(typeof(StructPropSpring)) + "\t" + ID.ToString(); }
 	}
 	/// <summary>
 	/// Point mass property. Six directional masses plus a rotational term, read from MASS.4 lines.

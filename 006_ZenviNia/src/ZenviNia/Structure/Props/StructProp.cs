@@ -170,13 +170,13 @@ namespace ZenviNia.Structure.Props
       {
         if (MaterialType == StructMaterial.MaterialTypes.STEEL)
         {
-          StructMaterialSteel sms = analysisModel.Analysis.mSteelMaterials[ind];
+          StructMaterialSteel sms = analysisModel.Analysis.SteelMaterials[ind];
           if (sms != null)
             mat = sms.GetOrAddIfcMaterial(db, sm);
         }
         else if (MaterialType == StructMaterial.MaterialTypes.CONCRETE)
         {
-          StructMaterialConcrete smc = analysisModel.Analysis.mConcMaterial[ind];
+          StructMaterialConcrete smc = analysisModel.Analysis.ConcreteMaterials[ind];
           if (smc != null)
             mat = smc.GetOrAddIfcMaterial(db, sm);
         }
@@ -185,7 +185,7 @@ namespace ZenviNia.Structure.Props
         mat = db2.GetIfcMaterial(mStrMaterialAnalysis, db, sm);
       if (mMatIndex > 0)
       {
-        StructMaterial sma = db2.Analysis.mModelMaterials[mMatIndex];
+        StructMaterial sma = db2.Analysis.Materials[mMatIndex];
         if (sma != null)
           mat = sma.GetOrAddIfcMaterial(db, sm);
       }

@@ -18,7 +18,7 @@ using ZenviNia.Structure.Elements;
 using ZenviNia.Geometry;
 using static ZenviNia.Structure.StructureAnalysisModel;
 using ZenviNia.Structure.Analysis;
-using static ggBasic;
+using static ZenviNia.ggBasic;
 
 namespace ZenviNia.Structure.Props
 {
@@ -295,7 +295,7 @@ namespace ZenviNia.Structure.Props
                     initSection(true);
                 if (SectionProperties == null)
                     return null;
-                return SectionProperties.__nf5f5dfa21fe4b9119a22ef64(new DatabaseIfc(false, ModelView.Ifc4NotAssigned), objectName,
+                return SectionProperties.CreateProfileDef(new DatabaseIfc(false, ModelView.Ifc4NotAssigned), objectName,
                             1.0, new List<int>() { });
             }
         }
@@ -809,7 +809,7 @@ namespace ZenviNia.Structure.Props
             if (title.StartsWith(EncodedStringTable.GetString(16689)))
                 title = objectName;
             title = sam.NodeLoads.cet(title.ToLower());
-            IfcProfileDef pd = (SectionProperties == null ? null : SectionProperties.__nf5f5dfa21fe4b9119a22ef64(db, title, 1 / db.ScaleSI, new List<int>()));
+            IfcProfileDef pd = (SectionProperties == null ? null : SectionProperties.CreateProfileDef(db, title, 1 / db.ScaleSI, new List<int>()));
             // When no profile can be derived, IFC4 and later still get a named empty profile
             // definition. IFC2x3 gets none.
             if (pd == null && db.mRelease != ReleaseVersion.IFC2x3) 
@@ -1219,7 +1219,7 @@ namespace ZenviNia.Structure.Props
                     DefinitionText = SectionProperties.ToString();
                     return true;
                 }
-                Polyline pline = CurveUtils.bal(c, tol, tol, angleTol);
+                Polyline pline = CurveUtils.processProfile(c, tol, tol, angleTol);
                 SectionProperties = new StructGeoPerim(pline, 1);
                 DefinitionText = SectionProperties.Title;
                 return true;
@@ -1260,11 +1260,11 @@ namespace ZenviNia.Structure.Props
                     }
                 }
                 List<Polyline> pline = new List<Polyline>();
-                pline.Add(CurveUtils.bal(joinedCrvs[index], tol, tol, angleTol));
+                pline.Add(CurveUtils.processProfile(joinedCrvs[index], tol, tol, angleTol));
                 for (int i = 0; i < joinedCrvs.Length; i++)
                 {
                     if (i != index)
-                        pline.Add(CurveUtils.bal(joinedCrvs[i], tol, tol, angleTol));
+                        pline.Add(CurveUtils.processProfile(joinedCrvs[i], tol, tol, angleTol));
                 }
                 SectionProperties = new StructGeoPerim(pline, tol, 1);
                 DefinitionText = SectionProperties.Title;
@@ -1423,10 +1423,9 @@ namespace ZenviNia.Structure.Props
         {
             if (gp == null)
                 return null;
-            StructElem elem = new StructElem() { rao = rotation };
             if (at == null)
                 return null;
-            Plane localPlane = elem.edz(at.Domain.Min, pt, at);
+            Plane localPlane = CurveUtils.bcy(at.Domain.Min, pt, rotation, at);
             if (at.IsLinear(tol))
             {
                 Brep b = gp.GetBrep(loc, outer, fillets);
@@ -1503,8 +1502,8 @@ namespace ZenviNia.Structure.Props
                 return mInd3DLayer;
             // The digit count of the largest id sets the name prefix width. For example, a largest
             // id of 250 gives 2.
-            int ind = (int)Math.Floor(Math.Log10(Math.Max(analysisModel.Analysis.cru.Last, 1)));
-            mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, genName(ind).Replace(EncodedStringTable.GetString(19514),"").Replace(EncodedStringTable.GetString(20321),""), StructureModel.ModelDefaults.cwd, true, objectColor).LayerIndex;
+            int ind = (int)Math.Floor(Math.Log10(Math.Max(analysisModel.Analysis.SectionProperties.Last, 1)));
+            mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, genName(ind).Replace(EncodedStringTable.GetString(19514),"").Replace(EncodedStringTable.GetString(20321),""), StructureModel.ModelDefaults.layerRoot, true, objectColor).LayerIndex;
             return mInd3DLayer;
         }
         #endregion

@@ -54,7 +54,7 @@ namespace ZenviNia.Structure.Results
 				for (int i = 0; i < Ids.Count; i++)
 				{
 					int id = Ids[i];
-					StructElem e = Model.Analysis.csa[id];
+					StructElem e = Model.Analysis.Elements[id];
 					if (e != null)
 					{
 						ids.Add(id);
@@ -65,12 +65,12 @@ namespace ZenviNia.Structure.Results
 						List<double> posLocal = new List<double>(num);
 						List<double> resultsLocal = new List<double>(num);
 						// With more than one position the element ends take their positions from
-						// egf[0] and egf[1], and inner points take theirs from Output_1DElemPos.
+						// NodeIndices[0] and NodeIndices[1], and inner points take theirs from Output_1DElemPos.
 						if (num > 0)
 						{
 							if (this.Options1d.AbsoluteValues)
 							{
-								posLocal.Add(e.egf[0]);
+								posLocal.Add(e.NodeIndices[0]);
 								v = System.Math.Abs((double)com.Output_Extract(id, 0));
 								if (v > maximumValue)
 									maximumValue = v;
@@ -95,11 +95,11 @@ namespace ZenviNia.Structure.Results
 								if (v < minimumValue)
 									minimumValue = v;
 								resultsLocal.Add(v);
-								posLocal.Add(e.egf[1]);
+								posLocal.Add(e.NodeIndices[1]);
 							}
 							else
 							{
-								posLocal.Add(e.egf[0]);
+								posLocal.Add(e.NodeIndices[0]);
 								v = (double)com.Output_Extract(id, 0);
 								if (v > maximumValue)
 									maximumValue = v;
@@ -132,7 +132,7 @@ namespace ZenviNia.Structure.Results
 								if (v < minimumValue)
 									minimumValue = v;
 								resultsLocal.Add(v);
-								posLocal.Add(e.egf[1]);
+								posLocal.Add(e.NodeIndices[1]);
 							}
 						}
 						else
@@ -179,11 +179,11 @@ namespace ZenviNia.Structure.Results
 				int num = com.Output_NumElemPos(id) - 1;
 				List<double> results = new List<double>();
 				List<double> localPos = new List<double>();
-				// Positions follow the same layout as the base extraction: egf[0], then the inner
-				// positions, then egf[1].
+				// Positions follow the same layout as the base extraction: NodeIndices[0], then the inner
+				// positions, then NodeIndices[1].
 				if (num > 0)
 				{
-					localPos.Add(elem.egf[0]);
+					localPos.Add(elem.NodeIndices[0]);
 					double v = (double)com.Output_Extract(id, 0);
 					results.Add(this.Options1d.AbsoluteValues ? System.Math.Abs(v) : v);
 					for (int k = 1; k < num; k++)
@@ -194,7 +194,7 @@ namespace ZenviNia.Structure.Results
 					}
 					v = (double)com.Output_Extract(id, num);
 					results.Add(this.Options1d.AbsoluteValues ? System.Math.Abs(v) : v);
-					localPos.Add(elem.egf[1]);
+					localPos.Add(elem.NodeIndices[1]);
 				}
 				else
 				{

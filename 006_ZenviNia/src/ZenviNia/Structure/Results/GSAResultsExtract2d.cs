@@ -50,12 +50,12 @@ namespace ZenviNia.Structure.Results
 					int id = Ids[i];
 					ids.Add(id);
 					// Unlike the 1D extraction, missing elements are not skipped here, so a null
-					// entry fails at e.egf.
-					StructElem e = Model.Analysis.csa[id];
-					// Each node list is egf followed by a trailing 0.
+					// entry fails at e.NodeIndices.
+					StructElem e = Model.Analysis.Elements[id];
+					// Each node list is NodeIndices followed by a trailing 0.
 					List<int> nds = new List<int>(5);
 					List<double> rs = new List<double>(5);
-					nds.AddRange(e.egf);
+					nds.AddRange(e.NodeIndices);
 					nds.Add(0);
 					// ecz sets how many values are read for each element.
 					int num = e.ecz;
@@ -117,7 +117,7 @@ namespace ZenviNia.Structure.Results
 				for (int i = 0; i < Ids.Count; i++)
 				{
 					int id = Ids[i];
-					StructElem e = Model.Analysis.csa[id];
+					StructElem e = Model.Analysis.Elements[id];
 					if (Options2d.AbsoluteValues)
 					{
 						double v = System.Math.Abs((double)com.Output_Extract(id, 0));
@@ -125,31 +125,31 @@ namespace ZenviNia.Structure.Results
 							minimumValue = v;
 						if (v > maximumValue)
 							maximumValue = v;
-						results[e.egf[0]] = v;
+						results[e.NodeIndices[0]] = v;
 
 						v = System.Math.Abs((double)com.Output_Extract(id, 1));
 						if (v < minimumValue)
 							minimumValue = v;
 						if (v > maximumValue)
 							maximumValue = v;
-						results[e.egf[1]] = v;
+						results[e.NodeIndices[1]] = v;
 
 						v = System.Math.Abs((double)com.Output_Extract(id, 2));
 						if (v < minimumValue)
 							minimumValue = v;
 						if (v > maximumValue)
 							maximumValue = v;
-						results[e.egf[2]] = v;
+						results[e.NodeIndices[2]] = v;
 	
 						// Elements with more than three nodes also get their fourth corner value.
-						if (e.egf.Length > 3)
+						if (e.NodeIndices.Length > 3)
 						{
 							v = System.Math.Abs((double)com.Output_Extract(id, 3));
 							if (v < minimumValue)
 								minimumValue = v;
 							if (v > maximumValue)
 								maximumValue = v;
-							results[e.egf[3]] = v;
+							results[e.NodeIndices[3]] = v;
 						}
 					}
 					else
@@ -159,30 +159,30 @@ namespace ZenviNia.Structure.Results
 							minimumValue = v;
 						if (v > maximumValue)
 							maximumValue = v;
-						results[e.egf[0]] = v;
+						results[e.NodeIndices[0]] = v;
 
 						v = (double)com.Output_Extract(id, 1);
 						if (v < minimumValue)
 							minimumValue = v;
 						if (v > maximumValue)
 							maximumValue = v;
-						results[e.egf[1]] = v;
+						results[e.NodeIndices[1]] = v;
 
 						v = (double)com.Output_Extract(id, 2);
 						if (v < minimumValue)
 							minimumValue = v;
 						if (v > maximumValue)
 							maximumValue = v;
-						results[e.egf[2]] = v;
+						results[e.NodeIndices[2]] = v;
 	
-						if (e.egf.Length > 3)
+						if (e.NodeIndices.Length > 3)
 						{
 							v = (double)com.Output_Extract(id, 3);
 							if (v < minimumValue)
 								minimumValue = v;
 							if (v > maximumValue)
 								maximumValue = v;
-							results[e.egf[3]] = v;
+							results[e.NodeIndices[3]] = v;
 						}
 					}
 				}
@@ -198,7 +198,7 @@ namespace ZenviNia.Structure.Results
 			// failed setup, where min and max stay at their inverted starting values.
 			if (delta != 0)
 				for(int i = 0; i < m.Vertices.Count; i++)
-					m.VertexColors.Add(valleBex.contourColour(1-(results[i] - minimumValue) / delta ));
+					m.VertexColors.Add(ggBasic.contourColour(1-(results[i] - minimumValue) / delta ));
 			return m;
 		}
 		/// <summary>
@@ -207,29 +207,29 @@ namespace ZenviNia.Structure.Results
 		/// </summary>
 		protected Mesh getMesh() 
 		{
-			int num = Model.Analysis.cse.Last + 1;
+			int num = Model.Analysis.GsaNodes.Last + 1;
 			Mesh m = new Mesh();
 			for (int i = 0; i < num; i++)
 			{
-				GSANode n = Model.Analysis.cse[i];
+				GSANode n = Model.Analysis.GsaNodes[i];
 				StructNode sn = n;
 				if (sn != null)
-					m.Vertices.Add(sn.raj);
+					m.Vertices.Add(sn.Position);
 				else
 					m.Vertices.Add(new Point3d());
 			}
-			num = Model.Analysis.csa.Last + 1;
+			num = Model.Analysis.Elements.Last + 1;
 			for (int i = 0; i < Ids.Count; i++)
 			{
-				StructElem e = Model.Analysis.csa[Ids[i]];
+				StructElem e = Model.Analysis.Elements[Ids[i]];
 				if (e != null)
 				{
 					// Only elements with 3 or 4 nodes become faces; any other element is left out
 					// of the mesh.
 					if (e.ecz == 3) 
-						m.Faces.AddFace(e.egf[0], e.egf[1], e.egf[2]);
+						m.Faces.AddFace(e.NodeIndices[0], e.NodeIndices[1], e.NodeIndices[2]);
 					else if (e.ecz == 4) 
-						m.Faces.AddFace(e.egf[0], e.egf[1], e.egf[2], e.egf[3]);
+						m.Faces.AddFace(e.NodeIndices[0], e.NodeIndices[1], e.NodeIndices[2], e.NodeIndices[3]);
 				}
 			}
 			

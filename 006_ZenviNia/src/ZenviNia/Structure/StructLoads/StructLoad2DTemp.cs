@@ -104,13 +104,13 @@ namespace ZenviNia.Structure.StructLoads
                 if (Enum.TryParse(fields[3], out TYPE tt))
                 {
                     if (tt == TYPE.CONS)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                     else if (tt ==  TYPE.DZ)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], valleBex.ni), double.Parse(fields[5], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                     else if (fields.Count == 12)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], valleBex.ni), double.Parse(fields[5], valleBex.ni), double.Parse(fields[6], valleBex.ni), double.Parse(fields[7], valleBex.ni), double.Parse(fields[8], valleBex.ni), double.Parse(fields[9], valleBex.ni), double.Parse(fields[10], valleBex.ni), double.Parse(fields[11], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni), double.Parse(fields[9], ggBasic.ni), double.Parse(fields[10], ggBasic.ni), double.Parse(fields[11], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                     else if (fields.Count == 10)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], valleBex.ni), double.Parse(fields[5], valleBex.ni), double.Parse(fields[6], valleBex.ni), double.Parse(fields[7], valleBex.ni), double.Parse(fields[8], valleBex.ni), double.Parse(fields[9], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni), double.Parse(fields[9], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                 }
             }
             return null;
@@ -121,7 +121,7 @@ namespace ZenviNia.Structure.StructLoads
         {
             // From version 10.1 on the keyword carries the ".5" suffix; older versions use the
             // bare keyword.
-            string str = version < GSAVersion.V10_1 ? "SET,LOAD_2DTEMP" : "SET,LOAD_2DTEMP.5";
+            string str = version < GSAVersion.v10_1 ? "SET,LOAD_2DTEMP" : "SET,LOAD_2DTEMP.5";
             // Version 10 files always get the extra-text field, even when it is empty.
             if (extraText != "" || analysisModel.IsVersion10)
             {
@@ -131,16 +131,16 @@ namespace ZenviNia.Structure.StructLoads
             }
             // Field order matches the parser: name, list, case, kind, then the top or first-corner
             // value.
-            str += "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + LoadKind.ToString() + "," + loadValue.ToString(valleBex.ni);
+            str += "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + LoadKind.ToString() + "," + loadValue.ToString(ggBasic.ni);
             if (LoadKind == TYPE.DZ)
-                str += "," + BottomLoad.ToString(valleBex.ni);
+                str += "," + BottomLoad.ToString(ggBasic.ni);
             else if (LoadKind == TYPE.GEN)
             {
-                str += "," + TopLoad2.ToString(valleBex.ni) + "," + BottomLoad2.ToString(valleBex.ni) + "," + TopLoad3.ToString(valleBex.ni) + "," + BottomLoad3.ToString(valleBex.ni);
+                str += "," + TopLoad2.ToString(ggBasic.ni) + "," + BottomLoad2.ToString(ggBasic.ni) + "," + TopLoad3.ToString(ggBasic.ni) + "," + BottomLoad3.ToString(ggBasic.ni);
                 // The fourth corner pair is written only when it was given, matching the 10- or
                 // 12-field parse.
                 if (!double.IsNaN(TopLoad4))
-                    str += "," + TopLoad4.ToString(valleBex.ni) + "," + BottomLoad4.ToString(valleBex.ni);
+                    str += "," + TopLoad4.ToString(ggBasic.ni) + "," + BottomLoad4.ToString(ggBasic.ni);
             }
             return str;
         }

@@ -54,26 +54,26 @@ namespace ZenviNia.Structure.StructLoads
                     string posStr = fields[6].Trim();
                     // A trailing "%" turns the position into a negative fraction. For example,
                     // "25%" gives -0.25, a quarter of the element length.
-                    double pos = posStr.EndsWith("%") ? -0.01 * double.Parse(posStr.Substring(0, posStr.Length - 1), valleBex.ni) : double.Parse(posStr, valleBex.ni);
+                    double pos = posStr.EndsWith("%") ? -0.01 * double.Parse(posStr.Substring(0, posStr.Length - 1), ggBasic.ni) : double.Parse(posStr, ggBasic.ni);
                     int axis = 0;
                     // ParseAxisReference may set axis to a numbered axis, which picks the int-axis
                     // constructor.
                     AxisReference r = ParseAxisReference(fields[3], ref axis);
                     if (r == AxisReference.AXIS)
-                        return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), axis, string.Compare(fields[4], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
+                        return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), axis, string.Compare(fields[4], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
                     else
-                        return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), r, string.Compare(fields[4], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
+                        return new StructLoadBeamPoint(fields[1], int.Parse(fields[2]), r, string.Compare(fields[4], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[5]), pos, double.Parse(fields[7], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
                 }
                 else
                 {
                     string posStr = fields[7].Trim();
-                    double pos = posStr.EndsWith("%") ? -0.01 * double.Parse(posStr.Substring(0, posStr.Length - 1), valleBex.ni) : double.Parse(posStr, valleBex.ni);
+                    double pos = posStr.EndsWith("%") ? -0.01 * double.Parse(posStr.Substring(0, posStr.Length - 1), ggBasic.ni) : double.Parse(posStr, ggBasic.ni);
                     int axis = 0;
                     AxisReference r = ParseAxisReference(fields[4], ref axis);
                     if (r == AxisReference.AXIS)
-                        return new StructLoadBeamPoint(fields[2], int.Parse(fields[3]), axis, string.Compare(fields[5], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), pos, double.Parse(fields[8], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoadBeamPoint(fields[2], int.Parse(fields[3]), axis, string.Compare(fields[5], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), pos, double.Parse(fields[8], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                     else
-                        return new StructLoadBeamPoint(fields[2], int.Parse(fields[3]), r, string.Compare(fields[5], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), pos, double.Parse(fields[8], valleBex.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoadBeamPoint(fields[2], int.Parse(fields[3]), r, string.Compare(fields[5], "Yes", true) == 0, (DIRECTION)Enum.Parse(typeof(DIRECTION), fields[6]), pos, double.Parse(fields[8], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                 }
             }
             return null;
@@ -91,7 +91,7 @@ namespace ZenviNia.Structure.StructLoads
                 str += "," + extraText;
             }
             // Position is written as a plain number, so a parsed "25%" comes back out as -0.25.
-            return str + "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + AxisLabel() + "," + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + "," + mDir.ToString() + "," + PositionFraction.ToString(valleBex.ni) + "," + loadValue.ToString(valleBex.ni);
+            return str + "," + objectName + "," + listString(version) + "," + caseId.ToString() + "," + AxisLabel() + "," + (mProjected ? ACCEPT.YES.ToString() : ACCEPT.NO.ToString()) + "," + mDir.ToString() + "," + PositionFraction.ToString(ggBasic.ni) + "," + loadValue.ToString(ggBasic.ni);
         }
         /// <summary>
         /// Exports one discrete point action per listed element whose Ifc object is a curve member;

@@ -89,7 +89,7 @@ namespace ZenviNia.Structure.StructLoads
         public StructAxis StructAxis()
         {
             if (mAxisRef == AxisReference.LOCAL)
-                return analysisModel.Analysis.csj[this.AxisIndex];
+                return analysisModel.Analysis.Axes[this.AxisIndex];
             else
                 return new StructAxis(0, EncodedStringTable.GetString(25035), STRUCTAXISTYPE.CART, rg.Plane.WorldXY);
         }
@@ -213,11 +213,11 @@ namespace ZenviNia.Structure.StructLoads
 
         public StructGridPlane GridPlane()
         {
-            return analysisModel.Analysis.csk[this.GridPlaneIndex];
+            return analysisModel.Analysis.GridPlanes[this.GridPlaneIndex];
         }
         public StructPolyLine PolyLine()
         {
-            return analysisModel.Analysis.cty[this.PolyLineIndex];
+            return analysisModel.Analysis.PolyLines[this.PolyLineIndex];
         }
 
         internal static StructLoadGridArea Parse(string str, StructureModel.ScaleFactors scale)
@@ -300,6 +300,16 @@ namespace ZenviNia.Structure.StructLoads
         internal int GridLineIndex = 1, SecondaryIndex;
         internal double Offset;
         internal StructLoadGridLine() { }
+        /// <summary>
+        /// Line load along a polyline on a grid surface, from the start value to the end value
+        /// (the end value is written as the last field).
+        /// </summary>
+        internal StructLoadGridLine(int gridSurface, int polyLine, int caseId, AxisReference axisRef, bool projected, CARTAXIS direction, double start, double end) : base("", caseId, axisRef, projected, StructLoad2DFace.DirectionOf(direction), start)
+        {
+            GridLineIndex = gridSurface;
+            SecondaryIndex = polyLine;
+            Offset = end;
+        }
 
         internal static StructLoadGridLine Parse(string str)
         {
@@ -333,6 +343,15 @@ namespace ZenviNia.Structure.StructLoads
         internal int GridPointIndex = 1;
         internal double CoordinateX, CoordinateY;
         internal StructLoadGridPoint() { }
+        /// <summary>
+        /// Point load at (x, y) on a grid surface.
+        /// </summary>
+        internal StructLoadGridPoint(int gridSurface, double x, double y, int caseId, AxisReference axisRef, bool projected, CARTAXIS direction, double load) : base("", caseId, axisRef, projected, StructLoad2DFace.DirectionOf(direction), load)
+        {
+            GridPointIndex = gridSurface;
+            CoordinateX = x;
+            CoordinateY = y;
+        }
 
         internal static StructLoadGridPoint Parse(string str)
         {

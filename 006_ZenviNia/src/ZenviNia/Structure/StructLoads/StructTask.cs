@@ -506,7 +506,7 @@ namespace ZenviNia.Structure.StructLoads
 		private void UpdateCaseRange()
 		{
 			List<int> css = new List<int>();
-			foreach (StructAnalysisCase analysisCase in analysisModel.cga.cud)
+			foreach (StructAnalysisCase analysisCase in analysisModel.Analysis.AnalysisCases)
 			{
 				if (analysisCase.TaskId == ID)
 					css.Add(analysisCase.ID);

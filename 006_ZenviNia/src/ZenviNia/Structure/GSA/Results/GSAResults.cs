@@ -107,7 +107,7 @@ namespace ZenviNia.Structure.GSA.Results
 
                 foreach (int el in Ids)
                 {
-                    Structure.Elements.StructElem eb = Model.Analysis.csa[el];
+                    Structure.Elements.StructElem eb = Model.Analysis.Elements[el];
                     // Ids with no element in csa are skipped, so elementID and every per-element
                     // list keep the same length and order.
                     if (eb != null)
@@ -165,7 +165,7 @@ namespace ZenviNia.Structure.GSA.Results
                 {
                     // The assembly id is also looked up in csa, and ids without an entry there are
                     // dropped. As a result, elementID, pos and the force lists stay index-aligned.
-                    Structure.Elements.StructElem eb = Model.Analysis.csa[el];
+                    Structure.Elements.StructElem eb = Model.Analysis.Elements[el];
                     if (eb != null)
                     {
                         elementID.Add(el);
@@ -642,7 +642,7 @@ namespace ZenviNia.Structure.GSA.Results
                         // others read position 3, and the same choice in idir is reused by the
                         // magnitude and angle passes so every pass reads the same slot per
                         // element.
-                        int direction = Model.Analysis.csa[elemID].ecz == 4 ? 4 : 3;
+                        int direction = Model.Analysis.Elements[elemID].ecz == 4 ? 4 : 3;
                         idir.Add(direction);
 
                         pstress = (double)com.Output_Extract(elemID, direction);
@@ -669,7 +669,7 @@ namespace ZenviNia.Structure.GSA.Results
                     com.Output_Init((int)Options2d.Layer, "", ResultCases[i], (int)GSAOutputs.Element2DStress_Principal_Zmax_Ang, 0);
                     for (int j = 0; j < Ids.Count; j++)
                     {
-                        Rhino.Geometry.Plane pl = Model.Analysis.csa[Ids[j]].edx(false);
+                        Rhino.Geometry.Plane pl = Model.Analysis.Elements[Ids[j]].OrientationPlane();
                         Rhino.Geometry.Plane plWorld = Rhino.Geometry.Plane.WorldXY;
                         vec = pl.Origin;
                         pos.Add(vec);

@@ -29,7 +29,7 @@ namespace ZenviNia.Structure.GSA.Results
                             // Empty, short or non-string replies add nothing, so output positions
                             // can drift from ResultCases.
                             if (arr.Count > 2)
-                                ret.Add(double.Parse(arr[2], valleBex.niDOT));
+                                ret.Add(double.Parse(arr[2], ggBasic.niDOT));
                         }
                     }
                 }

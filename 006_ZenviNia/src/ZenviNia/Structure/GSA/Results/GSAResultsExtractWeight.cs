@@ -30,7 +30,7 @@ namespace ZenviNia.Structure.GSA.Results
                             // the output can be shorter than ResultCases and its indices need not
                             // match.
                             if (arr.Count > 5)
-                                ret.Add(double.Parse(arr[5], valleBex.niDOT));
+                                ret.Add(double.Parse(arr[5], ggBasic.niDOT));
                         }
                     }
                 }

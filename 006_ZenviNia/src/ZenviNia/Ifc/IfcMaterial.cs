@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+
+using ZenviNia.STEP;
+
+namespace ZenviNia.Ifc
+{
+    /// <summary>Anything that can be an object's material (a material, a layer or profile set, their usages).</summary>
+    public interface IfcMaterialSelect
+    {
+        /// <summary>The material that stands for the whole (the first layer's or profile's material).</summary>
+        IfcMaterial PrimaryMaterial();
+        /// <summary>The relation associating this material with objects (created on first use).</summary>
+        IfcRelAssociatesMaterial Associates { get; }
+    }
+    /// <summary>IfcMaterialDefinition: the association to objects (inverse).</summary>
+    [Serializable]
+    public abstract class IfcMaterialDefinition : BaseClassIfc, IfcMaterialSelect
+    {
+        internal IfcRelAssociatesMaterial mAssociates = null;
+        public IfcRelAssociatesMaterial Associates
+        {
+            get
+            {
+                if (mAssociates == null)
+                    mAssociates = new IfcRelAssociatesMaterial(this);
+                return mAssociates;
+            }
+        }
+        protected IfcMaterialDefinition() : base() { }
+        protected IfcMaterialDefinition(DatabaseIfc db) : base(db) { }
+        public abstract IfcMaterial PrimaryMaterial();
+    }
+    /// <summary>IfcMaterial: Name, Description, Category.</summary>
+    [Serializable]
+    public class IfcMaterial : IfcMaterialDefinition
+    {
+        internal string mName = "", mDescription = "", mCategory = "";
+        /// <summary>The analysis model's material this IFC material was made from or converted to.</summary>
+        internal ZenviNia.Structure.StructMaterial mStructMaterial = null;
+        public string Name { get { return mName; } set { mName = value ?? ""; } }
+        public string Description { get { return mDescription; } set { mDescription = value ?? ""; } }
+        public string Category { get { return mCategory; } set { mCategory = value ?? ""; } }
+        internal IfcMaterial() : base() { }
+        internal IfcMaterial(DatabaseIfc db, IfcMaterial m) : base(db)
+        {
+            mName = m.mName;
+            mDescription = m.mDescription;
+            mCategory = m.mCategory;
+            mStructMaterial = m.mStructMaterial;
+        }
+        public IfcMaterial(DatabaseIfc db, string name) : base(db) { Name = name; }
+        public override IfcMaterial PrimaryMaterial() { return this; }
+        protected override string BuildStringSTEP(ReleaseVersion release)
+        {
+            return (mName.Length == 0 ? "''" : S(mName)) + (release < ReleaseVersion.IFC4 ? "" : "," + S(mDescription) + "," + S(mCategory));
+        }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mName = pString(str, ref pos, len);
+            if (release >= ReleaseVersion.IFC4)
+            {
+                mDescription = pString(str, ref pos, len);
+                mCategory = pString(str, ref pos, len);
+            }
+        }
+    }
+    /// <summary>IfcMaterialLayer: Material, LayerThickness, IsVentilated, Name, Description, Category, Priority.</summary>
+    [Serializable]
+    public class IfcMaterialLayer : IfcMaterialDefinition
+    {
+        internal IfcMaterial mMaterial = null;
+        internal double mLayerThickness = 0;
+        internal string mName = "", mDescription = "", mCategory = "";
+        public IfcMaterial Material { get { return mMaterial; } set { mMaterial = value; } }
+        public double LayerThickness { get { return mLayerThickness; } set { mLayerThickness = value; } }
+        public string Name { get { return mName; } set { mName = value ?? ""; } }
+        internal IfcMaterialLayer() : base() { }
+        public IfcMaterialLayer(IfcMaterial material, double thickness, string name) : base(material.exo)
+        {
+            mMaterial = material;
+            mLayerThickness = thickness;
+            Name = name;
+        }
+        public override IfcMaterial PrimaryMaterial() { return mMaterial; }
+        protected override string BuildStringSTEP(ReleaseVersion release)
+        {
+            return L(mMaterial) + "," + ParserSTEP.DoubleToString(mLayerThickness) + ",$" + (release < ReleaseVersion.IFC4 ? "" : "," + S(mName) + "," + S(mDescription) + "," + S(mCategory) + ",$");
+        }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mMaterial = pLink<IfcMaterial>(str, ref pos, len, dictionary);
+            mLayerThickness = pDouble(str, ref pos, len);
+            pSkip(str, ref pos, len);
+            if (release >= ReleaseVersion.IFC4)
+            {
+                mName = pString(str, ref pos, len);
+                mDescription = pString(str, ref pos, len);
+                mCategory = pString(str, ref pos, len);
+                pSkip(str, ref pos, len);
+            }
+        }
+    }
+    /// <summary>IfcMaterialLayerSet: MaterialLayers, LayerSetName, Description.</summary>
+    [Serializable]
+    public class IfcMaterialLayerSet : IfcMaterialDefinition
+    {
+        internal LIST<IfcMaterialLayer> mMaterialLayers = new LIST<IfcMaterialLayer>();
+        internal string mLayerSetName = "", mDescription = "";
+        /// <summary>The analysis model's 2D property this layer set was made from.</summary>
+        internal ZenviNia.Structure.Props.Struct2DProp mProp = null;
+        public LIST<IfcMaterialLayer> MaterialLayers { get { return mMaterialLayers; } }
+        public string Name { get { return mLayerSetName; } set { mLayerSetName = value ?? ""; } }
+        internal IfcMaterialLayerSet() : base() { }
+        public IfcMaterialLayerSet(IfcMaterialLayer layer, string name) : base(layer.exo)
+        {
+            mMaterialLayers.Add(layer);
+            Name = name;
+        }
+        public IfcMaterialLayerSet(List<IfcMaterialLayer> layers, string name) : base(layers[0].exo)
+        {
+            mMaterialLayers.AddRange(layers);
+            Name = name;
+        }
+        public override IfcMaterial PrimaryMaterial() { IfcMaterialLayer layer = mMaterialLayers.FirstOrDefault(); return layer == null ? null : layer.Material; }
+        /// <summary>The sum of the layers' thicknesses.</summary>
+        internal double totalThickness() { return mMaterialLayers.Sum(x => x.LayerThickness); }
+        /// <summary>The total thickness and the material of the thickest layer.</summary>
+        internal void totalThickness(out double thickness, out IfcMaterial material)
+        {
+            thickness = totalThickness();
+            IfcMaterialLayer thickest = mMaterialLayers.OrderByDescending(x => x.LayerThickness).FirstOrDefault();
+            material = thickest == null ? null : thickest.Material;
+        }
+        /// <summary>The total thickness (the slab offset below its reference surface).</summary>
+        internal double rcl { get { return totalThickness(); } }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return LL(mMaterialLayers) + "," + S(mLayerSetName) + (release < ReleaseVersion.IFC4 ? "" : "," + S(mDescription)); }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mMaterialLayers.AddRange(pList<IfcMaterialLayer>(str, ref pos, len, dictionary));
+            mLayerSetName = pString(str, ref pos, len);
+            if (release >= ReleaseVersion.IFC4)
+                mDescription = pString(str, ref pos, len);
+        }
+    }
+    /// <summary>IfcMaterialUsageDefinition: the association to objects (inverse).</summary>
+    [Serializable]
+    public abstract class IfcMaterialUsageDefinition : BaseClassIfc, IfcMaterialSelect
+    {
+        internal IfcRelAssociatesMaterial mAssociates = null;
+        public IfcRelAssociatesMaterial Associates
+        {
+            get
+            {
+                if (mAssociates == null)
+                    mAssociates = new IfcRelAssociatesMaterial(this);
+                return mAssociates;
+            }
+        }
+        protected IfcMaterialUsageDefinition() : base() { }
+        protected IfcMaterialUsageDefinition(DatabaseIfc db) : base(db) { }
+        public abstract IfcMaterial PrimaryMaterial();
+    }
+    /// <summary>IfcMaterialLayerSetUsage: ForLayerSet, LayerSetDirection, DirectionSense, OffsetFromReferenceLine, ReferenceExtent.</summary>
+    [Serializable]
+    public class IfcMaterialLayerSetUsage : IfcMaterialUsageDefinition
+    {
+        internal IfcMaterialLayerSet mForLayerSet = null;
+        internal IfcLayerSetDirectionEnum mLayerSetDirection = IfcLayerSetDirectionEnum.AXIS3;
+        internal IfcDirectionSenseEnum mDirectionSense = IfcDirectionSenseEnum.POSITIVE;
+        internal double mOffsetFromReferenceLine = 0;
+        public IfcMaterialLayerSet ForLayerSet { get { return mForLayerSet; } }
+        internal IfcMaterialLayerSetUsage() : base() { }
+        public IfcMaterialLayerSetUsage(IfcMaterialLayerSet layerSet, IfcLayerSetDirectionEnum direction, IfcDirectionSenseEnum sense, double offset) : base(layerSet.exo)
+        {
+            mForLayerSet = layerSet;
+            mLayerSetDirection = direction;
+            mDirectionSense = sense;
+            mOffsetFromReferenceLine = offset;
+        }
+        public override IfcMaterial PrimaryMaterial() { return mForLayerSet == null ? null : mForLayerSet.PrimaryMaterial(); }
+        internal double totalThickness() { return mForLayerSet == null ? 0 : mForLayerSet.totalThickness(); }
+        protected override string BuildStringSTEP(ReleaseVersion release)
+        {
+            return L(mForLayerSet) + "," + E(mLayerSetDirection) + "," + E(mDirectionSense) + "," + ParserSTEP.DoubleToString(mOffsetFromReferenceLine) + (release < ReleaseVersion.IFC4 ? "" : ",$");
+        }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mForLayerSet = pLink<IfcMaterialLayerSet>(str, ref pos, len, dictionary);
+            mLayerSetDirection = pEnum(str, ref pos, len, IfcLayerSetDirectionEnum.AXIS3);
+            mDirectionSense = pEnum(str, ref pos, len, IfcDirectionSenseEnum.POSITIVE);
+            mOffsetFromReferenceLine = pDouble(str, ref pos, len);
+            if (release >= ReleaseVersion.IFC4)
+                pSkip(str, ref pos, len);
+        }
+    }
+    /// <summary>IfcMaterialProfile: Name, Description, Material, Profile, Priority, Category.</summary>
+    [Serializable]
+    public class IfcMaterialProfile : IfcMaterialDefinition
+    {
+        internal string mName = "", mDescription = "", mCategory = "";
+        internal IfcMaterial mMaterial = null;
+        internal IfcProfileDef mProfile = null;
+        public string Name { get { return mName; } set { mName = value ?? ""; } }
+        public string Description { get { return mDescription; } set { mDescription = value ?? ""; } }
+        public IfcMaterial Material { get { return mMaterial; } set { mMaterial = value; } }
+        public IfcProfileDef Profile { get { return mProfile; } set { mProfile = value; } }
+        internal IfcMaterialProfile() : base() { }
+        public IfcMaterialProfile(DatabaseIfc db) : base(db) { }
+        public override IfcMaterial PrimaryMaterial() { return mMaterial; }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return S(mName) + "," + S(mDescription) + "," + L(mMaterial) + "," + L(mProfile) + ",$," + S(mCategory); }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mName = pString(str, ref pos, len);
+            mDescription = pString(str, ref pos, len);
+            mMaterial = pLink<IfcMaterial>(str, ref pos, len, dictionary);
+            mProfile = pLink<IfcProfileDef>(str, ref pos, len, dictionary);
+            pSkip(str, ref pos, len);
+            mCategory = pString(str, ref pos, len);
+        }
+    }
+    /// <summary>IfcMaterialProfileSet: Name, Description, MaterialProfiles, CompositeProfile.</summary>
+    [Serializable]
+    public class IfcMaterialProfileSet : IfcMaterialDefinition
+    {
+        internal string mName = "", mDescription = "";
+        internal LIST<IfcMaterialProfile> mMaterialProfiles = new LIST<IfcMaterialProfile>();
+        public string Name { get { return mName; } set { mName = value ?? ""; } }
+        public LIST<IfcMaterialProfile> MaterialProfiles { get { return mMaterialProfiles; } }
+        internal IfcMaterialProfileSet() : base() { }
+        public IfcMaterialProfileSet(string name, IfcMaterialProfile profile) : base(profile.exo)
+        {
+            Name = name;
+            mMaterialProfiles.Add(profile);
+        }
+        public override IfcMaterial PrimaryMaterial() { IfcMaterialProfile p = mMaterialProfiles.FirstOrDefault(); return p == null ? null : p.Material; }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return S(mName) + "," + S(mDescription) + "," + LL(mMaterialProfiles) + ",$"; }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mName = pString(str, ref pos, len);
+            mDescription = pString(str, ref pos, len);
+            mMaterialProfiles.AddRange(pList<IfcMaterialProfile>(str, ref pos, len, dictionary));
+            pSkip(str, ref pos, len);
+        }
+    }
+    /// <summary>IfcMaterialProfileSetUsage: ForProfileSet, CardinalPoint, ReferenceExtent.</summary>
+    [Serializable]
+    public class IfcMaterialProfileSetUsage : IfcMaterialUsageDefinition
+    {
+        internal IfcMaterialProfileSet mForProfileSet = null;
+        internal IfcCardinalPointReference mCardinalPoint = IfcCardinalPointReference.DEFAULT;
+        public IfcMaterialProfileSet ForProfileSet { get { return mForProfileSet; } }
+        public IfcCardinalPointReference CardinalPoint { get { return mCardinalPoint; } set { mCardinalPoint = value; } }
+        internal IfcMaterialProfileSetUsage() : base() { }
+        public IfcMaterialProfileSetUsage(IfcMaterialProfileSet profileSet, IfcCardinalPointReference cardinalPoint) : base(profileSet.exo)
+        {
+            mForProfileSet = profileSet;
+            mCardinalPoint = cardinalPoint;
+        }
+        public override IfcMaterial PrimaryMaterial() { return mForProfileSet == null ? null : mForProfileSet.PrimaryMaterial(); }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return L(mForProfileSet) + "," + (mCardinalPoint == IfcCardinalPointReference.DEFAULT ? "$" : ((int)mCardinalPoint).ToString()) + ",$"; }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mForProfileSet = pLink<IfcMaterialProfileSet>(str, ref pos, len, dictionary);
+            int cp = ParserSTEP.StripInt(str, ref pos, len);
+            mCardinalPoint = Enum.IsDefined(typeof(IfcCardinalPointReference), cp) ? (IfcCardinalPointReference)cp : IfcCardinalPointReference.DEFAULT;
+            pSkip(str, ref pos, len);
+        }
+    }
+}

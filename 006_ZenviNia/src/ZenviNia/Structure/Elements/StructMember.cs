@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace ZenviNia.Structure.Elements
+{
+    /// <summary>
+    /// Base of the model's members (1D beams and columns, 2D slabs and walls): the member type and
+    /// the meshing, fire and time-exposure settings their records carry.
+    /// </summary>
+    public abstract class StructMember : StructElem
+    {
+        public enum MemberType { GENERIC_1D, GENERIC_2D, BEAM, COLUMN, SLAB, WALL, CANTILEVER, RIBBED_SLAB, COMPOSITE, PILE, EXPLICIT, VOID_CUTTER_1D, VOID_CUTTER_2D }
+        public enum Exposure { Default, All, TopBottom, Top, Bottom, None }
+
+        internal MemberType ehf = MemberType.GENERIC_1D;
+        /// <summary>Target mesh size.</summary>
+        internal double ehc;
+        /// <summary>Whether the member is a meshing intersector.</summary>
+        internal bool ehd = true;
+        /// <summary>Fire resistance period.</summary>
+        internal double ehg;
+        /// <summary>Limiting temperature.</summary>
+        internal double ehh;
+        internal MemberTimeExposureParams ehi;
+        internal Exposure ehj = Exposure.Default;
+
+        protected StructMember() : base()
+        {
+        }
+        protected StructMember(int id) : base(id)
+        {
+        }
+
+        /// <summary>Whether the member is a meshing intersector, as the 10.1 record writes it.</summary>
+        internal bool ehe { get { return ehd; } }
+
+        /// <summary>
+        /// The member type of a 2D member kind.
+        /// </summary>
+        internal static MemberType convert(StructMember2d.ELEM2DTYPE type)
+        {
+            switch (type)
+            {
+                case StructMember2d.ELEM2DTYPE.SLAB:
+                    return MemberType.SLAB;
+                case StructMember2d.ELEM2DTYPE.WALL:
+                    return MemberType.WALL;
+                case StructMember2d.ELEM2DTYPE.VOID_CUTTER_2D:
+                    return MemberType.VOID_CUTTER_2D;
+                default:
+                    return MemberType.GENERIC_2D;
+            }
+        }
+        /// <summary>
+        /// The member type as the record writes it.
+        /// </summary>
+        internal static string ehm(MemberType type)
+        {
+            return type.ToString();
+        }
+        /// <summary>
+        /// Reads a member record; null when the fields hold no member.
+        /// </summary>
+        internal static StructMember ehl(List<string> fields)
+        {
+            return StructMember1d.FromFieldList(fields);
+        }
+
+        /// <summary>Meshing settings: target size and whether the member is an intersector.</summary>
+        public class MemberMeshParams
+        {
+            public double ehn;
+            public bool eho = true;
+            public MemberMeshParams()
+            {
+            }
+            public MemberMeshParams(double meshSize, bool intersector)
+            {
+                ehn = meshSize;
+                eho = intersector;
+            }
+        }
+        /// <summary>Fire settings: resistance period and limiting temperature.</summary>
+        public class MemberFireParams
+        {
+            public double ehp;
+            public double ehq;
+            public MemberFireParams()
+            {
+            }
+            public MemberFireParams(double resistance, double limitingTemperature)
+            {
+                ehp = resistance;
+                ehq = limitingTemperature;
+            }
+        }
+        /// <summary>Time-exposure settings of the record: creep, drying, age at loading, duration and exposure.</summary>
+        public class MemberTimeExposureParams
+        {
+            public int mCreep, mDrying, mAgeAtLoading, mDuration;
+            public Exposure mExposure = Exposure.Default;
+            public MemberTimeExposureParams()
+            {
+            }
+            public MemberTimeExposureParams(int creep, int drying, int ageAtLoading, int duration, Exposure exposure)
+            {
+                mCreep = creep;
+                mDrying = drying;
+                mAgeAtLoading = ageAtLoading;
+                mDuration = duration;
+                mExposure = exposure;
+            }
+            /// <summary>The four time fields, each followed by a tab.</summary>
+            public override string ToString()
+            {
+                return mCreep.ToString() + "\t" + mDrying.ToString() + "\t" + mAgeAtLoading.ToString() + "\t" + mDuration.ToString() + "\t";
+            }
+            /// <summary>The time fields of a member without time-exposure settings.</summary>
+            public static string NullString()
+            {
+                return new MemberTimeExposureParams().ToString();
+            }
+        }
+    }
+}

@@ -1,0 +1,62 @@
+namespace ZenviNia.Structure.GSA.Results
+{
+    /// <summary>
+    /// Output quantities the result extracts ask the analysis program for; the value is passed
+    /// as the data reference of Output_Init. "_I" names the first component of a quantity.
+    /// </summary>
+    public enum GSAOutputs
+    {
+        Element1DForce_Fx_I,
+        Element1DForce_Fy_I,
+        Element1DForce_Fz_I,
+        Element1DForce_Mxx_I,
+        Element1DForce_Myy_I,
+        Element1DForce_Mzz_I,
+        Element1DStress_Axial_I,
+        Element1DStress_Sy_I,
+        Element1DStress_Sz_I,
+        Element1DStress_ByPosZ_I,
+        Element1DStress_ByNegZ_I,
+        Element1DStress_BzPosY_I,
+        Element1DStress_BzNegY_I,
+        Element1DStress_C1_I,
+        Element1DStress_C2_I,
+        Element1DRatio_Overall,
+        Element1DRatio_Combined,
+        Element1DRatio_Buckling_Combined,
+        Element1DRatio_Local_Axial,
+        Element1DRatio_Local_MajorShear,
+        Element1DRatio_Local_MinorShear,
+        Element1DRatio_Local_Torsion,
+        Element1DRatio_Local_MajorMoment,
+        Element1DRatio_Local_MinorMoment,
+        Element1DRatio_Buckling_Axial_YY,
+        Element1DRatio_Buckling_Axial_ZZ,
+        Element1DRatio_Buckling_LatTorsion,
+        Element1DRatio_Buckling_AxialTorsion,
+        Element1DRatio_Buckling_AxialFlexTorsion,
+        Element2DForce_Proj_Nxx_I,
+        Element2DForce_Proj_Nyy_I,
+        Element2DForce_Proj_Nxy_I,
+        Element2DForce_Proj_Qx_I,
+        Element2DForce_Proj_Qy_I,
+        Element2DForce_Proj_Mxx_I,
+        Element2DForce_Proj_Myy_I,
+        Element2DForce_Proj_Mxy_I,
+        Element2DForce_Proj_MxX_Mxy_I,
+        Element2DForce_Proj_MyY_Mxy_I,
+        Element2DForce_Derived_Mmax_I,
+        Element2DForce_Derived_Mmin_I,
+        Element2DForce_Derived_Nmax_I,
+        Element2DForce_Derived_Nmin_I,
+        Element2DForce_Derived_Qmax_I,
+        Element2DStress_Principal_Zmax_I,
+        Element2DStress_Principal_Zmax_Mag,
+        Element2DStress_Principal_Zmax_Ang,
+        Element2DStress_Surface_maxInPlane_I,
+        Element2DStress_Surface_minInPlane_I,
+        Element2DStress_Surface_InPlaneShear_I,
+        Element2DStress_Surface_VonMises_I,
+        Element2DStress_Surface_Average_I
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for the GSA program's COM interop, version 10.0 namespace. The program is not rebuilt:
+// ComAutoClass keeps the GWA records it is sent (see GsaCom.ComAutoSession), runs no analysis and
+// reports that no results exist.
+using System;
+using GsaCom;
+
+namespace Gsa_10_0
+{
+    public enum Locale
+    {
+        LC_EN_GB,
+        LC_EN_US
+    }
+
+    /// <summary>Header selector of Output_Init_Arr; the code names none of its values.</summary>
+    public enum ResHeader
+    {
+    }
+
+    /// <summary>One cut-assembly result.</summary>
+    public struct GsaResults
+    {
+        public int NumComponents;
+        public double[] dynaResults;
+        public double Pos;
+    }
+
+    public interface ComAuto
+    {
+        short NewFile();
+        short Close();
+        short Open(string sFileName);
+        short SaveAs(string sFileName);
+        object GwaCommand(string sGwaCommand);
+        short SetLocale(Locale locale);
+        string VersionString();
+        short Delete(string sContent);
+        short Analyse(object task);
+        void UpdateViews();
+        short Output_Init(int iFlags, string sAxis, string sCase, int iDataRef, int iNumEqInt1DPos);
+        short Output_Init_Arr(int iFlags, string sAxis, string sCase, ResHeader header, int iNumEqInt1DPos);
+        short Output_SetStage(int iStage);
+        short Output_DataExist(int iRef);
+        string Output_DataTitle(int iFlags);
+        int Output_NumElemPos(int iRef);
+        double Output_1DElemPos(int iRef);
+        object Output_Extract(int iRef, int iPos);
+        short Output_Extract_CutAssembly(int iRef, bool bAvg2D, bool bDisp, string sCase, string sAxis, ref Array results);
+        string Output_UnitString();
+    }
+
+    public class ComAutoClass : ComAutoSession, ComAuto
+    {
+        public ComAutoClass()
+        {
+        }
+
+        protected override string ProgramVersion { get { return "10.0"; } }
+
+        public short SetLocale(Locale locale)
+        {
+            return SetLocaleCode((int)locale);
+        }
+
+        /// <summary>No results exist, so no output can be started.</summary>
+        public short Output_Init_Arr(int iFlags, string sAxis, string sCase, ResHeader header, int iNumEqInt1DPos)
+        {
+            return Failed;
+        }
+
+        /// <summary>No results exist: no cut forces are returned.</summary>
+        public short Output_Extract_CutAssembly(int iRef, bool bAvg2D, bool bDisp, string sCase, string sAxis, ref Array results)
+        {
+            results = new GsaResults[0];
+            return Failed;
+        }
+    }
+}
