@@ -31,7 +31,7 @@ namespace ZenviNia
     /// The cast assumes the helper returns a value whose numbering matches Rhino's Result enum; any
     /// other number passes through as an undefined Result.
     /// </summary>
-    protected override Result RunCommand(RhinoDoc doc, RunMode mode) { return (Result)SolviFenUtil.extractModelText(); }
+    protected override Result RunCommand(RhinoDoc doc, RunMode mode) { return (Result)SolviFenUtil.Instance.extractModelText(); }
   }
 
   [System.Runtime.InteropServices.Guid("1A89C076-0526-4683-8B2E-B0A326FEFF42"), CommandStyle(Style.ScriptRunner)]
@@ -41,7 +41,7 @@ namespace ZenviNia
     
     public override string EnglishName { get { return ggPluginAssembly.strCmdPref + "FilterNonAlignedElements"; } }
  
-    protected override Result RunCommand(RhinoDoc doc, RunMode mode) { return (Result)SolviFenUtil.filterNonStraightElements(); }
+    protected override Result RunCommand(RhinoDoc doc, RunMode mode) { return (Result)SolviFenUtil.Instance.filterNonStraightElements(); }
   }
 
   /// <summary>
@@ -55,7 +55,7 @@ namespace ZenviNia
     protected override Result RunCommand(RhinoDoc doc, RunMode mode)
     {
       // This is the only helper here that is passed the document; the others take no arguments.
-      return (Result)SolviFenUtil.straightenElements(doc);
+      return (Result)SolviFenUtil.Instance.straightenElements(doc);
     }
   }
 }
@@ -69,7 +69,7 @@ namespace ZenviNia.Structure
     public override string EnglishName { get { return ggPluginAssembly.strCmdPref + "GenNodesFromPoints"; } }
     protected override Result RunCommand(RhinoDoc doc, RunMode mode)
     {
-      return (Result)SolviFenUtil.genNodes();
+      return (Result)new GsaCommands(SolviFenUtil.Instance.AnalysisModel).AssignPointNodes();
     }
   }
 
@@ -80,7 +80,7 @@ namespace ZenviNia.Structure
     public override string EnglishName { get { return ggPluginAssembly.strCmdPref + "GenStructure"; } }
     protected override Result RunCommand(RhinoDoc doc, RunMode mode)
     {
-      return (Result)SolviFenUtil.generateElemsFromCurvesAndPoints();
+      return (Result)new GsaCommands(SolviFenUtil.Instance.AnalysisModel).ImportCurvesAsElements(doc);
     }
   }
 
@@ -91,7 +91,7 @@ namespace ZenviNia.Structure
     public override string EnglishName { get { return ggPluginAssembly.strCmdPref + "MeshToGWA"; } }
     protected override Result RunCommand(RhinoDoc doc, RunMode mode)
     {
-      return (Result)SolviFenUtil.generateElemsFromMesh();
+      return (Result)new GsaCommands(SolviFenUtil.Instance.AnalysisModel).ImportMeshAsElements();
     }
   }
 
@@ -102,7 +102,7 @@ namespace ZenviNia.Structure
     public override string EnglishName { get { return ggPluginAssembly.strCmdPref + "SelectString"; } }
     protected override Result RunCommand(RhinoDoc doc, RunMode mode)
     {
-      return (Result)SolviFenUtil.selectString();
+      return (Result)SolviFenUtil.Instance.selectString();
     }
   }
 
@@ -116,7 +116,7 @@ namespace ZenviNia.Structure
     public override string EnglishName { get { return "ssiGSALoadResultsFile"; } }
     protected override Result RunCommand(RhinoDoc doc, RunMode mode)
     {
-      return (Result)SolviFenUtil.openResults();
+      return (Result)StructureImporter.ImportResultsFile(SolviFenUtil.Instance.AnalysisModel);
     }
   }
 }

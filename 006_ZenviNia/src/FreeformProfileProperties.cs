@@ -56,6 +56,29 @@ internal class FreeformProfileProperties : StructGeomProperties
         Segments.Add(new ProfileSegment(new Point2d(x * size, y * size), new Point2d(x2 * size, y2 * size), radius * size));
       }
     }
+    computeAttributes();
+  }
+  /// <summary>
+  /// The strips as plates of the section, x and y of the strips being its y and z.
+  /// </summary>
+  private List<BaseProfile.Strip> strips()
+  {
+    return Segments.Select(sg => new BaseProfile.Strip(BaseProfile.P(sg.Start.X, sg.Start.Y), BaseProfile.P(sg.End.X, sg.End.Y), sg.Width)).ToList();
+  }
+  internal override List<Polyline> outline(bool fillets)
+  {
+    return BaseProfile.StripOutline(strips());
+  }
+  protected override void genGeomXSectWorker(bool forceSecCentroid, double tol)
+  {
+    List<Polyline> o = outline(true);
+    if (o == null || o.Count == 0)
+      return;
+    mGeom = new GeomXsect(Title, o, o, new Vector3d(0, Cy, Cz), true);
+  }
+  public override void computeAttributes()
+  {
+    BaseProfile.SetFromStrips(this, strips());
   }
   /// <summary>
   /// Text with a comma is read with the comma-decimal format, otherwise with the dot format;

@@ -768,7 +768,7 @@ internal class GsaCommands
         ZenviNia.Structure.StructureModel.DocOptions.defaultGroup = group;
         // The number format is saved here and restored at the end of the method.
         NumberFormatInfo numberFormat = ZenviNia.ggBasic.ni;
-        if (!AppSettings.Preferences.LicenseSettings.bDOT)
+        if (!ZenviNia.AppSettings.Preferences.LicenseSettings.bDOT)
             ZenviNia.ggBasic.ni = ZenviNia.ggBasic.niCOMMA;
         dNodeTol *= dScaleFromCAD;
 

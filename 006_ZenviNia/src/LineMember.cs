@@ -58,11 +58,11 @@ internal class LineMember : StructLine
     {
         string stough = LoadNameFromDocument();
         string s = EncodedStringTable.GetString(23268);
-        // When analysisModel.cbb is set, extraText is rewritten in place, so the stored value
+        // When analysisModel.IncludeHidden is set, extraText is rewritten in place, so the stored value
         // changes, not just the output.
-        if (extraText != "" || analysisModel.cbb)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
-            if (analysisModel.cbb)
+            if (analysisModel.IncludeHidden)
                 extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(23293), EncodedStringTable.GetString(23280));
             s += EncodedStringTable.GetString(23286) + extraText;
         }

@@ -58,9 +58,9 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
     public override string ToString(GSAVersion version)
     {
         string str = "SET,LOAD_GRID_POLYLINE";
-        if (extraText != "" || analysisModel.IsVersion10)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
-            if (analysisModel.IsVersion10)
+            if (analysisModel.IncludeHidden)
                 extraText = TextParsing.ReplaceMatchingToken(extraText, "REF = ", "");
             str += "," + extraText;
         }
@@ -115,7 +115,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
             m2 = new Vector3d(0, 0, TailLoad);
         }
         // Zero vectors are left unset, so a pure moment load has no force and the reverse.
-        IfcStructuralLoadLinearForce lmin = new IfcStructuralLoadLinearForce(a._Model) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
+        IfcStructuralLoadLinearForce lmin = new IfcStructuralLoadLinearForce(a.exo) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
         if (!v1.IsZero)
             lmin.LinearForce = v1;
         if (!m1.IsZero)
@@ -127,7 +127,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
             lmax = lmin;
         else
         {
-            lmax = new IfcStructuralLoadLinearForce(a._Model) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
+            lmax = new IfcStructuralLoadLinearForce(a.exo) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
             if (!v2.IsZero)
                 lmax.LinearForce = v2;
             if (!m2.IsZero)
@@ -152,7 +152,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
                 varLoad = new IfcStructuralLoadConfiguration(lmin, -StartLoad * length, lmax, -EndLoad * length);
             }
             // The element's Ifc object is cast with "as", so a non-curve member passes null here.
-            ss.Add(new IfcStructuralCurveAction(c, e._Ifc as IfcStructuralCurveMember, varLoad, linear, parabolic, IfcStructuralCurveActivityTypeEnum.LINEAR));
+            ss.Add(new IfcStructuralCurveAction(c, e.mIFC as IfcStructuralCurveMember, varLoad, linear, parabolic, IfcStructuralCurveActivityTypeEnum.LINEAR));
         }
     }
 }

@@ -42,9 +42,9 @@ internal class StructLoadBeamUniform : StructLoadDist, IStructDistributedLoad
     public override string ToString(GSAVersion version)
     {
         string str = "SET,LOAD_GRID_LINE";
-        if (extraText != "" || analysisModel.IsVersion10)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
-            if (analysisModel.IsVersion10)
+            if (analysisModel.IncludeHidden)
                 extraText = TextParsing.ReplaceMatchingToken(extraText, "REF = ", "");
             str += "," + extraText;
         }

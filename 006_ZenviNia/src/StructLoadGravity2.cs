@@ -40,11 +40,11 @@ internal class StructLoadGravity2 : StructLoad
         // Always written with the name field, so a 4-field record read in comes back out as 5
         // fields.
         string str = "SET,LOAD_GRAVITY";
-        if (extraText != "" || analysisModel.IsVersion10)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
             // The "REF = " token is stripped from the stored extraText before writing in version
             // 10.
-            if (analysisModel.IsVersion10)
+            if (analysisModel.IncludeHidden)
                 extraText = TextParsing.ReplaceMatchingToken(extraText, "REF = ", "");
             str += "," + extraText;
         }

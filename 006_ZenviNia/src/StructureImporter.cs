@@ -257,7 +257,7 @@ static class StructureImporter
             }
         }
         // Layers are named by analysis model and result type and are created when missing.
-        Layer layer = findLayer(doc, "Element::Reaction::" + name + "::" + max, StructureModel.ModelDefaults.Beam, true), layerInsertion = findLayer(doc, "Element::Displacement::" + name + "::" + max, StructureModel.ModelDefaults.Beam, true);
+        Layer layer = findLayer(doc, "Element::Reaction::" + name + "::" + max, StructureModel.Defaults.Beam, true), layerInsertion = findLayer(doc, "Element::Displacement::" + name + "::" + max, StructureModel.Defaults.Beam, true);
         ObjectAttributes attsMid = doc.CreateDefaultAttributes();
         attsMid.SetUserString("analysiscase", min);
         attsMid.SetUserString("resulttype", max);
@@ -450,6 +450,19 @@ static class StructureImporter
         BeamResult mmin = new BeamResult(0, rminx, rminy, rminz, rminxx, rminyy);
         ModelTools.AddFiveComponentContourMeshes(model, nodes, mmin, mmax, name, min, max);
         return true;
+    }
+
+    /// <summary>
+    /// Reads a results file the user picks and draws its per-node values on the model as contour
+    /// meshes over their full range. Returns Cancel when no file is picked.
+    /// </summary>
+    internal static int ImportResultsFile(StructureAnalysisModel model)
+    {
+        List<string> lines = PickTextFileLines();
+        if (lines == null || lines.Count == 0)
+            return (int)Result.Cancel;
+        ImportSurfaceBounds(model, lines, "Results", "", "", 0, 1, true);
+        return (int)Result.Success;
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ class StructureLabelDisplay
         ElementLabelConduit = new ggTextConduit(ElementPoints, System.Drawing.Color.FromArgb(127, 255, 0), -5, -5);
         NodeNameConduit = new ggTextConduit(NodeNames, System.Drawing.Color.FromArgb(255, 0, 255), 5, -5);
         ElementNameConduit = new ggTextConduit(ElementNames, System.Drawing.Color.FromArgb(0, 255, 255), 5, -5);
-        // ContourMax is still 1 here; CollectContours passes the real maximum through aol once it
+        // ContourMax is still 1 here; CollectContours passes the real maximum through SetMaxLevel once it
         // has scanned the nodes.
         ContourConduit = new ggContourSphereConduit(ContourPoints, ContourMax);
     }
@@ -50,11 +50,11 @@ class StructureLabelDisplay
             // The lists are rebuilt before the conduits are switched on, so the labels match the
             // current model and hidden objects.
             CollectNamePoints(SolviFenUtil.Instance.AnalysisModel);
-            NodeNameConduit.aog(); ElementNameConduit.aog(); 
+            NodeNameConduit.Enable(); ElementNameConduit.Enable(); 
         }
         else
         {
-            NodeNameConduit.aof(); ElementNameConduit.aof();
+            NodeNameConduit.Disable(); ElementNameConduit.Disable();
         }
         return true;
     }
@@ -63,11 +63,11 @@ class StructureLabelDisplay
         if (visible)
         {
             CollectNodePoints(SolviFenUtil.Instance.AnalysisModel);
-            NodeLabelConduit.aog();
+            NodeLabelConduit.Enable();
         }
         else
         {
-            NodeLabelConduit.aof();
+            NodeLabelConduit.Disable();
         }
         return true;
     }
@@ -76,11 +76,11 @@ class StructureLabelDisplay
         if (visible)
         {
             CollectElementPoints(SolviFenUtil.Instance.AnalysisModel);
-            ElementLabelConduit.aog();
+            ElementLabelConduit.Enable();
         }
         else
         {
-            ElementLabelConduit.aof();
+            ElementLabelConduit.Disable();
         }
         return true;
     }
@@ -234,7 +234,7 @@ class StructureLabelDisplay
                     }
                 }
             }
-            ContourConduit.aol(ContourMax);
+            ContourConduit.SetMaxLevel(ContourMax);
         }
         return true;
     }

@@ -45,7 +45,7 @@ internal class StructureModelData
   internal StructureArray<ExtraRecord> Extras;
   internal StructureArray<ForceDensity1D> ForceDensities;
   internal StructureArray<BrepLoadIntensity> Groups;
-  internal StructureArray<StructStage> Stages;
+  internal StructureArrayAdvanced<StructStage> Stages;
   internal StructureArray<StructStageProp> StageProperties;
   internal StructureArray<StructPropMass> MassProperties;
   internal StructureArray<StructPropLink> LinkProperties;
@@ -89,6 +89,10 @@ internal class StructureModelData
   internal List<string> Names = new List<string>();
   internal ZenviNia.Units Units = new ZenviNia.Units();
   internal List<MarkerRecord> PendingMarkers = new List<MarkerRecord>();
+  /// <summary>
+  /// The ids of the model's nodes, for lists that select "all".
+  /// </summary>
+  internal List<int> NodeKeys { get { return Nodes.Select(n => n.objectId).ToList(); } }
 
   internal StructureModelData(StructureAnalysisModel model)
   {
@@ -125,7 +129,7 @@ internal class StructureModelData
     StructureArrays.Add(Extras = new StructureArray<ExtraRecord>(model, 0));
     StructureArrays.Add(ForceDensities = new StructureArray<ForceDensity1D>(model, 0));
     StructureArrays.Add(Groups = new StructureArray<BrepLoadIntensity>(model, 0));
-    StructureArrays.Add(Stages = new StructureArray<StructStage>(model, 0));
+    StructureArrays.Add(Stages = new StructureArrayAdvanced<StructStage>(model, 0));
     StructureArrays.Add(StageProperties = new StructureArray<StructStageProp>(model, 0));
     StructureArrays.Add(MassProperties = new StructureArray<StructPropMass>(model, 0));
     StructureArrays.Add(LinkProperties = new StructureArray<StructPropLink>(model, 0));
@@ -357,6 +361,8 @@ internal class StructureModelData
 
   internal StructNode FindStructNode(Point3d point)
   {
+    if (structNodeIndex == null)
+      structNodeIndex = new PointIndex(this, false);
     int index = structNodeIndex.FindIndex(point, structNodeIndex.Tolerance);
     if (index < 1)
       return null;
@@ -585,6 +591,8 @@ internal class StructureModelData
       }
       structNodeIndex.Remove(existing);
     }
+    if (structNodeIndex == null)
+      structNodeIndex = new PointIndex(this, false);
     structNodeIndex.Insert(node, structNodeIndex.Tolerance);
     return Nodes.Add(node);
   }
@@ -835,7 +843,7 @@ internal class StructureModelData
       {
         RhinoDoc doc = RhinoDoc.ActiveDoc;
         if (doc != null)
-          ZenviNia.SolviFen.SolviFen.findLayer(doc, layerName, StructureModel.ModelDefaults.ListLayerColour, true);
+          ZenviNia.SolviFen.SolviFen.findLayer(doc, layerName, StructureModel.Defaults.ListLayerColour, true);
       }
     }
     return true;

@@ -28,9 +28,9 @@ class StructLoad2DFaceLinear : StructLoad2DFace
     public override string ToString(GSAVersion version)
     {
         String str = EncodedStringTable.GetString(25365);
-        if (extraText != "" || analysisModel.cbb)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
-            if (analysisModel.cbb)
+            if (analysisModel.IncludeHidden)
             {
                 extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25530), EncodedStringTable.GetString(25533));
             }
@@ -76,9 +76,9 @@ class StructLoadDirection2D : StructLoad
     public override string ToString(GSAVersion version)
     {
         string str = EncodedStringTable.GetString(25579);
-        if (extraText != "" || analysisModel.cbb)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
-            if (analysisModel.cbb)
+            if (analysisModel.IncludeHidden)
             {
                 extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(26280), EncodedStringTable.GetString(26313));
             }
@@ -140,9 +140,9 @@ class StructLoadDirection2DOffset : StructLoad
     public override string ToString(GSAVersion version)
     {
         string str = EncodedStringTable.GetString(25449);
-        if (extraText != "" || analysisModel.cbb)
+        if (extraText != "" || analysisModel.IncludeHidden)
         {
-            if (analysisModel.cbb)
+            if (analysisModel.IncludeHidden)
                 extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25507), EncodedStringTable.GetString(25510));
             str += EncodedStringTable.GetString(25508) + this.extraText;
         }

@@ -390,11 +390,57 @@ public static class RhinoBrepExtensions
         }
 
         /// <summary>
-        /// Splitting needs surface-surface intersection, which only the host has: null.
+        /// The pieces of a brep of planar faces on either side of a planar cutter: one brep a
+        /// side, or none when the cutter misses; null for other breps or cutters.
         /// </summary>
         public Brep[] Split(Brep cutter, double intersectionTolerance)
         {
-            return null;
+            Plane cut;
+            if (cutter == null || cutter.Faces.Count != 1 || !cutter.Faces[0].TryGetPlane(out cut, RhinoMath.SqrtEpsilon))
+                return null;
+            Brep[] sides = new Brep[2];
+            foreach (BrepFace face in brep.Faces)
+            {
+                Plane plane;
+                if (!face.TryGetPlane(out plane, RhinoMath.SqrtEpsilon))
+                    return null;
+                List<Polyline> loops = new List<Polyline>();
+                foreach (BrepLoop loop in face.Loops)
+                {
+                    Curve c = loop.To3dCurve();
+                    Polyline pl;
+                    if (c == null || !c.TryGetPolyline(out pl))
+                        return null;
+                    if (loop.LoopType == BrepLoopType.Outer)
+                        loops.Insert(0, pl);
+                    else
+                        loops.Add(pl);
+                }
+                for (int side = 0; side < 2; side++)
+                {
+                    double sign = side == 0 ? -1.0 : 1.0;
+                    Polyline outer = PlanarFace.Clip(loops[0], cut, sign, intersectionTolerance);
+                    if (outer == null)
+                        continue;
+                    Brep piece = Brep.CreateTrimmedPlane(plane, new PolylineCurve(outer));
+                    if (piece == null)
+                        continue;
+                    foreach (Polyline hole in loops.Skip(1))
+                    {
+                        Polyline h = PlanarFace.Clip(hole, cut, sign, intersectionTolerance);
+                        if (h != null)
+                            piece.Loops.AddPlanarFaceLoop(0, BrepLoopType.Inner, new Curve[] { new PolylineCurve(h) });
+                    }
+                    BrepTolerances.Set(piece);
+                    if (sides[side] == null)
+                        sides[side] = piece;
+                    else
+                        sides[side].Append(piece);
+                }
+            }
+            if (sides[0] == null || sides[1] == null)
+                return new Brep[0];
+            return sides;
         }
     }
 }
@@ -927,6 +973,34 @@ internal static class PlanarFace
                 return false;
         }
         return inside;
+    }
+
+    /// <summary>
+    /// The part of a closed polyline on one side of a plane (sign -1 below, +1 above), closed;
+    /// null when nothing with area is left.
+    /// </summary>
+    public static Polyline Clip(Polyline loop, Plane cut, double sign, double tolerance)
+    {
+        List<Point3d> kept = new List<Point3d>();
+        int count = loop.IsClosed ? loop.Count - 1 : loop.Count;
+        for (int i = 0; i < count; i++)
+        {
+            Point3d p = loop[i], q = loop[(i + 1) % count];
+            double dp = sign * cut.DistanceTo(p), dq = sign * cut.DistanceTo(q);
+            if (dp >= -tolerance)
+                kept.Add(p);
+            if ((dp > tolerance && dq < -tolerance) || (dp < -tolerance && dq > tolerance))
+                kept.Add(p + (q - p) * (dp / (dp - dq)));
+        }
+        if (kept.Count < 3)
+            return null;
+        double area = 0;
+        for (int i = 1; i + 1 < kept.Count; i++)
+            area += Vector3d.CrossProduct(kept[i] - kept[0], kept[i + 1] - kept[0]).Length;
+        if (area / 2 <= tolerance * tolerance || kept.All(p => Math.Abs(cut.DistanceTo(p)) <= tolerance))
+            return null;
+        kept.Add(kept[0]);
+        return new Polyline(kept);
     }
 
     /// <summary>

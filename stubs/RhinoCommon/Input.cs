@@ -229,6 +229,15 @@ namespace Rhino.Input.Custom
             return m_acceptNothing ? GetResult.Nothing : GetResult.Cancel;
         }
 
+        /// <summary>
+        /// Records an answer taken without asking (objects already selected).
+        /// </summary>
+        internal GetResult Answered(GetResult result)
+        {
+            m_option = null;
+            return m_result = result;
+        }
+
         internal void SetNumber(double number) { m_number = number; }
         internal void SetPoint(Point3d point) { m_point = point; }
         internal void SetString(string s) { m_string = s; }
@@ -461,7 +470,7 @@ namespace Rhino.Input.Custom
                 if (selected.Count >= least)
                 {
                     m_picked.AddRange(Limit(selected, maximumNumber).Select(o => new ObjRef(o)));
-                    return GetResult.Object;
+                    return Answered(GetResult.Object);
                 }
             }
             return Read(() => minimumNumber <= 0 ? GetResult.Nothing : NothingOrCancel(), line =>

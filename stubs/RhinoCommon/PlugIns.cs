@@ -106,7 +106,7 @@ namespace Rhino.PlugIns
         {
             foreach (PlugIn p in s_loaded)
             {
-                if (p.Id == pluginId)
+                if (pluginId != Guid.Empty && p.Id == pluginId)
                     return new PlugInInfo(p.GetType().Assembly.GetName().Version.ToString());
             }
             return null;

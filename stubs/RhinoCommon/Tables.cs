@@ -14,6 +14,7 @@ namespace Rhino.DocObjects.Tables
     {
         private readonly RhinoDoc m_doc;
         private readonly List<RhinoObject> m_objects = new List<RhinoObject>();
+        private readonly Dictionary<Guid, RhinoObject> m_byId = new Dictionary<Guid, RhinoObject>();
 
         internal ObjectTable(RhinoDoc doc)
         {
@@ -28,7 +29,9 @@ namespace Rhino.DocObjects.Tables
             Guid id = atts.ObjectId;
             if (id == Guid.Empty || Find(id) != null)
                 id = Guid.NewGuid();
-            m_objects.Add(RhinoObject.Create(m_doc, id, geometry.Duplicate(), atts));
+            RhinoObject obj = RhinoObject.Create(m_doc, id, geometry.Duplicate(), atts);
+            m_objects.Add(obj);
+            m_byId[id] = obj;
             return id;
         }
 
@@ -56,7 +59,8 @@ namespace Rhino.DocObjects.Tables
 
         public RhinoObject Find(Guid objectId)
         {
-            return m_objects.FirstOrDefault(o => o.Id == objectId && !o.IsDeleted);
+            RhinoObject obj;
+            return m_byId.TryGetValue(objectId, out obj) ? obj : null;
         }
 
         public bool Delete(Guid objectId, bool quiet)
@@ -67,6 +71,7 @@ namespace Rhino.DocObjects.Tables
             obj.IsDeleted = true;
             obj.IsSelected = false;
             m_objects.Remove(obj);
+            m_byId.Remove(objectId);
             return true;
         }
 

@@ -15,7 +15,6 @@ using Rhino.DocObjects;
 using Rhino.Collections;
 using ZenviNia.Structure;
 using Rhino.Display;
-using ZenviNia.G3D;
 using Rhino.Geometry.Intersect;
 using System.Diagnostics;
 using ZenviNia.Ifc;
@@ -359,7 +358,7 @@ namespace ZenviNia
 
         public int selectString()
         {
-            return SelectionTool.SelectString();
+            return SelectionTool.selectConnectedBeam();
         }
 
         /// <summary>
@@ -487,7 +486,7 @@ namespace ZenviNia
                 opt.Get();
             temp = bOT.CurrentValue;
             StructureModel.DocOptions.bVisNameLabels = temp;
-            AnalysisModel.Materials.setVisibility(temp);
+            AnalysisModel.Materials.SetNameLabelsVisible(temp);
             Rhino.RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }
@@ -504,7 +503,7 @@ namespace ZenviNia
                 opt.Get();
             temp = bOT.CurrentValue;
             StructureModel.DocOptions.bVisNodeLabels = temp;
-            AnalysisModel.Materials.setNodeVisibility(temp);
+            AnalysisModel.Materials.SetNodeLabelsVisible(temp);
             Rhino.RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }
@@ -520,7 +519,7 @@ namespace ZenviNia
                 opt.Get();
             temp = bOT.CurrentValue;
             StructureModel.DocOptions.bVisElemLabels = temp;
-            AnalysisModel.Materials.setElemVisibility(temp);
+            AnalysisModel.Materials.SetElementLabelsVisible(temp);
             Rhino.RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }
@@ -559,7 +558,7 @@ namespace ZenviNia
                 opt.Get();
             temp = bOT.CurrentValue;
             StructureModel.DocOptions.bVisCountourConn = temp;
-            AnalysisModel.Materials.visible(temp);
+            AnalysisModel.Materials.SetContourVisible(temp);
             Rhino.RhinoDoc.ActiveDoc.Views.Redraw();
             return 0;
         }

@@ -658,7 +658,7 @@ namespace ZenviNia
                     Analysis.AddLine(curLine);
                     return curLine;
                 }
-                ZenviNia.Structure.Elements.StructMember curMem = ZenviNia.Structure.Elements.StructMember.ehl(a);
+                ZenviNia.Structure.Elements.StructMember curMem = ZenviNia.Structure.Elements.StructMember.FromFields(a);
                 if (curMem != null)
                 {
                     Analysis.Members.Add(curMem);
@@ -3206,7 +3206,7 @@ namespace ZenviNia
                         curLayerName = StripGuidSuffix(curLayerName);
                         if (string.IsNullOrEmpty(curLayerName))
                             continue;
-                        string[] curFullName = StructList.ebl(curList.eav(Analysis.ListStore));
+                        string[] curFullName = StructList.ebl(curList.GetResolvedDefinition(Analysis.ListStore));
                         Layer curTop = SolviFen.SolviFen.findLayer(a, curLayerName, LayerManager.layerRoot, true);
                         for (int k = 0; k <= curFullName.GetUpperBound(0); k++)
                         {
@@ -3370,7 +3370,7 @@ namespace ZenviNia
                     hnn = hy;
                 }
                 StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
-                string fp_gf = a.eav(d);
+                string fp_gf = a.GetResolvedDefinition(d);
                 StructListType curT = a.Type;
 
                 string curStr = "";
@@ -4257,14 +4257,14 @@ namespace ZenviNia
                     {
                         StructNode curN = Analysis.GsaNodes[i];
                         if (curN != null)
-                            curN.cqd(analysisModel, b, new List<int>());
+                            curN.ConvertToIfc(analysisModel, b, new List<int>());
                     }
                 }
-                List<IfcStructuralSurfaceMember.adt> surfaceMembers = storeys.ConvertAll(x => new IfcStructuralSurfaceMember.adt(x));
+                List<IfcStructuralSurfaceMember.StoreyFaces> surfaceMembers = storeys.ConvertAll(x => new IfcStructuralSurfaceMember.StoreyFaces(x));
                 // When there are no storeys, a default one is created so that surface members
                 // always have a host.
                 if (storeys.Count == 0)
-                    surfaceMembers.Add(new IfcStructuralSurfaceMember.adt(new IfcBuildingStorey((IfcFacility)building, EncodedStringTable.GetString(53255), 0)));
+                    surfaceMembers.Add(new IfcStructuralSurfaceMember.StoreyFaces(new IfcBuildingStorey((IfcFacility)building, EncodedStringTable.GetString(53255), 0)));
                 hnn = Analysis.Elements.Last + 1;
                 List<ZenviNia.Structure.Elements.StructElem> elements = new List<ZenviNia.Structure.Elements.StructElem>();
                 for (int i = 1; i < hnn; i++)
@@ -4274,7 +4274,7 @@ namespace ZenviNia
                     {
                         curEl.edj = null;
                         curEl.edi = null;
-                        curEl.__ncf35563bb82f59cca8962952(analysisModel, b, materials);
+                        curEl.ConvertToIfc(analysisModel, b, materials);
                         if (!curEl.IsLumpedElement)
                             elements.Add(curEl);
                     }
@@ -4287,13 +4287,13 @@ namespace ZenviNia
                         curRegion.ConvertToIfcMember(analysisModel, b);
                 }
                 for (int i = 0; i < elements.Count; i++)
-                    elements[i].eez(building, b, materials, surfaceMembers);
-                foreach (IfcStructuralSurfaceMember.adt surfaceMember in surfaceMembers)
+                    elements[i].AddToIfcBuilding(building, b, materials, surfaceMembers);
+                foreach (IfcStructuralSurfaceMember.StoreyFaces surfaceMember in surfaceMembers)
                 {
-                    IfcSpatialElement host = surfaceMember.jky;
+                    IfcSpatialElement host = surfaceMember.Storey;
                     if (storeys.Count == 1)
                         host = building;
-                    foreach (KeyValuePair<int, IfcConnectedFaceSet> pair in surfaceMember.jla)
+                    foreach (KeyValuePair<int, IfcConnectedFaceSet> pair in surfaceMember.FaceSetsById)
                     {
                         Struct2DProp prop = Analysis.Properties2D[pair.Key];
                         StructMaterial mat = prop == null ? null : Analysis.Materials[prop.mMatIndex];

@@ -125,6 +125,14 @@ namespace ZenviNia
         }
 
         /// <summary>
+        /// The parts of text between separators; runs of separators give no empty parts.
+        /// </summary>
+        public static string[] splitIgnoreConsequtive(string text, char[] separators)
+        {
+            return text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>
         /// The text with accents removed and any character outside plain ASCII dropped, so that
         /// names typed with or without accents compare equal.
         /// </summary>

@@ -12,13 +12,14 @@ using ZenviNia.SectionCatalogue;
 using ZenviNia.Ifc;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.Props;
+using ZenviNia.Gsa;
 
 namespace ZenviNia
 {
     public partial class ggPropDialog : UserControl
     {
         #region declarations
-        internal static GeomGymOptions go = GSAPlugIn.s_userOptions;
+        internal static GeomGymOptions go = ggPluginAssembly.s_userOptions;
         internal IfcCardinalPointReference mCardPoint = (IfcCardinalPointReference)go.DefaultCardinalPoint;
         internal ORIENTLOCALAXIS mOrient = (ORIENTLOCALAXIS)go.DefaultOrientation;
         internal int mNewID = 1;
@@ -86,7 +87,7 @@ namespace ZenviNia
         /// </summary>
         private void updateInterface()
         {
-            chkLinkGrasshopper.Checked = GSAPlugIn.s_userOptions.LinkGrasshopper;
+            chkLinkGrasshopper.Checked = ggPluginAssembly.s_userOptions.LinkGrasshopper;
             // bSet is set before the data sources are assigned. The list handlers fire during the
             // assignments, and tabControl1_VisibleChanged only fills the interface while bSet is
             // false.
@@ -230,19 +231,19 @@ namespace ZenviNia
                 if (Clipboard.ContainsText())
                 {
                     List<int> ids = new List<int>();
-                    List<string> lines = ClipboardUtil.getLines();
+                    List<string> lines = TextParsing.ReadClipboardLines();
                     int count = lines.Count;
                     for (int i = 0; i < count; i++)
                     {
                         GSASectionProperty sps = GSASectionProperty.Parse(lines[i]);
                         if (sps != null)
                         {
-                            ids.Add(sps.Number);
+                            ids.Add(sps.ID);
                             SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Add(sps);
                         }
                     }
                     if (ids.Count > 0)
-                        SolviFenUtil.dll.updateAPI(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), ids);
+                        SolviFenUtil.Instance.AnalysisModel.DrawAnalysisGeometry(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), ids);
                     this.Refresh();
                 }
                 else
@@ -268,7 +269,7 @@ namespace ZenviNia
                 for (int i = 1; i <= count; i++)
                 {
                     GSASectionProperty sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[i];
-                    if (sps != null && !sps.IsBlank)
+                    if (sps != null && !string.IsNullOrEmpty(sps.DefinitionText))
                         text = text + sps.ToString() + Environment.NewLine;
                 }
                 if (text != "")
@@ -318,13 +319,13 @@ namespace ZenviNia
         {
         }
         /// <summary>
-        /// Green marks NONE, the default orientation, and blue marks any other choice.
+        /// Green marks AxisY, the default orientation, and blue marks any other choice.
         /// </summary>
         private void cbOrientLocalAxis_SelectedIndexChanged(object sender, EventArgs e)
         {
             ORIENTLOCALAXIS orient = (ORIENTLOCALAXIS)cbOrientLocalAxis.SelectedItem;
             go.DefaultOrientation = (int)orient;
-            if (orient == ORIENTLOCALAXIS.NONE)
+            if (orient == ORIENTLOCALAXIS.AxisY)
                 cbOrientLocalAxis.ForeColor = Color.Green;
             else
                 cbOrientLocalAxis.ForeColor = Color.Blue;
@@ -347,11 +348,11 @@ namespace ZenviNia
                     GSASectionProperty sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[e.RowIndex + 1];
                     if (sps == null)
                         return;
-                    sps.updateText();
+                    sps.ClearSection();
                     string def = buildDefString(sps);
                     sps.IP = mCardPoint;
                     sps.Description = def;
-                    SolviFenUtil.dll.updateAPI(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(new int[] { sps.Number }));
+                    SolviFenUtil.Instance.AnalysisModel.DrawAnalysisGeometry(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(new int[] { sps.ID }));
                     RhinoDoc.ActiveDoc.Views.Redraw();
                     this.Refresh();
                 }
@@ -364,7 +365,7 @@ namespace ZenviNia
                         SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.RemoveAt(e.RowIndex);
                     else
                         SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties.Add(new GSASectionProperty(index));
-                    SolviFenUtil.dll.updateAPI(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(new int[] { index }));
+                    SolviFenUtil.Instance.AnalysisModel.DrawAnalysisGeometry(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(new int[] { index }));
                 }
                 if (string.Compare(columnName, select.Name) == 0)
                 {
@@ -404,10 +405,10 @@ namespace ZenviNia
                     return;
                 StructPropSec sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[dataGridView1.CurrentCell.RowIndex + 1];
                 if (sps != null)
-                    sps.updateText();
+                    sps.ClearSection();
                 List<int> ids = new List<int>();
-                ids.Add(sps.Number);
-                SolviFenUtil.dll.updateAPI(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), ids);
+                ids.Add(sps.ID);
+                SolviFenUtil.Instance.AnalysisModel.DrawAnalysisGeometry(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), ids);
             }
             catch (Exception)
             {
@@ -425,7 +426,7 @@ namespace ZenviNia
                 dataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
                 StructPropSec sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[dataGridView1.CurrentCell.RowIndex + 1];
                 if (sps != null)
-                    sps.updateText();
+                    sps.ClearSection();
             }
         }
         /// <summary>
@@ -473,7 +474,7 @@ namespace ZenviNia
         }
         private void rbLink_CheckedChanged(object sender, EventArgs e)
         {
-            GSAPlugIn.s_userOptions.DefaultUseCatalogue = !rbLink.Checked;
+            ggPluginAssembly.s_userOptions.DefaultUseCatalogue = !rbLink.Checked;
         }
         private void chkOption_CheckedChanged(object sender, EventArgs e)
         {
@@ -484,11 +485,11 @@ namespace ZenviNia
         /// </summary>
         private void chkLinkGrasshopper_CheckedChanged(object sender, EventArgs e)
         {
-            GSAPlugIn.s_userOptions.LinkGrasshopper = chkLinkGrasshopper.Checked;
+            ggPluginAssembly.s_userOptions.LinkGrasshopper = chkLinkGrasshopper.Checked;
             if (bSet)
                 MessageBox.Show("");
             if (chkLinkGrasshopper.Checked)
-                pelnoVan.Model = SolviFenUtil.dll;
+                pelnoVan.AnalysisModel = SolviFenUtil.Instance.AnalysisModel;
         }
         /// <summary>
         /// A failed parse puts the current default back in the box. That write raises this handler

@@ -354,7 +354,7 @@ namespace ZenviNia
                 Rhino.Geometry.Point3f temp = mesh.Vertices[i];
                 // Vertices within the coincidence tolerance resolve to one shared node. The
                 // tolerance is scaled by the same factor as the coordinates.
-                GSANode n = AnalysisModel.Analysis.FindOrCreateNodeReport(new Rhino.Geometry.Point3d(temp.X * fromCAD, temp.Y * fromCAD, temp.Z * fromCAD), ref loId, coincTol, out b);
+                GSANode n = AnalysisModel.Analysis.FindOrCreateNodeWithTolerance(new Rhino.Geometry.Point3d(temp.X * fromCAD, temp.Y * fromCAD, temp.Z * fromCAD), ref loId, coincTol, out b);
                 n.ReferenceCount++;
                 nodes.Add(n);
                 ns[i] = n.ID;

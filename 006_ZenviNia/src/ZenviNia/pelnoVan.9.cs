@@ -216,8 +216,8 @@ namespace ZenviNia
                 AnalysisModel.Analysis.Entries.Add(r);
             }
             // Model defaults are only written to the document when the flag is not already set.
-            if (!Structure.StructureModel.ModelDefaults.hasLayers)
-                Structure.StructureModel.ModelDefaults.createLayers(doc, AnalysisModel, true, false);
+            if (!Structure.StructureModel.LayerManager.hasLayers)
+                Structure.StructureModel.LayerManager.createLayers(doc, AnalysisModel, true, false);
             SolviFenUtil.Instance.EventWatcher.Enable(wasEnabled);
             return r.Guid;
         }

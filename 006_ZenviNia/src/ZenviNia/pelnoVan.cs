@@ -294,8 +294,8 @@ namespace ZenviNia
             // state afterwards, so the edits made here are not handled as user modifications.
             bool oldVal = SolviFenUtil.Instance.EventWatcher.IsEnabled();
             SolviFenUtil.Instance.EventWatcher.Disable();
-            if (!StructureModel.ModelDefaults.bAddViaBakeCommand)
-                StructureModel.ModelDefaults.removeViaBakeCommandEnabled(rhinoDoc, AnalysisModel, true, false);
+            if (!StructureModel.LayerManager.hasLayers)
+                StructureModel.LayerManager.createLayers(rhinoDoc, AnalysisModel, true, false);
             GSANode gsaNode = AnalysisModel.Analysis.GsaNodes[node.ID];
             if (gsaNode == null)
             {
@@ -387,8 +387,8 @@ namespace ZenviNia
                 AnalysisModel.Analysis.AddStructNode(structNode);
             }
             structNode.Point = node.Point;
-            if (StructureModel.ModelDefaults.bAddViaBakeCommand == false)
-                StructureModel.ModelDefaults.removeViaBakeCommandEnabled(rhinoDoc, AnalysisModel, true, false);
+            if (StructureModel.LayerManager.hasLayers == false)
+                StructureModel.LayerManager.createLayers(rhinoDoc, AnalysisModel, true, false);
             structNode.wipeOutRhinoGeom(rhinoDoc);
             SolviFenUtil.Instance.EventWatcher.setEvents(oldVal);
             return structNode.Guid;

@@ -73,7 +73,7 @@ namespace ZenviNia.Forms
                         test = obj.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
                         if (!string.IsNullOrEmpty(test))
                         {
-                            lowNode = GSANode.Parse(SolviFenUtil.ActiveModel, test);
+                            lowNode = GSANode.Parse(SolviFenUtil.Instance.AnalysisModel, test);
                             if (lowNode != null && lowNode.ID > i)
                             {
                                 i = lowNode.ID;
@@ -102,7 +102,7 @@ namespace ZenviNia.Forms
                         test = obj.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
                         if (!string.IsNullOrEmpty(test))
                         {
-                            lowNode = GSANode.Parse(SolviFenUtil.ActiveModel, test);
+                            lowNode = GSANode.Parse(SolviFenUtil.Instance.AnalysisModel, test);
                             if (lowNode != null && lowNode.ID < i)
                             {
                                 i = lowNode.ID;
@@ -132,7 +132,7 @@ namespace ZenviNia.Forms
                         test = obj.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
                         if (!string.IsNullOrEmpty(test))
                         {
-                            bemel = GSAElement.Parse(test, SolviFenUtil.ActiveModel);
+                            bemel = GSAElement.Parse(test, SolviFenUtil.Instance.AnalysisModel);
                             if (bemel != null && bemel.ID > i)
                             {
                                 i = bemel.ID;
@@ -158,7 +158,7 @@ namespace ZenviNia.Forms
                         test = obj.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
                         if (!string.IsNullOrEmpty(test))
                         {
-                            bemel = GSAElement.Parse(test, SolviFenUtil.ActiveModel);
+                            bemel = GSAElement.Parse(test, SolviFenUtil.Instance.AnalysisModel);
                             if (bemel != null && bemel.ID < i)
                             {
                                 i = bemel.ID;
@@ -343,7 +343,7 @@ namespace ZenviNia.Forms
             if (mFlagInternal)
                 return;
 
-            setStage(SolviFenUtil.ActiveModel);
+            setStage(SolviFenUtil.Instance.AnalysisModel);
         }
 
         internal bool enable()
@@ -441,9 +441,9 @@ namespace ZenviNia.Forms
             {
                 // A stage is applied through its ElementList, as an element list. A name with no
                 // matching stage clears the lists.
-                StructStage ss = model.Data.Stages.getByName(cbStageNames.Text);
+                StructStage ss = model.Analysis.Stages.getByName(cbStageNames.Text);
                 if (ss != null)
-                    ssiUtilListApply.applyListCmd(false, rbSelect.Checked, ss.ElementList);
+                    ssiUtilListApply.applyListCmd(false, rbSelect.Checked, ss.ListDefinition);
                 else
                     ssiUtilListApply.clearListCmd();
             }
@@ -467,7 +467,7 @@ namespace ZenviNia.Forms
                         nodeList();
 
                     if (keyData == Keys.Return && cbStageNames.Focused)
-                        setStage(SolviFenUtil.ActiveModel);
+                        setStage(SolviFenUtil.Instance.AnalysisModel);
 
                     if (cbElemListNames.Focused)
                         elemList();
@@ -499,7 +499,7 @@ namespace ZenviNia.Forms
 
         private void cbStageNames_Leave(object sender, EventArgs e)
         {
-            setStage(SolviFenUtil.ActiveModel);
+            setStage(SolviFenUtil.Instance.AnalysisModel);
         }
 
         private void cbNodeListNames_SelectedValueChanged(object sender, EventArgs e)

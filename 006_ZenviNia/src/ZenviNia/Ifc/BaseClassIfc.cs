@@ -134,7 +134,7 @@ namespace ZenviNia.Ifc
                 mDatabase.removeObject(this);
             return true;
         }
-        /// <summary>Checks a predefined type against a release; values the release lacks become NOTDEFINED.</summary>
+        /// <summary>A predefined type valid for the release (the structural member types used here exist in every release, so it is returned as given).</summary>
         internal static T validPredefinedType<T>(T value, ReleaseVersion release) where T : struct
         {
             return value;

@@ -148,7 +148,7 @@ namespace ZenviNia.Ifc
             StringBuilder sb = new StringBuilder();
             sb.Append("ISO-10303-21;\r\nHEADER;\r\n");
             sb.Append("FILE_DESCRIPTION(('ViewDefinition [" + ViewDefinition() + "]'),'2;1');\r\n");
-            sb.Append("FILE_NAME(" + ParserSTEP.StrToString(Path.GetFileName(fileName ?? "")).Replace("$", "''") + ",'" + IfcDateTime.FormatSTEP(DateTime.Now) + "',(''),(''),'ZenviNia','ZenviNia','');\r\n");
+            sb.Append("FILE_NAME(" + (string.IsNullOrEmpty(fileName) ? "''" : ParserSTEP.StrToString(Path.GetFileName(fileName))) + ",'" + IfcDateTime.FormatSTEP(DateTime.Now) + "',(''),(''),'ZenviNia','ZenviNia','');\r\n");
             sb.Append("FILE_SCHEMA(('" + SchemaName() + "'));\r\nENDSEC;\r\n\r\nDATA;\r\n");
             foreach (BaseClassIfc obj in mObjects.Values)
                 sb.Append(obj.StringSTEP(mRelease) + "\r\n");
@@ -398,7 +398,7 @@ namespace ZenviNia.Ifc
                 mGeometricContext = new IfcGeometricRepresentationContext(mDatabase, "Model", 3, mDatabase.Tolerance);
                 IfcContext context = mDatabase.Context;
                 if (context != null)
-                    context.RepresentationContexts.Add(mGeometricContext);
+                    context.RepresentationContexts.AddUnique(mGeometricContext);
             }
             return mGeometricContext;
         }

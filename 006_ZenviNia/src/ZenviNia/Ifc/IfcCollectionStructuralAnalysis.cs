@@ -258,17 +258,17 @@ namespace ZenviNia.Ifc
                     }
                     // Each entry takes the next free load index, counting from 1.
                     if (Math.Abs(l1.ForceX) > mDatabase.Tolerance)
-                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.X, place, l1.ForceX * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.X, place, l1.ForceX * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.ForceY) > mDatabase.Tolerance)
-                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.Y, place, l1.ForceY * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.Y, place, l1.ForceY * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.ForceZ) > mDatabase.Tolerance)
-                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.Z, place, l1.ForceZ * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.Z, place, l1.ForceZ * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentX) > mDatabase.Tolerance)
-                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.XX, place, l1.MomentX * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.XX, place, l1.MomentX * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentY) > mDatabase.Tolerance)
-                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.YY, place, l1.MomentY * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.YY, place, l1.MomentY * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentZ) > mDatabase.Tolerance)
-                        lc.AnalysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.mIndex, AxisReference.GLOBAL, false, DIRECTION.ZZ, place, l1.MomentZ * a.mVL) { mIndex = lc.AnalysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.ZZ, place, l1.MomentZ * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                 }
             }
         }

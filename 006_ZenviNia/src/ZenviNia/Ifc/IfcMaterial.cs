@@ -20,6 +20,7 @@ namespace ZenviNia.Ifc
     public abstract class IfcMaterialDefinition : BaseClassIfc, IfcMaterialSelect
     {
         internal IfcRelAssociatesMaterial mAssociates = null;
+        internal SET<IfcMaterialProperties> mHasProperties = new SET<IfcMaterialProperties>();
         public IfcRelAssociatesMaterial Associates
         {
             get
@@ -53,6 +54,56 @@ namespace ZenviNia.Ifc
         }
         public IfcMaterial(DatabaseIfc db, string name) : base(db) { Name = name; }
         public override IfcMaterial PrimaryMaterial() { return this; }
+        /// <summary>The value of a measure property in the material's property sets (0 when missing).</summary>
+        internal double PropertyValue(string name)
+        {
+            foreach (IfcMaterialProperties properties in mHasProperties)
+            {
+                IfcPropertySingleValue value = properties.mProperties.FirstOrDefault(x => string.Compare(x.Name, name, true) == 0) as IfcPropertySingleValue;
+                IfcMeasureValue measure = value == null ? null : value.NominalValue as IfcMeasureValue;
+                if (measure != null)
+                    return measure.Measure;
+            }
+            return 0;
+        }
+        /// <summary>
+        /// The analysis model's material for this one: the one already linked, else the model's
+        /// material of the same name, else a new isotropic elastic material from the mechanical
+        /// properties.
+        /// </summary>
+        internal ZenviNia.Structure.StructMaterial GetOrAddStructMaterial(StructureModelData data)
+        {
+            if (mStructMaterial != null)
+                return mStructMaterial;
+            ZenviNia.Structure.StructMaterial existing = data.Materials.getByName(mName);
+            if (existing == null)
+            {
+                existing = new ZenviNia.Structure.StructMaterialElasticIso(data.Materials.NextIndex(1), mName, PropertyValue("YoungModulus"), PropertyValue("PoissonRatio"), PropertyValue("ShearModulus"), PropertyValue("MassDensity"), PropertyValue("ThermalExpansionCoefficient"), 0);
+                data.Materials.Add(existing);
+            }
+            mStructMaterial = existing;
+            return existing;
+        }
+        /// <summary>
+        /// Adds the material's Pset_MaterialMechanical (values other than 0) and, for a density
+        /// other than 0, its Pset_MaterialCommon mass density; the new entities' ids go to entities.
+        /// </summary>
+        internal void SetMechanical(double dynamicViscosity, double youngModulus, double shearModulus, double poissonRatio, double thermalExpansion, double massDensity, List<int> entities)
+        {
+            IfcMaterialProperties mechanical = new IfcMaterialProperties("Pset_MaterialMechanical", this);
+            entities.Add(mechanical.StepId);
+            mechanical.SetMeasure("DynamicViscosity", dynamicViscosity, "IFCDYNAMICVISCOSITYMEASURE", entities);
+            mechanical.SetMeasure("YoungModulus", youngModulus, "IFCMODULUSOFELASTICITYMEASURE", entities);
+            mechanical.SetMeasure("ShearModulus", shearModulus, "IFCMODULUSOFELASTICITYMEASURE", entities);
+            mechanical.SetMeasure("PoissonRatio", poissonRatio, "IFCPOSITIVERATIOMEASURE", entities);
+            mechanical.SetMeasure("ThermalExpansionCoefficient", thermalExpansion, "IFCTHERMALEXPANSIONCOEFFICIENTMEASURE", entities);
+            if (massDensity != 0)
+            {
+                IfcMaterialProperties common = new IfcMaterialProperties("Pset_MaterialCommon", this);
+                entities.Add(common.StepId);
+                common.SetMeasure("MassDensity", massDensity, "IFCMASSDENSITYMEASURE", entities);
+            }
+        }
         protected override string BuildStringSTEP(ReleaseVersion release)
         {
             return (mName.Length == 0 ? "''" : S(mName)) + (release < ReleaseVersion.IFC4 ? "" : "," + S(mDescription) + "," + S(mCategory));
@@ -267,6 +318,42 @@ namespace ZenviNia.Ifc
             int cp = ParserSTEP.StripInt(str, ref pos, len);
             mCardinalPoint = Enum.IsDefined(typeof(IfcCardinalPointReference), cp) ? (IfcCardinalPointReference)cp : IfcCardinalPointReference.DEFAULT;
             pSkip(str, ref pos, len);
+        }
+    }
+    /// <summary>IfcMaterialProperties (IfcExtendedProperties: Name, Description, Properties): Material.</summary>
+    [Serializable]
+    public class IfcMaterialProperties : BaseClassIfc
+    {
+        internal string mName = "", mDescription = "";
+        internal SET<IfcProperty> mProperties = new SET<IfcProperty>();
+        internal IfcMaterialDefinition mMaterial = null;
+        public string Name { get { return mName; } }
+        public SET<IfcProperty> Properties { get { return mProperties; } }
+        internal IfcMaterialProperties() : base() { }
+        public IfcMaterialProperties(string name, IfcMaterialDefinition material) : base(material.exo)
+        {
+            mName = name ?? "";
+            mMaterial = material;
+            material.mHasProperties.AddUnique(this);
+        }
+        /// <summary>Adds a measure property unless the value is 0.</summary>
+        internal void SetMeasure(string name, double value, string keyword, List<int> entities)
+        {
+            if (value == 0)
+                return;
+            IfcPropertySingleValue property = new IfcPropertySingleValue(mDatabase, name, new IfcMeasureValue(value, keyword));
+            entities.Add(property.StepId);
+            mProperties.Add(property);
+        }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return S(mName) + "," + S(mDescription) + "," + LL(mProperties) + "," + L(mMaterial); }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            mName = pString(str, ref pos, len);
+            mDescription = pString(str, ref pos, len);
+            mProperties.AddRange(pList<IfcProperty>(str, ref pos, len, dictionary));
+            mMaterial = pLink<IfcMaterialDefinition>(str, ref pos, len, dictionary);
+            if (mMaterial != null)
+                mMaterial.mHasProperties.AddUnique(this);
         }
     }
 }

@@ -254,7 +254,7 @@ namespace ZenviNia.Ifc
             Name = name;
             UnitsInContext = new IfcUnitAssignment(mDatabase, length);
             mDatabase.mContext = this;
-            mRepresentationContexts.Add(mDatabase.Factory.GeometricRepresentationContext());
+            mRepresentationContexts.AddUnique(mDatabase.Factory.GeometricRepresentationContext());
             AddAggregated(root);
         }
     }

@@ -96,17 +96,17 @@ namespace ZenviNia.Ifc
 		}
 		protected override string BuildStringSTEP(ReleaseVersion release)
 		{
-			// Field order is PredefinedType, then Axis, and parseSTEP reads them back in that
+			// Field order is PredefinedType, then Axis, and parse reads them back in that
 			// order. Releases before IFC4 always get "$" for Axis, and so does a member with no
 			// axis.
-			return base.BuildStringSTEP(release) + "," + mPredefinedType.ToString() + (release < ReleaseVersion.IFC4 || axis == null ? ",$" : ",#" + axis.StepId);
+			return base.BuildStringSTEP(release) + ",." + mPredefinedType.ToString() + "." + (release < ReleaseVersion.IFC4 || axis == null ? ",$" : ",#" + axis.StepId);
 		}
-		internal override void parseSTEP(string page, ref int pos, ReleaseVersion release, int step, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+		internal override void parse(string page, ref int pos, ReleaseVersion release, int step, ConcurrentDictionary<int, BaseClassIfc> dictionary)
 		{
-			base.parseSTEP(page, ref pos, release, step, dictionary);
-			// Quotes are stripped before a case-insensitive parse. If the parse fails,
-			// Enum.TryParse stores the enum's zero value in mPredefinedType.
-			Enum.TryParse<IfcStructuralCurveMemberTypeEnum>(STEP.ParserSTEP.StripField(page, ref pos, step).Replace("'", ""), true, out mPredefinedType);
+			base.parse(page, ref pos, release, step, dictionary);
+			// The dots of the enumeration are stripped before a case-insensitive parse. If the
+			// parse fails, Enum.TryParse stores the enum's zero value in mPredefinedType.
+			Enum.TryParse<IfcStructuralCurveMemberTypeEnum>(STEP.ParserSTEP.StripField(page, ref pos, step).Replace(".", ""), true, out mPredefinedType);
 			// The Axis link is read only for releases other than IFC2x3. It has to be read after
 			// the type field.
 			if (release != ReleaseVersion.IFC2x3)
@@ -153,7 +153,7 @@ namespace ZenviNia.Ifc
 					elem.mElemType = ELEMTYPE.TIE;
 				else if (string.Compare(mObjectType, "SPRING", true) == 0)
 					elem.mElemType = ELEMTYPE.SPRING;
-				elem.czg = model;
+				elem.analysisModel = model;
 				elem.Guid = Guid;
 				// The ref id always takes the value from cip, even when Name or Description
 				// supplies the element number. For example, Name "12" with csa[12] empty gives

@@ -30,6 +30,22 @@ namespace ZenviNia.Ifc
             ID = id;
             sm.AddRelated(this);
         }
+        /// <summary>
+        /// The analysis model's section for a material profile (or profile set, or its usage):
+        /// found by the profile's name and material, else created. Null without a profile.
+        /// </summary>
+        internal static ZenviNia.Structure.Props.StructPropSec detectProp(IfcMaterialSelect ms, StructureAnalysisModel model)
+        {
+            IfcMaterialProfileSetUsage usage = ms as IfcMaterialProfileSetUsage;
+            IfcMaterialProfileSet set = usage != null ? usage.ForProfileSet : ms as IfcMaterialProfileSet;
+            IfcMaterialProfile profile = set != null ? set.MaterialProfiles.FirstOrDefault() : ms as IfcMaterialProfile;
+            if (profile == null || profile.Profile == null)
+                return null;
+            IfcMaterial material = profile.Material;
+            if (material != null)
+                material.GetOrAddStructMaterial(model.Analysis);
+            return model.Analysis.CreateSection(profile.Name, profile.Profile, material, Guid.Empty);
+        }
         /// <summary>The physical element this analysis item stands for (IfcRelAssignsToProduct), or null.</summary>
         internal virtual IfcElement GetParentElement()
         {

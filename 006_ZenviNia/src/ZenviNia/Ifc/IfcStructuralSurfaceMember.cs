@@ -64,13 +64,13 @@ namespace ZenviNia.Ifc
 		}
 		protected override string BuildStringSTEP(ReleaseVersion release)
 		{
-			// Field order must match parseFields: the base fields, then the type as a dotted
+			// Field order must match parse: the base fields, then the type as a dotted
 			// enumeration, then the optional thickness.
 			return base.BuildStringSTEP(release) + ",." +mPredefinedType.ToString() + ".," + ZenviNia.STEP.ParserSTEP.DoubleOptionalToString(ThicknessValue);
 		}
-		internal override void parseFields(string fields, ref int nFields, ReleaseVersion schema, int numFields, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+		internal override void parse(string fields, ref int nFields, ReleaseVersion schema, int numFields, ConcurrentDictionary<int, BaseClassIfc> dictionary)
 		{ 
-			base.parseFields(fields, ref nFields, schema, numFields, dictionary);
+			base.parse(fields, ref nFields, schema, numFields, dictionary);
 			// The dots around the STEP enumeration are stripped before parsing, so ".SHELL."
 			// parses as SHELL.
 			Enum.TryParse<IfcStructuralSurfaceMemberTypeEnum>(ZenviNia.STEP.ParserSTEP.StripField(fields, ref nFields, numFields).Replace(".", ""), true, out mPredefinedType);
@@ -207,7 +207,7 @@ namespace ZenviNia.Ifc
 			// A layer set that already carries a structural property supplies the section directly
 			// and skips the lookup below.
 			if (mls != null && mls.mProp != null)
-				secID = mls.mProp.mIndex;
+				secID = mls.mProp.ID;
 			if (secID == 0)
 			{
 				IfcMaterial mat = null;
@@ -237,7 +237,7 @@ namespace ZenviNia.Ifc
 				thickness *= exo.ScaleSI;
 				if (mat != null)
 				{
-					matID = mat.mStructMaterial.mIndex;
+					matID = mat.mStructMaterial.ID;
 					int lastSec = s.Analysis.Properties2D.Last;
 					if (string.IsNullOrEmpty(name))
 						name = mls != null ? mls.Name : (mat != null ? mat.Name + "_" + thickness.ToString() : "IfcStructuralSurfaceMember");
@@ -249,7 +249,7 @@ namespace ZenviNia.Ifc
 						ZenviNia.Structure.Props.Struct2DProp prop = s.Analysis.Properties2D[i];
 						if (prop != null && string.Compare(name, prop.Name, true) == 0 && prop.mMatIndex == matID && Math.Abs(prop.mThickness - thickness) < tolerance)
 						{
-							secID = prop.mIndex;
+							secID = prop.ID;
 							break;
 						}
 					}
@@ -487,7 +487,7 @@ namespace ZenviNia.Ifc
 				{
 					if (breps.Count == 0)
 						break;
-					Plane plane = storey.Elevation();
+					Plane plane = storey.ElevationPlane();
 					// A storey cuts the face only when its elevation lies strictly inside the
 					// face's z range shrunk by zDistance at both ends. For a face spanning z 0 to
 					// 10 with zDistance 0.5, a storey at 9.6 is ignored.

@@ -147,7 +147,7 @@ namespace ZenviNia.Ifc
                 pc.Append(pl.SegmentAt(i));
             return pc;
         }
-        /// <summary>Removes points that repeat the point before them within the database tolerance.</summary>
+        /// <summary>Simplifies the loop's points (see IfcPolyLoop); other loops are kept as they are.</summary>
         internal virtual void plBound(ZenviNia.Geometry.NodeOctree octree) { }
     }
     /// <summary>IfcPolyLoop: Polygon.</summary>
@@ -173,6 +173,7 @@ namespace ZenviNia.Ifc
                 pl.Add(pl[0]);
             return pl;
         }
+        /// <summary>Removes points that repeat the point before them within the database tolerance.</summary>
         internal override void plBound(ZenviNia.Geometry.NodeOctree octree)
         {
             double tol = mDatabase == null ? 0.00001 : mDatabase.Tolerance;
@@ -433,7 +434,7 @@ namespace ZenviNia.Ifc
         }
         protected override string BuildStringSTEP(ReleaseVersion release)
         {
-            return L(mCoordinates) + ",$,$,(" + string.Join(",", mCoordIndex.Select(t => "(" + string.Join(",", t) + ")")) + ")" + (release < ReleaseVersion.IFC4X3 ? ",$" : ",$");
+            return L(mCoordinates) + ",$,$,(" + string.Join(",", mCoordIndex.Select(t => "(" + string.Join(",", t) + ")")) + "),$";
         }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {

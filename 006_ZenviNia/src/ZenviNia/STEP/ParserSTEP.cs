@@ -203,10 +203,8 @@ namespace ZenviNia.STEP
             if (open < 0 || !int.TryParse(line.Substring(1, eq - 1).Trim(), NumberStyles.Integer, Invariant, out stepId))
                 return false;
             keyword = line.Substring(eq + 1, open - eq - 1).Trim().ToUpperInvariant();
-            int pos = open + 1;
-            string inner = line.Substring(pos);
-            int p = 0;
-            // Read field by field so that a ')' inside a string does not end the attributes early.
+            string inner = line.Substring(open + 1);
+            // Strings are skipped, so a ')' inside a string does not end the attributes early.
             int depthEnd = FindClosingParenthesis(inner);
             if (depthEnd < 0)
                 return false;

@@ -39,13 +39,14 @@ namespace ZenviNia.SectionCatalogue
 
         private void fillCatalogueCollection()
         {
-            mDicCatRef = new SortedDictionary<string, StructRegCollection>();
+            // Filled aside and set when complete, so a reader never sees a half-filled catalogue.
+            SortedDictionary<string, StructRegCollection> dic = new SortedDictionary<string, StructRegCollection>();
             Assembly asm = typeof(StructCatalogueCollection).Assembly;
             string res = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(CatalogueFileName, StringComparison.OrdinalIgnoreCase));
             if (res != null)
             {
                 using (StreamReader sr = new StreamReader(asm.GetManifestResourceStream(res)))
-                    readCatalogue(sr.ReadToEnd());
+                    readCatalogue(sr.ReadToEnd(), dic);
             }
             else
             {
@@ -54,7 +55,7 @@ namespace ZenviNia.SectionCatalogue
                 {
                     if (File.Exists(f))
                     {
-                        readCatalogue(File.ReadAllText(f));
+                        readCatalogue(File.ReadAllText(f), dic);
                         break;
                     }
                 }
@@ -62,16 +63,16 @@ namespace ZenviNia.SectionCatalogue
             string user = getUserProfDir();
             if (Directory.Exists(user))
                 foreach (string f in Directory.GetFiles(user, "*.txt"))
-                    readCatalogue(File.ReadAllText(f));
+                    readCatalogue(File.ReadAllText(f), dic);
+            mDicCatRef = dic;
         }
 
         /// <summary>
-        /// Adds the sections of catalogue text; lines that do not make a section are skipped.
+        /// Adds the sections of catalogue text to the regions; lines that do not make a section
+        /// are skipped.
         /// </summary>
-        internal void readCatalogue(string text)
+        internal static void readCatalogue(string text, SortedDictionary<string, StructRegCollection> regions)
         {
-            if (mDicCatRef == null)
-                mDicCatRef = new SortedDictionary<string, StructRegCollection>();
             foreach (string raw in text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string line = raw.Trim();
@@ -97,10 +98,10 @@ namespace ZenviNia.SectionCatalogue
                     continue;
                 StructRegCollection reg;
                 string region = f[0].Trim();
-                if (!mDicCatRef.TryGetValue(region, out reg))
+                if (!regions.TryGetValue(region, out reg))
                 {
                     reg = new StructRegCollection(region);
-                    mDicCatRef[region] = reg;
+                    regions[region] = reg;
                 }
                 StructPropCollection fam;
                 string title = f[1].Trim(), abrev = f[2].Trim();

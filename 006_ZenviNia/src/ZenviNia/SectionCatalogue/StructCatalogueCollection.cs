@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Rhino;
 using Eto.Drawing;
 using Rhino.Geometry;
-using ZenviNia.Gsa;
 using ZenviNia.Structure.Props;
 using static ZenviNia.Structure.Props.BaseProfile;
 

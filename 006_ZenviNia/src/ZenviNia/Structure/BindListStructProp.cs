@@ -30,6 +30,19 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
+        /// The property with the name (ignoring case), or null.
+        /// </summary>
+        public T getByName(string name)
+        {
+            foreach (T obj in Items)
+            {
+                if (obj != null && string.Compare(obj.Name, name, true) == 0)
+                    return obj;
+            }
+            return null;
+        }
+
+        /// <summary>
         /// The highest id held, 0 when the list is empty.
         /// </summary>
         public int Last

@@ -78,13 +78,17 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
-        /// Adds the line's curve to the document on the given layer, carrying the line record, in
-        /// place of any object it had. False when it has no curve.
+        /// Adds the line's curve to the active document on the lines layer, carrying the line
+        /// record, in place of any object it had. False when there is no document or no curve.
         /// </summary>
-        internal bool drawLine(RhinoDoc doc, int layerIndex)
+        internal bool drawLine()
         {
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
             if (doc == null)
                 return false;
+            if (!StructureModel.LayerManager.hasLayers)
+                StructureModel.LayerManager.createLayers(doc, analysisModel, true, false);
+            int layerIndex = StructureModel.LayerManager.layerLines == null ? doc.Layers.CurrentLayerIndex : StructureModel.LayerManager.layerLines.Index;
             Curve curve = GetCurve();
             if (curve == null)
                 return false;

@@ -159,9 +159,9 @@ namespace ZenviNia.Structure
                 // In binary mode the note is written even when empty, and double quotes are
                 // replaced with underscores first. This changes extraText on the object, not just
                 // the output.
-                if (extraText != "" || analysisModel.mBinary)
+                if (extraText != "" || analysisModel.IncludeHidden)
                 {
-                    if (analysisModel.mBinary)
+                    if (analysisModel.IncludeHidden)
                         extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "_");
                     str += "SET LOAD_CASE.2 NOTE " + extraText;
                 }
@@ -181,8 +181,7 @@ namespace ZenviNia.Structure
                 {
                     StructListType type = sl.GetStructListType();
                     StructList sll = new StructList(0, "", type, sl.listText, analysisModel);
-                    sll.resolveName();
-                    sl.listText = sll.mAddress.Trim();
+                    sl.listText = sll.GetResolvedDefinition(analysisModel.Analysis.ListStore).Trim();
                 }
             }
             /// <summary>

@@ -47,9 +47,9 @@ namespace ZenviNia.Structure
             public override string ToString(GSAVersion version)
             {
                 string str = "SET LOAD_COMBINATION.1 \n";
-                if (extraText != "" || analysisModel.mBinary)
+                if (extraText != "" || analysisModel.IncludeHidden)
                 {
-                    if (analysisModel.mBinary)
+                    if (analysisModel.IncludeHidden)
                         extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "_");
                     str += "SET LOAD_COMBINATION.2 NOTE " + extraText;
                 }

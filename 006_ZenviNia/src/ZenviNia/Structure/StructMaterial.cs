@@ -85,6 +85,8 @@ namespace ZenviNia.Structure
 				ShearModulusValue = E / (2.0 * (1 + ν));
 			DensityValue = ρ; ThermalExpansionValue = α; DampingRatioValue = DampingRatio;
 		}
+		/// <summary>Names of the material types, in their order</summary>
+		public static string[] getMaterialTypeStrings() { return Enum.GetNames(typeof(MaterialTypes)); }
 		/// <summary>Default material object with name of "Default"</summary>
 		public static StructMaterial Default() { return new StructMaterialElasticIso(0, EncodedStringTable.GetString(5071), 2.05e11, .3, 78846153846.0000, 7850, .000012, 0, 0, 0, 0, 0); }
 		/// <summary>Parse a GSA string to create a material</summary>
@@ -363,9 +365,9 @@ namespace ZenviNia.Structure
 				ns += EncodedStringTable.GetString(32258);
 			else
 				ns += EncodedStringTable.GetString(32112);
-			if (extraText != "" || analysisModel.cbb)
+			if (extraText != "" || analysisModel.IncludeHidden)
 			{
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(32287), EncodedStringTable.GetString(32272));
 				ns += EncodedStringTable.GetString(32290) + extraText;
 			}
@@ -412,11 +414,11 @@ namespace ZenviNia.Structure
 				ns += EncodedStringTable.GetString(5520);
 			else
 				ns += EncodedStringTable.GetString(5544);
-			if (extraText != "" || analysisModel.cbb)
+			if (extraText != "" || analysisModel.IncludeHidden)
 			{
-				// When cbb is set, one token in the stored extraText is replaced in place before
+				// When IncludeHidden is set, one token in the stored extraText is replaced in place before
 				// it is written.
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(5688), EncodedStringTable.GetString(5723));
 				ns += EncodedStringTable.GetString(5721) + extraText;
 			}

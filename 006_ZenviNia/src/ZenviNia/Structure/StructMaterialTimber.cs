@@ -59,9 +59,9 @@ namespace ZenviNia.Structure
             string s = "SAWN_TIMBER";
             // Entered when there is extra text or quotes are to be stripped. The stripped text is
             // written back to extraText, so the change stays on the instance after this call.
-            if (extraText != "" || analysisModel.RemoveQuotes)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.RemoveQuotes)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "");
                 s += EncodedStringTable.GetString(4540) + extraText;
             }
@@ -163,9 +163,9 @@ namespace ZenviNia.Structure
             // Unlike timber, there is no version check here, so every version gets this same
             // layout.
             string s = "EC3";
-            if (extraText != "" || analysisModel.RemoveQuotes)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.RemoveQuotes)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "");
                 s += EncodedStringTable.GetString(4867) + extraText;
             }
@@ -338,9 +338,9 @@ namespace ZenviNia.Structure
         public override string ToString(GSAVersion version)
         {
             string s = "REBAR";
-            if (extraText != "" || analysisModel.RemoveQuotes)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.RemoveQuotes)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "");
                 s += EncodedStringTable.GetString(7054) + extraText;
             }
@@ -661,9 +661,9 @@ namespace ZenviNia.Structure
         public override string ToString(GSAVersion version)
         {
             string s = "CONCRETE";
-            if (extraText != "" || analysisModel.RemoveQuotes)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.RemoveQuotes)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "");
                 s += EncodedStringTable.GetString(11051) + extraText;
             }
@@ -751,9 +751,9 @@ namespace ZenviNia.Structure
         public override string ToString(GSAVersion version)
         {
             string s = "FRP";
-            if (extraText != "" || analysisModel.RemoveQuotes)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.RemoveQuotes)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "");
                 s += EncodedStringTable.GetString(11233) + extraText;
             }

@@ -31,6 +31,8 @@ namespace ZenviNia.Structure
         internal List<int> aRefElements = new List<int>();
         internal List<int> aRefLists = new List<int>();
         internal List<int> mAreas = new List<int>();
+        /// <summary>The node's point connection in the IFC structural analysis model, once converted.</summary>
+        internal ZenviNia.Ifc.IfcStructuralPointConnection mIFC;
 
         public StructNode() : base()
         {
@@ -159,6 +161,25 @@ namespace ZenviNia.Structure
             Point3d pt = Position;
             pt.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
             Guid = doc.Objects.AddPoint(pt, atts);
+        }
+
+        /// <summary>
+        /// Adds the node to the IFC structural analysis model as a point connection at its
+        /// position, with its restraint as the boundary condition; the step ids written go into
+        /// entities.
+        /// </summary>
+        internal void ConvertToIfc(ZenviNia.Ifc.IfcStructuralAnalysisModel sm, StructureAnalysisModel.ConvertToIfcOptions options, List<int> entities)
+        {
+            if (sm == null)
+                return;
+            ZenviNia.Ifc.DatabaseIfc db = sm.exo;
+            ZenviNia.Ifc.IfcVertexPoint vertex = new ZenviNia.Ifc.IfcVertexPoint(new ZenviNia.Ifc.IfcCartesianPoint(db, Position));
+            mIFC = new ZenviNia.Ifc.IfcStructuralPointConnection(sm, vertex, objectId, entities);
+            if (!string.IsNullOrEmpty(objectName))
+                mIFC.Name = objectName;
+            StructNodeRestraint r = mRestraint;
+            if (r != null && (r.X || r.Y || r.Z || r.XX || r.YY || r.ZZ))
+                mIFC.AppliedCondition = new ZenviNia.Ifc.IfcBoundaryNodeCondition(db, "", r.X, r.Y, r.Z, r.XX, r.YY, r.ZZ);
         }
 
         public override string genName()

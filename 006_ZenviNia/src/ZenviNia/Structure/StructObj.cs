@@ -48,6 +48,15 @@ namespace ZenviNia.Structure
 		internal System.Drawing.Color objectColor = System.Drawing.Color.Empty;
 		internal StructureAnalysisModel analysisModel;
 		internal static string defaultText = "¬";
+		/// <summary>Separator between the fields of a record.</summary>
+		internal const char sepChar = '\t';
+		/// <summary>
+		/// The extra text as it follows a record's keyword, after a space (as GSAElement writes it).
+		/// </summary>
+		internal static string at(string text)
+		{
+			return " " + text;
+		}
 
 		public class StructAtts
 		{

@@ -65,12 +65,12 @@ namespace ZenviNia.Structure
 			// The record keyword depends on the syntax version: versions below 4 take one suffix
 			// and later versions another.
 			string ns = EncodedStringTable.GetString(4806) + ((int)version < 4 ? EncodedStringTable.GetString(4858) : EncodedStringTable.GetString(4836));
-			// Extra text is appended only when it is present or the model's cbb flag is set.
-			if (extraText != "" || analysisModel.cbb)
+			// Extra text is appended only when it is present or the model's IncludeHidden flag is set.
+			if (extraText != "" || analysisModel.IncludeHidden)
 			{
-				// When cbb is set, one token in the stored extraText is replaced in place, so the
+				// When IncludeHidden is set, one token in the stored extraText is replaced in place, so the
 				// field itself changes each time this is written.
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(4856), EncodedStringTable.GetString(4851));
 				ns += EncodedStringTable.GetString(4849) + extraText;
 			}

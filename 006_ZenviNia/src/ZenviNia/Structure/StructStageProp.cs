@@ -46,11 +46,11 @@ namespace ZenviNia.Structure
 			// The writer applies the reverse of the parser's replacement, so TWOD goes back to the
 			// file's spelling.
 			string ns = EncodedStringTable.GetString(4923);
-			if (extraText != "" || analysisModel.cbb)
+			if (extraText != "" || analysisModel.IncludeHidden)
 			{
-				// When cbb is set, one token in the stored extraText is replaced in place before
+				// When IncludeHidden is set, one token in the stored extraText is replaced in place before
 				// it is written.
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(4939), EncodedStringTable.GetString(4935));
 				ns += EncodedStringTable.GetString(4957) + extraText;
 			}

@@ -220,7 +220,7 @@ namespace ZenviNia.Structure
             q = Analysis.Elements.Last;
             int i1, j1; ZenviNia.Structure.GSA.GSAElement e; for (i1 = 0; i1 <= q; i1++)
             {
-                e = Analysis.Elements[i1]; if ((e != null) && (e.IsLinear()) && (mBrep.Contains(e.NodeIndices)) && (!additionalIndiceesRef.Contains(e.objectId)))
+                e = Analysis.Elements[i1]; if ((e != null) && (e.IsLinear()) && (mBrep.Contains(e.NodeA)) && (!additionalIndiceesRef.Contains(e.objectId)))
                     additionalIndiceesRef.Add(e.objectId);
             }
             // q is captured before the loop, so ranges appended inside it are not themselves

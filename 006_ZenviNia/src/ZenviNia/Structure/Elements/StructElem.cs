@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Runtime.Serialization;
 
@@ -34,6 +35,8 @@ namespace ZenviNia.Structure.Elements
         /// <summary>Curve the element follows, when it is not the straight line between its nodes.</summary>
         internal Curve mAxisCurve;
         internal object edi, edj;
+        /// <summary>The element's member in the IFC structural analysis model, once converted.</summary>
+        internal ZenviNia.Ifc.IfcStructuralMember mIFC;
 
         public StructElem() : base()
         {
@@ -304,6 +307,92 @@ namespace ZenviNia.Structure.Elements
                 return Plane.Unset;
             return new Plane(start, x, y);
         }
+
+        #region IFC
+        /// <summary>
+        /// The kind of IFC curve member the element is; plain elements are not defined.
+        /// </summary>
+        internal virtual ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum GetStructuralMemberType(ref string userType)
+        {
+            return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.NOTDEFINED;
+        }
+        /// <summary>
+        /// The element's geometry as an IFC representation item: the polyline through its nodes
+        /// (null when a node is missing).
+        /// </summary>
+        internal virtual ZenviNia.Ifc.IfcRepresentationItem CreateRepresentationItem(ZenviNia.Ifc.DatabaseIfc db, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styles)
+        {
+            List<Point3d> points = GetNodeCoordinates();
+            if (points == null || points.Count < 2)
+                return null;
+            List<ZenviNia.Ifc.IfcCartesianPoint> ifcPoints = new List<ZenviNia.Ifc.IfcCartesianPoint>();
+            foreach (Point3d point in points)
+                ifcPoints.Add(new ZenviNia.Ifc.IfcCartesianPoint(db, point));
+            return new ZenviNia.Ifc.IfcPolyline(ifcPoints);
+        }
+        /// <summary>
+        /// Adds a line element to the IFC structural analysis model as a curve member between its
+        /// nodes' point connections, oriented by its local Z axis. Dummy elements are left out when
+        /// the options say so, as are elements whose nodes were not converted.
+        /// </summary>
+        internal void ConvertToIfc(ZenviNia.Ifc.IfcStructuralAnalysisModel sm, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.MaterialCache materials)
+        {
+            mIFC = null;
+            if (sm == null || analysisModel == null || !IsLinear())
+                return;
+            if (isDummy && options != null && options.IgnoreDummyElements)
+                return;
+            GSANode a = analysisModel.Analysis.GsaNodes[NodeA];
+            GSANode b = analysisModel.Analysis.GsaNodes[NodeB];
+            if (a == null || b == null || a.mIFC == null || b.mIFC == null)
+                return;
+            Plane plane = OrientationPlane();
+            ZenviNia.Ifc.IfcDirection direction = plane.IsValid ? new ZenviNia.Ifc.IfcDirection(sm.exo, plane.ZAxis.X, plane.ZAxis.Y, plane.ZAxis.Z) : null;
+            ZenviNia.Ifc.IfcStructuralCurveMember member = new ZenviNia.Ifc.IfcStructuralCurveMember(sm, a.mIFC, b.mIFC, direction, objectId);
+            if (!string.IsNullOrEmpty(objectName))
+                member.Name = objectName;
+            mIFC = member;
+        }
+
+        /// <summary>
+        /// Puts a 2D element's face into the building: into the face set of its 2D property on the
+        /// highest storey at or below the face's centre (the lowest storey when none is). Other
+        /// elements add nothing here.
+        /// </summary>
+        internal void AddToIfcBuilding(ZenviNia.Ifc.IfcSpatialElement building, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.MaterialCache materials, List<ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces> storeys)
+        {
+            if (!Is2D() || storeys == null || storeys.Count == 0 || building == null)
+                return;
+            if (isDummy && options != null && options.IgnoreDummyElements)
+                return;
+            List<Point3d> points = GetNodeCoordinates();
+            if (points == null)
+                return;
+            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            if (corners < 3)
+                return;
+            double z = CentrePoint().Z;
+            ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces target = null;
+            foreach (ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces storey in storeys)
+            {
+                double elevation = storey.Storey == null ? 0 : storey.Storey.Elevation;
+                if (elevation <= z + RhinoMath.SqrtEpsilon && (target == null || elevation > target.Storey.Elevation))
+                    target = storey;
+            }
+            if (target == null)
+                target = storeys.OrderBy(x => x.Storey == null ? 0 : x.Storey.Elevation).First();
+            ZenviNia.Ifc.DatabaseIfc db = building.exo;
+            List<ZenviNia.Ifc.IfcCartesianPoint> polygon = new List<ZenviNia.Ifc.IfcCartesianPoint>();
+            for (int i = 0; i < corners; i++)
+                polygon.Add(new ZenviNia.Ifc.IfcCartesianPoint(db, points[i]));
+            ZenviNia.Ifc.IfcFace face = new ZenviNia.Ifc.IfcFace(new ZenviNia.Ifc.IfcFaceOuterBound(new ZenviNia.Ifc.IfcPolyLoop(polygon), true));
+            ZenviNia.Ifc.IfcConnectedFaceSet faces;
+            if (target.FaceSetsById.TryGetValue(Property, out faces))
+                faces.CfsFaces.Add(face);
+            else
+                target.FaceSetsById[Property] = new ZenviNia.Ifc.IfcConnectedFaceSet(face);
+        }
+        #endregion
 
         #region Document
         internal virtual string GetKeyword()

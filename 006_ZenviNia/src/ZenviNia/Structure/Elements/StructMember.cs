@@ -62,10 +62,50 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// Reads a member record; null when the fields hold no member.
         /// </summary>
-        internal static StructMember ehl(List<string> fields)
+        internal static StructMember FromFields(List<string> fields)
         {
             return StructMember1d.FromFieldList(fields);
         }
+        internal static StructMember Parse(string str, StructureAnalysisModel model)
+        {
+            return FromFields(getFields(str));
+        }
+
+        #region IStructBeam
+        /// <summary>
+        /// Creates a two-slot release array if none exists; the other end stays as it is.
+        /// </summary>
+        public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
+        {
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[0] = new StructElementRelease(x, y, z, xx, yy, zz);
+        }
+        public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
+        {
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[1] = new StructElementRelease(x, y, z, xx, yy, zz);
+        }
+        /// <summary>
+        /// Null when no release for this end is held.
+        /// </summary>
+        public bool[] getReleaseA()
+        {
+            return ReleaseFlags(0);
+        }
+        public bool[] getReleaseB()
+        {
+            return ReleaseFlags(1);
+        }
+        private bool[] ReleaseFlags(int end)
+        {
+            if (mReleases == null || mReleases.Length <= end || mReleases[end] == null)
+                return null;
+            StructElementRelease r = mReleases[end];
+            return new bool[] { r.ReleaseX, r.ReleaseY, r.ReleaseZ, r.ReleaseXx, r.ReleaseYy, r.ReleaseZz };
+        }
+        #endregion
 
         /// <summary>Meshing settings: target size and whether the member is an intersector.</summary>
         public class MemberMeshParams

@@ -201,9 +201,9 @@ namespace ZenviNia.Structure.GSA
         {
             string delimiter = EncodedStringTable.GetString(23496);
             string ans = (int)version < 3 ? EncodedStringTable.GetString(23347) : (MemberId > 0 ? EncodedStringTable.GetString(23352) : EncodedStringTable.GetString(23340));
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(23388), EncodedStringTable.GetString(23425));
                 ans += " " + extraText;
             }
@@ -503,7 +503,7 @@ namespace ZenviNia.Structure.GSA
                     return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.NOTDEFINED;
             }
         }
-        internal override ZenviNia.Ifc.IfcRepresentationItem __nb50c70715eb4c08cb9cacfe3(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
+        internal override ZenviNia.Ifc.IfcRepresentationItem CreateRepresentationItem(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
         {
             switch (mElemType)
             {
@@ -517,7 +517,7 @@ namespace ZenviNia.Structure.GSA
                 default:
                     break;
             }
-            return base.__nb50c70715eb4c08cb9cacfe3(m, styleSelect);
+            return base.CreateRepresentationItem(m, styleSelect);
         }
         /// <summary>
         /// Returns the offset lines only when at least one offset exceeds the point tolerance.

@@ -202,11 +202,11 @@ namespace ZenviNia.Structure.GSA
       // Versions after v6 use a different keyword and a shorter field layout that stops after the
       // restraint and axis data.
       string str = version > GSAVersion.v6 ? EncodedStringTable.GetString(23729) : EncodedStringTable.GetString(23736);
-      if (!string.IsNullOrEmpty(extraText) || (analysisModel != null && analysisModel.cbb))
+      if (!string.IsNullOrEmpty(extraText) || (analysisModel != null && analysisModel.IncludeHidden))
       {
-        // With cbb set, one token in the kept extra text is swapped before writing, and this
+        // With IncludeHidden set, one token in the kept extra text is swapped before writing, and this
         // changes extraText on the node itself.
-        if (analysisModel != null && analysisModel.cbb)
+        if (analysisModel != null && analysisModel.IncludeHidden)
           extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(23754), EncodedStringTable.GetString(23771));
         str += EncodedStringTable.GetString(24489) + extraText;
       }

@@ -21,9 +21,9 @@ namespace ZenviNia.Structure.GSA
     {
       string r = EncodedStringTable.GetString(22353);
       // Unlike GSANode, this assumes analysisModel is set, and extraText must not be null either.
-      if (extraText != "" || analysisModel.cbb)
+      if (extraText != "" || analysisModel.IncludeHidden)
       {
-        if (analysisModel.cbb)
+        if (analysisModel.IncludeHidden)
           extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(22382), EncodedStringTable.GetString(22374));
         r += EncodedStringTable.GetString(22399) + extraText;
       }

@@ -41,9 +41,9 @@ namespace ZenviNia.Structure.GSA
             // A suffix is added to the keyword only when there is extra text or tokens are being
             // written. With tokens on, extraText itself is rewritten, so every call changes the
             // stored text.
-            if (extraText != "" || analysisModel.WriteTokens)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.WriteTokens)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(44581), EncodedStringTable.GetString(44617));
                 result = result + EncodedStringTable.GetString(44902) + extraText;
             }
@@ -111,9 +111,9 @@ namespace ZenviNia.Structure.GSA
         public override string ToString(GSAVersion version)
         {
             string result = "INF_BEAM.3";
-            if (extraText != "" || analysisModel.WriteTokens)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.WriteTokens)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(38965), EncodedStringTable.GetString(38984));
                 result = result + EncodedStringTable.GetString(38983) + extraText;
             }

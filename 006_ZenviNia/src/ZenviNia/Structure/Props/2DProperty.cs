@@ -338,7 +338,7 @@ namespace ZenviNia.Structure.Props
             if (mInd3DLayer < 0)
             {
                 int digit = (int)System.Math.Floor(Math.Log10(Math.Max(analysisModel.Analysis.Properties2D.Last, 1)));
-                mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, this.genName(digit), StructureModel.ModelDefaults.layerRoot, true, this.objectColor).LayerIndex;
+                mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, this.genName(digit), StructureModel.LayerManager.layerRoot, true, this.objectColor).LayerIndex;
             }
             return mInd3DLayer;
         }

@@ -180,15 +180,15 @@ namespace ZenviNia.Structure.Props
                 Point3d p = corners[i], a = corners[(i + n - 1) % n], b = corners[(i + 1) % n];
                 double r = radii[i];
                 Vector3d u1 = a - p, u2 = b - p;
-                u1.Unitize(); u2.Unitize();
-                double half = Vector3d.VectorAngle(u1, u2) / 2;
+                u1 /= u1.Length; u2 /= u2.Length;
+                double half = Math.Acos(Math.Max(-1, Math.Min(1, u1 * u2))) / 2;
                 if (r <= 0 || half <= 0 || half >= Math.PI / 2 - 1e-9)
                 {
                     pl.Add(p);
                     continue;
                 }
                 Vector3d bis = u1 + u2;
-                bis.Unitize();
+                bis /= bis.Length;
                 Point3d c = p + bis * (r / Math.Sin(half));
                 Point3d t1 = p + u1 * (r / Math.Tan(half)), t2 = p + u2 * (r / Math.Tan(half));
                 Vector3d v1 = t1 - c, v2 = t2 - c;
@@ -321,6 +321,98 @@ namespace ZenviNia.Structure.Props
                 }
             p.Zy = zmax > 0 ? p.Iyy / zmax : 0;
             p.Zz = ymax > 0 ? p.Izz / ymax : 0;
+        }
+
+        /// <summary>
+        /// A straight thin plate of the section from A to B, of thickness T.
+        /// </summary>
+        internal struct Strip
+        {
+            internal Point3d A, B;
+            internal double T;
+            internal Strip(Point3d a, Point3d b, double t)
+            {
+                A = a; B = b; T = t;
+            }
+        }
+
+        /// <summary>
+        /// Middle of the bounding box of the strips' ends.
+        /// </summary>
+        private static Vector3d stripMiddle(IList<Strip> strips)
+        {
+            BoundingBox bb = BoundingBox.Empty;
+            foreach (Strip s in strips)
+            {
+                bb.Union(s.A);
+                bb.Union(s.B);
+            }
+            return new Vector3d(0, (bb.Min.Y + bb.Max.Y) / 2, (bb.Min.Z + bb.Max.Z) / 2);
+        }
+
+        /// <summary>
+        /// Each strip as a rectangle loop of its thickness, about the middle of the strips'
+        /// ends; null when there are none.
+        /// </summary>
+        internal static List<Polyline> StripOutline(IList<Strip> strips)
+        {
+            if (strips.Count == 0)
+                return null;
+            Vector3d mid = stripMiddle(strips);
+            List<Polyline> res = new List<Polyline>();
+            foreach (Strip s in strips)
+            {
+                Point3d a = s.A - mid, b = s.B - mid;
+                Vector3d n = Vector3d.CrossProduct(Vector3d.XAxis, b - a);
+                if (n.Length <= 0)
+                    continue;
+                n *= s.T / 2 / n.Length;
+                res.Add(new Polyline(new Point3d[] { a - n, b - n, b + n, a + n, a - n }));
+            }
+            return res;
+        }
+
+        /// <summary>
+        /// Properties of thin strips: each of length L and thickness t at angle a to y adds L t,
+        /// and L t (L² sin² a + t² cos² a) / 12 about its middle; torsion is the sum of L t³ / 3.
+        /// Positions are taken about the middle of the strips' ends, as in StripOutline.
+        /// </summary>
+        internal static void SetFromStrips(StructBaseProperties p, IList<Strip> strips)
+        {
+            List<Polyline> o = StripOutline(strips);
+            if (o == null)
+                return;
+            Vector3d mid = stripMiddle(strips);
+            double a = 0, sy = 0, sz = 0, iyy = 0, izz = 0, it = 0;
+            foreach (Strip s in strips)
+            {
+                Point3d p0 = s.A - mid, p1 = s.B - mid;
+                double len = p0.DistanceTo(p1), t = s.T;
+                if (len <= 0)
+                    continue;
+                double sin = (p1.Z - p0.Z) / len, cos = (p1.Y - p0.Y) / len;
+                double ar = len * t, yc = (p0.Y + p1.Y) / 2, zc = (p0.Z + p1.Z) / 2;
+                a += ar;
+                sy += ar * yc;
+                sz += ar * zc;
+                iyy += ar * (len * len * sin * sin + t * t * cos * cos) / 12 + ar * zc * zc;
+                izz += ar * (len * len * cos * cos + t * t * sin * sin) / 12 + ar * yc * yc;
+                it += len * t * t * t / 3;
+            }
+            BoundingBox bb = BoundingBox.Empty;
+            foreach (Polyline pl in o)
+                bb.Union(new BoundingBox(pl));
+            p.dgx = bb.Max.Z - bb.Min.Z;
+            p.dgy = bb.Max.Y - bb.Min.Y;
+            p.A = a;
+            if (a <= 0)
+                return;
+            p.Cy = sy / a;
+            p.Cz = sz / a;
+            p.Iyy = iyy - a * p.Cz * p.Cz;
+            p.Izz = izz - a * p.Cy * p.Cy;
+            p.It = it;
+            SetElasticModuli(p, o);
         }
 
         /// <summary>

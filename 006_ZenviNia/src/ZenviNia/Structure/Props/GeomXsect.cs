@@ -24,7 +24,7 @@ namespace ZenviNia.Structure.Props
 
         /// <summary>
         /// Section from its loops (outer first) with and without fillets; centroid is the
-        /// centroid's offset from the middle of the bounding box.
+        /// centroid in the loops' coordinates.
         /// </summary>
         internal GeomXsect(string name, List<Polyline> fillets, List<Polyline> plain, Vector3d centroid) : this(name, fillets, plain, centroid, false)
         {
@@ -79,7 +79,7 @@ namespace ZenviNia.Structure.Props
             switch (loc)
             {
                 case IfcCardinalPointReference.CENTROID:
-                    y = mCentroid.Y + ymid; z = mCentroid.Z + zmid; break;
+                    y = mCentroid.Y; z = mCentroid.Z; break;
                 case IfcCardinalPointReference.TOPLEFT:
                     y = mBox.Max.Y; z = mBox.Max.Z; break;
                 case IfcCardinalPointReference.TOPMID:

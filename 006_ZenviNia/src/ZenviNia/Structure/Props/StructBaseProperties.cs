@@ -25,7 +25,8 @@ namespace ZenviNia.Structure.Props
         /// </summary>
         public double Zy, Zz, Sy, Sz;
         /// <summary>
-        /// Centroid from the middle of the bounding box, in y and z.
+        /// Centroid in y and z, in the coordinates of the outline (about the middle of its
+        /// bounding box for most profiles).
         /// </summary>
         public double Cy, Cz;
         /// <summary>
@@ -73,9 +74,15 @@ namespace ZenviNia.Structure.Props
         /// </summary>
         public string Title { get { return string.IsNullOrEmpty(mName) ? ToString() : mName; } }
 
+        /// <summary>
+        /// Explicit properties as "EXP(m) A Iyy Izz J Ky Kz" (Ky, Kz the shear areas over the
+        /// area); otherwise the name.
+        /// </summary>
         public override string ToString()
         {
-            return mName;
+            if (!mIsExplicit)
+                return mName;
+            return "EXP(m) " + string.Join(" ", new double[] { A, Iyy, Izz, It, A == 0 ? 0 : Asy / A, A == 0 ? 0 : Asz / A }.Select(v => v.ToString(ggBasic.ni)));
         }
 
         /// <summary>
@@ -255,11 +262,18 @@ namespace ZenviNia.Structure.Props
             entities.Add(pl.StepId);
         }
         /// <summary>
-        /// Gives the properties of an IFC profile: its name and, when it holds them, its
-        /// mechanical properties.
+        /// Gives the properties of an IFC profile: a rectangle from its dimensions (in the
+        /// database's units), otherwise the section its name stands for, or else a named
+        /// placeholder.
         /// </summary>
         internal static StructBaseProperties FromProfile(IfcProfileDef profile)
         {
+            IfcRectangleProfileDef rect = profile as IfcRectangleProfileDef;
+            if (rect != null)
+            {
+                double s = profile.mDatabase == null ? 1.0 : profile.mDatabase.ScaleSI;
+                return new StructRectProperties(profile.Name, rect.YDim * s, rect.XDim * s);
+            }
             StructBaseProperties p = Parse(profile.Name);
             return p ?? new StructBaseProperties(profile.Name);
         }
@@ -283,6 +297,17 @@ namespace ZenviNia.Structure.Props
                 try { return StructGeomProperties.Parse(text.Replace('%', ' '), 1.0); }
                 catch (Exception) { return null; }
             }
+            if (key.StartsWith("EXP") && f.Length > 6)
+            {
+                int ind = text.IndexOf('(');
+                double factor = (ind > 0 && ind < text.IndexOf(')')) ? lengthFactor(text.Substring(ind + 1, text.IndexOf(')') - ind - 1)) : 1.0;
+                double[] v = new double[6];
+                for (int i = 0; i < 6; i++)
+                    if (!double.TryParse(f[f.Length - 6 + i], NumberStyles.Float, ggBasic.ni, out v[i]))
+                        return null;
+                double f2 = factor * factor, f4 = f2 * f2;
+                return new StructBaseProperties("", v[0] / f2, v[1] / f4, v[2] / f4, v[3] / f4, v[4] * v[0] / f2, v[5] * v[0] / f2);
+            }
             if (key == "STD" && f.Length > 2)
             {
                 string shape = f[1], unit = "m";
@@ -303,9 +328,16 @@ namespace ZenviNia.Structure.Props
                 }
                 return BaseProfile.CreateProfile(shape, dims.ToArray(), "");
             }
-            if (key == "CAT" && f.Length > 2)
-                return StructureModel.mCatalogue.Find(f[1], f[2]);
-            return StructureModel.mCatalogue.Find(null, text);
+            // A catalogue section is copied, so changes to the copy leave the catalogue as it is.
+            StructBaseProperties cat = (key == "CAT" && f.Length > 2) ? StructureModel.mCatalogue.Find(f[1], f[2]) : StructureModel.mCatalogue.Find(null, text);
+            return cat == null ? null : cat.copy();
+        }
+        /// <summary>
+        /// A copy with its own values; the geometry, which is not changed once made, is shared.
+        /// </summary>
+        internal StructBaseProperties copy()
+        {
+            return (StructBaseProperties)MemberwiseClone();
         }
         /// <summary>
         /// Length units per metre of a unit name, e.g. 1000 for mm.

@@ -170,32 +170,20 @@ namespace ZenviNia.Structure.Props
         }
 
         /// <summary>
-        /// Each straight piece as a rectangle of its thickness, about the middle of the bounding
-        /// box of the lines.
+        /// The straight pieces of the lines with their thicknesses.
         /// </summary>
+        private List<BaseProfile.Strip> strips()
+        {
+            List<BaseProfile.Strip> res = new List<BaseProfile.Strip>();
+            for (int i = 0; i < Lines.Count; i++)
+                for (int j = 0; j + 1 < Lines[i].Count; j++)
+                    res.Add(new BaseProfile.Strip(Lines[i][j], Lines[i][j + 1], thickness(i)));
+            return res;
+        }
+
         internal override List<Polyline> outline(bool fillets)
         {
-            List<Polyline> res = new List<Polyline>();
-            BoundingBox bb = BoundingBox.Empty;
-            foreach (Polyline pl in Lines)
-                bb.Union(new BoundingBox(pl));
-            if (!bb.IsValid)
-                return null;
-            Vector3d mid = new Vector3d(0, (bb.Min.Y + bb.Max.Y) / 2, (bb.Min.Z + bb.Max.Z) / 2);
-            for (int i = 0; i < Lines.Count; i++)
-            {
-                double t = thickness(i);
-                for (int j = 0; j + 1 < Lines[i].Count; j++)
-                {
-                    Point3d a = Lines[i][j] - mid, b = Lines[i][j + 1] - mid;
-                    Vector3d n = Vector3d.CrossProduct(Vector3d.XAxis, b - a);
-                    if (!n.Unitize())
-                        continue;
-                    n *= t / 2;
-                    res.Add(new Polyline(new Point3d[] { a - n, b - n, b + n, a + n, a - n }));
-                }
-            }
-            return res;
+            return BaseProfile.StripOutline(strips());
         }
 
         protected override void genGeomXSectWorker(bool forceSecCentroid, double tol)
@@ -206,54 +194,9 @@ namespace ZenviNia.Structure.Props
             mGeom = new GeomXsect(Title, o, o, new Vector3d(0, Cy, Cz), true);
         }
 
-        /// <summary>
-        /// Properties of the thin plates: each piece of length L and thickness t at angle a to y
-        /// adds L t, and L t (L² sin² a + t² cos² a) / 12 about its middle; torsion is the sum of
-        /// L t³ / 3.
-        /// </summary>
         public override void computeAttributes()
         {
-            List<Polyline> o = outline(false);
-            if (o == null)
-                return;
-            double a = 0, sy = 0, sz = 0, iyy = 0, izz = 0, it = 0;
-            BoundingBox bb = BoundingBox.Empty;
-            foreach (Polyline pl in o)
-                bb.Union(new BoundingBox(pl));
-            BoundingBox lb = BoundingBox.Empty;
-            foreach (Polyline pl in Lines)
-                lb.Union(new BoundingBox(pl));
-            Vector3d mid = new Vector3d(0, (lb.Min.Y + lb.Max.Y) / 2, (lb.Min.Z + lb.Max.Z) / 2);
-            for (int i = 0; i < Lines.Count; i++)
-            {
-                double t = thickness(i);
-                for (int j = 0; j + 1 < Lines[i].Count; j++)
-                {
-                    Point3d p0 = Lines[i][j] - mid, p1 = Lines[i][j + 1] - mid;
-                    double len = p0.DistanceTo(p1);
-                    if (len <= 0)
-                        continue;
-                    double sin = (p1.Z - p0.Z) / len, cos = (p1.Y - p0.Y) / len;
-                    double ar = len * t, yc = (p0.Y + p1.Y) / 2, zc = (p0.Z + p1.Z) / 2;
-                    a += ar;
-                    sy += ar * yc;
-                    sz += ar * zc;
-                    iyy += ar * (len * len * sin * sin + t * t * cos * cos) / 12 + ar * zc * zc;
-                    izz += ar * (len * len * cos * cos + t * t * sin * sin) / 12 + ar * yc * yc;
-                    it += len * t * t * t / 3;
-                }
-            }
-            A = a;
-            if (a <= 0)
-                return;
-            Cy = sy / a;
-            Cz = sz / a;
-            Iyy = iyy - a * Cz * Cz;
-            Izz = izz - a * Cy * Cy;
-            It = it;
-            dgx = bb.Max.Z - bb.Min.Z;
-            dgy = bb.Max.Y - bb.Min.Y;
-            BaseProfile.SetElasticModuli(this, o);
+            BaseProfile.SetFromStrips(this, strips());
         }
 
         public override string ToString()

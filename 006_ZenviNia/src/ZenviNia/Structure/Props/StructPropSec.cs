@@ -1209,7 +1209,7 @@ namespace ZenviNia.Structure.Props
                     else
                         c.Transform(Transform.ChangeBasis(Plane.WorldYZ, pl));
                 }
-                Point2d bb = ZenviNia.Geometry.BasicOpenNurbs.azm(c, tol);
+                Point2d bb = ZenviNia.Geometry.BasicOpenNurbs.GetRectangleSize(c, tol);
                 // When a bounding size is found, the curve is treated as a rectangle with height
                 // from Y and width from X. Otherwise it falls back to a general polyline
                 // perimeter.
@@ -1503,7 +1503,7 @@ namespace ZenviNia.Structure.Props
             // The digit count of the largest id sets the name prefix width. For example, a largest
             // id of 250 gives 2.
             int ind = (int)Math.Floor(Math.Log10(Math.Max(analysisModel.Analysis.SectionProperties.Last, 1)));
-            mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, genName(ind).Replace(EncodedStringTable.GetString(19514),"").Replace(EncodedStringTable.GetString(20321),""), StructureModel.ModelDefaults.layerRoot, true, objectColor).LayerIndex;
+            mInd3DLayer = ZenviNia.SolviFen.SolviFen.findLayer(doc, genName(ind).Replace(EncodedStringTable.GetString(19514),"").Replace(EncodedStringTable.GetString(20321),""), StructureModel.LayerManager.layerRoot, true, objectColor).LayerIndex;
             return mInd3DLayer;
         }
         #endregion

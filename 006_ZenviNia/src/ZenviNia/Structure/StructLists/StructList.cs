@@ -120,6 +120,38 @@ namespace ZenviNia.Structure.StructLists
             return words.ToArray();
         }
         /// <summary>
+        /// A definition for the ids in the text (any non-digit separates them), with runs of
+        /// consecutive ids written as ranges: "1 2 3 5 7 8" gives "1 to 3 5 7 to 8".
+        /// </summary>
+        internal static string ToRangeDefinition(string ids)
+        {
+            SortedSet<int> sorted = new SortedSet<int>();
+            foreach (string word in System.Text.RegularExpressions.Regex.Split(ids ?? "", "[^0-9]+"))
+            {
+                int id;
+                if (word.Length > 0 && int.TryParse(word, out id))
+                    sorted.Add(id);
+            }
+            List<string> parts = new List<string>();
+            int start = 0, last = 0;
+            bool open = false;
+            foreach (int id in sorted)
+            {
+                if (open && id == last + 1)
+                {
+                    last = id;
+                    continue;
+                }
+                if (open)
+                    parts.Add(start == last ? start.ToString() : start.ToString() + " to " + last.ToString());
+                start = last = id;
+                open = true;
+            }
+            if (open)
+                parts.Add(start == last ? start.ToString() : start.ToString() + " to " + last.ToString());
+            return string.Join(" ", parts);
+        }
+        /// <summary>
         /// The definition with its words separated by single spaces.
         /// </summary>
         internal static string compact(string definition)
@@ -206,7 +238,7 @@ namespace ZenviNia.Structure.StructLists
         /// <summary>
         /// The definition with the lists it names written out.
         /// </summary>
-        internal string eav(StructListStore store)
+        internal string GetResolvedDefinition(StructListStore store)
         {
             resolveReferences(store);
             return mResolved;
@@ -214,18 +246,46 @@ namespace ZenviNia.Structure.StructLists
 
         /// <summary>
         /// Reduces the (resolved) definition to the ids it selects. Numbers and "a to b [step s]"
-        /// ranges add ids, everything after "not" removes them, and "all" selects every id in
-        /// allIds. Words that name no ids (property or geometry selectors) are skipped.
+        /// ranges add ids, everything after "not" removes them, "all" selects every id in allIds
+        /// and "a*n" repeats a. A bracketed group (a named list once resolved) is reduced on its
+        /// own, so its "not" stays inside it. Words that name no ids (property or geometry
+        /// selectors) are skipped.
         /// </summary>
         internal List<int> expand(IEnumerable<int> allIds)
         {
-            string definition = parseForParenthesisAndAsterisk(mResolved ?? mDefinition, false, null);
-            string[] words = ebl(definition);
+            List<string> words = new List<string>();
+            foreach (string word in ebl((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
+            {
+                int star = word.IndexOf('*');
+                int count;
+                if (star > 0 && int.TryParse(word.Substring(star + 1), out count))
+                {
+                    for (int i = 0; i < count; i++)
+                        words.Add(word.Substring(0, star));
+                }
+                else
+                    words.Add(word);
+            }
+            int position = 0;
+            mIds = Reduce(words, ref position, allIds).ToList();
+            return mIds;
+        }
+        private static SortedSet<int> Reduce(List<string> words, ref int position, IEnumerable<int> allIds)
+        {
             SortedSet<int> selected = new SortedSet<int>();
             bool exclude = false;
-            for (int i = 0; i < words.Length; i++)
+            while (position < words.Count)
             {
-                string lower = words[i].ToLower();
+                string word = words[position++];
+                string lower = word.ToLower();
+                if (lower == ")")
+                    break;
+                if (lower == "(")
+                {
+                    foreach (int id in Reduce(words, ref position, allIds))
+                        Apply(selected, id, exclude);
+                    continue;
+                }
                 if (lower == "not")
                 {
                     exclude = true;
@@ -241,14 +301,14 @@ namespace ZenviNia.Structure.StructLists
                     continue;
                 }
                 int first;
-                if (!int.TryParse(words[i], out first))
+                if (!int.TryParse(word, out first))
                     continue;
                 int last = first, step = 1;
-                if (i + 2 < words.Length && words[i + 1].ToLower() == "to" && int.TryParse(words[i + 2], out last))
+                if (position + 1 < words.Count && words[position].ToLower() == "to" && int.TryParse(words[position + 1], out last))
                 {
-                    i += 2;
-                    if (i + 2 < words.Length && words[i + 1].ToLower() == "step" && int.TryParse(words[i + 2], out step))
-                        i += 2;
+                    position += 2;
+                    if (position + 1 < words.Count && words[position].ToLower() == "step" && int.TryParse(words[position + 1], out step))
+                        position += 2;
                     if (step < 1)
                         step = 1;
                 }
@@ -261,8 +321,7 @@ namespace ZenviNia.Structure.StructLists
                 for (int id = first; id <= last; id += step)
                     Apply(selected, id, exclude);
             }
-            mIds = selected.ToList();
-            return mIds;
+            return selected;
         }
         private static void Apply(SortedSet<int> selected, int id, bool exclude)
         {
@@ -316,6 +375,35 @@ namespace ZenviNia.Structure.StructLists
                     return data.LoadCases.Select(c => c.objectId).ToList();
             }
             return null;
+        }
+
+        /// <summary>
+        /// The model objects the list selects (nodes, elements, members, lines, areas, regions or
+        /// cases by its kind); ids with no object are skipped.
+        /// </summary>
+        internal List<StructObj> getElements()
+        {
+            List<StructObj> objects = new List<StructObj>();
+            if (analysisModel == null || analysisModel.Analysis == null)
+                return objects;
+            StructureModelData data = analysisModel.Analysis;
+            foreach (int id in getIDs(data.ListStore))
+            {
+                StructObj obj = null;
+                switch (Type)
+                {
+                    case StructListType.NODE: obj = data.GsaNodes[id]; break;
+                    case StructListType.ELEMENT: obj = data.Elements[id]; break;
+                    case StructListType.MEMBER: obj = data.Members[id]; break;
+                    case StructListType.LINE: obj = data.Lines[id]; break;
+                    case StructListType.AREA: obj = data.Items[id]; break;
+                    case StructListType.REGION: obj = data.Entries[id]; break;
+                    case StructListType.CASE: obj = data.LoadCases[id]; break;
+                }
+                if (obj != null)
+                    objects.Add(obj);
+            }
+            return objects;
         }
 
         /// <summary>

@@ -123,9 +123,9 @@ namespace ZenviNia.Structure.StructLoads
             // bare keyword.
             string str = version < GSAVersion.v10_1 ? "SET,LOAD_2DTEMP" : "SET,LOAD_2DTEMP.5";
             // Version 10 files always get the extra-text field, even when it is empty.
-            if (extraText != "" || analysisModel.IsVersion10)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.IsVersion10)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "REF = ", "");
                 str += "," + extraText;
             }

@@ -84,9 +84,9 @@ namespace ZenviNia.Structure.StructLoads
 
         {
             string str = "SET,LOAD_BEAM_POINT";
-            if (extraText != "" || analysisModel.IsVersion10)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.IsVersion10)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "REF = ", "");
                 str += "," + extraText;
             }
@@ -120,7 +120,7 @@ namespace ZenviNia.Structure.StructLoads
                 m = new Vector3d(0, loadValue, 0);
             else if (mDir == DIRECTION.ZZ)
                 m = new Vector3d(0, 0, loadValue);
-            IfcStructuralLoadSingleForce l = new IfcStructuralLoadSingleForce(a._Model) { Name = "LOAD_BEAM_POINT_" + caseId.ToString() + "_" + objectName, Force = v, Moment = m };
+            IfcStructuralLoadSingleForce l = new IfcStructuralLoadSingleForce(a.exo) { Name = "LOAD_BEAM_POINT_" + caseId.ToString() + "_" + objectName, Force = v, Moment = m };
             double pos = PositionFraction;
             IfcStructuralLoadConfiguration varLoad = null;
             // A non-negative position is an absolute distance, so one configuration serves all
@@ -133,7 +133,7 @@ namespace ZenviNia.Structure.StructLoads
             for (int i = 0; i < axisIDs.Count; i++)
             {
                 StructElem e = analysisModel.Analysis.Elements[axisIDs[i]];
-                if (e._Ifc is IfcStructuralCurveMember curveMember)
+                if (e.mIFC is IfcStructuralCurveMember curveMember)
                 {
                     // A negative fraction is scaled by each element's own length. For example,
                     // -0.5 on a 6 m beam gives 3 m.

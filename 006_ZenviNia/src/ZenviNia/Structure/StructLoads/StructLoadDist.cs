@@ -119,15 +119,15 @@ namespace ZenviNia.Structure.StructLoads
         }
 
         /// <summary>
-        /// Rewrites extraText in place when cbb is set, so calling this changes the object, not
+        /// Rewrites extraText in place when IncludeHidden is set, so calling this changes the object, not
         /// only the output.
         /// </summary>
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(25166);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25183), EncodedStringTable.GetString(25170));
                 }
@@ -280,9 +280,9 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(26856);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(26879), EncodedStringTable.GetString(26866));
                 }
@@ -326,9 +326,9 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(25224);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25232), EncodedStringTable.GetString(25256));
                 }
@@ -368,9 +368,9 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(25321);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25343), EncodedStringTable.GetString(25330));
                 str += EncodedStringTable.GetString(25328) + this.extraText;
             }

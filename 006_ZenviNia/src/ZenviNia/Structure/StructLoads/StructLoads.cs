@@ -49,11 +49,11 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(24138);
-            // The suffix block is written when there is extra text, or whenever cbb is set, even
+            // The suffix block is written when there is extra text, or whenever IncludeHidden is set, even
             // if extraText is empty.
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     // ReplaceMatchingToken overwrites the stored extraText, not a copy. The
                     // substitution therefore stays on the object after serialising, and later
@@ -116,9 +116,9 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(25790);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25799), EncodedStringTable.GetString(25849));
                 str += EncodedStringTable.GetString(25900) + extraText;
             }
@@ -188,9 +188,9 @@ namespace ZenviNia.Structure.StructLoads
             // The keyword string itself differs by version: one string is used for version values
             // above 0 and another for version 0.
             string str = EncodedStringTable.GetString(26180) + ((int)version > 0 ? EncodedStringTable.GetString(26219) : EncodedStringTable.GetString(26198));
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(26216), EncodedStringTable.GetString(26259));
                 str += EncodedStringTable.GetString(26305) + extraText;
             }
@@ -306,9 +306,9 @@ namespace ZenviNia.Structure.StructLoads
             // The keyword depends on version, with a split between values above 3 and those at 3
             // or below.
             string str = (int)version > 3 ? EncodedStringTable.GetString(28433) : EncodedStringTable.GetString(28429);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(28479), EncodedStringTable.GetString(28466));
                 str += EncodedStringTable.GetString(21104) + extraText;
             }
@@ -399,9 +399,9 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(25959);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25972), EncodedStringTable.GetString(26494));
                 }
@@ -472,9 +472,9 @@ namespace ZenviNia.Structure.StructLoads
             // Here the suffix is built separately and placed after the version-specific keyword,
             // instead of being appended to a keyword built first.
             string str = "";
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(26784), EncodedStringTable.GetString(27106));
                 }
@@ -543,9 +543,9 @@ namespace ZenviNia.Structure.StructLoads
         public override string ToString(GSAVersion version)
         {
             string str = EncodedStringTable.GetString(25910);
-            if (extraText != "" || analysisModel.cbb)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (analysisModel.cbb)
+                if (analysisModel.IncludeHidden)
                 {
                     extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(25935), EncodedStringTable.GetString(25922));
                 }

@@ -197,11 +197,11 @@ namespace ZenviNia.Structure.StructLoads
 		{
 			// Record keyword chosen by version: versions below 5 use a different header.
 			string rt = (int)version < 5 ? EncodedStringTable.GetString(30217) : EncodedStringTable.GetString(30057);
-			// When the model flag cbb is set, the token is rewritten in extraText itself, not in a
+			// When the model flag IncludeHidden is set, the token is rewritten in extraText itself, not in a
 			// copy, so the stored text changes every time ToString runs.
-			if ((extraText != "") || analysisModel.cbb)
+			if ((extraText != "") || analysisModel.IncludeHidden)
 			{
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(30210), EncodedStringTable.GetString(30213));
 				rt += EncodedStringTable.GetString(30227) + extraText;
 			}
@@ -525,10 +525,10 @@ namespace ZenviNia.Structure.StructLoads
 			if (StartCase == 1 && EndCase == 1)
 				UpdateCaseRange();
 			string row = EncodedStringTable.GetString(30867);
-			if ((extraText != "") || analysisModel.cbb)
+			if ((extraText != "") || analysisModel.IncludeHidden)
 			{
 				// Changes extraText in place, in the same way as the GSS task record.
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(31240), EncodedStringTable.GetString(31276));
 				row += EncodedStringTable.GetString(31295) + extraText;
 			}
@@ -568,9 +568,9 @@ namespace ZenviNia.Structure.StructLoads
 		public override string ToString(GSAVersion version)
 		{
 			string row = EncodedStringTable.GetString(27403);
-			if ((extraText != "") || analysisModel.cbb)
+			if ((extraText != "") || analysisModel.IncludeHidden)
 			{
-				if (analysisModel.cbb)
+				if (analysisModel.IncludeHidden)
 					extraText = TextParsing.ReplaceMatchingToken(extraText, EncodedStringTable.GetString(27434), EncodedStringTable.GetString(27443));
 				row += EncodedStringTable.GetString(27462) + extraText;
 			}
