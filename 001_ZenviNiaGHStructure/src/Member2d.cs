@@ -75,7 +75,7 @@ namespace ZenviNia.GH.Structure
                     // attribute set. When no node is given, the member keeps whatever orientation
                     // it was allocated with.
                     if (DA.GetData(2, ref orientNode))
-                        obj.OrientNode = orientNode.Value.ID;
+                        obj.OrientationNode = orientNode.Value.ID;
                     if (DA.GetData(3, ref dAngle))
                         obj.RotationAngle = dAngle;
                     DA.SetData(0, new GH_Member(obj));
@@ -183,7 +183,7 @@ namespace ZenviNia.GH.Structure
                     att.mMeshParams = new StructMember.MemberMeshParams(dMeshSize * scale, true);
                     StructMember obj = pelnoVan.allocateMember2d(iID, iProp, topo.Value, att);
                     if (DA.GetData(5, ref orientNode))
-                        obj.OrientNode = orientNode.Value.ID;
+                        obj.OrientationNode = orientNode.Value.ID;
                     if (DA.GetData(6, ref dAngle))
                         obj.RotationAngle = dAngle;
                     DA.SetData(0, new GH_Member(obj));
@@ -273,7 +273,7 @@ namespace ZenviNia.GH.Structure
                     att.mOffAutoInternal = bOffAuto;
                     StructMember obj = pelnoVan.allocateMember2d(iID, iProp, topo.Value, att);
                     if (DA.GetData(5, ref orientNode))
-                        obj.OrientNode = orientNode.Value.ID;
+                        obj.OrientationNode = orientNode.Value.ID;
                     if (DA.GetData(6, ref dAngle))
                         obj.RotationAngle = dAngle;
                     DA.SetData(0, new GH_Member(obj));

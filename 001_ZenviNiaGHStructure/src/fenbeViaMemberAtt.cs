@@ -79,13 +79,13 @@ namespace ZenviNia.GH.Structure
             DA.GetData(4, ref offset2);
             int i2 = 2;
             DA.GetData(5, ref i2);
-            StructMember.MemberType mt = StructMember.MemberType.Beam;
+            StructMember.MemberType mt = StructMember.MemberType.BEAM;
             try { mt = (StructMember.MemberType)i2; }
             catch (System.Exception) { }
             // i2 is reused for Load Ref and reset to 0 to match that input's registered default.
             i2 = 0;
             DA.GetData(6, ref i2);
-            StructMember1d.LOADREF lr = StructMember1d.LOADREF.Bbot;
+            StructMember1d.LOADREF lr = StructMember1d.LOADREF.BOT_FLANGE;
             try { lr = (StructMember1d.LOADREF)i2; }
             catch (System.Exception) { }
             double d = 0;
@@ -172,12 +172,12 @@ namespace ZenviNia.GH.Structure
             DA.GetData(4, ref offset2);
             int i2 = 2;
             DA.GetData(5, ref i2);
-            StructMember.MemberType mt = StructMember.MemberType.Beam;
+            StructMember.MemberType mt = StructMember.MemberType.BEAM;
             try { mt = (StructMember.MemberType)i2; }
             catch (System.Exception) { }
             i2 = 0;
             DA.GetData(6, ref i2);
-            StructMember1d.LOADREF lr = StructMember1d.LOADREF.Bbot;
+            StructMember1d.LOADREF lr = StructMember1d.LOADREF.BOT_FLANGE;
             try { lr = (StructMember1d.LOADREF)i2; }
             catch (System.Exception) { }
             double d = 0;

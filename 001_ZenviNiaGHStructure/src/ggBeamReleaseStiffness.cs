@@ -73,32 +73,32 @@ namespace ZenviNia.GH.Structure
             if (DA.GetData(1, ref sx))
             {
                 release.Sx = sx;
-                release.x = true;
+                release.ReleaseX = true;
             }
             if (DA.GetData(3, ref sy))
             {
                 release.Sy = sy;
-                release.y = true;
+                release.ReleaseY = true;
             }
             if (DA.GetData(5, ref sz))
             {
                 release.Sz = sz;
-                release.z = true;
+                release.ReleaseZ = true;
             }
             if (DA.GetData(7, ref sxx))
             {
                 release.Sxx = sxx;
-                release.xx = true;
+                release.ReleaseXx = true;
             }
             if (DA.GetData(9, ref syy))
             {
                 release.Syy = syy;
-                release.yy = true;
+                release.ReleaseYy = true;
             }
             if (DA.GetData(11, ref szz))
             {
                 release.Szz = szz;
-                release.zz = true;
+                release.ReleaseZz = true;
             }
             GH_ElemRelease attach = new GH_ElemRelease(release);
             DA.SetData(0, attach);

@@ -87,7 +87,7 @@ namespace ZenviNia.GH.Structure
                             StructMember m = pelnoVan.allocateMember_Obsolete(id, prop, design.Value.ID,
                                 restr.Value.ID, nodeA.Value.ID, nodeB.Value.ID, beam);
                             if (DA.GetData(6, ref nodeO))
-                                m.OrientNode = nodeO.Value.ID;
+                                m.OrientationNode = nodeO.Value.ID;
                             if (DA.GetData(7, ref angle))
                                 m.RotationAngle = angle;
                             DA.SetData(0, new GH_Member(m));
@@ -367,7 +367,7 @@ namespace ZenviNia.GH.Structure
                     atts.mEffectiveLength = eff;
                     StructMember m = pelnoVan.allocateMember1d(id, prop, nodeA.Value.ID, nodeB.Value.ID, new StructElem.StructCurveElemAtts(), atts);
                     if (DA.GetData(5, ref nodeO))
-                        m.OrientNode = nodeO.Value.ID;
+                        m.OrientationNode = nodeO.Value.ID;
                     if (DA.GetData(6, ref angle))
                         m.RotationAngle = angle;
                     DA.SetData(0, new GH_Member(m));

@@ -40,7 +40,6 @@ namespace ZenviNia
         internal static string mVersion = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
         public override Rhino.PlugIns.PlugInLoadTime LoadTime { get { return Rhino.PlugIns.PlugInLoadTime.AtStartup; } }
         static internal bool mInit = true;
-        internal static GeomGymOptions s_userOptions = new GeomGymOptions();
         protected override LoadReturnCode OnLoad(ref string errorMessage)
         {
             try

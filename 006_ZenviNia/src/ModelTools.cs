@@ -74,12 +74,12 @@ internal static class ModelTools {
         return sPre1d;
     }
     internal static void AddSixComponentContourMeshes(StructureAnalysisModel am, StructureArray<PlateResult> ary, PlateResult fieldValueFirst, PlateResult kv, string layName, string analName, string caseName) {
-        double per = kv.etb - fieldValueFirst.etb;
-        double pery = kv.etc - fieldValueFirst.etc;
-        double perz = kv.etd - fieldValueFirst.etd;
-        double perxx = kv.ete - fieldValueFirst.ete;
-        double pergg = kv.etf - fieldValueFirst.etf;
-        double perkk = kv.etg - fieldValueFirst.etg;
+        double per = kv.Average1 - fieldValueFirst.Average1;
+        double pery = kv.Average2 - fieldValueFirst.Average2;
+        double perz = kv.Average3 - fieldValueFirst.Average3;
+        double perxx = kv.Average4 - fieldValueFirst.Average4;
+        double pergg = kv.Average5 - fieldValueFirst.Average5;
+        double perkk = kv.Average6 - fieldValueFirst.Average6;
         int iLast = am.Analysis.GsaNodes.Last;
         int iLastEl = am.Analysis.Elements.Last;
         Mesh mX = null, mY = null, mZ = null, mXX = null, mGG = null, mKK = null;
@@ -153,32 +153,32 @@ internal static class ModelTools {
                     // The value is normalised against the span from the first to the last result,
                     // so the colour input runs from 0 at the low end to 1 at the high end.
                     // Example: span 10 and a value 4 above the first gives 0.4.
-                    col = ggBasic.contourColour((kv.etb - fieldValueFirst.etb) / per);
+                    col = ggBasic.contourColour((kv.Average1 - fieldValueFirst.Average1) / per);
                     mX.VertexColors.Add(System.Drawing.Color.FromArgb((int)col.R, (int)col.G, (int)col.B));
                 }
                 if (yc) {
                     mY.Vertices.Add(pt);
-                    col = ggBasic.contourColour((kv.etc - fieldValueFirst.etc) / pery);
+                    col = ggBasic.contourColour((kv.Average2 - fieldValueFirst.Average2) / pery);
                     mY.VertexColors.Add(System.Drawing.Color.FromArgb((int)col.R, (int)col.G, (int)col.B));
                 }
                 if (zc) {
                     mZ.Vertices.Add(pt);
-                    col = ggBasic.contourColour((kv.etd - fieldValueFirst.etd) / perz);
+                    col = ggBasic.contourColour((kv.Average3 - fieldValueFirst.Average3) / perz);
                     mZ.VertexColors.Add(System.Drawing.Color.FromArgb((int)col.R, (int)col.G, (int)col.B));
                 }
                 if (xxc) {
                     mXX.Vertices.Add(pt);
-                    col = ggBasic.contourColour((kv.ete - fieldValueFirst.ete) / perxx);
+                    col = ggBasic.contourColour((kv.Average4 - fieldValueFirst.Average4) / perxx);
                     mXX.VertexColors.Add(System.Drawing.Color.FromArgb((int)col.R, (int)col.G, (int)col.B));
                 }
                 if (ggc) {
                     mGG.Vertices.Add(pt);
-                    col = ggBasic.contourColour((kv.etf - fieldValueFirst.etf) / pergg);
+                    col = ggBasic.contourColour((kv.Average5 - fieldValueFirst.Average5) / pergg);
                     mGG.VertexColors.Add(System.Drawing.Color.FromArgb((int)col.R, (int)col.G, (int)col.B));
                 }
                 if (kkc) {
                     mKK.Vertices.Add(pt);
-                    col = ggBasic.contourColour((kv.etg - fieldValueFirst.etg) / perkk);
+                    col = ggBasic.contourColour((kv.Average6 - fieldValueFirst.Average6) / perkk);
                     mKK.VertexColors.Add(System.Drawing.Color.FromArgb((int)col.R, (int)col.G, (int)col.B));
                 }
             }

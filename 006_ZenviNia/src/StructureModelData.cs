@@ -90,6 +90,10 @@ internal class StructureModelData
   internal ZenviNia.Units Units = new ZenviNia.Units();
   internal List<MarkerRecord> PendingMarkers = new List<MarkerRecord>();
   /// <summary>
+  /// Size of the document's label text in model units.
+  /// </summary>
+  internal double ScaleText = StructureModel.Defaults.ScaleText;
+  /// <summary>
   /// The ids of the model's nodes, for lists that select "all".
   /// </summary>
   internal List<int> NodeKeys { get { return Nodes.Select(n => n.objectId).ToList(); } }
@@ -426,7 +430,7 @@ internal class StructureModelData
     string definition = properties == null ? EncodedStringTable.GetString(6692) : properties.ToString();
     GSASectionProperty section = new GSASectionProperty(sectionIndex, sectionName, structMaterial, definition, StructPropSec.TYPE.NA, 0);
     string asciiName = ZenviNia.ggBasic.ASCII(profile.Name.ToLower());
-    string resolvedName = AnalysisModel.NodeLoads.ResolveName(asciiName);
+    string resolvedName = AnalysisModel.NodeLoads.Translate(asciiName);
     if (string.Compare(resolvedName, asciiName, true) != 0)
     {
       section.DefinitionText = resolvedName;
@@ -729,6 +733,11 @@ internal class StructureModelData
   /// A grid plane that has an axis also becomes a named construction plane in the active document.
   /// Its origin is scaled into document units, while its directions are used as they stand.
   /// </summary>
+  internal void setScaleText(double scale)
+  {
+    ScaleText = scale;
+  }
+
   internal bool AddGridPlane(StructGridPlane gridPlane)
   {
     GridPlanes.Add(gridPlane);

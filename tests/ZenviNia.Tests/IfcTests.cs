@@ -5,6 +5,9 @@ using Xunit;
 
 using ZenviNia.Ifc;
 using ZenviNia.STEP;
+using ZenviNia.Structure;
+using ZenviNia.Structure.GSA;
+using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.Tests
 {
@@ -16,9 +19,16 @@ namespace ZenviNia.Tests
         }
         private static DatabaseIfc ReadBack(DatabaseIfc db)
         {
-            DatabaseIfc result = new DatabaseIfc();
-            result.ReadSTEP(new StringReader(db.ToSTEP("model.ifc")));
-            return result;
+            string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ifc");
+            try
+            {
+                Assert.True(db.WriteFile(path));
+                return new DatabaseIfc(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Fact]
@@ -50,6 +60,7 @@ namespace ZenviNia.Tests
             new IfcMaterial(db, "Steel 'S355' \u00e9") { Category = "Steel" };
             new IfcStructuralLoadSingleForce(db) { Name = "F", Force = new Vector3d(1, 2, 3) };
             new IfcBoundaryNodeCondition(db, "Pin", true, true, true, false, false, false);
+            new IfcStructuralLoadTemperature(db, 10, 5, double.NaN);
 
             DatabaseIfc read = ReadBack(db);
 
@@ -61,31 +72,28 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
-        public void AnalysisModelRelationsAreRestoredFromStep()
+        public void ModelExportedToIfcAndImportedKeepsNodesBeamAndLoad()
         {
-            DatabaseIfc db = new DatabaseIfc(ModelView.Ifc4DesignTransfer);
-            IfcBuilding building = new IfcBuilding(db, "B");
-            IfcProject project = new IfcProject(building, "P", IfcUnitAssignment.Length.Millimetre);
-            IfcStructuralAnalysisModel model = new IfcStructuralAnalysisModel(building, "M", IfcAnalysisModelTypeEnum.LOADING_3D);
-            IfcStructuralPointConnection a = new IfcStructuralPointConnection(model, "1", new IfcVertexPoint(new IfcCartesianPoint(db, 0, 0, 0)), 0);
-            IfcStructuralPointConnection b = new IfcStructuralPointConnection(model, "2", new IfcVertexPoint(new IfcCartesianPoint(db, 5000, 0, 0)), 0);
-            new IfcStructuralCurveMember(model, a, b, new IfcDirection(db, 0, 0, 1), 0) { PredefinedType = IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER };
-            IfcStructuralLoadCase loadCase = new IfcStructuralLoadCase(model, "Dead") { ActionSource = IfcActionSourceTypeEnum.DEAD_LOAD_G };
-            new IfcStructuralPointAction(loadCase, b, new IfcStructuralLoadSingleForce(db) { ForceZ = -10 }, true);
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            model.Analysis.AddNode(new GSANode(1, new Point3d(0, 0, 0)) { Restraint = StructNodeRestraint.Pin() });
+            model.Analysis.AddNode(new GSANode(2, new Point3d(6, 0, 0)));
+            model.Analysis.AddElement(new GSAElement(1, 1, 1, 2));
+            StructLoadCase loadCase = new StructLoadCase(1, "Dead", StructLoadCase.TYPE.DEAD, false);
+            model.Analysis.LoadCases.Add(loadCase);
+            loadCase.createOrAddPointLoad("", "2", 0, DIRECTION.Z, -10000);
 
+            DatabaseIfc db = model.ConvertToIfc(ModelView.Ifc4DesignTransfer, new StructureAnalysisModel.ConvertToIfcOptions());
             DatabaseIfc read = ReadBack(db);
+            StructureAnalysisModel imported = new StructureAnalysisModel();
+            read.Project.extractStructureAnalysis(imported, new IfcStructuralAnalysisModel.ConvertFromIfcOptions(read.ScaleSI));
 
-            Assert.Equal(0.001, read.ScaleSI);
-            IfcStructuralAnalysisModel readModel = read.Project.RootElement().FindStructAnalysisModel(false);
-            Assert.Equal("M", readModel.Name);
-            IfcStructuralCurveMember member = readModel.Members.OfType<IfcStructuralCurveMember>().Single();
-            Assert.Equal(IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER, member.PredefinedType);
-            Assert.Equal(new[] { "1", "2" }, member.ConnectedBy.Select(x => x.RelatedStructuralConnection.Name));
-            Assert.Equal(new Point3d(5000, 0, 0), ((IfcStructuralPointConnection)member.ConnectedBy[1].RelatedStructuralConnection).Coordinates);
-            IfcStructuralLoadCase readCase = readModel.LoadedBy.OfType<IfcStructuralLoadCase>().Single();
-            IfcStructuralPointAction action = readCase.Members.OfType<IfcStructuralPointAction>().Single();
-            Assert.Equal("2", ((IfcStructuralPointConnection)action.AssignedToStructuralItem.RelatingElement).Name);
-            Assert.Equal(-10, ((IfcStructuralLoadSingleForce)action.AppliedLoad).ForceZ);
+            Assert.Equal(new Point3d(6, 0, 0), imported.Analysis.GsaNodes[2].Position);
+            Assert.True(imported.Analysis.GsaNodes[1].Restraint.X && !imported.Analysis.GsaNodes[1].Restraint.XX);
+            Assert.Equal(new[] { 1, 2 }, imported.Analysis.Elements[1].NodeIndices);
+            StructLoadNode load = imported.Analysis.Loads.OfType<StructLoadNode>().Single();
+            Assert.Equal("2", load.listText);
+            Assert.Equal(DIRECTION.Z, load.Direction);
+            Assert.Equal(-10000, load.loadValue);
         }
     }
 }

@@ -15,6 +15,7 @@ using Rhino.DocObjects;
 using Rhino.Collections;
 using ZenviNia.Structure;
 using Rhino.Display;
+using ZenviNia.G3D;
 using Rhino.Geometry.Intersect;
 using System.Diagnostics;
 using ZenviNia.Ifc;

@@ -244,6 +244,30 @@ namespace ZenviNia
                         return a;
                 }
                 Dictionary<string, string> translations = new Dictionary<string, string>();
+                /// <summary>
+                /// Reads a map from a file of "name,replacement" lines (a tab also separates). An
+                /// empty file name gives an empty map; with report set, a file that cannot be found
+                /// is reported and also gives an empty map.
+                /// </summary>
+                internal static NameMap Read(string fileName, bool report)
+                {
+                    NameMap map = new NameMap();
+                    if (string.IsNullOrEmpty(fileName))
+                        return map;
+                    if (!File.Exists(fileName))
+                    {
+                        if (report)
+                            ggBasic.printMessage(fileName + " not found");
+                        return map;
+                    }
+                    foreach (string line in File.ReadAllLines(fileName))
+                    {
+                        string[] fields = line.Split(new char[] { ',', '\t' }, 2);
+                        if (fields.Length == 2 && fields[0].Trim() != "")
+                            map.AddTranslation(fields[0], fields[1]);
+                    }
+                    return map;
+                }
             }
             public class ConvertToIfcOptions
             {
@@ -3206,7 +3230,7 @@ namespace ZenviNia
                         curLayerName = StripGuidSuffix(curLayerName);
                         if (string.IsNullOrEmpty(curLayerName))
                             continue;
-                        string[] curFullName = StructList.ebl(curList.GetResolvedDefinition(Analysis.ListStore));
+                        string[] curFullName = StructList.SplitDefinition(curList.GetResolvedDefinition(Analysis.ListStore));
                         Layer curTop = SolviFen.SolviFen.findLayer(a, curLayerName, LayerManager.layerRoot, true);
                         for (int k = 0; k <= curFullName.GetUpperBound(0); k++)
                         {
@@ -3356,17 +3380,17 @@ namespace ZenviNia
                 double curTol = DocOptions.pointTol;
                 int hh = Analysis.GsaNodes.Last;
                 int hy = Analysis.Elements.Last;
-                StructList.go curNList, curElList;
+                StructList.Selection curNList, curElList;
                 if (a.Type == StructListType.NODE)
                 {
-                    curNList = new StructList.go(a, hh);
-                    curElList = new StructList.go(null, hy);
+                    curNList = new StructList.Selection(a, hh);
+                    curElList = new StructList.Selection(null, hy);
                     hnn = hh;
                 }
                 else
                 {
-                    curNList = new StructList.go(null, hh);
-                    curElList = new StructList.go(a, hy);
+                    curNList = new StructList.Selection(null, hh);
+                    curElList = new StructList.Selection(a, hy);
                     hnn = hy;
                 }
                 StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
@@ -3383,14 +3407,14 @@ namespace ZenviNia
                     settings.HiddenObjects = false;
                 if (a.isNumeric(Analysis.ListStore))
                 {
-                    string[] curJ = StructList.ebl(fp_gf);
+                    string[] curJ = StructList.SplitDefinition(fp_gf);
                     int curFull_gf_Length = curJ.GetUpperBound(0);
                     if (curT == StructListType.NODE)
                     {
                         for (int k = 0; k <= curFull_gf_Length; k++)
                         {
                             int curIndex = int.Parse(curJ[k]);
-                            curNList.ecq(curIndex);
+                            curNList.Mark(curIndex);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3402,7 +3426,7 @@ namespace ZenviNia
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
-                                    curListNI = curNList.ecs(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
+                                    curListNI = curNList.GetFlag(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         if (b)
@@ -3437,7 +3461,7 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.GetFlag(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO, true);
@@ -3461,7 +3485,7 @@ namespace ZenviNia
                         for (int k = 0; k <= curFull_gf_Length; k++)
                         {
                             int curIndex = int.Parse(curJ[k]);
-                            curElList.ecq(curIndex);
+                            curElList.Mark(curIndex);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3477,13 +3501,13 @@ namespace ZenviNia
                                         if (curEl2 != null)
                                             curEl = curEl2;
                                     }
-                                    curListNI = curElList.ecs(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
+                                    curListNI = curElList.GetFlag(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            curNList.ecq(curW);
+                                            curNList.Mark(curW);
                                         }
                                         if (b)
                                             curRO.Select(true);
@@ -3512,7 +3536,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.GetFlag(curN.objectId, null) == (StructList.SelectionFlag)1)
                                         {
                                             if (b)
                                                 RhinoDoc.ActiveDoc.Objects.Select(curRO.Id);
@@ -3538,7 +3562,7 @@ namespace ZenviNia
                             {
                                 StructNode curN = Analysis.GsaNodes[k];
                                 if (curN != null && a.containsGeometry(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.Position }, curTol) == (StructList.SelectionFlag)1)
-                                    curNList.ecq(k);
+                                    curNList.Mark(k);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                             {
@@ -3553,12 +3577,12 @@ namespace ZenviNia
                                         if (curN.objectId > 0 && curN.objectId <= hh)
                                         {
                                             if (curPO == null)
-                                                curListNI = curNList.ecs(curN.objectId, null);
+                                                curListNI = curNList.GetFlag(curN.objectId, null);
                                             else
                                             {
                                                 Point3d curPt = curPO.PointGeometry.Location;
                                                 if (curPt.DistanceTo(Analysis.GsaNodes[curN.objectId].Position) < DocOptions.dNodeTol)
-                                                    curListNI = curNList.ecs(curN.objectId, null);
+                                                    curListNI = curNList.GetFlag(curN.objectId, null);
                                             }
                                         }
                                         if (curListNI == (StructList.SelectionFlag)0)
@@ -3598,7 +3622,7 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.GetFlag(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
@@ -3627,7 +3651,7 @@ namespace ZenviNia
                             {
                                 GSAElement curEl = Analysis.Elements[k];
                                 if (curEl != null && a.containsGeometry(curEl.GetDatabaseLines(), curEl.GetNodeCoordinates(), curTol) == (StructList.SelectionFlag)1)
-                                    curElList.ecq(curEl.objectId);
+                                    curElList.Mark(curEl.objectId);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                             {
@@ -3642,13 +3666,13 @@ namespace ZenviNia
                                         GSAElement curEl2 = Analysis.Elements[curEl.objectId];
                                         if (curEl2 != null)
                                             curEl = curEl2;
-                                        curListNI = curElList.ecs(curEl.objectId, null);
+                                        curListNI = curElList.GetFlag(curEl.objectId, null);
                                         if (curListNI == (StructList.SelectionFlag)1)
                                         {
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                curNList.ecq(curW);
+                                                curNList.Mark(curW);
                                             }
                                             if (b)
                                                 curRO.Select(true);
@@ -3677,7 +3701,7 @@ namespace ZenviNia
                                         StructNode curN = GSANode.Parse(this, curStr);
                                         if (curN != null)
                                         {
-                                            if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.GetFlag(curN.objectId, null) == (StructList.SelectionFlag)1)
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                             else
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
@@ -3692,7 +3716,7 @@ namespace ZenviNia
                         for (int k = 1; k <= hh; k++)
                         {
                             if (Analysis.GsaNodes[k] != null && a.contains(new string[] { @"+" + k.ToString() + @"+" }) == (StructList.SelectionFlag)1)
-                                curNList.ecq(k);
+                                curNList.Mark(k);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3704,7 +3728,7 @@ namespace ZenviNia
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
-                                    curListNI = curNList.ecs(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
+                                    curListNI = curNList.GetFlag(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         if (b)
@@ -3737,7 +3761,7 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.GetFlag(curW, null) == (StructList.SelectionFlag)1)
                                             {
                                                 curListNI = (StructList.SelectionFlag)1;
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
@@ -3781,7 +3805,7 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            curNList.ecq(curW);
+                                            curNList.Mark(curW);
                                         }
                                         if (b)
                                             curRO.Select(true);
@@ -3810,7 +3834,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.GetFlag(curN.objectId, null) == (StructList.SelectionFlag)1)
                                             RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                         else
                                             RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
@@ -4151,8 +4175,8 @@ namespace ZenviNia
             }
             internal DatabaseIfc ConvertToIfc(ModelView a, ConvertToIfcOptions b)
             {
-                ElementLoads = cck(b.NodeNameFilter, true);
-                NodeLoads = cck(b.ElementNameFilter, true);
+                ElementLoads = NameMap.Read(b.NodeNameFilter, true);
+                NodeLoads = NameMap.Read(b.ElementNameFilter, true);
                 MaterialCache materials = new MaterialCache();
                 ModelView view = a;
                 // Producing an analysis model needs a view that carries analysis entities, so
@@ -4366,7 +4390,7 @@ namespace ZenviNia
                     {
                         StructList curL = Analysis.ListStore[i];
                         if (curL != null)
-                            curL.ebk(analysisModel);
+                            curL.AssignIfcGroup(analysisModel);
                     }
                 }
                 return db;

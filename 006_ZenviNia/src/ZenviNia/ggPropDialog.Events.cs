@@ -19,7 +19,7 @@ namespace ZenviNia
     public partial class ggPropDialog : UserControl
     {
         #region declarations
-        internal static GeomGymOptions go = ggPluginAssembly.s_userOptions;
+        internal static GeomGymOptions go = GSAPlugIn.s_userOptions;
         internal IfcCardinalPointReference mCardPoint = (IfcCardinalPointReference)go.DefaultCardinalPoint;
         internal ORIENTLOCALAXIS mOrient = (ORIENTLOCALAXIS)go.DefaultOrientation;
         internal int mNewID = 1;
@@ -87,7 +87,7 @@ namespace ZenviNia
         /// </summary>
         private void updateInterface()
         {
-            chkLinkGrasshopper.Checked = ggPluginAssembly.s_userOptions.LinkGrasshopper;
+            chkLinkGrasshopper.Checked = GSAPlugIn.s_userOptions.LinkGrasshopper;
             // bSet is set before the data sources are assigned. The list handlers fire during the
             // assignments, and tabControl1_VisibleChanged only fills the interface while bSet is
             // false.
@@ -474,7 +474,7 @@ namespace ZenviNia
         }
         private void rbLink_CheckedChanged(object sender, EventArgs e)
         {
-            ggPluginAssembly.s_userOptions.DefaultUseCatalogue = !rbLink.Checked;
+            GSAPlugIn.s_userOptions.DefaultUseCatalogue = !rbLink.Checked;
         }
         private void chkOption_CheckedChanged(object sender, EventArgs e)
         {
@@ -485,7 +485,7 @@ namespace ZenviNia
         /// </summary>
         private void chkLinkGrasshopper_CheckedChanged(object sender, EventArgs e)
         {
-            ggPluginAssembly.s_userOptions.LinkGrasshopper = chkLinkGrasshopper.Checked;
+            GSAPlugIn.s_userOptions.LinkGrasshopper = chkLinkGrasshopper.Checked;
             if (bSet)
                 MessageBox.Show("");
             if (chkLinkGrasshopper.Checked)

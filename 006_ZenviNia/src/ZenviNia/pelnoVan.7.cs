@@ -84,9 +84,9 @@ namespace ZenviNia
             // name.
             if (CommandHelper.AccessChecker.CheckAccess(ref sMsg) != CommandHelper.ResultCode.Valid)
             {
-                // ShowLicenseMessage only runs when ajt is set. The exception below is thrown
+                // ShowLicenseMessage only runs when DefaultsLoaded is set. The exception below is thrown
                 // either way.
-                if (ajt)
+                if (DefaultsLoaded)
                     ShowLicenseMessage();
                 throw new Exception(sMsg + EncodedStringTable.GetString(908) + ErrorMessages.ProductName);
             }

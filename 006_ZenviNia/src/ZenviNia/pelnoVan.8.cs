@@ -192,11 +192,11 @@ public partial class pelnoVan
           if (pln.Normal.IsParallelTo(Vector3d.XAxis, angleTol) != 0 && Math.Abs(pln.OriginX) < tol)
             projected.Add(pl);
           else if (pln.Normal.IsParallelTo(Vector3d.ZAxis, angleTol) != 0 && Math.Abs(pln.OriginZ) < tol)
-            projected.Add(new Polyline(pl.ConvertAll(PointProjector.Instance.ProjectToYZ)));
+            projected.Add(new Polyline(pl.ConvertAll(p => new Point3d(0, p.X, p.Y))));
           else
             throw new Exception(EncodedStringTable.GetString(3831));
         }
-        prop.SectionProperties = new FreeformProperties(projected, thicknesses);
+        prop.SectionProperties = new Structure.Props.FreeformProperties(projected, thicknesses);
         prop.Def = prop.SectionProperties.ToString();
         // The definition text comes from the freeform data, so it is flagged as not parseable back
         // into a section.

@@ -31,6 +31,30 @@ namespace ZenviNia
         private static int AspectRatioLimit3;
 
         /// <summary>
+        /// The facade starts with a model of its own, made the way changeDatabase makes one, and
+        /// with the limits of the 2D element shape checks: corner angles in radians, the aspect
+        /// ratio (longest over shortest edge) and the out-of-plane offset over the longest edge.
+        /// </summary>
+        static pelnoVan()
+        {
+            Angle135Deg = 135 * Math.PI / 180;
+            Angle145Deg = 145 * Math.PI / 180;
+            Angle155Deg = 155 * Math.PI / 180;
+            Angle45Deg = 45 * Math.PI / 180;
+            Angle35Deg = 35 * Math.PI / 180;
+            Angle25Deg = 25 * Math.PI / 180;
+            AspectRatioLimit1 = 5;
+            AspectRatioLimit2 = 10;
+            AspectRatioLimit3 = 20;
+            OffsetRatioLimit1 = 0.01;
+            MediumTolerance = 0.05;
+            LargeTolerance = 0.1;
+            AnalysisModels = new List<StructureAnalysisModel>();
+            changeDatabase(0);
+            DefaultsLoaded = true;
+        }
+
+        /// <summary>
         /// Resets DefaultsLoaded, so the box appears at most once until defaults are reloaded.
         /// </summary>
         private static void ShowLicenseMessage()

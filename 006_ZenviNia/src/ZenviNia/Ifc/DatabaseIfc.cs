@@ -383,7 +383,7 @@ namespace ZenviNia.Ifc
         public FactoryOptions Options { get; } = new FactoryOptions();
         private Dictionary<IfcGeometricRepresentationSubContext.SubContextIdentifier, IfcGeometricRepresentationSubContext> mSubContexts = new Dictionary<IfcGeometricRepresentationSubContext.SubContextIdentifier, IfcGeometricRepresentationSubContext>();
         private IfcGeometricRepresentationContext mGeometricContext = null;
-        private Dictionary<int, BaseClassIfc> mDuplicated = new Dictionary<int, BaseClassIfc>();
+        private Dictionary<BaseClassIfc, BaseClassIfc> mDuplicated = new Dictionary<BaseClassIfc, BaseClassIfc>();
         internal FactoryIfc(DatabaseIfc db) { mDatabase = db; }
 
         public class FactoryOptions
@@ -428,7 +428,7 @@ namespace ZenviNia.Ifc
             if (entity.mDatabase == mDatabase)
                 return entity;
             BaseClassIfc result;
-            if (entity.mDatabase != null && mDuplicated.TryGetValue(entity.StepId, out result))
+            if (mDuplicated.TryGetValue(entity, out result))
                 return result as T;
             Type t = entity.GetType();
             BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -442,8 +442,7 @@ namespace ZenviNia.Ifc
             if (ci == null)
                 throw new NotSupportedException("No duplicating constructor for " + t.Name);
             result = (BaseClassIfc)ci.Invoke(args);
-            if (entity.mDatabase != null)
-                mDuplicated[entity.StepId] = result;
+            mDuplicated[entity] = result;
             return result as T;
         }
     }

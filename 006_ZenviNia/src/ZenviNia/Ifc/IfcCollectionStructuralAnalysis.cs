@@ -29,7 +29,7 @@ namespace ZenviNia.Ifc
             mWarpingMoment = s.mWarpingMoment;
         }
         public IfcStructuralLoadSingleForceWarping(DatabaseIfc m) : base(m) { }
-        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + ",$," + ParserSTEP.DoubleOptionalToString(mWarpingMoment); }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + "," + ParserSTEP.DoubleOptionalToString(mWarpingMoment); }
         internal override void parse(string str, ref int pos, ReleaseVersion schema, int index, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
             base.parse(str, ref pos, schema, index, dictionary);
@@ -71,7 +71,7 @@ namespace ZenviNia.Ifc
             mDeltaT_Y = TY;
             mDeltaT_Z = TZ;
         }
-        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + ",$," + ParserSTEP.DoubleOptionalToString(mDeltaT_Constant) + ",$," + ParserSTEP.DoubleOptionalToString(mDeltaT_Y) + ",$," + ParserSTEP.DoubleOptionalToString(mDeltaT_Z); }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + "," + ParserSTEP.DoubleOptionalToString(mDeltaT_Constant) + "," + ParserSTEP.DoubleOptionalToString(mDeltaT_Y) + "," + ParserSTEP.DoubleOptionalToString(mDeltaT_Z); }
         internal override void parse(string str, ref int pos, ReleaseVersion schema, int index, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
             base.parse(str, ref pos, schema, index, dictionary);

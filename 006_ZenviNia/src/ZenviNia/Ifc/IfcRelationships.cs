@@ -267,6 +267,9 @@ namespace ZenviNia.Ifc
             IfcMaterialDefinition definition = mRelatingMaterial as IfcMaterialDefinition;
             if (definition != null)
                 definition.mAssociates = this;
+            IfcMaterialUsageDefinition usage = mRelatingMaterial as IfcMaterialUsageDefinition;
+            if (usage != null)
+                usage.mAssociates = this;
         }
     }
     /// <summary>IfcRelDefinesByProperties: RelatedObjects, RelatingPropertyDefinition.</summary>

@@ -295,7 +295,7 @@ namespace ZenviNia.Ifc
             byte[] b = guid.ToByteArray();
             // The GUID's 128 bits, most significant first, in the canonical text order.
             byte[] bytes = new byte[] { b[3], b[2], b[1], b[0], b[5], b[4], b[7], b[6], b[8], b[9], b[10], b[11], b[12], b[13], b[14], b[15] };
-            System.Numerics.BigInteger value = new System.Numerics.BigInteger(bytes.Reverse().Concat(new byte[] { 0 }).ToArray());
+            System.Numerics.BigInteger value = new System.Numerics.BigInteger(Enumerable.Reverse(bytes).Concat(new byte[] { 0 }).ToArray());
             char[] result = new char[22];
             for (int i = 21; i >= 0; i--)
             {

@@ -54,11 +54,33 @@ namespace ZenviNia.Ifc
         protected IfcSpatialStructureElement() : base() { }
         protected IfcSpatialStructureElement(DatabaseIfc db) : base(db) { }
         protected IfcSpatialStructureElement(IfcObjectDefinition host, IfcObjectPlacement placement, IfcProductDefinitionShape shape) : base(host, placement, shape) { }
-        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + ",.ELEMENT."; }
+        internal string mCompositionType = "ELEMENT";
+        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + (mCompositionType.Length == 0 ? ",$" : ",." + mCompositionType + "."); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
             base.parse(str, ref pos, release, len, dictionary);
-            pSkip(str, ref pos, len);
+            mCompositionType = ParserSTEP.StripEnum(str, ref pos, len);
+        }
+    }
+    /// <summary>
+    /// IfcSite: RefLatitude, RefLongitude, RefElevation, LandTitleNumber, SiteAddress (kept as
+    /// read, so that a site at the root of a model read from a file is found and written back).
+    /// </summary>
+    [Serializable]
+    public class IfcSite : IfcSpatialStructureElement
+    {
+        internal string[] mSiteFields = new string[] { "$", "$", "$", "$", "$" };
+        internal IfcSite() : base() { }
+        protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + "," + string.Join(",", mSiteFields); }
+        internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
+        {
+            base.parse(str, ref pos, release, len, dictionary);
+            for (int i = 0; i < mSiteFields.Length; i++)
+            {
+                string field = ParserSTEP.StripField(str, ref pos, len);
+                // The address is a reference to an entity this library does not read.
+                mSiteFields[i] = i == 4 || field.Length == 0 ? "$" : field;
+            }
         }
     }
     /// <summary>IfcFacility (IFC4X3): the supertype of IfcBuilding; adds no attributes.</summary>

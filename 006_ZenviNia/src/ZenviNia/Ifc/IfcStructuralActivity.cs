@@ -9,15 +9,15 @@ using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.Ifc
 {
-    /// <summary>Factors from the model's units to the analysis model's: forces (mVL), planar forces (mF), moments (mM).</summary>
+    /// <summary>Factors from the IFC model's units to SI: forces (mVL), planar forces (mF), moments (mM).</summary>
     internal class act
     {
         internal double mF = 1, mVL = 1, mM = 1;
         internal act() { }
-        internal act(double force, double linearForce, double moment)
+        internal act(double force, double planarForce, double moment)
         {
             mVL = force;
-            mF = linearForce;
+            mF = planarForce;
             mM = moment;
         }
     }

@@ -100,9 +100,12 @@ namespace ZenviNia.Ifc
             int maxID = 1;
             foreach (IfcStructuralSurfaceMember member in members.OfType<IfcStructuralSurfaceMember>())
                 member.AddToStructureModel(s, options, ref maxID);
+            // Forces are in the model's force unit (newtons when none is given), lengths in its
+            // length unit.
             IfcUnitAssignment units = mDatabase.Context == null ? null : mDatabase.Context.UnitsInContext;
-            double length = mDatabase.ScaleSI;
-            act factors = new act(1, 1 / length, length);
+            IfcNamedUnit forceUnit = units == null ? null : units[IfcUnitEnum.FORCEUNIT];
+            double force = forceUnit == null ? 1 : forceUnit.SIFactor, length = mDatabase.ScaleSI;
+            act factors = new act(force, force / (length * length), force * length);
             foreach (IfcStructuralLoadGroup group in mLoadedBy.Concat(members.OfType<IfcStructuralLoadGroup>()).Distinct())
             {
                 int caseId = s.Analysis.LoadCases.NextIndex(1);

@@ -71,8 +71,9 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
-        /// Adds the property, replacing one held under the same id. A property without an id (0 or
-        /// below) is given the first free one.
+        /// Adds the property in id order, replacing one held under the same id, so that with ids
+        /// 1, 2, 3... the property with id n is the list's item n - 1. A property without an id (0
+        /// or below) is given the first free one.
         /// </summary>
         public new void Add(T obj)
         {
@@ -85,7 +86,10 @@ namespace ZenviNia.Structure
             T existing = this[obj.objectId];
             if (existing != null)
                 Remove(existing);
-            base.Add(obj);
+            int position = Count;
+            while (position > 0 && Items[position - 1] != null && Items[position - 1].objectId > obj.objectId)
+                position--;
+            InsertItem(position, obj);
         }
 
         public void Reset(StructureAnalysisModel model, bool clear)

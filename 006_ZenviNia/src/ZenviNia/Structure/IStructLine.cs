@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.Serialization;
 
+using Rhino.Geometry;
+
 namespace ZenviNia.Structure
 {
     /// <summary>
@@ -9,5 +11,7 @@ namespace ZenviNia.Structure
     public interface IStructLine : IStructObj, ISerializable, IDisposable
     {
         int[] NodeIndices { get; }
+        /// <summary>The line's curve, null when a node is missing.</summary>
+        Curve CentLine { get; }
     }
 }

@@ -52,6 +52,8 @@ namespace ZenviNia.Structure
         /// <summary>The line's node ids: start, end and third point (0 when unused).</summary>
         public int[] NodeIndices { get { return mNodes; } set { mNodes = value ?? new int[] { 0, 0, 0 }; } }
 
+        Curve IStructLine.CentLine { get { return GetCurve(); } }
+
         /// <summary>
         /// The line's curve in model units: a line from start to end, or the arc through the
         /// three nodes; null when a node is missing.

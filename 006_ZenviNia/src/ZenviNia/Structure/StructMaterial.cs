@@ -167,9 +167,9 @@ namespace ZenviNia.Structure
 		/// <returns>IFC Material</returns>
 		internal ZenviNia.Ifc.IfcMaterial GetOrAddIfcMaterial(ZenviNia.Ifc.DatabaseIfc m, StructureModel.MaterialCache r)
 		{
-			// The cache key is the name after conversion by cet, not objectName, so different
+			// The cache key is the name after conversion by Translate, not objectName, so different
 			// objectNames that convert to the same key share one material.
-			string str = analysisModel.ElementLoads.cet(objectName);
+			string str = analysisModel.ElementLoads.Translate(objectName);
 			ZenviNia.Ifc.IfcMaterial mat;
 			// Only the first material for a key sets the mechanical values. Later materials with
 			// the same key get that first material back, whatever their own values are.

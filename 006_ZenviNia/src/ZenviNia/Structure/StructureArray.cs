@@ -141,17 +141,12 @@ namespace ZenviNia.Structure
         }
 
         /// <summary>
-        /// Holds the same objects, at the same ids, as source.
+        /// Holds the same objects, at the same ids, as source; the objects are shared, not copied.
         /// </summary>
         public void CopyFrom(StructureArray<T> source)
         {
             mItems.Clear();
             mItems.AddRange(source.mItems);
-            for (int i = 1; i < mItems.Count; i++)
-            {
-                if (mItems[i] != null)
-                    mItems[i].analysisModel = mModel;
-            }
         }
 
         public IEnumerator<T> GetEnumerator()

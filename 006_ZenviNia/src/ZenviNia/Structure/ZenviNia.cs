@@ -139,6 +139,16 @@ namespace ZenviNia.Structure
         internal double AngleCosTol, DistanceTol, AngleTol; internal ulong InstanceId; internal ScaleFactors ScaleFactors2; internal NodeCollection Nodes; internal StructureLabelDisplay Materials; internal StructureModelData Analysis;
         internal bool IsActive; internal double Scale;
         internal StructureAnalysisModel.NameMap ElementLoads, NodeLoads;
+        /// <summary>
+        /// Defaults shared by every model: the label text size in model units and the colours of
+        /// result layers and list layers.
+        /// </summary>
+        internal class DefaultValues
+        {
+            internal double ScaleText = 0.1;
+            internal System.Drawing.Color Beam = System.Drawing.Color.Blue, ListLayerColour = System.Drawing.Color.Black;
+        }
+        internal static DefaultValues Defaults = new DefaultValues();
 
         /// <summary>
         /// Discards the cached catalogue; the next access through mCatalogue gets this fresh

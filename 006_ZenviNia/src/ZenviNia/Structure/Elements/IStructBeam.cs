@@ -1,6 +1,8 @@
 using System;
 using System.Runtime.Serialization;
 
+using Rhino.Geometry;
+
 namespace ZenviNia.Structure.Elements
 {
     /// <summary>
@@ -12,5 +14,9 @@ namespace ZenviNia.Structure.Elements
         void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz);
         bool[] getReleaseA();
         bool[] getReleaseB();
+        /// <summary>The element's axis curve.</summary>
+        Curve Curve { get; }
+        /// <summary>The element's local axes at its first node.</summary>
+        Plane OrientationPlane();
     }
 }

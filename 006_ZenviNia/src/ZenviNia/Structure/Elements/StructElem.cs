@@ -22,18 +22,19 @@ namespace ZenviNia.Structure.Elements
         internal int Property;
         private int[] mNodes = new int[0];
         /// <summary>Node id that orients the local axes, 0 when there is none.</summary>
-        internal int OrientationNode;
+        public int OrientationNode;
         /// <summary>Orientation angle in degrees.</summary>
-        internal double RotationAngle;
+        public double RotationAngle;
         /// <summary>Offset of each node, or null.</summary>
         internal Vector3d[] mOffsets;
         /// <summary>Release of each node, or null.</summary>
         internal StructElementRelease[] mReleases;
         internal bool egh = true;
         /// <summary>Number of corner nodes of a 2D element.</summary>
-        internal int ecz;
+        internal int CornerCount;
         /// <summary>Curve the element follows, when it is not the straight line between its nodes.</summary>
         internal Curve mAxisCurve;
+        /// <summary>IFC items kept from the last conversion, cleared before the next.</summary>
         internal object edi, edj;
         /// <summary>The element's member in the IFC structural analysis model, once converted.</summary>
         internal ZenviNia.Ifc.IfcStructuralMember mIFC;
@@ -80,7 +81,7 @@ namespace ZenviNia.Structure.Elements
                     mReleases[i] = e.mReleases[i] == null ? null : e.mReleases[i].Duplicate();
             }
             egh = e.egh;
-            ecz = e.ecz;
+            CornerCount = e.CornerCount;
             mAxisCurve = e.mAxisCurve == null ? null : e.mAxisCurve.DuplicateCurve();
             groupId = e.groupId;
             objectColor = e.objectColor;
@@ -96,6 +97,8 @@ namespace ZenviNia.Structure.Elements
         public int NodeB { get { return mNodes.Length > 1 ? mNodes[1] : 0; } set { SetNode(1, value); } }
         public Mesh Face { get { return GetMesh(); } }
         internal virtual bool IsLumpedElement { get { return false; } }
+        /// <summary>The element's axis curve, as beams give it (the same as <see cref="CentreLine"/>).</summary>
+        public Curve Curve { get { return CentreLine; } }
 
         /// <summary>
         /// The element's axis: its curve when it follows one, otherwise the line through its nodes
@@ -236,7 +239,7 @@ namespace ZenviNia.Structure.Elements
             if (points == null || points.Count == 0)
                 return Point3d.Unset;
             Point3d sum = Point3d.Origin;
-            int count = Is2D() && ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            int count = Is2D() && CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
             for (int i = 0; i < count; i++)
                 sum += points[i];
             return sum / count;
@@ -271,7 +274,7 @@ namespace ZenviNia.Structure.Elements
         /// The local axes at the element's first node: X along the element, Z towards the
         /// orientation node (or global Z, or global X for vertical elements), turned by the angle.
         /// </summary>
-        internal Plane OrientationPlane()
+        public Plane OrientationPlane()
         {
             List<Point3d> points = GetNodeCoordinates();
             if (points == null || points.Count < 2)
@@ -368,7 +371,7 @@ namespace ZenviNia.Structure.Elements
             List<Point3d> points = GetNodeCoordinates();
             if (points == null)
                 return;
-            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            int corners = CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
             if (corners < 3)
                 return;
             double z = CentrePoint().Z;
@@ -414,7 +417,7 @@ namespace ZenviNia.Structure.Elements
                 List<Point3d> points = GetNodeCoordinates();
                 if (points == null)
                     return null;
-                int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+                int corners = CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
                 if (corners == 3)
                     return Brep.CreateFromCornerPoints(points[0], points[1], points[2], RhinoMath.ZeroTolerance);
                 if (corners == 4)
@@ -437,7 +440,7 @@ namespace ZenviNia.Structure.Elements
             List<Point3d> points = GetNodeCoordinates();
             if (points == null)
                 return null;
-            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            int corners = CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
             if (corners < 3)
                 return null;
             Mesh mesh = new Mesh();
@@ -521,9 +524,10 @@ namespace ZenviNia.Structure.Elements
             public int mLowNodeID = 1;
             public StructElementRelease mReleaseA, mReleaseB;
             public Vector3d mOffsetA = Vector3d.Zero, mOffsetB = Vector3d.Zero;
-            public int mCoincidentNodeID;
             /// <summary>Distance within which an end snaps to an existing node.</summary>
             public double mTolerance;
+            /// <summary>Whether the end offsets are in global rather than local axes.</summary>
+            public bool GlobalOffset;
             public double mAngle;
 
             public StructCurveElemAtts() : base()
@@ -537,12 +541,12 @@ namespace ZenviNia.Structure.Elements
                 mReleaseB = atts.mReleaseB == null ? null : atts.mReleaseB.Duplicate();
                 mOffsetA = atts.mOffsetA;
                 mOffsetB = atts.mOffsetB;
-                mCoincidentNodeID = atts.mCoincidentNodeID;
                 mTolerance = atts.mTolerance;
+                GlobalOffset = atts.GlobalOffset;
                 mAngle = atts.mAngle;
                 mGlobalID = atts.mGlobalID;
             }
-            public StructCurveElemAtts(int lowID, string name, int group, Color col, bool dummy, ELEMTYPE type, int lowNodeID, StructElementRelease releaseA, StructElementRelease releaseB, Vector3d offsetA, Vector3d offsetB, int coincidentNodeID)
+            public StructCurveElemAtts(int lowID, string name, int group, Color col, bool dummy, ELEMTYPE type, int lowNodeID, StructElementRelease releaseA, StructElementRelease releaseB, Vector3d offsetA, Vector3d offsetB, double tolerance)
                 : base(lowID, name, group, col, dummy)
             {
                 mType = type;
@@ -551,7 +555,7 @@ namespace ZenviNia.Structure.Elements
                 mReleaseB = releaseB;
                 mOffsetA = offsetA;
                 mOffsetB = offsetB;
-                mCoincidentNodeID = coincidentNodeID;
+                mTolerance = tolerance;
             }
         }
 

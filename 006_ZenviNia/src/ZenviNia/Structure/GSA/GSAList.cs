@@ -18,7 +18,7 @@ namespace ZenviNia.Structure.GSA
     }
     internal static GSAList CreateListFromFields(List<string> sl)
     {
-      StructLists.StructList list = StructLists.StructList.eak(sl);
+      StructLists.StructList list = StructLists.StructList.FromFields(sl);
       if (list != null)
       {
         return new GSAList(list);

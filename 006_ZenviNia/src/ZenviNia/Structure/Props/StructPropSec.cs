@@ -808,7 +808,7 @@ namespace ZenviNia.Structure.Props
             // A title with this prefix is replaced by the object name.
             if (title.StartsWith(EncodedStringTable.GetString(16689)))
                 title = objectName;
-            title = sam.NodeLoads.cet(title.ToLower());
+            title = sam.NodeLoads.Translate(title.ToLower());
             IfcProfileDef pd = (SectionProperties == null ? null : SectionProperties.CreateProfileDef(db, title, 1 / db.ScaleSI, new List<int>()));
             // When no profile can be derived, IFC4 and later still get a named empty profile
             // definition. IFC2x3 gets none.

@@ -17,7 +17,7 @@ namespace ZenviNia.Structure.StructLists
     {
         public enum SelectionFlag { NotSelected = 0, Selected = 1, Undefined = 2 }
 
-        internal StructListType Type = StructListType.NODE;
+        public StructListType Type = StructListType.NODE;
         /// <summary>The list's definition as written in its record.</summary>
         internal string mDefinition = "";
         /// <summary>The definition with every list reference replaced by that list's definition.</summary>
@@ -47,19 +47,18 @@ namespace ZenviNia.Structure.StructLists
         {
         }
 
-        public StructListType ListType { get { return Type; } }
         public string Definition { get { return mDefinition; } set { mDefinition = value ?? ""; mResolved = null; mIds = null; } }
 
         #region Records
         internal static StructList Parse(string str)
         {
-            return eak(getFields(str));
+            return FromFields(getFields(str));
         }
         /// <summary>
         /// Reads a list record: keyword, id, name, type, definition. Null when the fields hold no
         /// list.
         /// </summary>
-        internal static StructList eak(List<string> fields)
+        internal static StructList FromFields(List<string> fields)
         {
             if (fields == null || fields.Count < 5)
                 return null;
@@ -92,7 +91,7 @@ namespace ZenviNia.Structure.StructLists
         /// Splits a definition into its words; spaces, tabs and commas separate them, and a quoted
         /// name stays one word with its quotes.
         /// </summary>
-        internal static string[] ebl(string definition)
+        internal static string[] SplitDefinition(string definition)
         {
             List<string> words = new List<string>();
             if (string.IsNullOrEmpty(definition))
@@ -156,7 +155,7 @@ namespace ZenviNia.Structure.StructLists
         /// </summary>
         internal static string compact(string definition)
         {
-            return string.Join(" ", ebl(definition));
+            return string.Join(" ", SplitDefinition(definition));
         }
 
         /// <summary>
@@ -170,7 +169,7 @@ namespace ZenviNia.Structure.StructLists
                 return "";
             string flat = definition.Replace("(", " ").Replace(")", " ");
             List<string> words = new List<string>();
-            foreach (string word in ebl(flat))
+            foreach (string word in SplitDefinition(flat))
             {
                 int star = word.IndexOf('*');
                 if (star > 0)
@@ -211,7 +210,7 @@ namespace ZenviNia.Structure.StructLists
         private static string Resolve(string definition, StructListStore store, HashSet<StructList> visiting)
         {
             List<string> words = new List<string>();
-            foreach (string word in ebl(definition))
+            foreach (string word in SplitDefinition(definition))
             {
                 StructList referenced = null;
                 if (store != null)
@@ -254,7 +253,7 @@ namespace ZenviNia.Structure.StructLists
         internal List<int> expand(IEnumerable<int> allIds)
         {
             List<string> words = new List<string>();
-            foreach (string word in ebl((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
+            foreach (string word in SplitDefinition((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
             {
                 int star = word.IndexOf('*');
                 int count;
@@ -412,7 +411,7 @@ namespace ZenviNia.Structure.StructLists
         internal bool isNumeric(StructListStore store)
         {
             resolveReferences(store);
-            foreach (string word in ebl(parseForParenthesisAndAsterisk(mResolved, false, null)))
+            foreach (string word in SplitDefinition(parseForParenthesisAndAsterisk(mResolved, false, null)))
             {
                 if (!IsDefinitionWord(word))
                     return false;
@@ -457,19 +456,27 @@ namespace ZenviNia.Structure.StructLists
         #endregion
 
         /// <summary>
+        /// Lists carry no group of their own into the IFC structural analysis model; like load
+        /// combinations (StructLoadCaseCombination.AssignIfcGroup), they add nothing to it.
+        /// </summary>
+        internal void AssignIfcGroup(ZenviNia.Ifc.IfcStructuralAnalysisModel model)
+        {
+        }
+
+        /// <summary>
         /// Selection state of the ids 1 to a count, filled from a list or id by id.
         /// </summary>
-        public class go
+        public class Selection
         {
             private readonly SelectionFlag[] mFlags;
             private readonly StructList mList;
-            internal go(StructList list, int count)
+            internal Selection(StructList list, int count)
             {
                 mList = list;
                 mFlags = new SelectionFlag[Math.Max(count, 0) + 1];
             }
             /// <summary>Marks the id selected.</summary>
-            internal void ecq(int id)
+            internal void Mark(int id)
             {
                 if (id >= 0 && id < mFlags.Length)
                     mFlags[id] = SelectionFlag.Selected;
@@ -477,7 +484,7 @@ namespace ZenviNia.Structure.StructLists
             /// <summary>
             /// The id's state: selected when marked, or when the list selects one of its words.
             /// </summary>
-            internal SelectionFlag ecs(int id, string[] itemWords)
+            internal SelectionFlag GetFlag(int id, string[] itemWords)
             {
                 if (id >= 0 && id < mFlags.Length && mFlags[id] == SelectionFlag.Selected)
                     return SelectionFlag.Selected;
