@@ -7,7 +7,6 @@ using System.Drawing;
 using ZenviNia.Structure;
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.FE;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.GUI.Gradient;
 using ZenviNia.SolviFen;

@@ -10,7 +10,6 @@ using System.Drawing;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements.StructMember2d;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.FE;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.GUI.Gradient;
 

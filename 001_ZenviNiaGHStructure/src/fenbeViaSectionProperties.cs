@@ -4,7 +4,6 @@ using Grasshopper.Kernel;
 using Rhino.Geometry;
 
 using ZenviNia.Structure;
-using ZenviNia.Structure.Loads;
 using ZenviNia.Structure.Results;
 using Grasshopper.Kernel.Types;
 

@@ -11,7 +11,6 @@ using GH_IO.Serialization;
 
 using ZenviNia.SolviFen;
 using ZenviNia.Ifc;
-using ZenviNia.GH.Geometry;
 
 using Rhino.Geometry;
 using Rhino.Display;

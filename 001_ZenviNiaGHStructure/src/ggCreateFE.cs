@@ -11,9 +11,6 @@ using Rhino.Geometry;
 using ZenviNia.Structure;
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.Loads;
-using ZenviNia.Structure.Sections;
-using ZenviNia.Structure.Materials;
 
 namespace ZenviNia.GH.Structure
 {

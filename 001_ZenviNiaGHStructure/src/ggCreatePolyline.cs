@@ -7,13 +7,10 @@ using Rhino.Geometry;
 using System.Drawing;
 
 using ZenviNia.Structure;
-using ZenviNia.Structure.Loads;
 using ZenviNia.Structure.Elements;
-using ZenviNia.GH.Forms;
 using ZenviNia.GH.Structure;
 using System.Runtime.InteropServices;
 using ZenviNia.SolviFen;
-using ZenviNia.Engine;
 using Grasshopper.Kernel.Types;
 using ZenviNia.Structure.GSA;
 using Rhino.Display;

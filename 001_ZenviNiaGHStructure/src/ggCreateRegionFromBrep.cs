@@ -7,12 +7,10 @@ using Rhino;
 using Rhino.Collections;
 using Rhino.Geometry;
 using System.Drawing;
-using ZenviNia.Engine;
 using ZenviNia.SolviFen;
 using ZenviNia.Forms;
 
 using ZenviNia.Structure;
-using ZenviNia.GH.Forms;
 
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Elements;

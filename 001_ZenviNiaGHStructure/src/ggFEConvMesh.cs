@@ -12,10 +12,8 @@ using Rhino.Geometry;
 using ZenviNia.SolviFen;
 using ZenviNia.Structure.Elements.StructElem;
 using ZenviNia.Structure.GSA;
-using ZenviNia.Structure.GH;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.Design;
 
 namespace ZenviNia.GH.Structure
 {

@@ -10,10 +10,8 @@ using Rhino.Geometry;
 
 using ZenviNia.SolviFen;
 using ZenviNia.Structure.Elements.StructElem;
-using ZenviNia.Structure.GH;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.Loading;
 using System.Windows.Forms;
 
 namespace ZenviNia.GH.Structure

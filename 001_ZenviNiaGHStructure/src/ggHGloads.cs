@@ -12,8 +12,6 @@ using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 
 using ZenviNia.Structure;
-using ZenviNia.GH.Types;
-using ZenviNia.GH.Parameters;
 using StructLoads = ZenviNia.Structure.StructLoads;
 using StructList = ZenviNia.Structure.StructLists.StructList;
 using StructListType = ZenviNia.Structure.StructLists.StructListType;

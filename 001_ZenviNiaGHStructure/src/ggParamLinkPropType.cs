@@ -14,8 +14,6 @@ using System.Drawing;
 using ZenviNia.Structure;
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Elements;
-using ZenviNia.Structure.Loads;
-using ZenviNia.Engine;
 using ZenviNia.Forms;
 
 namespace ZenviNia.GH.Structure

@@ -10,7 +10,6 @@ using Grasshopper.Kernel.Data;
 
 using ZenviNia.SolviFen;
 using ZenviNia.Ifc;
-using ZenviNia.GH.Geometry;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Results;
 

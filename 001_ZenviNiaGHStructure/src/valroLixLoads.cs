@@ -15,7 +15,6 @@ using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.StructLists;
 using ZenviNia.Structure.StructLoads;
 using ZenviNia.Structure.Props;
-using ZenviNia.Structure.StructMeshes;
 using ZenviNia.Structure.Results;
 using GH_IO.Serialization;
 

@@ -221,9 +221,8 @@ namespace GsaAPI
     public unsafe string MaterialTypeAsString()
     {
       MatType x = NativeMethods.Prop2DGetMaterialType(Wrapped());
-      // The name is taken from MaterialType_duplicate2, not MaterialType, so the text depends on
-      // that enum's member names.
-      string s = ((MaterialType_duplicate2)x).ToString();
+      // The text is the MaterialType member name.
+      string s = ((MaterialType)x).ToString();
       GC.KeepAlive(this);
       return s;
     }

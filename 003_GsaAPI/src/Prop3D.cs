@@ -125,9 +125,9 @@ namespace GsaAPI
     ///</summary>
     public unsafe string MaterialTypeAsString()
     {
-      // The text comes from MaterialType_duplicate2 member names.
+      // The text comes from MaterialType member names.
       MatType x = NativeMethods.Prop3DGetMaterialType(Wrapped());
-      string s = ((MaterialType_duplicate2)x).ToString();
+      string s = ((MaterialType)x).ToString();
       GC.KeepAlive(this);
       return s;
     }

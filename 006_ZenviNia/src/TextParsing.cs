@@ -243,6 +243,8 @@ internal static class TextParsing
                 // one.
                 while (++index < length && line[index] != '\n') { }
                 while (++index < length && line[index] == '\t') { }
+                // Steps back one, so that the index++ below does not skip the next line's first character.
+                index--;
             }
             else
                 field += line[index].ToString();

@@ -1,15 +1,11 @@
 using ZenviNia;
 
 /// <summary>
-/// State shared by the records while a model is written: the model being worked on and two
-/// export options, both off unless set.
+/// State shared by the records while a model is written: the model being worked on and an
+/// export option, off unless set.
 /// </summary>
 internal static class ModelState
 {
-    /// <summary>
-    /// Locked records are written with their extra text marked as SET_AT.
-    /// </summary>
-    internal static bool ExportLocked;
     /// <summary>
     /// Records are written with their legacy names.
     /// </summary>

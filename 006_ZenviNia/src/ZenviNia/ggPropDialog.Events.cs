@@ -102,13 +102,13 @@ namespace ZenviNia
             cbRegion.SelectedIndex = i;
             // An empty region list would leave SelectedItem null and make src.profileList throw.
             StructRegCollection src = cbRegion.SelectedItem as StructRegCollection;
-            cbType.DataSource = src.profileList;
+            cbType.DataSource = new List<StructPropCollection>(src.profileList.Values);
             i = go.DefaultSelectRegion.typeIndex;
             if (i >= cbType.Items.Count || i < 0)
                 i = 0;
             cbType.SelectedIndex = i;
             StructPropCollection catalog = cbType.SelectedItem as StructPropCollection;
-            cbSerial.DataSource = catalog.mSectLib;
+            cbSerial.DataSource = new List<StructBaseProperties>(catalog.mSectLib.Values);
             i = go.DefaultSelectRegion.serialIndex;
             if (i >= cbSerial.Items.Count || i < 0)
                 i = 0;
@@ -125,7 +125,7 @@ namespace ZenviNia
         {
             if (cbRegion.SelectedItem is StructRegCollection src)
             {
-                cbType.DataSource = src.profileList;
+                cbType.DataSource = new List<StructPropCollection>(src.profileList.Values);
                 cbType.SelectedIndex = src.currIndex;
             }
         }
@@ -139,7 +139,7 @@ namespace ZenviNia
             int index = cbType.SelectedIndex;
             src.currIndex = index;
             StructPropCollection catalog = cbType.SelectedItem as StructPropCollection;
-            cbSerial.DataSource = catalog.mSectLib;
+            cbSerial.DataSource = new List<StructBaseProperties>(catalog.mSectLib.Values);
             cbSerial.SelectedIndex = catalog.currIndex;
         }
         private void cbSerial_SelectedIndexChanged(object sender, EventArgs e)

@@ -67,12 +67,12 @@ namespace ZenviNia.Structure
         public override string ToString(GSAVersion version)
         {
             string s = "SET";
-            // When export is locked, the at() prefix is always added, even for empty extraText,
+            // With IncludeHidden set, the at() prefix is always added, even for empty extraText,
             // and any ALIGN token in extraText is first replaced by SET_AT; the replacement is
             // stored back into extraText.
-            if (extraText != "" || ModelState.ExportLocked)
+            if (extraText != "" || analysisModel.IncludeHidden)
             {
-                if (ModelState.ExportLocked)
+                if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "ALIGN", "SET_AT");
                 s += at(extraText);
             }

@@ -37,9 +37,9 @@ namespace ZenviNia.Structure
         public override string ToString(GSAVersion version)
         {
             string s = "SET";
-            // When export is locked, any LOAD_PATH_UDL token in extraText becomes SET_AT and the
+            // With IncludeHidden set, any LOAD_PATH_UDL token in extraText becomes SET_AT and the
             // at() prefix is always added.
-            if (extraText != "" || ModelState.ExportLocked) { if (ModelState.ExportLocked) extraText = TextParsing.ReplaceMatchingToken(extraText, "LOAD_PATH_UDL", "SET_AT"); s += at(extraText); }
+            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "LOAD_PATH_UDL", "SET_AT"); s += at(extraText); }
             // The variable UDL type is written as a negative code: enum value 0 writes -1, value 1
             // writes -2.
             int udlTypeOld = (-1) - (int)VariableUdl;

@@ -59,9 +59,9 @@ namespace ZenviNia.Structure
             // supplies them.
             if (!nested)
             {
-                if (extraText != "" || ModelState.ExportLocked)
+                if (extraText != "" || analysisModel.IncludeHidden)
                 {
-                    if(ModelState.ExportLocked)
+                    if(analysisModel.IncludeHidden)
                         extraText = TextParsing.ReplaceMatchingToken(extraText, "MAT_GRADE", "SET_AT");
                     s += at(extraText);
                 }
