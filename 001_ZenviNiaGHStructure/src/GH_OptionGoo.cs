@@ -31,11 +31,12 @@ namespace ZenviNia.GH.Structure
     }
 
     /// <summary>
-    /// Beam temperature load type; CONSTANT by default, as the parameter's picker starts.
+    /// Beam temperature load type; by default the first type, the constant temperature the
+    /// parameter's picker starts from.
     /// </summary>
     public class GH_LoadTempBeamType : GH_SSIEnum<StructLoadBeamTemp.TYPE>
     {
-        public GH_LoadTempBeamType() : base(StructLoadBeamTemp.TYPE.CONSTANT) { }
+        public GH_LoadTempBeamType() { }
         public GH_LoadTempBeamType(StructLoadBeamTemp.TYPE v) : base(v) { }
     }
 

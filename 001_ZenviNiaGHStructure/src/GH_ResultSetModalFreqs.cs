@@ -3,6 +3,7 @@ using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
 
 using ZenviNia.Structure;
+using Results = ZenviNia.Structure.Results;
 
 using Rhino.Geometry;
 

@@ -24,7 +24,7 @@ namespace ZenviNia.GH.Structure
         internal Rhino.Geometry.Point3d mPoint;
         internal GH_SPoint() : base() { }
 
-        internal GH_SPoint(GH_Point pt, ZenviNia.Structure.StructNodeAttributes atts, int lowID) : base(pelnoVan.allocatePoint(pt.Value, atts, lowID)) { if(pt.IsValid) mPoint = pt.Value; }
+        internal GH_SPoint(GH_Point pt, ZenviNia.Structure.StructNodeAttributes atts, int lowID) : base(pelnoVan.allocatePoint(pt.Value, atts, lowID, 0)) { if(pt.IsValid) mPoint = pt.Value; }
         internal GH_SPoint(GH_SPoint node) : base(pelnoVan.duplicateNode(node.Value)) { }
 
         public override Rhino.Geometry.BoundingBox GetBoundingBox(Rhino.Geometry.Transform xform)

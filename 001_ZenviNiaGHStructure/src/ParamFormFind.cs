@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using ZenviNia.Structure;
+using StructLoads = ZenviNia.Structure.StructLoads;
 using Grasshopper.GUI;
 using Grasshopper.GUI.Gradient;
 using Grasshopper.Kernel;

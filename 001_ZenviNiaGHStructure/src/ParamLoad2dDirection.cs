@@ -5,6 +5,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 
 using ZenviNia.Structure;
+using StructLoads = ZenviNia.Structure.StructLoads;
 namespace ZenviNia.GH.Structure
 {
     /// <summary>

@@ -9,6 +9,7 @@ using Rhino.Geometry;
 
 namespace ZenviNia.GH.Structure
 {
+  using Structure = global::ZenviNia.Structure;
   /// <summary>
   /// Hidden duplicate of the 5100 spec component under a separate GUID. Both must stay so saved
   /// documents referencing either one still load.

@@ -8,7 +8,7 @@ using Rhino.Geometry;
 using Rhino.Collections;
 using System.Drawing;
 using ZenviNia.Structure;
-using ZenviNia.Structure.Elements.StructMember2d;
+using static ZenviNia.Structure.Elements.StructMember2d;
 using ZenviNia.Structure.Elements;
 using Grasshopper.Kernel.Parameters;
 using Grasshopper.GUI.Gradient;
@@ -164,7 +164,7 @@ namespace ZenviNia.GH.Structure
                             nodes.Add(ggNd.Value);
                         else if (GH_Convert.ToPoint3d(n, ref pt, GH_Conversion.Both))
                         {
-                            StructNode nd = pelnoVan.allocateNode(pt,null, 1, tol);
+                            StructNode nd = pelnoVan.allocateNode(pt,null, 1, tol, true);
                             if(nd != null)
                             {
                                 nodes.Add(nd);

@@ -5,6 +5,7 @@ using Grasshopper.Kernel.Parameters;
 using Rhino.Geometry;
 
 using ZenviNia.Structure;
+using StructLoads = ZenviNia.Structure.StructLoads;
 using Grasshopper.Kernel.Types;
 
 namespace ZenviNia.GH.Structure

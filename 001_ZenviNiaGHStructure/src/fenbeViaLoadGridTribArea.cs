@@ -7,6 +7,7 @@ using Grasshopper.Kernel.Expressions;
 using Rhino.Geometry;
 using ZenviNia.Structure;
 using ZenviNia.Structure.StructLists;
+using StructLoads = ZenviNia.Structure.StructLoads;
 using Grasshopper.Kernel.Types;
 
 namespace ZenviNia.GH.Structure

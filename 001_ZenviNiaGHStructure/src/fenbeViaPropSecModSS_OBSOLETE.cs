@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-using ZenviNia.Structure.Props.StructPropSec;
+using static ZenviNia.Structure.Props.StructPropSec;
 
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Parameters;

@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using System;
 using ZenviNia.GH.Structure;
 using Grasshopper.Kernel.Types;
-using General = ZenviNia.Structure.General;
 using Grasshopper.Kernel.Parameters;
 using System.Linq;
 using Rhino.Geometry;
 using static ZenviNia.Structure.StructLoads.StructTaskGss;
 using static ZenviNia.Structure.StructLoads.StructTaskGss.StructTaskInfoBuckling;
-using static ZenviNia.Structure.StructLoads;
+using ZenviNia.Structure.StructLoads;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {

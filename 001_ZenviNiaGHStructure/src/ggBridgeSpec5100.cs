@@ -8,6 +8,7 @@ using Rhino.Geometry;
 
 namespace ZenviNia.GH.Structure
 {
+  using Structure = global::ZenviNia.Structure;
   /// <summary>
   /// Hidden Australian 5100 bridge spec component. It outputs the spec as text and also registers
   /// it as the document-wide bridge spec through pelnoVan.setSpecBridge, so only one instance

@@ -50,7 +50,7 @@ namespace ZenviNia.GH.Structure
                 GH_Integer first = new GH_Integer(1);
                 if (atts != null)
                     first.Value = atts.Value.mLowID;
-                GH_Node no = new GH_Node(pelnoVan.allocateNode(pt.Value, atts.Value, first.Value));
+                GH_Node no = new GH_Node(pelnoVan.allocateNode(pt.Value, atts.Value, first.Value, atts.Value.mDetectionTol, true));
                 // Recording the ID here is what lets ClearData release the node later.
                 mExistData.Add(no.Value.ID);
                 DA.SetData(0, no);

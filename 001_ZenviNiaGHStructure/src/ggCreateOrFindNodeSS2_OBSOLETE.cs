@@ -32,7 +32,7 @@ namespace ZenviNia.GH.Structure
             GH_Point pt = null;
             if (DA.GetData(0, ref pt) && pt.IsValid)
             {
-                GH_Node no = new GH_Node(pelnoVan.allocateNode(pt.Value, (StructNodeAttributes)null, 1));
+                GH_Node no = new GH_Node(pelnoVan.allocateNode(pt.Value, (StructNodeAttributes)null, 1, 0, true));
                 // The ID is tracked so that ClearData can release it on the next recompute.
                 mExistData.Add(no.Value.ID);
                 DA.SetData(0, no);

@@ -10,7 +10,7 @@ using Grasshopper.Kernel.Parameters;
 
 using Rhino.Geometry;
 using ZenviNia.SolviFen;
-using ZenviNia.Structure.Elements.StructElem;
+using static ZenviNia.Structure.Elements.StructElem;
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;

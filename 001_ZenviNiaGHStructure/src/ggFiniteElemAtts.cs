@@ -9,7 +9,7 @@ using Grasshopper.GUI;
 using Rhino.Geometry;
 
 using ZenviNia.SolviFen;
-using ZenviNia.Structure.Elements.StructElem;
+using static ZenviNia.Structure.Elements.StructElem;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using System.Windows.Forms;

@@ -109,7 +109,7 @@ namespace ZenviNia.GH.Structure
                     }
                     else if (parent is GH_Struct2dProp gh_2d)
                     {
-                        StructLoad result = pelnoVan.allocateLoad2dFace(gh_2d.Value, gh_lc.Value, axis ? AxisReference.objectAxes : AxisReference.global,
+                        StructLoad result = pelnoVan.allocateLoad2dFace((Struct2DProp)gh_2d.Value, gh_lc.Value, axis ? AxisReference.objectAxes : AxisReference.global,
                             projected, type, dulf * load1, dulf * load2, dulf * load3, dulf * load4);
                         mExistData.Add(result.ID);
                         DA.SetData(0, new GH_StructLoad(result));

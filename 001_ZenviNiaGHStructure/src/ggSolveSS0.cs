@@ -6,6 +6,7 @@ using Rhino.Geometry;
 using System;
 
 using ZenviNia.Structure;
+using StructLoads = ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {

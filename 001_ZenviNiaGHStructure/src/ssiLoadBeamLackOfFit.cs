@@ -9,6 +9,7 @@ using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.StructLists;
+using ZenviNia.Structure.StructLoads;
 
 namespace ZenviNia.GH.Structure
 {

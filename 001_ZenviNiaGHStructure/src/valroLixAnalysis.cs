@@ -6,6 +6,7 @@ using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using ZenviNia.Structure;
+using GSA = ZenviNia.Structure.GSA;
 using System.Diagnostics;
 using ZenviNia.Ifc;
 using Grasshopper.Kernel.Parameters;

@@ -334,7 +334,7 @@ namespace ZenviNia.GH.Structure {
                     // Every entry in s starts with a space, so Substring(1) drops only the leading
                     // one and leaves a space-separated list. Named lists are written in double
                     // quotes, so two nodes 4 and 7 plus a list called "Core" become: 4 7 "Core".
-                    StructRigidConstraint newObj = pelnoVan.allocateRigidConstraint(inodeId, s.Substring(1), iType, name, stage == null ? null : stage.Value as StructStage) ;
+                    StructObj newObj = pelnoVan.allocateRigidConstraint(inodeId, s.Substring(1), iType, name, stage == null ? null : stage.Value as StructStage) ;
                     mExistData.Add(newObj.ID) ;
                     DA.SetData(0, new GH_StructObj(newObj)) ;
                 }
@@ -388,7 +388,7 @@ namespace ZenviNia.GH.Structure {
                     DA.GetData(3, ref name) ;
                     // The leading node's ID comes straight from the node object. There is no
                     // integer fallback as in the visible variant.
-                    StructRigidConstraint newObj = pelnoVan.allocateRigidConstraint(inNode.Value.ID, s, iType, name, null) ;
+                    StructObj newObj = pelnoVan.allocateRigidConstraint(inNode.Value.ID, s, iType, name, null) ;
                     mExistData.Add(newObj.ID) ;
                     DA.SetData(0, new GH_StructObj(newObj)) ;
                 }

@@ -15,6 +15,7 @@ using Rhino.Commands;
 
 using ZenviNia.Structure;
 using ZenviNia.Structure.GSA;
+using Props = ZenviNia.Structure.Props;
 using System.Drawing;
 
 namespace ZenviNia.GH.Structure

@@ -162,27 +162,27 @@ static class StructureImporter
                 // These extremes feed the window trimming below.
                 if (offmaxx < nm.Average1)
                     offmaxx = nm.Average1;
-                else if (offminx > nm.Average1)
+                if (offminx > nm.Average1)
                     offminx = nm.Average1;
                 if (offmaxy < nm.Average2)
                     offmaxy = nm.Average2;
-                else if (offminy > nm.Average2)
+                if (offminy > nm.Average2)
                     offminy = nm.Average2;
                 if (offmaxz < nm.Average3)
                     offmaxz = nm.Average3;
-                else if (offminz > nm.Average3)
+                if (offminz > nm.Average3)
                     offminz = nm.Average3;
                 if (offmaxX < nm.Average4)
                     offmaxX = nm.Average4;
-                else if (offminX > nm.Average4)
+                if (offminX > nm.Average4)
                     offminX = nm.Average4;
                 if (offmaxY < nm.Average5)
                     offmaxY = nm.Average5;
-                else if (offminY > nm.Average5)
+                if (offminY > nm.Average5)
                     offminY = nm.Average5;
                 if (offmaxZ < nm.Average6)
                     offmaxZ = nm.Average6;
-                else if (offminZ > nm.Average6)
+                if (offminZ > nm.Average6)
                     offminZ = nm.Average6;
             }
         }

@@ -191,7 +191,9 @@ namespace Rhino.Input.Custom
         /// </summary>
         public Commands.Result CommandResult()
         {
-            return m_result == GetResult.Cancel ? Commands.Result.Cancel : Commands.Result.Success;
+            if (m_result == GetResult.Cancel)
+                return Commands.Result.Cancel;
+            return m_result == GetResult.Nothing ? Commands.Result.Nothing : Commands.Result.Success;
         }
 
         /// <summary>

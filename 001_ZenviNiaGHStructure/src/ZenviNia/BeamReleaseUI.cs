@@ -34,23 +34,23 @@ namespace ZenviNia
             // The passed release is copied so the caller's object is not changed by later edits.
             // Setting Checked fires the handlers, which rebuild mArgs.Value with the same flags.
             mArgs = new GH.Structure.GH_ElemRelease(release);
-            checkBox1.Checked = mArgs.Value.x;
-            checkBox2.Checked = mArgs.Value.y;
-            checkBox3.Checked = mArgs.Value.z;
-            checkBox4.Checked = mArgs.Value.xx;
-            checkBox5.Checked = mArgs.Value.yy;
-            checkBox6.Checked = mArgs.Value.zz;
+            checkBox1.Checked = mArgs.Value.ReleaseX;
+            checkBox2.Checked = mArgs.Value.ReleaseY;
+            checkBox3.Checked = mArgs.Value.ReleaseZ;
+            checkBox4.Checked = mArgs.Value.ReleaseXx;
+            checkBox5.Checked = mArgs.Value.ReleaseYy;
+            checkBox6.Checked = mArgs.Value.ReleaseZz;
         }
         /// <summary>
         /// Each handler replaces the whole release value, changing only its own flag, rather than
         /// mutating a field.
         /// </summary>
-        private void checkBox1_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(checkBox1.Checked, mArgs.Value.y, mArgs.Value.z, mArgs.Value.xx, mArgs.Value.yy, mArgs.Value.zz); }
-        private void checkBox2_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.x, checkBox2.Checked, mArgs.Value.z, mArgs.Value.xx, mArgs.Value.yy, mArgs.Value.zz); }
-        private void checkBox3_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.x, mArgs.Value.y, checkBox3.Checked, mArgs.Value.xx, mArgs.Value.yy, mArgs.Value.zz);}
-        private void checkBox4_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.x, mArgs.Value.y, mArgs.Value.z, checkBox4.Checked, mArgs.Value.yy, mArgs.Value.zz); }
-        private void checkBox5_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.x, mArgs.Value.y, mArgs.Value.z, mArgs.Value.xx, checkBox5.Checked, mArgs.Value.zz); }
-        private void checkBox6_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.x, mArgs.Value.y, mArgs.Value.z, mArgs.Value.xx, mArgs.Value.yy, checkBox6.Checked); }
+        private void checkBox1_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(checkBox1.Checked, mArgs.Value.ReleaseY, mArgs.Value.ReleaseZ, mArgs.Value.ReleaseXx, mArgs.Value.ReleaseYy, mArgs.Value.ReleaseZz); }
+        private void checkBox2_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.ReleaseX, checkBox2.Checked, mArgs.Value.ReleaseZ, mArgs.Value.ReleaseXx, mArgs.Value.ReleaseYy, mArgs.Value.ReleaseZz); }
+        private void checkBox3_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.ReleaseX, mArgs.Value.ReleaseY, checkBox3.Checked, mArgs.Value.ReleaseXx, mArgs.Value.ReleaseYy, mArgs.Value.ReleaseZz);}
+        private void checkBox4_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.ReleaseX, mArgs.Value.ReleaseY, mArgs.Value.ReleaseZ, checkBox4.Checked, mArgs.Value.ReleaseYy, mArgs.Value.ReleaseZz); }
+        private void checkBox5_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.ReleaseX, mArgs.Value.ReleaseY, mArgs.Value.ReleaseZ, mArgs.Value.ReleaseXx, checkBox5.Checked, mArgs.Value.ReleaseZz); }
+        private void checkBox6_CheckedChanged(object sender, EventArgs e) { mArgs.Value = new Structure.Elements.StructElementRelease(mArgs.Value.ReleaseX, mArgs.Value.ReleaseY, mArgs.Value.ReleaseZ, mArgs.Value.ReleaseXx, mArgs.Value.ReleaseYy, checkBox6.Checked); }
 
         protected override void Dispose(bool disposing)
         {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 using Rhino;
 using Rhino.PlugIns;
+using ApplicationSettings = Rhino.ApplicationSettings;
 
 namespace ZenviNia
 {

@@ -3944,6 +3944,9 @@ namespace ZenviNia
                     }
                     else
                         curFile = d;
+                    // A file named by the caller is read here; a picked one was read above.
+                    if (d != "")
+                        vs_ = TextParsing.ReadFileLines(d);
                 }
                 else
                 {

@@ -386,11 +386,15 @@ namespace Grasshopper.Kernel
             public int AddTransformParameter(string name, string nickname, string description, GH_ParamAccess access)
             { return AddParameter(new Param_Transform(), name, nickname, description, access); }
 
-            // The older registration calls: item access, no index returned.
+            // The older registration calls: item access unless given, no index returned.
             public void Register_PointParam(string name, string nickname, string description)
             { AddPointParameter(name, nickname, description, GH_ParamAccess.item); }
+            public void Register_PointParam(string name, string nickname, string description, GH_ParamAccess access)
+            { AddPointParameter(name, nickname, description, access); }
             public void Register_CurveParam(string name, string nickname, string description)
             { AddCurveParameter(name, nickname, description, GH_ParamAccess.item); }
+            public void Register_CurveParam(string name, string nickname, string description, GH_ParamAccess access)
+            { AddCurveParameter(name, nickname, description, access); }
             public void Register_MeshParam(string name, string nickname, string description)
             { AddMeshParameter(name, nickname, description, GH_ParamAccess.item); }
             public void Register_PlaneParam(string name, string nickname, string description)

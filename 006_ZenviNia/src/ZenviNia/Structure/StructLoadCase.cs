@@ -117,9 +117,9 @@ namespace ZenviNia.Structure
                 if (string.Compare(TextParsing.TruncateAtMarker(fields[0]), "LOAD_CASE", true) == 0)
                 {
                     // Five fields is the short layout: the type name is a TYPE member and field 4
-                    // is "E" for a bridge case.
+                    // is "BRIDGE" for a bridge case, as ToString writes it.
                     if (fields.Count == 5)
-                        return new StructLoadCase(int.Parse(fields[1]), fields[2], (TYPE)Enum.Parse(typeof(TYPE), fields[3]), fields[4] == "E");
+                        return new StructLoadCase(int.Parse(fields[1]), fields[2], (TYPE)Enum.Parse(typeof(TYPE), fields[3]), fields[4] == "BRIDGE");
                     else
                     {
                         // The longer layout carries a TYPE2 name after a three-character prefix,
