@@ -265,7 +265,7 @@ namespace ZenviNia.GH.Structure
                     // last one, the reverse of the point component. Nodes created during meshing
                     // come back through added. Faces breaching the shape check are collected in
                     // offendersMesh.
-                    List<IStructFiniteElement> fes = pelnoVan.MeshGenFE(new List<int>() { struct2dproperty }, mesh.Value, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, dummy.Value, 1, null, null, tol, 0), ref added, shape.Value, null, null, orientationNode, ref offendersMesh);
+                    List<IStructFiniteElement> fes = pelnoVan.MeshGenFE(new List<int>() { struct2dproperty }, mesh.Value, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, dummy.Value, 1, null, null, tol, 0), out added, shape.Value, null, null, orientationNode, out offendersMesh);
                     List<GH_FiniteElem> efs = new List<GH_FiniteElem>(fes.Count);
                     for (int a = 0; a < fes.Count; a++)
                     {

@@ -120,7 +120,7 @@ namespace ZenviNia.GH.Structure
                 {
                     foreach (IGH_Goo v in gV)
                     {
-                        GH_NodeList ggNdLst = v as GH_NodeList;
+                        ggNdLst = v as GH_NodeList;
                         if (ggNdLst != null)
                             voids.Add(ggNdLst.Value);
                         else if (GH_Convert.ToCurve(v, ref curve, GH_Conversion.Both))
@@ -138,7 +138,7 @@ namespace ZenviNia.GH.Structure
                 {
                     foreach (IGH_Goo l in gL)
                     {
-                        GH_NodeList ggNdLst = l as GH_NodeList;
+                        ggNdLst = l as GH_NodeList;
                         if (ggNdLst != null)
                             lines.Add(ggNdLst.Value);
                         else if (GH_Convert.ToCurve(l, ref curve, GH_Conversion.Both))

@@ -1,3 +1,4 @@
+using System;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Types;
 using ZenviNia.SolviFen;

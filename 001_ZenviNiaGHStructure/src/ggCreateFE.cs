@@ -121,7 +121,7 @@ namespace ZenviNia.GH.Structure
                         // Passes all four IDs and points together; unset corners keep their
                         // sentinel ID or Point3d.Unset. extra2d is set when the shape check splits
                         // the quad into two elements.
-                        GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, ghFEA.Value, ref extra2d, shapeAccept, ref actualShapeCheck);
+                        GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, ghFEA.Value, ref extra2d, shapeAccept, out actualShapeCheck);
                         if (st2d != null)
                         {
                             List<GH_FiniteElem> lsFE = new List<GH_FiniteElem>() { new GH_FiniteElem(st2d) };

@@ -112,7 +112,7 @@ namespace ZenviNia.GH.Structure
                         GSA2dElem.ShapeCheckAcceptance actualShapeCheck = GSA2dElem.ShapeCheckAcceptance.ShapeCheck_None;
                         // extra2d comes back non-null only when the quad is split in two by the
                         // shape check.
-                        GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, ghFEA.Value, ref extra2d, shapeAccept, ref actualShapeCheck);
+                        GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, ghFEA.Value, ref extra2d, shapeAccept, out actualShapeCheck);
                         if (st2d != null)
                         {
                             List<GH_FiniteElem> lsFE = new List<GH_FiniteElem>() { new GH_FiniteElem(st2d) };

@@ -125,7 +125,7 @@ namespace ZenviNia.GH.Structure
                     Mesh badMesh = new Mesh();
                     // The element list that comes back may contain null entries. nodesOut and
                     // badMesh are filled by reference.
-                    List<IStructFiniteElement> eV = pelnoVan.MeshGenFE(iL2d, mesh, att.Value, ref nodesOut, qShapeChecks, libdOrientIn, libdAngleIn, null, ref badMesh);
+                    List<IStructFiniteElement> eV = pelnoVan.MeshGenFE(iL2d, mesh, att.Value, out nodesOut, qShapeChecks, libdOrientIn, libdAngleIn, null, out badMesh);
                     List<GH_FiniteElem> feV = new List<GH_FiniteElem>(eV.Count);
                     for (int i = 0; i < eV.Count; i++)
                     {
@@ -265,7 +265,7 @@ namespace ZenviNia.GH.Structure
                     StructFiniteElemAtts savedAtts = new StructFiniteElemAtts(options.mLowElem, "", group, Color.Empty, options.mDummy, options.mLowNode, null, null, toleranceFromCAD, 0, false);
                     // The correction option is used here in place of a shape-check acceptance
                     // input.
-                    List<IStructFiniteElement> eV = pelnoVan.MeshGenFE(iL2d, mesh, savedAtts, ref nodesOut, options.mCorrection, libdOrientIn, libdAngleIn, null, ref badMesh);
+                    List<IStructFiniteElement> eV = pelnoVan.MeshGenFE(iL2d, mesh, savedAtts, out nodesOut, options.mCorrection, libdOrientIn, libdAngleIn, null, out badMesh);
                     List<GH_FiniteElem> feV = new List<GH_FiniteElem>(eV.Count);
                     for (int i = 0; i < eV.Count; i++)
                     {

@@ -130,7 +130,7 @@ namespace ZenviNia.GH.Structure
                     // Node and element numbering start from the lowest IDs in the options, and
                     // iNumSides is always 1 here.
                     StructElem.StructFiniteElemAtts atts = new StructElem.StructFiniteElemAtts(feo.mLowElem, "", iNumSides, Color.Empty, false, feo.mLowNode, null, null, tol, 0);
-                    List<IStructFiniteElement> csms = pelnoVan.MeshFacetedBrep(glProp.Value.ID, b, atts, pts, arealimit, ref newNodes, true);
+                    List<IStructFiniteElement> csms = pelnoVan.MeshFacetedBrep(glProp.Value.ID, b, atts, pts, arealimit, out newNodes, true);
                     List<GH_FiniteElem> gEs = new List<GH_FiniteElem>(csms.Count);
                     // Null results from meshing are skipped. Only real elements are tracked for
                     // release and output.

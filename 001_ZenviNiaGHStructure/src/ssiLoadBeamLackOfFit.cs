@@ -68,7 +68,7 @@ namespace ZenviNia.GH.Structure
                     }
                     else if ((parent as GH_StructPropSec) is GH_StructPropSec str1 && str1.IsValid)
                     {
-                        StructLoad result = pelnoVan.allocateLoadBeamLackOfFit(str1.Value, glc.Value, SolviFen.SolviFen.mScaleFromCAD * lenDif.Value);
+                        StructLoad result = pelnoVan.allocateLoadBeamLackOfFit((StructPropSec)str1.Value, glc.Value, SolviFen.SolviFen.mScaleFromCAD * lenDif.Value);
                         GH_StructLoad temp = new GH_StructLoad(result);
                         mExistData.Add(result.ID);
                         DA.SetData(0, temp);

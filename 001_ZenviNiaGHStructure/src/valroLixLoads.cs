@@ -117,7 +117,7 @@ namespace ZenviNia.GH.Structure
                     GH_StructPropSec ghProp = elems as GH_StructPropSec;
                     if (ghProp != null && ghProp.IsValid)
                     {
-                        StructLoad sl =  pelnoVan.allocateLoadBeamPrestress(ghProp.Value, gh0.Value, factor * gh2.Value);
+                        StructLoad sl =  pelnoVan.allocateLoadBeamPrestress((StructPropSec)ghProp.Value, gh0.Value, factor * gh2.Value);
                         GH_StructLoad GH_sl = new GH_StructLoad(sl);
                         mExistData.Add(sl.ID);
                         DA.SetData(0, GH_sl);
@@ -332,14 +332,14 @@ namespace ZenviNia.GH.Structure
                         }
                         // The general case uses the given name and the task's ID, with the load
                         // string built above.
-                        StructAnalysisCase ac = new StructAnalysisCase(ID, name, task.Value.ID, loads);
-                        GH_AnalysisCase ac_ = new GH_AnalysisCase(ac);
+                        StructAnalysisCase sac = new StructAnalysisCase(ID, name, task.Value.ID, loads);
+                        GH_AnalysisCase ac_ = new GH_AnalysisCase(sac);
                         items.Add(ac_);
                         DA.SetDataList(0, items);
                         // The case is allocated after the output has been set, and its ID is
                         // recorded for release.
-                        pelnoVan.allocateAnalysisCase(ac);
-                        mExistData.Add(ac.ID);
+                        pelnoVan.allocateAnalysisCase(sac);
+                        mExistData.Add(sac.ID);
                     }
                 }
             }
