@@ -50,7 +50,7 @@ namespace ZenviNia.GH.Structure
                     {
                         // Only element lists are accepted. Any other list type stops the solve
                         // with an error before a load is allocated.
-                        if (l.Type != StructListType.Element)
+                        if (l.Type != StructListType.ELEMENT)
                         {
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List type must be of Elements!");
                             return;

@@ -32,11 +32,11 @@ namespace ZenviNia.GH.Structure
             System.Windows.Forms.ToolStripMenuItem item = new System.Windows.Forms.ToolStripMenuItem("SolveRestraint");
             Forms.StructSolveRestraintUI ControlOptions = new Forms.StructSolveRestraintUI();
             // The picker can show only one value, so with zero or several stored items it starts
-            // from RESTRAINT.None.
+            // from RESTRAINT.NONE.
             if (this.PersistentData.DataCount == 1)
                 ControlOptions.setArgs(this.PersistentData.get_FirstItem(true).Value);
             else
-                ControlOptions.setArgs(StructTaskGss.StructTaskGssParam.RESTRAINT.None);
+                ControlOptions.setArgs(StructTaskGss.StructTaskGssParam.RESTRAINT.NONE);
 
             // Keep a copy of the current values so Escape can put them back after the picker has
             // changed them.

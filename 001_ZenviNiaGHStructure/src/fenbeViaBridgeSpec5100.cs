@@ -28,7 +28,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddIntegerParameter("WalkLoad", "W", "WalkLoad" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GsaWalkLoad.UDL1);
             valroLixBasic.setIntParameterWithEnum(pManager[0] as Param_Integer, names);
             names = System.Enum.GetNames(typeof(GsaHeavyLoad));
-            pManager.AddIntegerParameter("HeavyLoad", "H", "HeavyLoad" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GsaHeavyLoad.None);
+            pManager.AddIntegerParameter("HeavyLoad", "H", "HeavyLoad" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GsaHeavyLoad.NONE);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Param_Integer, names);
             names = System.Enum.GetNames(typeof(GsaHeavyLoadPos));
             pManager.AddIntegerParameter("HeavyLoadPos", "P", "HeavyLoadPos" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GsaHeavyLoadPos.CriticalForMax);
@@ -48,7 +48,7 @@ namespace ZenviNia.GH.Structure
         {
             int iValue = 0, influencePoints = 100;
             GsaWalkLoad gsaWL = GsaWalkLoad.UDL1;
-            GsaHeavyLoad gsaHL = GsaHeavyLoad.None;
+            GsaHeavyLoad gsaHL = GsaHeavyLoad.NONE;
             GsaHeavyLoadPos gsaHLP = GsaHeavyLoadPos.CriticalForMax;
             double userPos=0, factorHL = 1, factorSM1600 = 1;
 

@@ -82,7 +82,7 @@ namespace ZenviNia.GH.Structure
                         GH_Colour glCol = null; 
                         if (DA.GetData(7, ref glCol))
                             col = glCol.Value;
-                        Struct2DProp prop = new Struct2DProp(0, ghS.Value, col, ghB.Value, ghMat.Value, Struct2DProp.PROP2DTYPE.Fabric, 0, ghMass.Value, 0, true, thickPerc, automaticShearAreas);
+                        Struct2DProp prop = new Struct2DProp(0, ghS.Value, col, ghB.Value, ghMat.Value, Struct2DProp.PROP2DTYPE.FABRIC, 0, ghMass.Value, 0, true, thickPerc, automaticShearAreas);
                         // The stored value comes from allocate2dProp itself, not from a property
                         // ID, and is what ClearData later releases.
                         mExistData.Add(pelnoVan.allocate2dProp(prop, 1));

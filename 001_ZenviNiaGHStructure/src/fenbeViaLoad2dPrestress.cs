@@ -59,7 +59,7 @@ namespace ZenviNia.GH.Structure
             StructList list = gL.Value as StructList;
             if (list == null)
                 return;
-            if (list.Type != StructListType.Element)
+            if (list.Type != StructListType.ELEMENT)
             {
                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List type must be of Elements!");
                 return;

@@ -100,7 +100,7 @@ namespace ZenviNia.GH.Structure
                 StructList list = gL.Value as StructList;
                 if (list != null)
                 {
-                    if (list.Type != StructListType.Element)
+                    if (list.Type != StructListType.ELEMENT)
                     {
                         this.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                         return;

@@ -50,7 +50,7 @@ namespace ZenviNia.GH.Structure
                 // Only lists of type Element are kept, and other list types are dropped without a
                 // message. An input made only of non-element lists therefore reaches the load
                 // helper as an empty list.
-                List<StructList> Elements = l_iElements.Select(x => x.Value as StructList).Where(x => x.Type == StructListType.Element).ToList();
+                List<StructList> Elements = l_iElements.Select(x => x.Value as StructList).Where(x => x.Type == StructListType.ELEMENT).ToList();
                 double dLoad = 0;
                 if (DA.GetData<double>(1, ref dLoad))
                 {

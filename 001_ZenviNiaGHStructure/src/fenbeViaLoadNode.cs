@@ -103,7 +103,7 @@ namespace ZenviNia.GH.Structure
                     StructList list = nodes.Value as StructList;
                     if (list != null)
                     {
-                        if (list.Type != StructListType.Node)
+                        if (list.Type != StructListType.NODE)
                         {
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Structural List must comprise of nodes");
                             return;
@@ -223,7 +223,7 @@ namespace ZenviNia.GH.Structure
                     StructList list = nodes.Value as StructList;
                     if (list != null)
                     {
-                        if (list.Type != StructListType.Node)
+                        if (list.Type != StructListType.NODE)
                         {
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Structural List must comprise of nodes");
                             return;

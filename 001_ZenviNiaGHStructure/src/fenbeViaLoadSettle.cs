@@ -67,7 +67,7 @@ namespace ZenviNia.GH.Structure
                 StructList list = gL.Value as StructList;
                 if (list != null)
                 {
-                    if (list.Type != StructListType.Node)
+                    if (list.Type != StructListType.NODE)
                     {
                         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must be of type Node!");
                         return;

@@ -29,13 +29,13 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddTextParameter("Name", "N", "Name of the Spectrum. Default will be provided", GH_ParamAccess.item, "");
             string[] names = System.Enum.GetNames(typeof(GSAResponseSpectra_EC8.CODE));
-            pManager.AddIntegerParameter("Code", "C", "Eurocode Version. Currently only Eurocode8 2004 supported", GH_ParamAccess.item, (int)GSAResponseSpectra_EC8.CODE.EN1998_2004);
+            pManager.AddIntegerParameter("Code", "C", "Eurocode Version. Currently only Eurocode8 2004 supported", GH_ParamAccess.item, (int)GSAResponseSpectra_EC8.CODE.EC8_2004);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Param_Integer, names);
             names = System.Enum.GetNames(typeof(GSAResponseSpectra_EC8.SOIL));
             pManager.AddIntegerParameter("Soil", "S", "Soil Type" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GSAResponseSpectra_EC8.SOIL.A);
             valroLixBasic.setIntParameterWithEnum(pManager[2] as Param_Integer, names);
             names = System.Enum.GetNames(typeof(GSAResponseSpectra_EC8.SPECTRUMTYPE));
-            pManager.AddIntegerParameter("Spectrum", "T", "Spectrum Type" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE1);
+            pManager.AddIntegerParameter("Spectrum", "T", "Spectrum Type" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE_1);
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, names);
             pManager.AddNumberParameter("Agr", "A", "Peak ground acceleration, Agr", GH_ParamAccess.item, 0.0);
             pManager.AddNumberParameter("Importance Factor", "I", "Importance Factor, I", GH_ParamAccess.item, 1);
@@ -64,7 +64,7 @@ namespace ZenviNia.GH.Structure
             // These local defaults repeat the registered input defaults, so an input that returns
             // nothing leaves the same value the component advertises.
             double dAgr = 0, dIGnale = 1, dXi = 0.05, dQ = 1, dQd = 0, dB = 0.2, dCqcDamping = 0.05;
-            int code = (int)GSAResponseSpectra_EC8.CODE.EN1998_2004, soilType=(int)GSAResponseSpectra_EC8.SOIL.A, spectrumType=(int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE1, iCqc = (int)GSAResponseSpectra.CQC.NODE, iScale = (int)GSAResponseSpectra.SCALE.NONE;
+            int code = (int)GSAResponseSpectra_EC8.CODE.EC8_2004, soilType=(int)GSAResponseSpectra_EC8.SOIL.A, spectrumType=(int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE_1, iCqc = (int)GSAResponseSpectra.CQC.NODE, iScale = (int)GSAResponseSpectra.SCALE.NONE;
             string sName = "";
             bool bDesign = false;
             DA.GetData<string>(0, ref sName);

@@ -299,7 +299,7 @@ namespace ZenviNia.GH.Structure
                             {
                                 GH_StructPropMass mSt = null;
                                 if (DA.GetData(2, ref mSt))
-                                    ssp = new StructStageProp(stg.ID, StructStageProp.Type.Mass, m.Value.ID, mSt.Value.ID);
+                                    ssp = new StructStageProp(stg.ID, StructStageProp.Type.MASS, m.Value.ID, mSt.Value.ID);
                             }
                             else
                             {
@@ -308,7 +308,7 @@ namespace ZenviNia.GH.Structure
                                 {
                                     GH_StructPropLink lSt = null;
                                     if (DA.GetData(2, ref lSt))
-                                        ssp = new StructStageProp(stg.ID, StructStageProp.Type.Link, l.Value.ID, lSt.Value.ID);
+                                        ssp = new StructStageProp(stg.ID, StructStageProp.Type.LINK, l.Value.ID, lSt.Value.ID);
                                 }
                                 else
                                 {
@@ -317,7 +317,7 @@ namespace ZenviNia.GH.Structure
                                     {
                                         GH_StructPropSpring sSt = null;
                                         if (DA.GetData(2, ref sSt))
-                                            ssp = new StructStageProp(stg.ID, StructStageProp.Type.Spring, s.Value.ID, sSt.Value.ID);
+                                            ssp = new StructStageProp(stg.ID, StructStageProp.Type.SPRING, s.Value.ID, sSt.Value.ID);
                                     }
                                 }
                             }
@@ -548,7 +548,7 @@ namespace ZenviNia.GH.Structure
                 DA.GetData(16, ref damp);
                 // The argument order pairs each stiffness with its curve ID (x, xc, y, yc, ...).
                 // Keep that pairing when editing this call.
-                StructObj o = pelnoVan.allocateSpringProp(new StructPropSpring(id, name, c, axis, ZenviNia.Structure.Props.StructPropSpring.TYPE.General, x, xc, y, yc,z, zc, xx, xxC, yy, yyC, zz, zzC, damp)); 
+                StructObj o = pelnoVan.allocateSpringProp(new StructPropSpring(id, name, c, axis, ZenviNia.Structure.Props.StructPropSpring.TYPE.GENERAL, x, xc, y, yc,z, zc, xx, xxC, yy, yyC, zz, zzC, damp)); 
                 // Tracked so ClearData releases it through releaseSpringProperty, the same call
                 // the linear spring component uses.
                 mExistData.Add(o.ID);

@@ -151,7 +151,7 @@ namespace ZenviNia.GH.Structure
        protected override void SolveInstance(IGH_DataAccess DA)
        {
           StructTaskGss.StructTaskGssParam.RESTRAINT restraint = StructTaskGss.StructTaskGssParam.RESTRAINT.FIXED;
-          StructTaskGss.StructTaskInfoBuckling.MASSOP massOp = StructTaskGss.StructTaskInfoBuckling.MASSOP.DIAGONALLUMPING;
+          StructTaskGss.StructTaskInfoBuckling.MASSOP massOp = StructTaskGss.StructTaskInfoBuckling.MASSOP.DIAG;
           CARTAXIS directionOp = CARTAXIS.Z;
           // enumIndex is reused for inputs 0, 1 and 4. Each read overwrites it, so the cast right
           // after a read always sees that input's value. If a read failed, the value left by the

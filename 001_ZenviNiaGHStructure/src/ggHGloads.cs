@@ -51,7 +51,7 @@ namespace ZenviNia.GH.Structure
                     {
                         // Only element lists are accepted here; any other list type is an error
                         // and no load is created.
-                        if(sl.Type != StructListType.Elements)
+                        if(sl.Type != StructListType.ELEMENT)
                         {
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List type must be of Elements!");
                             return;
@@ -159,7 +159,7 @@ namespace ZenviNia.GH.Structure
                         if(sl != null)
                         {
                             // A list must hold nodes; element or other lists are an error.
-                            if (sl.Type != StructListType.Nodes)
+                            if (sl.Type != StructListType.NODE)
                             {
                                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Structural List must comprise of nodes");
                                 return;
@@ -422,7 +422,7 @@ namespace ZenviNia.GH.Structure
                                 // The list and single-element paths use the same axis, direction,
                                 // position and intensity arguments and differ only in their
                                 // target.
-                                StructLoads.StructLoad sl1 = pelnoVan.allocateLoadBeamPatch(sl, lc.Value, bloc ? StructLoads.AxisReference.Local : StructLoads.AxisReference.Global, dir,
+                                StructLoads.StructLoad sl1 = pelnoVan.allocateLoadBeamPatch(sl, lc.Value, bloc ? StructLoads.AxisReference.LOCAL : StructLoads.AxisReference.GLOBAL, dir,
                                     pos1 > 0 ? m * pos1 : pos1, xf * pos1Mag, pos2 > 0 ? m * pos2 : pos2, xf * pos2Mag, bpro);
                                 mExistData.Add(sl1.ID);
                                 DA.SetData(0, new GH_StructLoad(sl1));
@@ -436,7 +436,7 @@ namespace ZenviNia.GH.Structure
                             // raised.
                             if (ghb.IsValid)
                             {
-                                StructLoads.StructLoad sl1 = pelnoVan.allocateLoadBeamPatch(ghb.Value, lc.Value, bloc ? StructLoads.AxisReference.Local : StructLoads.AxisReference.Global, dir,
+                                StructLoads.StructLoad sl1 = pelnoVan.allocateLoadBeamPatch(ghb.Value, lc.Value, bloc ? StructLoads.AxisReference.LOCAL : StructLoads.AxisReference.GLOBAL, dir,
                                     pos1 > 0 ? m * pos1 : pos1, xf * pos1Mag, pos2 > 0 ? m * pos2 : pos2, xf * pos2Mag, bpro);
                                 GH_StructLoad gsl = new GH_StructLoad(sl1);
                                 mExistData.Add(sl1.ID);

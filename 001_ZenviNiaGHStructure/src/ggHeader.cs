@@ -98,7 +98,7 @@ namespace ZenviNia.GH.Structure
                 return;
             rs = rsGoo.Value;
 
-            StructTaskGsResponseSpectrum.COMBINATIONMETHOD cm = StructTaskGsResponseSpectrum.COMBINATIONMETHOD.ABSOLUTESUM;
+            StructTaskGsResponseSpectrum.COMBINATIONMETHOD cm = StructTaskGsResponseSpectrum.COMBINATIONMETHOD.ABSSUM;
             // combMethodIndex is reused as scratch for all four enum inputs. Each enum is only
             // assigned when its own GetData succeeds, so a value read for an earlier input never
             // leaks into a later enum. When an input is absent, its enum keeps the default set

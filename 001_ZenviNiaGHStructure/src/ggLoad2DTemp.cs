@@ -51,7 +51,7 @@ namespace ZenviNia.GH.Structure
 
                     if (parent is GH_List gh_l && gh_l.Value is StructList list)
                     {
-                        if (list.Type != StructListType.Elem)
+                        if (list.Type != StructListType.ELEMENT)
                             AddRuntimeMessage(Grasshopper.Kernel.GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                         else
                         {

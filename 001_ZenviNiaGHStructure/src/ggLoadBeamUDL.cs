@@ -107,14 +107,14 @@ namespace ZenviNia.GH.Structure
                 StructList list = gL.Value as StructList;
                 if (list != null)
                 {
-                    if (list.Type != StructListType.Element)
+                    if (list.Type != StructListType.ELEMENT)
                     {
                         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                         return;
                     }
                     // One load covers the whole list rather than one load per element. Its ID is
                     // recorded so ClearData can remove it.
-                    StructLoad loadUDL = pelnoVan.allocateLoadBeamUDL(list, lc.Value, (bAxis ? AxisReference.Local : AxisReference.Global), dir, dScale * dVal, bProj, sName);
+                    StructLoad loadUDL = pelnoVan.allocateLoadBeamUDL(list, lc.Value, (bAxis ? AxisReference.LOCAL : AxisReference.GLOBAL), dir, dScale * dVal, bProj, sName);
                     mExistData.Add(loadUDL.ID);
                     DA.SetDataList(0, new List<GH_StructLoad>() { new GH_StructLoad(loadUDL) });
                     return;
@@ -125,7 +125,7 @@ namespace ZenviNia.GH.Structure
             // through to the error message.
             if (ghBeam != null && ghBeam.IsValid)
             {
-                StructLoad load = pelnoVan.allocateLoadBeamUDL(ghBeam.Value, lc.Value, (bAxis ? AxisReference.Local : AxisReference.Global), dir, dScale * dVal, bProj,sName);
+                StructLoad load = pelnoVan.allocateLoadBeamUDL(ghBeam.Value, lc.Value, (bAxis ? AxisReference.LOCAL : AxisReference.GLOBAL), dir, dScale * dVal, bProj,sName);
                 mExistData.Add(load.ID);
                 DA.SetDataList(0, new List<GH_StructLoad>() { new GH_StructLoad(load) });
             }
@@ -238,12 +238,12 @@ namespace ZenviNia.GH.Structure
                 StructList list = gL.Value as StructList;
                 if (list != null)
                 {
-                    if (list.Type != StructListType.Element)
+                    if (list.Type != StructListType.ELEMENT)
                     {
                         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                         return;
                     }
-                    StructLoad loadUDL = pelnoVan.allocateLoadBeamUDL(list, lc.Value, (bAxis ? AxisReference.Local : AxisReference.Global), dir, dScale * dVal, bProj, "");
+                    StructLoad loadUDL = pelnoVan.allocateLoadBeamUDL(list, lc.Value, (bAxis ? AxisReference.LOCAL : AxisReference.GLOBAL), dir, dScale * dVal, bProj, "");
                     mExistData.Add(loadUDL.ID);
                     DA.SetDataList(0, new List<GH_StructLoad>() { new GH_StructLoad(loadUDL) });
                     return;
@@ -252,7 +252,7 @@ namespace ZenviNia.GH.Structure
             GH_Beam ghBeam = iL as GH_Beam;
             if (ghBeam != null && ghBeam.IsValid)
             {
-                StructLoad load = pelnoVan.allocateLoadBeamUDL(ghBeam.Value, lc.Value, (bAxis ? AxisReference.Local : AxisReference.Global), dir, dScale * dVal, bProj, "");
+                StructLoad load = pelnoVan.allocateLoadBeamUDL(ghBeam.Value, lc.Value, (bAxis ? AxisReference.LOCAL : AxisReference.GLOBAL), dir, dScale * dVal, bProj, "");
                 mExistData.Add(load.ID);
                 DA.SetDataList(0, new List<GH_StructLoad>() { new GH_StructLoad(load) });
             }

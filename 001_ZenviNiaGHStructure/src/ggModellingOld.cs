@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
             {
                 // A new GH_List is created per solve, so lists from earlier solves are separate
                 // objects. Each one is released in ClearData by its recorded ID.
-                GH_List ggl = new GH_List(ZenviNia.Structure.StructLists.StructListType.node);
+                GH_List ggl = new GH_List(ZenviNia.Structure.StructLists.StructListType.NODE);
                 ggl.setList(name, ghID.Value, nodeIDs, System.Drawing.Color.Empty);
                 lists.Add(ggl);
                 mExistData.Add(ggl.Value.ID);
@@ -96,7 +96,7 @@ namespace ZenviNia.GH.Structure
         /// These two instances live as long as the component, and every solve refills them through
         /// setList instead of creating new lists.
         /// </summary>
-        internal GH_List mNodes = new GH_List(ZenviNia.Structure.StructLists.StructListType.node);
+        internal GH_List mNodes = new GH_List(ZenviNia.Structure.StructLists.StructListType.NODE);
         internal GH_List mElems = new GH_List(ZenviNia.Structure.StructLists.StructListType.beam);
 
         public ggCreateListSS_OBSOLETE() : base(valroLix.mPref + "CreateList", "ggList", "Create Lists") { }

@@ -80,6 +80,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddTextParameter("Code", "C", "Code", GH_ParamAccess.item);
         }
+        protected override void RegisterOutputParams(GH_Component.GH_OutputParamManager pManager) { }
         public override void ClearData()
         {
             // Resets the global concrete code on clear, undoing this component's effect before it

@@ -79,6 +79,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddTextParameter("Code", "C", "Code", GH_ParamAccess.item);
         }
+        protected override void RegisterOutputParams(GH_Component.GH_OutputParamManager pManager) { }
         public override void ClearData()
         {
             // Clearing resets the global loading code so it does not outlive this component's

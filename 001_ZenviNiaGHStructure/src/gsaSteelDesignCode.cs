@@ -132,6 +132,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddTextParameter("Code", "C", "Code", GH_ParamAccess.item);
         }
+        protected override void RegisterOutputParams(GH_Component.GH_OutputParamManager pManager) { }
         public override void ClearData()
         {
             // Clearing resets the global steel code, so deleting or recomputing this component

@@ -46,7 +46,7 @@ namespace ZenviNia.GH.Structure
                     {
                         // Only element lists are accepted; lists of other kinds get an error and
                         // no load.
-                        if (list.Type != StructListType.Elem)
+                        if (list.Type != StructListType.ELEMENT)
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                         else
                         {

@@ -232,7 +232,7 @@ namespace ZenviNia.GH.Structure {
             pManager.AddIntegerParameter("ID", "I", "ID", GH_ParamAccess.item, 1);
             // The type input defaults to UNDEFINED and is fed as an integer whose valid values are
             // the TYPE enum names listed in the description.
-            ParamLoadCaseType ph1 = new ParamLoadCaseType(); ph1.SetPersistentData((int)StructLoadCase.TYPE.UNDEFINED);
+            ParamLoadCaseType ph1 = new ParamLoadCaseType(); ph1.SetPersistentData((int)StructLoadCase.TYPE.UNDEF);
             string[] names = Enum.GetNames(typeof(StructLoadCase.TYPE));
             valroLixBasic.setIntParameterWithEnum(ph1, names);
             pManager.AddParameter(ph1, "Load Case Type", "T", "Load Case Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item);
@@ -247,7 +247,7 @@ namespace ZenviNia.GH.Structure {
                 int id = 0;
                 if (DA.GetData(1, ref id))
                 {
-                    StructLoadCase.TYPE type = StructLoadCase.TYPE.UNDEFINED;
+                    StructLoadCase.TYPE type = StructLoadCase.TYPE.UNDEF;
                     int typeInt = 0;
                     if (DA.GetData(2, ref typeInt))
                     {

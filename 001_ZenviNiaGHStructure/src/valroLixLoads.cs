@@ -88,7 +88,7 @@ namespace ZenviNia.GH.Structure
                         {
                             // Only element lists are accepted. Node or other lists are rejected
                             // before any load is allocated.
-                            if (list.Type != StructListType.Element)
+                            if (list.Type != StructListType.ELEMENT)
                             {
                                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                                 return;
@@ -179,7 +179,7 @@ namespace ZenviNia.GH.Structure
                         StructList list = ghl.Value as StructList;
                         if (list != null)
                         {
-                            if (list.Type != StructListType.Element)
+                            if (list.Type != StructListType.ELEMENT)
                             {
                                 AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "List must comprise of elements");
                                 return;
@@ -538,7 +538,7 @@ namespace ZenviNia.GH.Structure
                                 {
                                     // A list of any type other than nodes aborts the whole solve
                                     // with an exception rather than a runtime message.
-                                    if (structList.Type != StructListType.Node)
+                                    if (structList.Type != StructListType.NODE)
                                         throw new Exception("XXX Invalid List Type");                                   
                                     nodeIDs.AddRange(pelnoVan.expandList(structList));
                                     continue;

@@ -348,7 +348,7 @@ namespace ZenviNia
       }
       public class GH_StructSolvePreConditioner : GH_SSIEnum<Structure.StructLoads.StructTaskGss.StructTaskGssParam.PRECONDITIONER>
       {
-        public GH_StructSolvePreConditioner() : base(Structure.StructLoads.StructTaskGss.StructTaskGssParam.PRECONDITIONER.JACOBI) { }
+        public GH_StructSolvePreConditioner() : base(Structure.StructLoads.StructTaskGss.StructTaskGssParam.PRECONDITIONER.PRE_JACOBI) { }
         public GH_StructSolvePreConditioner(Structure.StructLoads.StructTaskGss.StructTaskGssParam.PRECONDITIONER a) : base(a) { }
       }
       public class GH_StructSolveRestraint : GH_SSIEnum<Structure.StructLoads.StructTaskGss.StructTaskGssParam.RESTRAINT>

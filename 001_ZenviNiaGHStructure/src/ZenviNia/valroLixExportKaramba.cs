@@ -70,6 +70,12 @@ namespace ZenviNia
         {
             pManager.AddTextParameter("Log", "L", "Log", GH_ParamAccess.item);
         }
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            string log = "";
+            if (ggKarambaDetect.CheckKaramba(ref log) == KarambaReference.None)
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, log);
+        }
         public override Guid ComponentGuid
         {
             // The GUID identifies the component inside saved definitions and must never change.

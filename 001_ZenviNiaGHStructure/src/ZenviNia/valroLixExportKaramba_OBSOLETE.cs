@@ -63,6 +63,12 @@ namespace ZenviNia
         {
             pManager.AddTextParameter("Log", "L", "Log", GH_ParamAccess.item);
         }
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            string log = "";
+            if (ggKarambaDetect.CheckKaramba(ref log) == KarambaReference.None)
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, log);
+        }
         public override Guid ComponentGuid
         {
             // The GUID differs from the newer component, so both can coexist in one definition.

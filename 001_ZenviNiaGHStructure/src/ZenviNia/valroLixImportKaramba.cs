@@ -60,6 +60,12 @@ namespace ZenviNia
             pManager.AddGenericParameter("Materials", "M", "Materials", GH_ParamAccess.list);
             pManager.AddGenericParameter("Joints", "J", "Joints", GH_ParamAccess.list);
         }
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            string log = "";
+            if (ggKarambaDetect.CheckKaramba(ref log) == KarambaReference.None)
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, log);
+        }
         /// <summary>
         /// This GUID ties saved definitions to this component and must stay stable.
         /// </summary>

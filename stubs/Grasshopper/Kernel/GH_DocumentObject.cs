@@ -254,7 +254,7 @@ namespace Grasshopper.Kernel
         {
             return Menu_AppendCustomItem(menu, item, null, true, -1, false);
         }
-        public static ToolStripItem Menu_AppendCustomItem(ToolStrip menu, Control item, GH_MenuCustomControl.KeyDownEventHandler keydown, bool enabled, int width, bool lockOnFocus)
+        public static ToolStripItem Menu_AppendCustomItem(ToolStrip menu, Control item, GH_MenuCustomControl.KeyDownEventHandler keydown, bool enabled, int width = -1, bool lockOnFocus = false)
         {
             GH_MenuCustomControl custom = new GH_MenuCustomControl(menu, item, lockOnFocus, width);
             if (keydown != null)

@@ -39,6 +39,7 @@ namespace ZenviNia.GH
         internal static string mLabelNode = "Node";
         internal static string mLabelLoadCase = "Case";
         internal static string mLabelLoadCaseAbr = "C";
+        internal static string mGH_Member = "Member";
         #endregion
     }
     /// <summary>
