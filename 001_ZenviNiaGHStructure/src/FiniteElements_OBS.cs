@@ -152,10 +152,10 @@ namespace ZenviNia.GH.Structure
                             DA.GetData(i++, ref dummy);
                             GSA2dElem second_fe = null;
                             var result = default(GSA2dElem.ShapeCheckAcceptance);
-                            // The shape check level is fixed at Reasonable here. allocateFE may
+                            // The shape check level is fixed at WARNING here. allocateFE may
                             // return a second element through second_fe. The angle in degrees goes
                             // into the last attribute slot, and zero goes into the tolerance slot.
-                            GSA2dElem e = pelnoVan.allocateFE(struct2dproperty, id0, id1, id2, id3, p0, p1, p2, p3, null, Vector3d.Unset, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, dummy, 1, null, null, 0, gn.Value), ref second_fe, GSA2dElem.ShapeCheckAcceptance.Reasonable, ref result);
+                            GSA2dElem e = pelnoVan.allocateFE(struct2dproperty, id0, id1, id2, id3, p0, p1, p2, p3, null, Vector3d.Unset, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, dummy, 1, null, null, 0, gn.Value), ref second_fe, GSA2dElem.ShapeCheckAcceptance.WARNING, out result);
                             if (e != null)
                             {
                                 DA.SetData(0, new GH_FiniteElem(e));
@@ -294,7 +294,7 @@ namespace ZenviNia.GH.Structure
         protected override Bitmap Icon => valroLix.mGenFE;
     }
     /// <summary>
-    /// Older mesh variant with a tolerance input. It uses the Reasonable shape check level, no
+    /// Older mesh variant with a tolerance input. It uses the WARNING shape check level, no
     /// orientation node and non-dummy elements.
     /// </summary>
     public class ggFEConvMeshSS3_OBSOLETE : valroLixCompStructureElement
@@ -353,7 +353,7 @@ namespace ZenviNia.GH.Structure
                             tol = Math.Pow(10, -4);
                     }
                     Mesh offendersMesh = new Mesh();
-                    List<IStructFiniteElement> fes = pelnoVan.MeshGenFE(new List<int>() { struct2dproperty }, mesh.Value, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, false, 1, null, null, tol, 0), ref added, GSA2dElem.ShapeCheckAcceptance.Reasonable, null, null, null, ref offendersMesh);
+                    List<IStructFiniteElement> fes = pelnoVan.MeshGenFE(new List<int>() { struct2dproperty }, mesh.Value, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, false, 1, null, null, tol, 0), out added, GSA2dElem.ShapeCheckAcceptance.WARNING, null, null, null, out offendersMesh);
                     List<GH_FiniteElem> efs = new List<GH_FiniteElem>(fes.Count);
                     for (int a = 0; a < fes.Count; a++)
                     {
@@ -428,7 +428,7 @@ namespace ZenviNia.GH.Structure
                     if (rdoc != null)
                         tol = rdoc.ModelAbsoluteTolerance;
                     Mesh offendersMesh = new Mesh();
-                    List<IStructFiniteElement> fes = pelnoVan.MeshGenFE(new List<int>() { struct2dproperty }, mesh.Value, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, false, 1, null, null, tol, 0), ref added, GSA2dElem.ShapeCheckAcceptance.Reasonable, null, null, null, ref offendersMesh);
+                    List<IStructFiniteElement> fes = pelnoVan.MeshGenFE(new List<int>() { struct2dproperty }, mesh.Value, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, false, 1, null, null, tol, 0), out added, GSA2dElem.ShapeCheckAcceptance.WARNING, null, null, null, out offendersMesh);
                     List<GH_FiniteElem> efs = new List<GH_FiniteElem>(fes.Count);
                     for (int a = 0; a < fes.Count; a++)
                     {

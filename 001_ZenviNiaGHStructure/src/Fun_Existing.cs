@@ -154,9 +154,9 @@ namespace ZenviNia.GH.Structure
         protected override void RegisterInputParams(Grasshopper.Kernel.GH_Component.GH_InputParamManager pManager)
         {
             ParamAxisReference pAxRef = new ParamAxisReference();
-            // The persistent defaults, X and x, are stored as the underlying integer values of the
+            // The persistent defaults, GLOBAL and X, are stored as the underlying integer values of the
             // enums.
-            pAxRef.SetPersistentData((int)AxisReference.X);
+            pAxRef.SetPersistentData((int)AxisReference.GLOBAL);
             string[] axRef = Enum.GetNames(typeof(AxisReference));
             valroLixBasic.setIntParameterWithEnum(pAxRef, axRef);
             pManager.AddParameter(pAxRef, "Axis Reference", "R", "Axis Reference " + valroLixBasic.summarizeEnum(axRef), GH_ParamAccess.item);
@@ -176,7 +176,7 @@ namespace ZenviNia.GH.Structure
             // GetData succeeds, so a failed read keeps that enum's default rather than the
             // previous value of i.
             int i = 0;
-            AxisReference aR = AxisReference.X;
+            AxisReference aR = AxisReference.GLOBAL;
             if (DA.GetData(0, ref i))
             {
                 try
@@ -224,7 +224,7 @@ namespace ZenviNia.GH.Structure
             // names to the wrong parameter.
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, axis);
             axis = Enum.GetNames(typeof(AxisReference));
-            pManager.AddIntegerParameter("AxisRef", "A", "AxisRef" + valroLixBasic.summarizeEnum(axis), GH_ParamAccess.item, (int)AxisReference.X);
+            pManager.AddIntegerParameter("AxisRef", "A", "AxisRef" + valroLixBasic.summarizeEnum(axis), GH_ParamAccess.item, (int)AxisReference.GLOBAL);
             valroLixBasic.setIntParameterWithEnum(pManager[4] as Param_Integer, axis);
             // This marks the polyline and the pressure as optional. It is set before the later
             // inputs are added, so those later inputs keep their own settings.
@@ -252,7 +252,7 @@ namespace ZenviNia.GH.Structure
             double dT = 0;
             if (DA.GetData(2, ref dT))
             {
-                AxisReference aR = AxisReference.X;
+                AxisReference aR = AxisReference.GLOBAL;
                 CARTAXIS axis = CARTAXIS.Z;
                 GH_LoadCase glc = null;
                 int temp = 0;
@@ -420,7 +420,7 @@ namespace ZenviNia.GH.Structure
             // has one more input than the grid area component.
             valroLixBasic.setIntParameterWithEnum(pManager[4] as Param_Integer, axis);
             axis = Enum.GetNames(typeof(AxisReference));
-            pManager.AddIntegerParameter("AxisRef", "A", "AxisRef" + valroLixBasic.summarizeEnum(axis), GH_ParamAccess.item, (int)AxisReference.X);
+            pManager.AddIntegerParameter("AxisRef", "A", "AxisRef" + valroLixBasic.summarizeEnum(axis), GH_ParamAccess.item, (int)AxisReference.GLOBAL);
             valroLixBasic.setIntParameterWithEnum(pManager[5] as Param_Integer, axis);
             // This marks the start load and the end load as optional. The polyline at index 1 is
             // not marked optional here.
@@ -451,7 +451,7 @@ namespace ZenviNia.GH.Structure
                 // line load.
                 if (!DA.GetData(3, ref dTEnd))
                     dTEnd = dT;
-                AxisReference aR = AxisReference.X;
+                AxisReference aR = AxisReference.GLOBAL;
                 CARTAXIS axis = CARTAXIS.Z;
                 GH_LoadCase glc = null;
                 int temp = 0;

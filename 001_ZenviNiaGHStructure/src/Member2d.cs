@@ -127,7 +127,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddIntegerParameter("ID", "I", "Lowest Acceptable ID", GH_ParamAccess.item, 1);
             string[] names = System.Enum.GetNames(typeof(ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE));
-            pManager.AddIntegerParameter("Type", "T", "Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.SHELL);
+            pManager.AddIntegerParameter("Type", "T", "Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.GENERIC_2D);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Param_Integer, names);
             pManager.AddIntegerParameter("Prop", "P", "Model id of 2d Property", GH_ParamAccess.item);
             pManager.AddGenericParameter("Topology", "T", "Topology", GH_ParamAccess.item);
@@ -229,7 +229,7 @@ namespace ZenviNia.GH.Structure
         {
             pManager.AddIntegerParameter("ID", "I", "Lowest Acceptable ID", GH_ParamAccess.item, 1);
             string[] names = System.Enum.GetNames(typeof(ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE));
-            pManager.AddIntegerParameter("Type", "T", "Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.SHELL);
+            pManager.AddIntegerParameter("Type", "T", "Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.GENERIC_2D);
             valroLixBasic.setIntParameterWithEnum(pManager[1] as Param_Integer, names);
             pManager.AddIntegerParameter("Prop", "P", "Model id of 2d Property", GH_ParamAccess.item);
             pManager.AddGenericParameter("Topology", "T", "Topology", GH_ParamAccess.item);
@@ -311,7 +311,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Offset z", "O", "Transverse Offset z", GH_ParamAccess.item, 0);
             pManager.AddBooleanParameter("Auto Offset", "A", "Create rigid offset at physical intersection with joining members", GH_ParamAccess.item, true);
             string[] names = System.Enum.GetNames(typeof(ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE));
-            pManager.AddIntegerParameter("Member Type", "T", "Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.SHELL);
+            pManager.AddIntegerParameter("Member Type", "T", "Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.GENERIC_2D);
             valroLixBasic.setIntParameterWithEnum(pManager[2] as Param_Integer, names);
             names = System.Enum.GetNames(typeof(ZenviNia.Structure.Elements.StructMember2d.ANALYSISTYPE));
             pManager.AddIntegerParameter("Analysis Type", "A", "2D Analysis Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, 0);
@@ -341,10 +341,10 @@ namespace ZenviNia.GH.Structure
             double dOffZ = 0;
             DA.GetData(0, ref dOffZ);
             DA.GetData(1, ref isOffAuto);
-            // The member type defaults to SHELL and the analysis type to PANEL when their inputs
+            // The member type defaults to GENERIC_2D and the analysis type to PANEL when their inputs
             // give nothing.
-            int etype = (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.SHELL;
-            ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE type = ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.SHELL;
+            int etype = (int)ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.GENERIC_2D;
+            ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE type = ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE.GENERIC_2D;
             DA.GetData(2, ref etype);
             try { type = (ZenviNia.Structure.Elements.StructMember2d.ELEM2DTYPE)etype; } catch (Exception) { }
             // etype is reset so the analysis type falls back to 0 if input 3 gives no value,

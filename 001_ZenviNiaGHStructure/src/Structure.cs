@@ -304,8 +304,8 @@ namespace ZenviNia.GH.Structure
             pManager.AddColourParameter("Color", "C", "Color", GH_ParamAccess.item);
             pManager.AddIntegerParameter("Axis", "A", "Axis", GH_ParamAccess.item, 0);
             pManager[2].Optional = pManager[3].Optional = true;
-            // This component takes a boolean instead of the enum. True maps to ABOVE and false
-            // maps to UPLIFT.
+            // This component takes a boolean instead of the enum. True maps to COMPRESSION and false
+            // maps to TENSION.
             pManager.AddBooleanParameter("Compression", "C", "Compression spring, Tension if false", GH_ParamAccess.item, true);
             pManager.AddNumberParameter("Stiffness", "S", "Stiffness (Newton / metre)", GH_ParamAccess.item);
             pManager.AddNumberParameter("Damping", "D", "Damping Ratio", GH_ParamAccess.item, 0);
@@ -339,9 +339,9 @@ namespace ZenviNia.GH.Structure
                 DA.GetData(5, ref stiff);
                 double dDamp = 0;
                 DA.GetData(6, ref dDamp);
-                // Only ABOVE and UPLIFT can come from this component. Other AXIALTYPE values need
+                // Only COMPRESSION and TENSION can come from this component. Other AXIALTYPE values need
                 // the Link Type component.
-                StructObj prop = pelnoVan.allocateSpringProp(iID, name, clr, axis, (bCompression ? StructPropSpring.AXIALTYPE.ABOVE : StructPropSpring.AXIALTYPE.UPLIFT), stiff, dDamp);
+                StructObj prop = pelnoVan.allocateSpringProp(iID, name, clr, axis, (bCompression ? StructPropSpring.AXIALTYPE.COMPRESSION : StructPropSpring.AXIALTYPE.TENSION), stiff, dDamp);
                 this.mExistData.Add(prop.ID);
                 DA.SetData(0, new GH_StructPropSpring(prop));
             }
@@ -420,7 +420,7 @@ namespace ZenviNia.GH.Structure
                 double dDamp = 0;
                 DA.GetData(5, ref dDamp);
                 // The axis is always passed as 0.
-                StructObj prop = pelnoVan.allocateSpringProp(iID, name, clr, 0, (bCompression ? StructPropSpring.AXIALTYPE.ABOVE : StructPropSpring.AXIALTYPE.UPLIFT), stiff, dDamp);
+                StructObj prop = pelnoVan.allocateSpringProp(iID, name, clr, 0, (bCompression ? StructPropSpring.AXIALTYPE.COMPRESSION : StructPropSpring.AXIALTYPE.TENSION), stiff, dDamp);
                 this.mExistData.Add(prop.ID);
                 DA.SetData(0, new GH_StructPropSpring(prop));
             }

@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
                     }
                     IGH_Goo ghVehicle = null;
                     string vehicle = "";
-                    if(type==GsaBasicBridgeLoadType.VEHICLE_BESIDE && DA.GetData(4, ref ghVehicle))
+                    if(type==GsaBasicBridgeLoadType.VEHICLE && DA.GetData(4, ref ghVehicle))
                     {
                         if (ghVehicle is GH_StructUserVehicle ghUV)
                             vehicle = ghUV.Value.Name;

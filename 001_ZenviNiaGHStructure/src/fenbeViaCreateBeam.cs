@@ -64,10 +64,10 @@ namespace ZenviNia.GH.Structure
                 {
                     prop = structProp.Value.ID;
                     StructProp p = structProp.Value as StructProp;
-                    // Spacer properties make a rigid beam and link properties make a link element;
+                    // Spacer properties make a spacer element and link properties make a link element;
                     // other properties keep the attribute type.
                     if (p is ZenviNia.Structure.GSA.StructPropSpacer)
-                        Atts.mType = ZenviNia.Structure.GSA.ELEMTYPE.BEAM_RIGID;
+                        Atts.mType = ZenviNia.Structure.GSA.ELEMTYPE.SPACER;
                     else if (p is ZenviNia.Structure.GSA.StructPropLink)
                         Atts.mType = ZenviNia.Structure.GSA.ELEMTYPE.LINK;
                 }

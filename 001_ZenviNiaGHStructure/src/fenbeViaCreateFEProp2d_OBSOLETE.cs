@@ -261,14 +261,14 @@ namespace ZenviNia.GH.Structure
                             mat = new ZenviNia.Structure.StructMaterial(0, str);
                         }
                     }
-                    ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE iType = ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.FLAT;
+                    ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE iType = ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.PLATE;
                     DA.GetData(index++, ref iint);
                     // A cast from int to an enum never throws, so any integer passes through
                     // unchanged, even one outside the defined values.
                     try { iType = (ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE)iint; }
                     catch (Exception) { }
-                    // Fibre section types need their own component, so they stop the solve here.
-                    if (iType == ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.SECTION_FIBRE)
+                    // Fabric types need their own component, so they stop the solve here.
+                    if (iType == ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.FABRIC)
                     {
                         AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Use Specific Fabric Property!");
                         return;
@@ -400,12 +400,12 @@ namespace ZenviNia.GH.Structure
                             }
                             mat = new ZenviNia.Structure.StructMaterial(0, str);
                         }
-                        ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE iType = ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.FLAT;
+                        ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE iType = ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.PLATE;
                         int iint = 0;
                         DA.GetData(3, ref iint);
                         try { iType = (ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE)iint; }
                         catch (Exception) { }
-                        if (iType == ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.SECTION_FIBRE)
+                        if (iType == ZenviNia.Structure.Props.Struct2DProp.PROP2DTYPE.FABRIC)
                         {
                             AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Use Specific Fabric Property!");
                             return;

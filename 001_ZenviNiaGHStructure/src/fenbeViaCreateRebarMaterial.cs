@@ -68,8 +68,8 @@ namespace ZenviNia.GH.Structure
                     cdamping = young / (2.0 * (1.0 + poisson));
                 DA.GetData(5, ref Density);
                 DA.GetData(6, ref ThermalCoeff);
-                ZenviNia.Structure.StructMaterialRebar.BARTYPE bt = ZenviNia.Structure.StructMaterialRebar.BARTYPE.A500;
-                // bt stays A500 only when input 7 yields no value. Any integer that arrives is
+                ZenviNia.Structure.StructMaterialRebar.BARTYPE bt = ZenviNia.Structure.StructMaterialRebar.BARTYPE.STEEL;
+                // bt stays STEEL only when input 7 yields no value. Any integer that arrives is
                 // cast to BARTYPE unchanged.
                 int i = 0; if (DA.GetData(7, ref i)) try { bt = (StructMaterialRebar.BARTYPE)i; } catch (Exception) { }
                 // The second strength argument is passed as 0, and the ID argument is 1 before

@@ -97,9 +97,9 @@ namespace ZenviNia.GH.Structure
                 la.mElemLenStart = start * SolviFen.SolviFen.mScaleFromCAD;
             if (DA.GetData(8, ref end))
                 la.mElemLenEnd = end * SolviFen.SolviFen.mScaleFromCAD;
-            // True gives TIED and false gives NOTIED.
+            // True gives YES and false gives NO.
             Boolean b = true; if (DA.GetData(9, ref b))
-                la.mTiedInterface = b ? LINETIEDINT.TIED : LINETIEDINT.NOTIED;
+                la.mTiedInterface = b ? LINETIEDINT.YES : LINETIEDINT.NO;
             // The variable is named regionID, but it holds the lowest line ID.
             if (DA.GetData(10, ref regionID))
                 la.mLoID = regionID;

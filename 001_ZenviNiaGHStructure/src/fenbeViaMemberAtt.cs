@@ -368,8 +368,8 @@ namespace ZenviNia.GH.Structure
             int i = 0;
             string n = "";
             StructMemberEnd.Restraint r = StructMemberEnd.Restraint.Free;
-            StructMemberEnd.Release t = StructMemberEnd.Release.Fixed;
-            StructMemberEnd.Release ro = StructMemberEnd.Release.Free;
+            StructMemberEnd.Release t = StructMemberEnd.Release.None;
+            StructMemberEnd.Release ro = StructMemberEnd.Release.All;
             DA.GetData(0, ref ID);
             // Output is produced only when Name, Restraint, Translation and Rotation all return
             // data. Name has no default, so leaving it unset yields no member end. The variable i
@@ -386,7 +386,7 @@ namespace ZenviNia.GH.Structure
                     {
                         try { ro = (StructMemberEnd.Release)i; }
                         catch (System.Exception) { }
-                        // The Free, Fixed and Free initial values are used only if a cast branch
+                        // The Free, None and All initial values are used only if a cast branch
                         // is skipped. Each input is read before its cast.
                         StructMemberEnd ob = pelnoVan.allocateMemberEnd(ID, n, r, t, ro);
                         DA.SetData(0, new GH_MemberEnd(ob));

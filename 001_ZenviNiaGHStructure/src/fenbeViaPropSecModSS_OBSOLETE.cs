@@ -75,12 +75,12 @@ namespace ZenviNia.GH.Structure
 				DA.GetData(10, ref KzV);
 				DA.GetData(11, ref Kz);
 				DA.GetData(12, ref mass);
-				// With no stress input, the enum's default value is passed instead of OVERIDE or
-				// UNMODIFIED.
+				// With no stress input, the enum's default value is passed instead of MOD or
+				// UNMOD.
 				Section_Analysis.STRESSOPT sOPT = default(Section_Analysis.STRESSOPT);
 				if (DA.GetData(13, ref stress))
 				{
-					sOPT = (stress.Value ? Section_Analysis.STRESSOPT.OVERIDE : Section_Analysis.STRESSOPT.UNMODIFIED);
+					sOPT = (stress.Value ? Section_Analysis.STRESSOPT.MOD : Section_Analysis.STRESSOPT.UNMOD);
 				}
 				// The argument order pairs each flag with its number; swapping an index above
 				// silently mixes up properties.

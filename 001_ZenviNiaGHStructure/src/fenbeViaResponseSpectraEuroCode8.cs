@@ -45,7 +45,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddNumberParameter("Lower", "L", "Lower Bound Factor, B", GH_ParamAccess.item, 0.2);
             pManager.AddBooleanParameter("Design", "D", "Flag to identify design spectrum", GH_ParamAccess.item, false);
             names = System.Enum.GetNames(typeof(GSAResponseSpectra.CQC));
-            pManager.AddIntegerParameter("CQC", "C", "Damping options for CQC combinations" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GSAResponseSpectra.CQC.NODE);
+            pManager.AddIntegerParameter("CQC", "C", "Damping options for CQC combinations" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)GSAResponseSpectra.CQC.MODE);
             // Indices 11 and 12 must match the position of the CQC and Scale inputs in this
             // registration order.
             valroLixBasic.setIntParameterWithEnum(pManager[11] as Param_Integer, names);
@@ -64,7 +64,7 @@ namespace ZenviNia.GH.Structure
             // These local defaults repeat the registered input defaults, so an input that returns
             // nothing leaves the same value the component advertises.
             double dAgr = 0, dIGnale = 1, dXi = 0.05, dQ = 1, dQd = 0, dB = 0.2, dCqcDamping = 0.05;
-            int code = (int)GSAResponseSpectra_EC8.CODE.EC8_2004, soilType=(int)GSAResponseSpectra_EC8.SOIL.A, spectrumType=(int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE_1, iCqc = (int)GSAResponseSpectra.CQC.NODE, iScale = (int)GSAResponseSpectra.SCALE.NONE;
+            int code = (int)GSAResponseSpectra_EC8.CODE.EC8_2004, soilType=(int)GSAResponseSpectra_EC8.SOIL.A, spectrumType=(int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE_1, iCqc = (int)GSAResponseSpectra.CQC.MODE, iScale = (int)GSAResponseSpectra.SCALE.NONE;
             string sName = "";
             bool bDesign = false;
             DA.GetData<string>(0, ref sName);

@@ -281,7 +281,7 @@ namespace ZenviNia.GH.Structure
                         // element property. If that read fails, ssp stays null and the warning
                         // below fires.
                         if (DA.GetData(2, ref stSt))
-                            ssp = new StructStageProp(stg.ID, StructStageProp.Type.Section, st.Value.ID, stSt.Value.ID);
+                            ssp = new StructStageProp(stg.ID, StructStageProp.Type.BEAM, st.Value.ID, stSt.Value.ID);
                     }
                     else
                     {
@@ -290,7 +290,7 @@ namespace ZenviNia.GH.Structure
                         {
                             GH_Struct2dProp s2St = null;
                             if (DA.GetData(2, ref s2St))
-                                ssp = new StructStageProp(stg.ID, StructStageProp.Type.Prop2D, s2.Value.ID, s2St.Value.ID);
+                                ssp = new StructStageProp(stg.ID, StructStageProp.Type.TWOD, s2.Value.ID, s2St.Value.ID);
                         }
                         else
                         {

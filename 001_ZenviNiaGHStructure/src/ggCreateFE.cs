@@ -108,7 +108,7 @@ namespace ZenviNia.GH.Structure
                         // Casting an int to an enum never throws in C#, so the catch is never
                         // reached. An out-of-range number passes through as an undefined enum
                         // value.
-                        GSA2dElem.ShapeCheckAcceptance shapeAccept = GSA2dElem.ShapeCheckAcceptance.ShapeCheck_None;
+                        GSA2dElem.ShapeCheckAcceptance shapeAccept = GSA2dElem.ShapeCheckAcceptance.ALL;
                         int shape = 0;
                         if (DA.GetData(6, ref shape)) try { shapeAccept = (GSA2dElem.ShapeCheckAcceptance)shape; } catch (System.Exception) { }
                         GH_FiniteElemAtts ghFEA = new GH_FiniteElemAtts();
@@ -117,7 +117,7 @@ namespace ZenviNia.GH.Structure
                         // attributes unchanged.
                         if (group > 0) ghFEA.Value.mGroup = group;
                         GSA2dElem extra2d = null;
-                        GSA2dElem.ShapeCheckAcceptance actualShapeCheck = GSA2dElem.ShapeCheckAcceptance.ShapeCheck_None;
+                        GSA2dElem.ShapeCheckAcceptance actualShapeCheck = GSA2dElem.ShapeCheckAcceptance.ALL;
                         // Passes all four IDs and points together; unset corners keep their
                         // sentinel ID or Point3d.Unset. extra2d is set when the shape check splits
                         // the quad into two elements.

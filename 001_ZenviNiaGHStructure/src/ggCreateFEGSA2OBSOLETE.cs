@@ -98,7 +98,7 @@ namespace ZenviNia.GH.Structure
                             else if (GH_Convert.ToPoint3d_Primary(gh_node4, ref pt) || GH_Convert.ToPoint3d_Secondary(gh_node4, ref pt)) point4 = pt;
                             else return;
                         }
-                        GSA2dElem.ShapeCheckAcceptance shapeAccept = GSA2dElem.ShapeCheckAcceptance.ShapeCheck_None;
+                        GSA2dElem.ShapeCheckAcceptance shapeAccept = GSA2dElem.ShapeCheckAcceptance.ALL;
                         int shape = 0;
                         // An enum cast from int does not throw, so any integer is accepted
                         // unchecked.
@@ -109,7 +109,7 @@ namespace ZenviNia.GH.Structure
                         // attributes.
                         if (group > 0) ghFEA.Value.mGroup = group;
                         GSA2dElem extra2d = null;
-                        GSA2dElem.ShapeCheckAcceptance actualShapeCheck = GSA2dElem.ShapeCheckAcceptance.ShapeCheck_None;
+                        GSA2dElem.ShapeCheckAcceptance actualShapeCheck = GSA2dElem.ShapeCheckAcceptance.ALL;
                         // extra2d comes back non-null only when the quad is split in two by the
                         // shape check.
                         GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, ghFEA.Value, ref extra2d, shapeAccept, out actualShapeCheck);

@@ -149,7 +149,7 @@ namespace ZenviNia.GH.Structure
                         GSA2dElem fe2 = null;
                         GSA2dElem.ShapeCheckAcceptance acceptance = default(GSA2dElem.ShapeCheckAcceptance);
                         // allocateFE may return a second element in fe2 when the quad is split.
-                        GSA2dElem fe = pelnoVan.allocateFE(ip, n1, n2, n3, n4, p1, p2, p3, p4, null, Vector3d.Unset, atts, ref fe2, cq ? GSA2dElem.ShapeCheckAcceptance.HardCheck : GSA2dElem.ShapeCheckAcceptance.NoCheck, ref acceptance);
+                        GSA2dElem fe = pelnoVan.allocateFE(ip, n1, n2, n3, n4, p1, p2, p3, p4, null, Vector3d.Unset, atts, ref fe2, cq ? GSA2dElem.ShapeCheckAcceptance.ACCEPTABLE : GSA2dElem.ShapeCheckAcceptance.ALL, out acceptance);
                         if (fe != null)
                         {
                             List<GH_FiniteElem> objs = new List<GH_FiniteElem>();

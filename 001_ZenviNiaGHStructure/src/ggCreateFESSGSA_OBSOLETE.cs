@@ -15,7 +15,7 @@ namespace ZenviNia.GH.Structure
 {
     /// <summary>
     /// Hidden older component that takes an axis angle instead of an attributes input. It always
-    /// uses the PartialArea shape check.
+    /// uses the SEVEREWARNING shape check.
     /// </summary>
     public class ggCreateFESSGSA_OBSOLETE : valroLixCompStructureElement
     {
@@ -98,9 +98,9 @@ namespace ZenviNia.GH.Structure
                         // The axis angle in degrees is the only input carried into these fixed
                         // default attributes.
                         ZenviNia.Structure.Elements.StructElem.StructFiniteElemAtts atts = new ZenviNia.Structure.Elements.StructElem.StructFiniteElemAtts(1, "", 1, System.Drawing.Color.Empty,false, 1, new StructElementRelease[0], new Vector3d[0], 0, angleInDegrees,false);
-                        GSA2dElem.ShapeCheckAcceptance actual = GSA2dElem.ShapeCheckAcceptance.ShapeCheck_None;
-                        // The shape check is fixed to PartialArea whatever inputs are given.
-                        GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, atts, ref extra2d, GSA2dElem.ShapeCheckAcceptance.ShapeCheck_PartialArea, ref actual);
+                        GSA2dElem.ShapeCheckAcceptance actual = GSA2dElem.ShapeCheckAcceptance.ALL;
+                        // The shape check is fixed to SEVEREWARNING whatever inputs are given.
+                        GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, atts, ref extra2d, GSA2dElem.ShapeCheckAcceptance.SEVEREWARNING, out actual);
                         if (st2d != null)
                         {
                             DA.SetData(0, new GH_FiniteElem(st2d));

@@ -132,7 +132,7 @@ namespace ZenviNia.GH.Structure
                 if(hsNodes.Count > 0)
                 {
                     sMessage += "\r\n";
-                    GH_List glNodes = new GH_List(StructListType.NLNodes);
+                    GH_List glNodes = new GH_List(StructListType.NODE);
                     if (bSuffix)
                     {
                         sName2 = sName.Value + " " + mSuffix.ToString();
@@ -146,7 +146,7 @@ namespace ZenviNia.GH.Structure
                 }
                 if (colPropSecs.Count > 0 || hsBeams.Count > 0)
                 {
-                    GH_List glBeams = new GH_List(StructListType.NLLines);
+                    GH_List glBeams = new GH_List(StructListType.ELEMENT);
                     if (bSuffix)
                     {
                         sName2 = sName.Value + " " + mSuffix.ToString();
@@ -162,7 +162,7 @@ namespace ZenviNia.GH.Structure
                 }
                 if(hsMembers.Count > 0)
                 {
-                    GH_List glMembers = new GH_List(StructListType.NLMembers);
+                    GH_List glMembers = new GH_List(StructListType.MEMBER);
                     if (bSuffix)
                     {
                         sName2 = sName.Value + " " + mSuffix.ToString();
@@ -177,7 +177,7 @@ namespace ZenviNia.GH.Structure
                 // here.
                 if(hsFaces.Count > 0)
                 {
-                    GH_List glFaces = new GH_List(StructListType.NLAreas);
+                    GH_List glFaces = new GH_List(StructListType.AREA);
                     if (bSuffix)
                     {
                         sName2 = sName.Value + " " + mSuffix.ToString();
@@ -189,7 +189,7 @@ namespace ZenviNia.GH.Structure
                 }
                 if (hsFragments.Count > 0)
                 {
-                    GH_List glFrags = new GH_List(StructListType.NLSubLine);
+                    GH_List glFrags = new GH_List(StructListType.LINE);
                     if (bSuffix)
                     {
                         sName2 = sName.Value + " " + mSuffix.ToString();

@@ -51,14 +51,14 @@ namespace ZenviNia.GH.Structure
                 {
                     // Only line and node lists produce items. Other list types output metadata
                     // only, with Items left empty.
-                    if(sl.Type==StructListType.NLLines)
+                    if(sl.Type==StructListType.ELEMENT)
                     {
                         // Every element of a line list is wrapped as a beam. An element that is
                         // not an IStructBeam becomes a beam wrapper around null.
                         DA.SetDataList(3, lstStructs.ConvertAll(x => new GH_Beam(x as IStructBeam)));
                         return;
                     }
-                    else if (sl.Type == StructListType.NLNodes)
+                    else if (sl.Type == StructListType.NODE)
                     {
                         DA.SetDataList(3, lstStructs.ConvertAll(x => new GH_Node(x as StructNode)));
                         return;

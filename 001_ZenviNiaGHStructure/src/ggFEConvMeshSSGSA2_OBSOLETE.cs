@@ -97,7 +97,7 @@ namespace ZenviNia.GH.Structure
                 StructElem.StructFiniteElemAtts atts = new StructElem.StructFiniteElemAtts(1, "", nGroup.Value, Color.Empty, dummy.Value, 1, null, null, Math.Max(0, e.Value));
                 // Quads true selects a hard shape check, false disables checking; nodes is filled
                 // by MeshGenFE.
-                List<IStructFiniteElement> ids = pelnoVan.MeshGenFE(new List<int>() { pid }, m.Value, atts, ref nodes, cq.Value ? GSA2dElem.ShapeCheckAcceptance.HardCheck : GSA2dElem.ShapeCheckAcceptance.NoCheck, null, null, orientn, ref edges);
+                List<IStructFiniteElement> ids = pelnoVan.MeshGenFE(new List<int>() { pid }, m.Value, atts, out nodes, cq.Value ? GSA2dElem.ShapeCheckAcceptance.ACCEPTABLE : GSA2dElem.ShapeCheckAcceptance.ALL, null, null, orientn, out edges);
                 List<GH_FiniteElem> objs = new List<GH_FiniteElem>(ids.Count);
                 for (int i = 0; i < ids.Count; i++)
                 {

@@ -85,7 +85,7 @@ namespace ZenviNia.GH.Structure
                 Mesh edges = null;
                 // The dummy flag is fixed to false; a negative tolerance is clamped to 0.
                 StructElem.StructFiniteElemAtts atts = new StructElem.StructFiniteElemAtts(1, "", nGroup, Color.Empty, false, 1, null, null, Math.Max(0, e.Value));
-                List<IStructFiniteElement> ids = pelnoVan.MeshGenFE(new List<int>() { pid }, m.Value, atts, ref nodes, cq.Value ? GSA2dElem.ShapeCheckAcceptance.HardCheck : GSA2dElem.ShapeCheckAcceptance.NoCheck, null, null, orientn, ref edges);
+                List<IStructFiniteElement> ids = pelnoVan.MeshGenFE(new List<int>() { pid }, m.Value, atts, out nodes, cq.Value ? GSA2dElem.ShapeCheckAcceptance.ACCEPTABLE : GSA2dElem.ShapeCheckAcceptance.ALL, null, null, orientn, out edges);
                 List<GH_FiniteElem> objs = new List<GH_FiniteElem>(ids.Count);
                 for (int i = 0; i < ids.Count; i++)
                 {

@@ -81,9 +81,9 @@ namespace ZenviNia.GH.Structure
                         for (int a = 0; a < inmesh.Count; a++) meshes.Add(inmesh[a].Value);
                         List<int> tiedIndices = new List<int>();
                         List<PolylineCurve> tiedCurves = new List<PolylineCurve>();
-                        // A triangulate value of true maps to Accept and false to Ignore, and the
+                        // A triangulate value of true maps to ACCEPTABLE and false to ALL, and the
                         // dummy input is passed as the last argument.
-                        List<IStructFiniteElement> _elems = pelnoVan.MeshGenFE(idProp.Value, idGroup.Value, meshes, 1, 1, tolerance.Value, angrad.Value, ref tiedIndices, ref tiedCurves, triangulate.Value ? GSA2dElem.ShapeCheckAcceptance.Accept : GSA2dElem.ShapeCheckAcceptance.Ignore, null, meshLinks.Value);
+                        List<IStructFiniteElement> _elems = pelnoVan.MeshGenFE(idProp.Value, idGroup.Value, meshes, 1, 1, tolerance.Value, angrad.Value, ref tiedIndices, ref tiedCurves, triangulate.Value ? GSA2dElem.ShapeCheckAcceptance.ACCEPTABLE : GSA2dElem.ShapeCheckAcceptance.ALL, null, meshLinks.Value);
                         List<GH_FiniteElem> elems = new List<GH_FiniteElem>(_elems.Count);
                         for (int a = 0; a < _elems.Count; a++)
                         {

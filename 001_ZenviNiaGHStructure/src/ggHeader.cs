@@ -427,7 +427,7 @@ namespace ZenviNia.GH.Structure
             if (PersistentDataCount == 1)
                 control.setArgs(PersistentData.get_FirstItem(true).Value);
             else
-                control.setArgs(StructTaskGss.StructTaskGssParam.PRECONDITIONER.DIRECT);
+                control.setArgs(StructTaskGss.StructTaskGssParam.PRECONDITIONER.PRE_DIRECT);
             // The snapshot used by Escape/Cancel is taken when the menu is built and cleared when
             // the dropdown closes.
             m_old_options = new List<GH_StructSolvePreConditioner>();

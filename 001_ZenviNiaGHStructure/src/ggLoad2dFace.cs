@@ -217,7 +217,7 @@ namespace ZenviNia.GH.Structure
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, names);
             pManager.AddBooleanParameter("Projected", "P", "Projected Loads", GH_ParamAccess.item, false);
             // The boolean takes the place of the integer Axis Ref in the current component. True
-            // maps to AxisReference.ELEMENT and false to global, so user axes cannot be chosen
+            // maps to AxisReference.LOCAL and false to global, so user axes cannot be chosen
             // here.
             pManager.AddBooleanParameter("Local Axis", "A", "Local Axis", GH_ParamAccess.item, false);
             names = Enum.GetNames(typeof(Units.Stress));
@@ -287,7 +287,7 @@ namespace ZenviNia.GH.Structure
                 StructList sl = ghl.Value as StructList;
                 if (sl != null)
                 {
-                    StructLoad sif = pelnoVan.allocateLoad2dFace(sl, glc.Value, localAxis ? AxisReference.ELEMENT : AxisReference.GLOBAL, project, up, factor * load);
+                    StructLoad sif = pelnoVan.allocateLoad2dFace(sl, glc.Value, localAxis ? AxisReference.LOCAL : AxisReference.GLOBAL, project, up, factor * load);
                     mExistData.Add(sif.ID);
                     DA.SetData(0, new GH_StructLoad(sif));
                     return;
@@ -305,14 +305,14 @@ namespace ZenviNia.GH.Structure
                 }
                 else
                 {
-                    StructLoad sif = pelnoVan.allocateLoad2dFace((Struct2DProp)ggs2p.Value, glc.Value, localAxis ? AxisReference.ELEMENT : AxisReference.GLOBAL, project, up, factor * load);
+                    StructLoad sif = pelnoVan.allocateLoad2dFace((Struct2DProp)ggs2p.Value, glc.Value, localAxis ? AxisReference.LOCAL : AxisReference.GLOBAL, project, up, factor * load);
                     mExistData.Add(sif.ID);
                     DA.SetData(0, new GH_StructLoad(sif));
                     return;
                 }
             }
 
-            StructLoad slif = pelnoVan.allocateLoad2dFace(ggsp == null ? (gss as GH_SFiniteElement).Value : ggsp.Value, glc.Value, localAxis ? AxisReference.ELEMENT : AxisReference.GLOBAL, project, up, factor * load);
+            StructLoad slif = pelnoVan.allocateLoad2dFace(ggsp == null ? (gss as GH_SFiniteElement).Value : ggsp.Value, glc.Value, localAxis ? AxisReference.LOCAL : AxisReference.GLOBAL, project, up, factor * load);
             mExistData.Add(slif.ID);
             DA.SetData(0, new GH_StructLoad(slif));
         }
@@ -414,7 +414,7 @@ namespace ZenviNia.GH.Structure
                             StructList sl = ghl.Value as StructList;
                             if (sl != null)
                             {
-                                StructLoad sif = pelnoVan.allocateLoad2dFace(sl, glc.Value, localAxis ? AxisReference.ELEMENT : AxisReference.GLOBAL, project, ghca.Value, factor * load);
+                                StructLoad sif = pelnoVan.allocateLoad2dFace(sl, glc.Value, localAxis ? AxisReference.LOCAL : AxisReference.GLOBAL, project, ghca.Value, factor * load);
                                 mExistData.Add(sif.ID);
                                 DA.SetData(0, new GH_StructLoad(sif));
                                 return;
@@ -432,14 +432,14 @@ namespace ZenviNia.GH.Structure
                             }
                             else
                             {
-                                StructLoad sif = pelnoVan.allocateLoad2dFace((Struct2DProp)ggs2p.Value, glc.Value, localAxis ? AxisReference.ELEMENT : AxisReference.GLOBAL, project, ghca.Value, factor * load);
+                                StructLoad sif = pelnoVan.allocateLoad2dFace((Struct2DProp)ggs2p.Value, glc.Value, localAxis ? AxisReference.LOCAL : AxisReference.GLOBAL, project, ghca.Value, factor * load);
                                 mExistData.Add(sif.ID);
                                 DA.SetData(0, new GH_StructLoad(sif));
                                 return;
                             }
                         }
 
-                        StructLoad slif = pelnoVan.allocateLoad2dFace(ggsp == null ? (gss as GH_SFiniteElement).Value : ggsp.Value, glc.Value, localAxis ? AxisReference.ELEMENT : AxisReference.GLOBAL, project, ghca.Value, factor * load);
+                        StructLoad slif = pelnoVan.allocateLoad2dFace(ggsp == null ? (gss as GH_SFiniteElement).Value : ggsp.Value, glc.Value, localAxis ? AxisReference.LOCAL : AxisReference.GLOBAL, project, ghca.Value, factor * load);
                         mExistData.Add(slif.ID);
                         DA.SetData(0, new GH_StructLoad(slif));
                     }

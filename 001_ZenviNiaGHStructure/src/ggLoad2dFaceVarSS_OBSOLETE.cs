@@ -93,7 +93,7 @@ namespace ZenviNia.GH.Structure
 
                     if (parent is GH_List gh_l && gh_l.Value is StructList list)
                     {
-                        StructLoad result = pelnoVan.allocateLoad2dFace(list, gh_lc.Value, axis ? AxisReference.objectAxes : AxisReference.GLOBAL,
+                        StructLoad result = pelnoVan.allocateLoad2dFace(list, gh_lc.Value, axis ? AxisReference.LOCAL : AxisReference.GLOBAL,
                             projected, type, dulf * load1, dulf * load2, dulf * load3, dulf * load4);
                         // The load ID is recorded so ClearData can remove the load from the model
                         // when outputs are cleared.
@@ -102,14 +102,14 @@ namespace ZenviNia.GH.Structure
                     }
                     else if (((parent as GH_FiniteElem)?.Value ?? (parent as GH_SFiniteElement)?.Value) != null)
                     {
-                        StructLoad result = pelnoVan.allocateLoad2dFace(((parent as GH_FiniteElem)?.Value ?? (parent as GH_SFiniteElement)?.Value), gh_lc.Value, axis ? AxisReference.objectAxes : AxisReference.GLOBAL,
+                        StructLoad result = pelnoVan.allocateLoad2dFace(((parent as GH_FiniteElem)?.Value ?? (parent as GH_SFiniteElement)?.Value), gh_lc.Value, axis ? AxisReference.LOCAL : AxisReference.GLOBAL,
                             projected, type, dulf * load1, dulf * load2, dulf * load3, dulf * load4);
                         mExistData.Add(result.ID);
                         DA.SetData(0, new GH_StructLoad(result));
                     }
                     else if (parent is GH_Struct2dProp gh_2d)
                     {
-                        StructLoad result = pelnoVan.allocateLoad2dFace((Struct2DProp)gh_2d.Value, gh_lc.Value, axis ? AxisReference.objectAxes : AxisReference.GLOBAL,
+                        StructLoad result = pelnoVan.allocateLoad2dFace((Struct2DProp)gh_2d.Value, gh_lc.Value, axis ? AxisReference.LOCAL : AxisReference.GLOBAL,
                             projected, type, dulf * load1, dulf * load2, dulf * load3, dulf * load4);
                         mExistData.Add(result.ID);
                         DA.SetData(0, new GH_StructLoad(result));

@@ -31,7 +31,7 @@ namespace ZenviNia.GH.Structure
             // Thermal is optional; when it is absent the uniform temperature stays 0.
             pManager[2].Optional = true;
             string[] types = Enum.GetNames(typeof(StructLoadBeamTemp.TYPE));
-            pManager.AddIntegerParameter("Gradient", "G", "Gradient " + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)StructLoadBeamTemp.TYPE.CONSTANT);
+            pManager.AddIntegerParameter("Gradient", "G", "Gradient " + valroLixBasic.summarizeEnum(types), GH_ParamAccess.item, (int)StructLoadBeamTemp.TYPE.CONS);
             // Index 3 must stay the Gradient input so that the enum labels attach to it.
             valroLixBasic.setIntParameterWithEnum(pManager[3] as Param_Integer, types);
 
@@ -56,7 +56,7 @@ namespace ZenviNia.GH.Structure
             {
                 double load = 0;
                 DA.GetData(2, ref load);
-                StructLoadBeamTemp.TYPE grad = StructLoadBeamTemp.TYPE.CONSTANT;
+                StructLoadBeamTemp.TYPE grad = StructLoadBeamTemp.TYPE.CONS;
                 int igrad = 0;
                 if (DA.GetData(3, ref igrad))
                     try { grad = (StructLoadBeamTemp.TYPE)igrad; } catch (Exception) { }

@@ -64,7 +64,7 @@ namespace ZenviNia.GH.Structure
             }
             if (elemsIDs.Count > 0)
             {
-                GH_List ggl = new GH_List(ZenviNia.Structure.StructLists.StructListType.beam);
+                GH_List ggl = new GH_List(ZenviNia.Structure.StructLists.StructListType.ELEMENT);
                 ggl.setList(name, ghID.Value, elemsIDs, System.Drawing.Color.Empty);
                 mExistData.Add(ggl.Value.ID);
                 lists.Add(ggl);
@@ -97,7 +97,7 @@ namespace ZenviNia.GH.Structure
         /// setList instead of creating new lists.
         /// </summary>
         internal GH_List mNodes = new GH_List(ZenviNia.Structure.StructLists.StructListType.NODE);
-        internal GH_List mElems = new GH_List(ZenviNia.Structure.StructLists.StructListType.beam);
+        internal GH_List mElems = new GH_List(ZenviNia.Structure.StructLists.StructListType.ELEMENT);
 
         public ggCreateListSS_OBSOLETE() : base(valroLix.mPref + "CreateList", "ggList", "Create Lists") { }
         public override GH_Exposure Exposure => GH_Exposure.hidden;

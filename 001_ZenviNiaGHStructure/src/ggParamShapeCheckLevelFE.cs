@@ -35,11 +35,11 @@ namespace ZenviNia.GH.Structure
             var quarkMode = new ToolStripMenuItem("FE Shape Acceptance");
             ZenviNia.Forms.GSAShapeCheckAcceptanceFEUI ui = new ZenviNia.Forms.GSAShapeCheckAcceptanceFEUI();
             // A single stored level is shown as is; with none or several the control starts at
-            // CGTCG.
+            // WARNING.
             if (this.PersistentData.DataCount == 1)
                 ui.setArgs(PersistentData.get_FirstItem(true).Value);
             else
-                ui.setArgs(ZenviNia.Structure.GSA.GSA2dElem.ShapeCheckAcceptance.CGTCG);
+                ui.setArgs(ZenviNia.Structure.GSA.GSA2dElem.ShapeCheckAcceptance.WARNING);
 
             // Recreated each time the menu is built so the snapshot matches the data present when
             // it opened.

@@ -510,7 +510,7 @@ namespace ZenviNia.GH.Structure
             if (PersistentData.DataCount == 1)
                 param_control.setArgs(PersistentData.get_FirstItem(true).Value);
             else
-                param_control.setArgs(ZenviNia.Structure.GSA.Results.Result2dLayer.Default);
+                param_control.setArgs(ZenviNia.Structure.GSA.Results.Result2dLayer.MIDDLE);
             m_old_options = new List<GH_Result2dLayer>();
             foreach (GH_Result2dLayer option in PersistentData)
                 m_old_options.Add(option);

@@ -117,11 +117,11 @@ namespace ZenviNia.GH.Structure
             // temp is shared by inputs 6 to 8; each assignment happens only after its own
             // successful read.
             if (DA.GetData(6, ref temp))
-                data.Value.mOffset = temp ? MESHGENOFFSET.ON : MESHGENOFFSET.OFF;
+                data.Value.mOffset = temp ? MESHGENOFFSET.YES : MESHGENOFFSET.NO;
             if (DA.GetData(7, ref temp))
-                data.Value.mMemb = temp ? MESHGENMEMB.ON : MESHGENMEMB.OFF;
+                data.Value.mMemb = temp ? MESHGENMEMB.YES : MESHGENMEMB.NO;
             if (DA.GetData(8, ref temp))
-                data.Value.mSoilSpring = temp ? MESHGENSS.ON : MESHGENSS.OFF;
+                data.Value.mSoilSpring = temp ? MESHGENSS.YES : MESHGENSS.NO;
             if (DA.GetData(9, ref towards))
                 data.Value.mLoID = towards;
             double tol = 0;

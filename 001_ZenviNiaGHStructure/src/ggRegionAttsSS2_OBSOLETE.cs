@@ -29,7 +29,7 @@ namespace ZenviNia.GH.Structure
             string[] names = System.Enum.GetNames(typeof(REGIONTYPE));
             // This input is labelled "Elem" but reads REGIONTYPE values, so it shares its name and
             // nickname with input 4.
-            pManager.AddIntegerParameter("Elem", "E", "Elem" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)REGIONTYPE.MESH_notarget);
+            pManager.AddIntegerParameter("Elem", "E", "Elem" + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)REGIONTYPE.TWOD_MESH);
             valroLixBasic.setIntParameterWithEnum(pManager[2] as Param_Integer, names);
             pManager.AddGenericParameter("MeshTools", "M", "MeshTools, CM2 or QuadBuild", GH_ParamAccess.item);
             names = System.Enum.GetNames(typeof(MESHGenElem));
@@ -76,12 +76,12 @@ namespace ZenviNia.GH.Structure
             // The booleans are applied only when supplied. Otherwise the defaults set in
             // GH_RegionAtts remain.
             bool b = false; if (DA.GetData(5, ref b))
-                ra.Value.mOffset = b ? MESHGENOFFSET.OFFSETS : MESHGENOFFSET.NO_OFFSETS;
+                ra.Value.mOffset = b ? MESHGENOFFSET.YES : MESHGENOFFSET.NO;
             b = false; if (DA.GetData(6, ref b))
-                ra.Value.mMemb = b ? MESHGENMEMB.MEMBERS : MESHGENMEMB.NO_MEMBERS;
-            // True maps to SOIL and false maps to SPRINGS.
+                ra.Value.mMemb = b ? MESHGENMEMB.YES : MESHGENMEMB.NO;
+            // True maps to YES and false maps to NO.
             b = false; if (DA.GetData(7, ref b))
-                ra.Value.mSoilSpring = b ? MESHGENSS.SOIL : MESHGENSS.SPRINGS;
+                ra.Value.mSoilSpring = b ? MESHGENSS.YES : MESHGENSS.NO;
             if (DA.GetData<int>(8, ref ID))
                 ra.Value.mLoID = ID;
             DA.SetData(0, ra);

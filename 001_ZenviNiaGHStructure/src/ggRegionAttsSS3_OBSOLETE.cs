@@ -29,7 +29,7 @@ namespace ZenviNia.GH.Structure
             // The same names array feeds both the description text and the value list, so the
             // tooltip and the dropdown stay in step with the enum.
             string[] names = System.Enum.GetNames(typeof(REGIONTYPE));
-            pManager.AddIntegerParameter("Region", "R", "Region Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)REGIONTYPE.MESH_notarget);
+            pManager.AddIntegerParameter("Region", "R", "Region Type " + valroLixBasic.summarizeEnum(names), GH_ParamAccess.item, (int)REGIONTYPE.TWOD_MESH);
             valroLixBasic.setIntParameterWithEnum(pManager[2] as Param_Integer, names);
             pManager.AddGenericParameter("MeshTools", "M", "MeshTools, CM2 or QuadBuild", GH_ParamAccess.item);
             names = System.Enum.GetNames(typeof(MESHGenElem));
@@ -79,14 +79,14 @@ namespace ZenviNia.GH.Structure
                 catch (Exception) { }
             }
             // Each boolean is read only when supplied, so an unconnected input leaves the default
-            // in GH_RegionAtts instead of forcing NO_OFFSETS.
+            // in GH_RegionAtts instead of forcing NO.
             bool b = false; if (DA.GetData(5, ref b))
-                ra.Value.mOffset = b ? MESHGENOFFSET.OFFSETS : MESHGENOFFSET.NO_OFFSETS;
+                ra.Value.mOffset = b ? MESHGENOFFSET.YES : MESHGENOFFSET.NO;
             b = false; if (DA.GetData(6, ref b))
-                ra.Value.mMemb = b ? MESHGENMEMB.MEMBERS : MESHGENMEMB.NO_MEMBERS;
-            // True maps to SOIL and false maps to SPRINGS.
+                ra.Value.mMemb = b ? MESHGENMEMB.YES : MESHGENMEMB.NO;
+            // True maps to YES and false maps to NO.
             b = false; if (DA.GetData(7, ref b))
-                ra.Value.mSoilSpring = b ? MESHGENSS.SOIL : MESHGENSS.SPRINGS;
+                ra.Value.mSoilSpring = b ? MESHGENSS.YES : MESHGENSS.NO;
             if (DA.GetData<int>(8, ref ID))
                 ra.Value.mLoID = ID;
             // The tolerance is converted from document units into model units. A zero value is

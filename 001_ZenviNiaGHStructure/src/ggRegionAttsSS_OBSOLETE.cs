@@ -84,18 +84,18 @@ namespace ZenviNia.GH.Structure
                 mt.mSpeed = speed.Value;
             if (DA.GetData(6, ref elem))
                 ra.Value.mElem = elem.Value;
-            // True gives CAD_COINC and false gives NO_CAD.
+            // True gives YES and false gives NO.
             if (DA.GetData(7, ref cad))
-                ra.Value.mCad = cad.Value ?  MESHGENCAD.CAD_COINC : MESHGENCAD.NO_CAD;
+                ra.Value.mCad = cad.Value ?  MESHGENCAD.YES : MESHGENCAD.NO;
             if (DA.GetData(8, ref band))
-                ra.Value.mBandWidth = band.Value ? MESHGENBANDWIDTH.OPTIMISE : MESHGENBANDWIDTH.NO_OPTIMISE;
+                ra.Value.mBandWidth = band.Value ? MESHGENBANDWIDTH.YES : MESHGENBANDWIDTH.NO;
             if (DA.GetData(9, ref off))
-                ra.Value.mOffset = off.Value ? MESHGENOFFSET.OFFSETS : MESHGENOFFSET.NO_OFFSETS;
+                ra.Value.mOffset = off.Value ? MESHGENOFFSET.YES : MESHGENOFFSET.NO;
             if (DA.GetData(10, ref memb))
-                ra.Value.mMemb = memb.Value ? MESHGENMEMB.MEMBERS : MESHGENMEMB.NO_MEMBERS;
-            // True maps to SOIL and false maps to SPRINGS.
+                ra.Value.mMemb = memb.Value ? MESHGENMEMB.YES : MESHGENMEMB.NO;
+            // True maps to YES and false maps to NO.
             if (DA.GetData(11, ref sfr))
-                ra.Value.mSoilSpring = sfr.Value ? MESHGENSS.SOIL : MESHGENSS.SPRINGS;
+                ra.Value.mSoilSpring = sfr.Value ? MESHGENSS.YES : MESHGENSS.NO;
             if (DA.GetData(12, ref option))
                 ra.Value.mOption = option.Value;
             if (DA.GetData(13, ref grid))

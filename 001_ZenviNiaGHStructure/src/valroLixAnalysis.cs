@@ -585,11 +585,11 @@ namespace ZenviNia.GH.Structure
             ToolStripMenuItem menuItem = new ToolStripMenuItem("Beam Temp Load Gradient");
             Forms.LoadTempBeamTypeUI ui = new Forms.LoadTempBeamTypeUI();
             // With exactly one stored value the control starts from it. Otherwise it starts from
-            // StructLoadBeamTemp.TYPE.CONSTANT.
+            // StructLoadBeamTemp.TYPE.CONS.
             if (PersistentData.DataCount == 1)
                 ui.setArgs(PersistentData.get_FirstItem(true).Value);
             else
-                ui.setArgs(StructLoadBeamTemp.TYPE.CONSTANT);
+                ui.setArgs(StructLoadBeamTemp.TYPE.CONS);
 
             // Snapshot of the current data, restored if the user presses Escape or Cancel.
             m_old_options = new List<GH_LoadTempBeamType>();

@@ -319,8 +319,8 @@ namespace ZenviNia.GH.Structure {
                             break ;
                         }
                     }
-                    GSARIGIDLINKTYPE iType = GSARIGIDLINKTYPE.RIGID ;
-                    // RIGID stays the link type when input 2 gives no value. Any integer that is
+                    GSARIGIDLINKTYPE iType = GSARIGIDLINKTYPE.ALL ;
+                    // ALL stays the link type when input 2 gives no value. Any integer that is
                     // given is cast without a range check.
                     if (DA.GetData(2, ref iNodesTemp)) {
                         try { iType = (GSARIGIDLINKTYPE)(iNodesTemp) ; } catch (Exception) { }
@@ -379,7 +379,7 @@ namespace ZenviNia.GH.Structure {
                     for (int i = 1 ; i < inNodes.Count; i++) {
                         s += " " + inNodes[i].Value.ID.ToString() ;
                     }
-                    GSARIGIDLINKTYPE iType = GSARIGIDLINKTYPE.RIGID ;
+                    GSARIGIDLINKTYPE iType = GSARIGIDLINKTYPE.ALL ;
                     int iTemp = 0 ;
                     if (DA.GetData(2, ref iTemp)) {
                         try { iType = (GSARIGIDLINKTYPE)(iTemp) ; } catch (Exception) { }

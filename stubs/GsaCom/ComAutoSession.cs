@@ -111,14 +111,11 @@ namespace GsaCom
         }
 
         /// <summary>
-        /// "ALL" (any case) removes every record. "RES..." removes results, of which there are none.
-        /// Anything else removes the records too.
+        /// Removes results ("ALL", "RES..."): callers delete them before a revised bake or an
+        /// analysis and keep the model. No results are held here, so the records stay.
         /// </summary>
         public short Delete(string sContent)
         {
-            if (sContent != null && sContent.Trim().StartsWith("RES", StringComparison.OrdinalIgnoreCase))
-                return Ok;
-            Clear();
             return Ok;
         }
 

@@ -97,9 +97,9 @@ namespace ZenviNia
       }
       #region GSA
       /// <summary>
-      /// The default layer is CENTRE.
+      /// The default layer is MIDDLE.
       /// </summary>
-      public class GH_Result2dLayer : GH_SSIEnum<Structure.GSA.Results.Result2dLayer> { public GH_Result2dLayer() : base(Structure.GSA.Results.Result2dLayer.CENTRE) { }
+      public class GH_Result2dLayer : GH_SSIEnum<Structure.GSA.Results.Result2dLayer> { public GH_Result2dLayer() : base(Structure.GSA.Results.Result2dLayer.MIDDLE) { }
         public GH_Result2dLayer(Structure.GSA.Results.Result2dLayer a) : base(a) { } }
       #endregion GSA
       public class GH_AnalysisCase : GH_LoadAggregate, IGH_PDeltaCaseCandidate
@@ -236,9 +236,9 @@ namespace ZenviNia
         public override bool Write(GH_IO.Serialization.GH_IWriter writer) { return true; }
       }
       /// <summary>
-      /// The default load case type is NONE.
+      /// The default load case type is UNDEF.
       /// </summary>
-      public class GH_LoadCaseType : GH_SSIEnum<Structure.StructLoads.StructLoadCase.TYPE> { public GH_LoadCaseType() : base(Structure.StructLoads.StructLoadCase.TYPE.NONE) { }
+      public class GH_LoadCaseType : GH_SSIEnum<Structure.StructLoads.StructLoadCase.TYPE> { public GH_LoadCaseType() : base(Structure.StructLoads.StructLoadCase.TYPE.UNDEF) { }
         public GH_LoadCaseType(Structure.StructLoads.StructLoadCase.TYPE a) : base(a) { } }
       public class GH_AnalysisTask : Grasshopper.Kernel.Types.GH_Goo<Structure.StructLoads.StructTask>
       {
@@ -364,9 +364,9 @@ namespace ZenviNia
       #region Model-sourcing classes
       public class GH_PropSecType : GH_SSIEnum<Structure.Props.StructPropSec.TYPE> {
         /// <summary>
-        /// The default section type is NONE.
+        /// The default section type is NA.
         /// </summary>
-        public GH_PropSecType() : base(Structure.Props.StructPropSec.TYPE.NONE) { }
+        public GH_PropSecType() : base(Structure.Props.StructPropSec.TYPE.NA) { }
         public GH_PropSecType(Structure.Props.StructPropSec.TYPE a) : base(a) { } }
       public class GH_LoadDir : Grasshopper.Kernel.Types.GH_Goo<Structure.StructLoads.StructLoadDirection>
       {

@@ -129,15 +129,15 @@ namespace ZenviNia
         /// different one returns false and leaves it unchanged. An empty or null request always
         /// replaces the current code, and so does any request when no code is set yet.
         /// </summary>
-        public static bool setSteelDesignCode(string code) { if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(AnalysisModel.SteelDesignCode.CodeName) && string.Compare(code, AnalysisModel.SteelDesignCode.CodeName, ignoreCase: true) != 0) { return false; } AnalysisModel.SteelDesignCode = new GsaCodeSteel(code); return true; }
+        public static bool setSteelDesignCode(string code) { if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(AnalysisModel.SteelDesignCode?.CodeName) && string.Compare(code, AnalysisModel.SteelDesignCode.CodeName, ignoreCase: true) != 0) { return false; } AnalysisModel.SteelDesignCode = new GsaCodeSteel(code); return true; }
         /// <summary>
         /// Same rule as the steel code: a different non-empty code cannot replace an existing
         /// non-empty one, while an empty request always resets it.
         /// </summary>
-        public static bool setConcreteDesignCode(string code) { if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(AnalysisModel.ConcreteDesignCode.CodeName) && string.Compare(code, AnalysisModel.ConcreteDesignCode.CodeName, ignoreCase: true) != 0) { return false; } AnalysisModel.ConcreteDesignCode = new GsaCodeConcrete(code); return true; }
+        public static bool setConcreteDesignCode(string code) { if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(AnalysisModel.ConcreteDesignCode?.CodeName) && string.Compare(code, AnalysisModel.ConcreteDesignCode.CodeName, ignoreCase: true) != 0) { return false; } AnalysisModel.ConcreteDesignCode = new GsaCodeConcrete(code); return true; }
         /// <summary>
         /// Same rule as the steel code, applied to the load design code.
         /// </summary>
-        public static bool setLoadDesignCode(string code) { if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(AnalysisModel.LoadDesignCode.CodeName) && string.Compare(code, AnalysisModel.LoadDesignCode.CodeName, ignoreCase: true) != 0) { return false; } AnalysisModel.LoadDesignCode = new GsaCodeLoad(code); return true; }
+        public static bool setLoadDesignCode(string code) { if (!string.IsNullOrEmpty(code) && !string.IsNullOrEmpty(AnalysisModel.LoadDesignCode?.CodeName) && string.Compare(code, AnalysisModel.LoadDesignCode.CodeName, ignoreCase: true) != 0) { return false; } AnalysisModel.LoadDesignCode = new GsaCodeLoad(code); return true; }
     }
 }

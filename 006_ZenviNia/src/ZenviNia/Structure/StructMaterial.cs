@@ -7,7 +7,7 @@ namespace ZenviNia.Structure
 	public class StructMaterial : StructObj
 	{
 		/// <summary>Standard material types</summary>
-		public enum StandardMaterials { STEEL, CONC_SHORT, CONC_LONG, ALUMINIUM, GLASS, TIMBER };
+		public enum StandardMaterials { STEEL, CONC_SHORT, CONC_LONG, ALUMINIUM, GLASS, TIMBER, undefined };
 		/// <summary>Predefined Material Types</summary>
 		public enum MaterialTypes { STEEL, CONCRETE, ALUMINIUM, GLASS, TIMBER, UNDEF, FRP, REBAR };
 		/// <summary>Identify whether this material is cataloged or modified</summary>

@@ -222,6 +222,7 @@ namespace ZenviNia.Structure.Elements {
       LINEAR = 0,
       PARABOLIC = 1,
       RIGID = 2,
+      PANEL = 3,
     }
 
     public enum ELEM2DTYPE {

@@ -8,6 +8,6 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// Default value is UDL, because it is declared first.
         /// </summary>
-        UDL, KEL, VEHICLE
+        UDL, KEL, VEHICLE, HA_first
     }
 }

@@ -8,6 +8,6 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// NONE is 0, so an unset field means no heavy load.
         /// </summary>
-        NONE, HLP320, HLP400
+        NONE, HLP320, HLP400, HICO_UDL
     }
 }

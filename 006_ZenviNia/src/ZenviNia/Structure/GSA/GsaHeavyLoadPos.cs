@@ -8,6 +8,6 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// Default value is LHS, because it is declared first.
         /// </summary>
-        LHS, RHS, BOTHSIDE, USER_DEFINED
+        LHS, RHS, BOTHSIDE, USER_DEFINED, Mid, CriticalForMax
     }
 }

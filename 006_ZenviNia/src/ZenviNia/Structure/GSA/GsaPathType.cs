@@ -8,6 +8,6 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// Default value is LANE, because it is declared first.
         /// </summary>
-        LANE, FOOTWAY, TRACK, VEHICLE, CWAY_1WAY, CWAY_2WAY
+        LANE, FOOTWAY, TRACK, VEHICLE, CWAY_1WAY, CWAY_2WAY, UnitedKingdom
     }
 }

@@ -82,8 +82,8 @@ namespace ZenviNia.Structure.GSA
                 Heaviest.ToString() + EncodedStringTable.GetString(21253) + InfluencePointCount.ToString();
         }
         /// <summary>Country code for Eurocode 1.</summary>
-        public enum CODE { EC1_UK, EC1_LM1 }
+        public enum CODE { EC1_UK, EC1_LM1, EC1 }
         /// <summary>Code for Eurocode 1 Group 5 loading.</summary>
-        public enum Gr5Heaviest { NONE, SV80, SV100, SV196, SOV250, SOV350, SOV450, SOV600 }
+        public enum Gr5Heaviest { NONE, SV80, SV100, SV196, SOV250, SOV350, SOV450, SOV600, HEAVIEST_BRITISH_RAILWAY_LOAD_BASE }
     }
 }

@@ -8,6 +8,6 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// NONE is 0, so an unset field means no walk load.
         /// </summary>
-        NONE, VARIABLE, CONSTANT
+        NONE, VARIABLE, CONSTANT, Left, UDL1
     }
 }

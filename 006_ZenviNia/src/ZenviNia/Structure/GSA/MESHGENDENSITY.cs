@@ -6,5 +6,5 @@ namespace ZenviNia.Structure.GSA
 	/// <summary>
 	/// Default value is FINE, because it is declared first.
 	/// </summary>
-	public enum MESHGENDENSITY {FINE, DENSE, SPARSE};
+	public enum MESHGENDENSITY {FINE, DENSE, SPARSE, Medium};
 }

@@ -6,5 +6,5 @@ namespace ZenviNia.Structure.GSA
 	/// <summary>
 	/// Default value is FAST, because it is declared first.
 	/// </summary>
-	public enum MESHGENSPEED {FAST, RIGOROUS};
+	public enum MESHGENSPEED {FAST, RIGOROUS, Automatic};
 }

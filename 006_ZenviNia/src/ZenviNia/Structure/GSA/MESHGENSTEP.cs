@@ -6,5 +6,5 @@ namespace ZenviNia.Structure.GSA
 	/// <summary>
 	/// Default value is CONSTANT, because it is declared first.
 	/// </summary>
-	public enum MESHGENSTEP {CONSTANT, LINEAR};
+	public enum MESHGENSTEP {CONSTANT, LINEAR, Medium};
 }

@@ -6,5 +6,5 @@ namespace ZenviNia.Structure.GSA
 	/// <summary>
 	/// Default value is QUAD4, because it is declared first.
 	/// </summary>
-	public enum MESHGenElem {QUAD4, QUAD8, QUAD9};
+	public enum MESHGenElem {QUAD4, QUAD8, QUAD9, Triangles, SAME};
 }

@@ -171,7 +171,7 @@ namespace ZenviNia.Structure.GSA
     public class GSAResponseSpectra : ST.StructLoads.ResponseSpectra
     {
         public enum CQC { CODE, CONST, TABLE, MODE }
-        public enum SCALE { CODE, NEWMARK_50, NEWMARK_84, ISO_19901 }
+        public enum SCALE { CODE, NEWMARK_50, NEWMARK_84, ISO_19901, NONE }
         public CQC mCQC;
         public SCALE mScale;
         public double mCQCdamping = 0.05;
@@ -416,7 +416,7 @@ namespace ZenviNia.Structure.GSA
     }
     public class StructPropLink : ST.Props.StructProp
     {
-        public enum TYPE { ALL, PIN, XY_PLANE, YZ_PLANE, ZX_PLANE, XY_PLANE_PIN, YZ_PLANE_PIN, ZX_PLANE_PIN, BAR, TENS, COMP, CUSTOM }
+        public enum TYPE { ALL, PIN, XY_PLANE, YZ_PLANE, ZX_PLANE, XY_PLANE_PIN, YZ_PLANE_PIN, ZX_PLANE_PIN, BAR, TENS, COMP, CUSTOM, GENERIC }
         internal TYPE LinkType;
         internal string CustomLabel = "";
         public StructPropLink(int id, string name, System.Drawing.Color col, TYPE type, string custom) : base(id, name)
@@ -441,7 +441,7 @@ namespace ZenviNia.Structure.GSA
     }
     public class StructPropDamper : ST.Props.StructProp
     {
-        public enum TYPE { GENERAL, AXIAL, TORSIONAL }
+        public enum TYPE { GENERAL, AXIAL, TORSIONAL, VISCOUS }
         internal double DampX;
         internal double DampY;
         internal double DampZ;

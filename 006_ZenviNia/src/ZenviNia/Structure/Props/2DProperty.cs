@@ -364,7 +364,7 @@ namespace ZenviNia.Structure.Props
     }
     public class Struct2dPropLoad : Struct2DProp
     {
-        public enum SUPPORTPATTERN { SUP_ALL, SUP_THREE, SUP_TWO, SUP_TWO_ADJ, SUP_ONE, SUP_ONE_MOM, SUP_AUTO };
+        public enum SUPPORTPATTERN { SUP_ALL, SUP_THREE, SUP_TWO, SUP_TWO_ADJ, SUP_ONE, SUP_ONE_MOM, SUP_AUTO, GRID };
         internal SUPPORTPATTERN SupportPattern = SUPPORTPATTERN.SUP_ALL;
         internal int Edge = 1;
         /// <summary>

@@ -58,14 +58,17 @@ namespace ZenviNia.Structure.Props
         {
             NO_PLATE,
             FLAME_CUT,
-            AS_ROLLED
+            AS_ROLLED,
+            ELASTIC
         }
         public enum TYPE
         {
             NA,
             WELDED,
             ROLLED,
-            FORMED
+            FORMED,
+            STEEL,
+            GENERIC
         }
         public class Section_Analysis : StructObj
         {
@@ -93,7 +96,8 @@ namespace ZenviNia.Structure.Props
             {
                 NONE,
                 UNMOD,
-                MOD
+                MOD,
+                BOUNDING
             }
             public Section_Analysis()
             { }

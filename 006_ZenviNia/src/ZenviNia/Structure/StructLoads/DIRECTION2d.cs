@@ -6,5 +6,5 @@ namespace ZenviNia.Structure.StructLoads
 	/// <summary>
 	/// Default value is BOTH, because it is declared first.
 	/// </summary>
-	public enum DIRECTION2d {BOTH, X, Y};
+	public enum DIRECTION2d {BOTH, X, Y, LOCAL};
 }

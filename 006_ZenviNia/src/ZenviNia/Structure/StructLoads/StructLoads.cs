@@ -233,7 +233,9 @@ namespace ZenviNia.Structure.StructLoads
             /// <summary>Temperature differential about local y-axis.</summary>
             DY,
             /// <summary>Temperature differential about local z-axis.</summary>
-            DZ
+            DZ,
+            LINEAR_VARIABLE_EQUAL,
+            LINEAR_VARIABLE_EQUAL_GENERAL
         }
         /// <summary>Type of temperature strain.</summary>
         internal TYPE LoadType;

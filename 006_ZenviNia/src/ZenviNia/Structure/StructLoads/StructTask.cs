@@ -298,7 +298,8 @@ namespace ZenviNia.Structure.StructLoads
 			{
 				PRE_RICHARDSON,
 				PRE_JACOBI,
-				PRE_LINE_JACOBI
+				PRE_LINE_JACOBI,
+				PRE_DIRECT
 			}
 			public enum INPLANE
 			{
@@ -341,7 +342,9 @@ namespace ZenviNia.Structure.StructLoads
 			{
 				NONE,
 				HORIZONTAL,
-				VERTICAL
+				VERTICAL,
+				FIXED,
+				ALL_RESTRAINTS
 
 			}
 		}
@@ -369,7 +372,9 @@ namespace ZenviNia.Structure.StructLoads
 			{
 				DIAG,
 				CONS,
-				NONE
+				NONE,
+				Local,
+				LOADS
 
 			}
 			public enum BUCKLINGOPT
@@ -378,7 +383,8 @@ namespace ZenviNia.Structure.StructLoads
 				BAR,
 				PIN,
 				NO_TOR,
-				_NO_LAT_TO
+				_NO_LAT_TO,
+				STANDARD
 			}
 
 			internal MASSOP MassOp = MASSOP.CONS;
@@ -463,7 +469,9 @@ namespace ZenviNia.Structure.StructLoads
 			RCMK,
 			CMK,
 			MIN,
-			NODE
+			NODE,
+			FORCE,
+			DIRECT
 
 		}
 		public enum RESIDUAL

@@ -10,10 +10,10 @@ namespace ZenviNia.Structure.StructLoads
 {
     public class StructTaskGsFootfall : StructTask
     {
-        public enum DAMPING { CONST, MODE, TABLE };
+        public enum DAMPING { CONST, MODE, TABLE, Corrected };
         public enum FWCURVE { FWC_WB = -1 /*Steel floor BS CP655*/, FWC_WD = -2 /*Prestress floor BS CP655*/, FWC_WG = -3 /*Timber floor BS CP655*/ };
-        public enum WAKLINGMETHOD { FLOOR_ARUP, FLOOR_SCI, STAIR_ARUP, STAIR_SCI, FLOOR_AISC, FLOOR_CCIP, FLOOR_AISC_2ND, STAIR_AISC_2ND, RUN_FLOOR_AISC_2ND };
-        public enum EXCITATIONMETHOD { SELF_EXC, FULL_EXC, FULL_OPT };
+        public enum WAKLINGMETHOD { FLOOR_ARUP, FLOOR_SCI, STAIR_ARUP, STAIR_SCI, FLOOR_AISC, FLOOR_CCIP, FLOOR_AISC_2ND, STAIR_AISC_2ND, RUN_FLOOR_AISC_2ND, SPAN };
+        public enum EXCITATIONMETHOD { SELF_EXC, FULL_EXC, FULL_OPT, RESPONSE };
         internal int ModalTaskId = 0;
         internal StructList ExcitedNodes = null;
         internal StructList ResponseNodes = new StructList(-1, EncodedStringTable.GetString(31063), StructListType.NODE, EncodedStringTable.GetString(31128), null);
@@ -97,9 +97,9 @@ namespace ZenviNia.Structure.StructLoads
     public class StructTaskGsResponseSpectrum : StructTask
     {
         public enum COMBINATIONMETHOD { SRSS, CQC, ROSEMBLUTH, ABSSUM, CQC3 };
-        public enum DAMPING { CONST, CODE, MODE, TABLE };
-        public enum DAMPINGSCALE { CODE = 0, ISO, NEWMARK_50, NEWMARK_84 };
-        public enum RIGID { RESP_NO_RIGID = 0, RESP_GUPTA, RESP_LINDLEY_YOW };
+        public enum DAMPING { CONST, CODE, MODE, TABLE, FROMTASK };
+        public enum DAMPINGSCALE { CODE = 0, ISO, NEWMARK_50, NEWMARK_84, NONE };
+        public enum RIGID { RESP_NO_RIGID = 0, RESP_GUPTA, RESP_LINDLEY_YOW, STATIC };
 
         internal int UnusedInt = 0;
         internal int ModalTaskId = 0;
