@@ -253,14 +253,20 @@ namespace ZenviNia.Tests
         public void RegionFromABrepStopsAtTheGateAndBehindItIsBuiltFromTheFaceEdges()
         {
             StructureModelData data = NewModel();
-            AssertRefused(Solve(new ggCreateRegionFromBrep(), new GH_Brep(Square(2)), new GH_RegionAtts(), (int)AREATYPE.TWO_WAY, 3));
+            // The attributes component (no gate) reads its switches as the region's options.
+            ggRegionAtts atts = Solve(new ggRegionAtts(), 0.5, "Slab", null, null, null, null, true, false, true);
+            RegionAttributes regionAtts = Assert.IsType<GH_RegionAtts>(Assert.Single(atts.Params.Output[0].VolatileData.AllData(true))).Value;
+            Assert.Equal(new object[] { "Slab", MESHGENOFFSET.YES, MESHGENMEMB.NO, MESHGENSS.YES }, new object[] { regionAtts.mName, regionAtts.mOffset, regionAtts.mMemb, regionAtts.mSoilSpring });
+            Assert.Equal(0.5 * SolviFen.SolviFen.mScaleFromCAD, regionAtts.mElementSize, 9);
+            AssertRefused(Solve(new ggCreateRegionFromBrep(), new GH_Brep(Square(2)), new GH_RegionAtts(regionAtts), (int)AREATYPE.TWO_WAY, 3));
             Assert.Equal(0, data.Entries.Count);
 
             // Behind the gate: GsaRegion.FromBrep, as allocateRegion calls it.
             List<int> areas = new List<int>();
             StructArea.StructAreaAtts areaAtts = new StructArea.StructAreaAtts { mfThickness = 0.25 };
-            GsaRegion region = GsaRegion.FromBrep(Square(2), new RegionAttributes(), areaAtts, AREATYPE.TWO_WAY, 3, StructObj.STATUS.ACTIVE, pelnoVan.AnalysisModel, 0.001, areas);
+            GsaRegion region = GsaRegion.FromBrep(Square(2), regionAtts, areaAtts, AREATYPE.TWO_WAY, 3, StructObj.STATUS.ACTIVE, pelnoVan.AnalysisModel, 0.001, areas);
             Assert.Same(region, data.Entries[region.ID]);
+            Assert.Same(regionAtts, region.Attributes);
             Assert.Equal(4, data.GsaNodes.Count);
             Assert.Equal(4, data.Lines.Count);
             GsaArea area = Assert.IsType<GsaArea>(data.Items[Assert.Single(areas)]);
