@@ -153,35 +153,37 @@ namespace ZenviNia.GH.Structure
     }
 
     /// <summary>
-    /// A 1D element shown by its curve. The curve is cached when the beam is wrapped; the beam
-    /// casts to that curve and to its ID, and bakes through the model's element baking.
+    /// A model element shown by its geometry, cached when the element is wrapped. It casts to that
+    /// geometry and to its ID, bakes through the model's element baking, and as it belongs to the
+    /// model, geometry transforms leave it as it is.
     /// </summary>
-    public class GH_Beam : GH_GeometricGoo<IStructBeam>, IGH_BakeAwareData, IGH_PreviewData
+    public abstract class GH_StructElementGoo<T, G> : GH_GeometricGoo<T>, IGH_BakeAwareData, IGH_PreviewData
+        where T : class, IStructElement
+        where G : GeometryBase
     {
-        internal Curve mCurve = null;
-        public GH_Beam() : base() { }
-        public GH_Beam(IStructBeam beam) : base(beam)
+        internal G mGeometry = null;
+        public GH_StructElementGoo() : base() { }
+        public GH_StructElementGoo(T element, G geometry) : base(element)
         {
-            if (beam != null)
-                mCurve = beam.Curve;
+            mGeometry = geometry;
         }
-        public GH_Beam(GH_Beam beam) : this(beam.Value) { }
+
+        /// <summary>The geometry wrapped in its own goo.</summary>
+        protected abstract IGH_Goo GeometryGoo();
+        protected abstract Guid Bake(RhinoDoc doc);
+        protected abstract void DrawWires(GH_PreviewWireArgs args);
 
         public override BoundingBox GetBoundingBox(Transform xform)
         {
-            if (mCurve == null)
+            if (mGeometry == null)
                 return BoundingBox.Empty;
-            Curve crv = mCurve.DuplicateCurve();
-            crv.Transform(xform);
-            return crv.GetBoundingBox(false);
+            GeometryBase g = mGeometry.Duplicate();
+            g.Transform(xform);
+            return g.GetBoundingBox(false);
         }
-        public override BoundingBox Boundingbox { get { return mCurve == null ? BoundingBox.Empty : mCurve.GetBoundingBox(false); } }
+        public override BoundingBox Boundingbox { get { return mGeometry == null ? BoundingBox.Empty : mGeometry.GetBoundingBox(false); } }
         public BoundingBox ClippingBox { get { return Boundingbox; } }
-        public override IGH_GeometricGoo DuplicateGeometry() { return new GH_Beam(this); }
-        public override IGH_Goo Duplicate() { return new GH_Beam(this); }
-        /// <summary>
-        /// The beam belongs to the model, so geometry transforms leave it as it is.
-        /// </summary>
+        public override IGH_GeometricGoo DuplicateGeometry() { return (IGH_GeometricGoo)Duplicate(); }
         public override IGH_GeometricGoo Transform(Transform xform) { return this; }
         public override IGH_GeometricGoo Morph(SpaceMorph xmorph) { return this; }
         public override bool LoadGeometry() { return false; }
@@ -193,28 +195,25 @@ namespace ZenviNia.GH.Structure
         public override bool CastFrom(object source) { return false; }
         public override bool CastTo<Q>(ref Q target)
         {
-            if (typeof(Q).IsAssignableFrom(GH_TypeLib.t_gh_curve))
+            IGH_Goo goo = GeometryGoo();
+            if (typeof(Q).IsAssignableFrom(goo.GetType()))
             {
-                object obj = new GH_Curve(mCurve);
-                target = (Q)obj;
+                target = (Q)(object)goo;
                 return true;
             }
-            if (typeof(Q).IsAssignableFrom(GH_TypeLib.t_rc_curve))
+            if (typeof(Q).IsAssignableFrom(typeof(G)))
             {
-                object obj = mCurve;
-                target = (Q)obj;
+                target = (Q)(object)mGeometry;
                 return true;
             }
             if (Value != null && typeof(Q).IsAssignableFrom(GH_TypeLib.t_gh_int))
             {
-                object obj = new GH_Integer(Value.ID);
-                target = (Q)obj;
+                target = (Q)(object)new GH_Integer(Value.ID);
                 return true;
             }
             if (Value != null && typeof(Q).IsAssignableFrom(GH_TypeLib.t_int32))
             {
-                object obj = Value.ID;
-                target = (Q)obj;
+                target = (Q)(object)Value.ID;
                 return true;
             }
             target = default(Q);
@@ -222,122 +221,55 @@ namespace ZenviNia.GH.Structure
         }
 
         public override bool IsValid { get { return Value != null; } }
-        public override string TypeDescription { get { return "Structural Beam"; } }
-        public override string TypeName { get { return "Beam"; } }
-        public override string ToString() { return IsValid ? Value.ToString() : "Invalid Beam"; }
+        public override string ToString() { return IsValid ? Value.ToString() : "Invalid " + TypeName; }
         public override bool Read(GH_IReader reader) { return false; }
         public override bool Write(GH_IWriter writer) { return true; }
 
         public bool BakeGeometry(RhinoDoc doc, ObjectAttributes att, out Guid obj_guid)
         {
-            if (IsValid)
-            {
-                obj_guid = pelnoVan.bakeElement(doc, Value);
-                return true;
-            }
-            obj_guid = Guid.Empty;
-            return false;
+            obj_guid = IsValid ? Bake(doc) : Guid.Empty;
+            return IsValid;
         }
         void IGH_PreviewData.DrawViewportWires(GH_PreviewWireArgs args)
         {
-            if (mCurve != null)
-                args.Pipeline.DrawCurve(mCurve, args.Color, args.Thickness);
+            if (mGeometry != null)
+                DrawWires(args);
         }
         void IGH_PreviewData.DrawViewportMeshes(GH_PreviewMeshArgs args) { }
     }
 
     /// <summary>
-    /// A 2D finite element shown by its face mesh, cached when the element is wrapped. It casts to
-    /// that mesh and to its ID, and bakes through the model's element baking.
+    /// A 1D element shown by its curve.
     /// </summary>
-    public class GH_FiniteElem : GH_GeometricGoo<IStructFiniteElement>, IGH_BakeAwareData, IGH_PreviewData
+    public class GH_Beam : GH_StructElementGoo<IStructBeam, Curve>
     {
-        internal Mesh mFace = null;
+        public GH_Beam() : base() { }
+        public GH_Beam(IStructBeam beam) : base(beam, beam == null ? null : beam.Curve) { }
+        public GH_Beam(GH_Beam beam) : this(beam.Value) { }
+
+        public override IGH_Goo Duplicate() { return new GH_Beam(this); }
+        public override string TypeDescription { get { return "Structural Beam"; } }
+        public override string TypeName { get { return "Beam"; } }
+        protected override IGH_Goo GeometryGoo() { return new GH_Curve(mGeometry); }
+        protected override Guid Bake(RhinoDoc doc) { return pelnoVan.bakeElement(doc, Value); }
+        protected override void DrawWires(GH_PreviewWireArgs args) { args.Pipeline.DrawCurve(mGeometry, args.Color, args.Thickness); }
+    }
+
+    /// <summary>
+    /// A 2D finite element shown by its face mesh.
+    /// </summary>
+    public class GH_FiniteElem : GH_StructElementGoo<IStructFiniteElement, Mesh>
+    {
         public GH_FiniteElem() : base() { }
-        public GH_FiniteElem(IStructFiniteElement elem) : base(elem)
-        {
-            if (elem != null)
-                mFace = elem.Face;
-        }
+        public GH_FiniteElem(IStructFiniteElement elem) : base(elem, elem == null ? null : elem.Face) { }
         public GH_FiniteElem(GH_FiniteElem elem) : this(elem.Value) { }
 
-        public override BoundingBox GetBoundingBox(Transform xform)
-        {
-            if (mFace == null)
-                return BoundingBox.Empty;
-            Mesh m = mFace.DuplicateMesh();
-            m.Transform(xform);
-            return m.GetBoundingBox(false);
-        }
-        public override BoundingBox Boundingbox { get { return mFace == null ? BoundingBox.Empty : mFace.GetBoundingBox(false); } }
-        public BoundingBox ClippingBox { get { return Boundingbox; } }
-        public override IGH_GeometricGoo DuplicateGeometry() { return new GH_FiniteElem(this); }
         public override IGH_Goo Duplicate() { return new GH_FiniteElem(this); }
-        /// <summary>
-        /// The element belongs to the model, so geometry transforms leave it as it is.
-        /// </summary>
-        public override IGH_GeometricGoo Transform(Transform xform) { return this; }
-        public override IGH_GeometricGoo Morph(SpaceMorph xmorph) { return this; }
-        public override bool LoadGeometry() { return false; }
-        public override bool LoadGeometry(RhinoDoc doc) { return false; }
-        public override bool IsGeometryLoaded { get { return true; } }
-        public override bool IsReferencedGeometry { get { return false; } }
-        public override Guid ReferenceID { get { return Guid.Empty; } set { } }
-
-        public override bool CastFrom(object source) { return false; }
-        public override bool CastTo<Q>(ref Q target)
-        {
-            if (typeof(Q).IsAssignableFrom(GH_TypeLib.t_gh_mesh))
-            {
-                object obj = new GH_Mesh(mFace);
-                target = (Q)obj;
-                return true;
-            }
-            if (typeof(Q).IsAssignableFrom(GH_TypeLib.t_rc_mesh))
-            {
-                object obj = mFace;
-                target = (Q)obj;
-                return true;
-            }
-            if (Value != null && typeof(Q).IsAssignableFrom(GH_TypeLib.t_gh_int))
-            {
-                object obj = new GH_Integer(Value.ID);
-                target = (Q)obj;
-                return true;
-            }
-            if (Value != null && typeof(Q).IsAssignableFrom(GH_TypeLib.t_int32))
-            {
-                object obj = Value.ID;
-                target = (Q)obj;
-                return true;
-            }
-            target = default(Q);
-            return false;
-        }
-
-        public override bool IsValid { get { return Value != null; } }
         public override string TypeDescription { get { return "Structural Finite Element"; } }
         public override string TypeName { get { return "FiniteElem"; } }
-        public override string ToString() { return IsValid ? Value.ToString() : "Invalid Element"; }
-        public override bool Read(GH_IReader reader) { return false; }
-        public override bool Write(GH_IWriter writer) { return true; }
-
-        public bool BakeGeometry(RhinoDoc doc, ObjectAttributes att, out Guid obj_guid)
-        {
-            if (IsValid)
-            {
-                obj_guid = pelnoVan.bakeFE(doc, Value);
-                return true;
-            }
-            obj_guid = Guid.Empty;
-            return false;
-        }
-        void IGH_PreviewData.DrawViewportWires(GH_PreviewWireArgs args)
-        {
-            if (mFace != null)
-                args.Pipeline.DrawMeshWires(mFace, args.Color, args.Thickness);
-        }
-        void IGH_PreviewData.DrawViewportMeshes(GH_PreviewMeshArgs args) { }
+        protected override IGH_Goo GeometryGoo() { return new GH_Mesh(mGeometry); }
+        protected override Guid Bake(RhinoDoc doc) { return pelnoVan.bakeFE(doc, Value); }
+        protected override void DrawWires(GH_PreviewWireArgs args) { args.Pipeline.DrawMeshWires(mGeometry, args.Color, args.Thickness); }
     }
 
     /// <summary>
