@@ -406,7 +406,7 @@ internal class GsaCommands
 
                 Transform XformFromCAD = Transform.Identity;
                 // The element is looked up again in the sub-model read from the document, so its
-                // curve (ran) and end nodes (NodeIndices) are available.
+                // curve (CentreLine) and end nodes (NodeIndices) are available.
                 s = sub.Analysis.Elements[s.ID];
 
                 Curve c = s.CentreLine;

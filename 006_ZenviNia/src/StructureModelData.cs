@@ -729,15 +729,15 @@ internal class StructureModelData
     return Lines[index];
   }
 
-  /// <summary>
-  /// A grid plane that has an axis also becomes a named construction plane in the active document.
-  /// Its origin is scaled into document units, while its directions are used as they stand.
-  /// </summary>
   internal void setScaleText(double scale)
   {
     ScaleText = scale;
   }
 
+  /// <summary>
+  /// A grid plane that has an axis also becomes a named construction plane in the active document.
+  /// Its origin is scaled into document units, while its directions are used as they stand.
+  /// </summary>
   internal bool AddGridPlane(StructGridPlane gridPlane)
   {
     GridPlanes.Add(gridPlane);

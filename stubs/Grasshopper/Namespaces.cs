@@ -2,24 +2,21 @@
 // member from (Grasshopper, Grasshopper.Kernel.Special, Grasshopper.Kernel.Categories).
 namespace Grasshopper
 {
-    /// <summary>Host-wide settings.</summary>
-    internal static class Instances
+    internal static class RootNamespace
     {
     }
 }
 
 namespace Grasshopper.Kernel.Special
 {
-    /// <summary>A canvas group of objects.</summary>
-    internal sealed class GH_Group
+    internal sealed class SpecialNamespace
     {
     }
 }
 
 namespace Grasshopper.Kernel.Categories
 {
-    /// <summary>Names of the host's own component categories.</summary>
-    internal static class GH_Categories
+    internal static class CategoriesNamespace
     {
     }
 }

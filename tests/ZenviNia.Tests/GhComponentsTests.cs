@@ -32,7 +32,7 @@ namespace ZenviNia.Tests
                 foreach (string message in component.RuntimeMessages(GH_RuntimeMessageLevel.Error))
                 {
                     // A job behind the licence check ends at its refusal; anything else is a fault.
-                    if (message.StartsWith("Solution exception:") && !message.Contains("Access refused by the licence server"))
+                    if (message.StartsWith("Solve failed: ") && !message.Contains("Access refused by the licence server"))
                         failures.Add(t.Name + ": " + message);
                 }
             }

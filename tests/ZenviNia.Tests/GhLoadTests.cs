@@ -84,7 +84,7 @@ namespace ZenviNia.Tests
         private static void AssertRefused(GH_Component component)
         {
             string message = Assert.Single(Errors(component));
-            Assert.StartsWith("Solution exception:", message);
+            Assert.StartsWith("Solve failed: ", message);
             Assert.Contains(Refusal, message);
         }
 

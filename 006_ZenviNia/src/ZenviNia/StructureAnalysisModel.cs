@@ -706,11 +706,11 @@ namespace ZenviNia
                     Analysis.Entries.Add(curRegion);
                     return curRegion;
                 }
-                GSASectionProperty Restraint = GSASectionProperty.ParseSection(a);
-                if (Restraint != null)
+                GSASectionProperty cpg = GSASectionProperty.ParseSection(a);
+                if (cpg != null)
                 {
-                    Analysis.SectionProperties.Add(Restraint);
-                    return Restraint;
+                    Analysis.SectionProperties.Add(cpg);
+                    return cpg;
                 }
                 StructPropSpring sps = StructPropSpring.FromFields(a);
                 if (sps != null)
@@ -3394,7 +3394,7 @@ namespace ZenviNia
                     hnn = hy;
                 }
                 StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
-                string fp_gf = a.GetResolvedDefinition(d);
+                string fp_gf = string.Join(" ", a.getIDs(d));
                 StructListType curT = a.Type;
 
                 string curStr = "";

@@ -269,7 +269,7 @@ namespace ZenviNia
                 for (int i = 1; i <= count; i++)
                 {
                     GSASectionProperty sps = SolviFenUtil.Instance.AnalysisModel.Analysis.SectionProperties[i];
-                    if (sps != null && !string.IsNullOrEmpty(sps.DefinitionText))
+                    if (sps != null && !sps.IsBlank)
                         text = text + sps.ToString() + Environment.NewLine;
                 }
                 if (text != "")

@@ -179,7 +179,7 @@ namespace ZenviNia
                     Rhino.Geometry.Point3d pt = new Rhino.Geometry.Point3d(nPt1.X * cunv, nPt1.Y * cunv, nPt1.Z * cunv);
                     GSANode n1 = AnalysisModel.Analysis.FindOrCreateNodeReport(pt, ref loId, out created);
                     n1CID = n1.objectId;
-                    // Each use of a ReferenceCount node increments its counter. This marks it as
+                    // Each use of a provisional node increments its counter. This marks it as
                     // referenced by the new line.
                     n1.ReferenceCount++;
                 }

@@ -192,7 +192,7 @@ public partial class pelnoVan
           if (pln.Normal.IsParallelTo(Vector3d.XAxis, angleTol) != 0 && Math.Abs(pln.OriginX) < tol)
             projected.Add(pl);
           else if (pln.Normal.IsParallelTo(Vector3d.ZAxis, angleTol) != 0 && Math.Abs(pln.OriginZ) < tol)
-            projected.Add(new Polyline(pl.ConvertAll(p => new Point3d(0, p.X, p.Y))));
+            projected.Add(new Polyline(pl.ConvertAll(PointProjector.Instance.ProjectToYZ)));
           else
             throw new Exception(EncodedStringTable.GetString(3831));
         }

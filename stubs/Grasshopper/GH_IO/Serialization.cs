@@ -165,10 +165,7 @@ namespace GH_IO.Serialization
 
 namespace GH_IO.Types
 {
-    /// <summary>A 2-D point as the archive stores it.</summary>
-    internal struct GH_Point2D
+    internal struct TypesNamespace
     {
-        public double x;
-        public double y;
     }
 }

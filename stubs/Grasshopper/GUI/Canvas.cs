@@ -300,16 +300,14 @@ namespace Grasshopper.GUI.RemotePanel
 
 namespace Grasshopper.GUI.Gradient
 {
-    /// <summary>A colour gradient of the canvas widgets.</summary>
-    internal sealed class GH_Gradient
+    internal sealed class GradientNamespace
     {
     }
 }
 
 namespace Grasshopper.GUI.HTML
 {
-    /// <summary>Builds HTML help pages.</summary>
-    internal sealed class GH_HtmlFormatter
+    internal sealed class HtmlNamespace
     {
     }
 }

@@ -15,7 +15,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Integer(GH_Integer other) : base(other) { }
         public override bool IsValid { get { return true; } }
         public override string TypeName { get { return "Integer"; } }
-        public override string TypeDescription { get { return "Represents a 32-bit integer"; } }
+        public override string TypeDescription { get { return "An integer"; } }
         public override IGH_Goo Duplicate() { return new GH_Integer(m_value); }
         public override string ToString() { return m_value.ToString(CultureInfo.CurrentCulture); }
         public override bool CastFrom(object source)
@@ -38,7 +38,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Number(GH_Number other) : base(other) { }
         public override bool IsValid { get { return !double.IsNaN(m_value) && !double.IsInfinity(m_value); } }
         public override string TypeName { get { return "Number"; } }
-        public override string TypeDescription { get { return "Represents a floating point value"; } }
+        public override string TypeDescription { get { return "A number"; } }
         public override IGH_Goo Duplicate() { return new GH_Number(m_value); }
         public override string ToString() { return m_value.ToString(CultureInfo.CurrentCulture); }
         public override bool CastFrom(object source)
@@ -61,7 +61,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Boolean(GH_Boolean other) : base(other) { }
         public override bool IsValid { get { return true; } }
         public override string TypeName { get { return "Boolean"; } }
-        public override string TypeDescription { get { return "Represents a boolean state (True or False)"; } }
+        public override string TypeDescription { get { return "A boolean"; } }
         public override IGH_Goo Duplicate() { return new GH_Boolean(m_value); }
         public override string ToString() { return m_value ? "True" : "False"; }
         public override bool CastFrom(object source)
@@ -84,7 +84,7 @@ namespace Grasshopper.Kernel.Types
         public GH_String(GH_String other) : base(other) { }
         public override bool IsValid { get { return m_value != null; } }
         public override string TypeName { get { return "Text"; } }
-        public override string TypeDescription { get { return "Represents a list of characters"; } }
+        public override string TypeDescription { get { return "A text"; } }
         public override IGH_Goo Duplicate() { return new GH_String(m_value); }
         public override string ToString() { return m_value ?? string.Empty; }
         public override bool CastFrom(object source)
@@ -107,7 +107,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Colour(GH_Colour other) : base(other) { }
         public override bool IsValid { get { return true; } }
         public override string TypeName { get { return "Colour"; } }
-        public override string TypeDescription { get { return "Represents an ARGB colour"; } }
+        public override string TypeDescription { get { return "A colour"; } }
         public override IGH_Goo Duplicate() { return new GH_Colour(m_value); }
         public override string ToString() { return string.Format("{0},{1},{2}", m_value.R, m_value.G, m_value.B); }
         public override bool CastFrom(object source)
@@ -129,7 +129,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Transform(Transform internal_data) : base(internal_data) { }
         public override bool IsValid { get { return m_value.IsValid; } }
         public override string TypeName { get { return "Transform"; } }
-        public override string TypeDescription { get { return "Represents a transformation"; } }
+        public override string TypeDescription { get { return "A transform"; } }
         public override IGH_Goo Duplicate() { return new GH_Transform(m_value); }
         public override string ToString() { return "Transform"; }
         public override bool CastFrom(object source)
@@ -184,7 +184,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Point(GH_Point other) : base(other) { }
         public override bool IsValid { get { return m_value.IsValid; } }
         public override string TypeName { get { return "Point"; } }
-        public override string TypeDescription { get { return "Contains a single 3D point"; } }
+        public override string TypeDescription { get { return "A point"; } }
         public override string ToString() { return GH_Convert.FormatTriple(m_value.X, m_value.Y, m_value.Z); }
         public override bool CastFrom(object source)
         {
@@ -226,7 +226,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Vector(GH_Vector other) : base(other) { }
         public override bool IsValid { get { return m_value.IsValid; } }
         public override string TypeName { get { return "Vector"; } }
-        public override string TypeDescription { get { return "Contains a single 3D vector"; } }
+        public override string TypeDescription { get { return "A vector"; } }
         public override string ToString() { return GH_Convert.FormatTriple(m_value.X, m_value.Y, m_value.Z); }
         public override bool CastFrom(object source)
         {
@@ -268,7 +268,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Plane(GH_Plane other) : base(other) { }
         public override bool IsValid { get { return m_value.IsValid; } }
         public override string TypeName { get { return "Plane"; } }
-        public override string TypeDescription { get { return "Contains a 3D plane"; } }
+        public override string TypeDescription { get { return "A plane"; } }
         public override string ToString()
         {
             return "O" + GH_Convert.FormatTriple(m_value.OriginX, m_value.OriginY, m_value.OriginZ) +
@@ -321,7 +321,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Curve(GH_Curve other) : base(other) { }
         public override bool IsValid { get { return m_value != null && m_value.IsValid; } }
         public override string TypeName { get { return "Curve"; } }
-        public override string TypeDescription { get { return "Contains a single curve"; } }
+        public override string TypeDescription { get { return "A curve"; } }
         public override string ToString() { return m_value == null ? "Null Curve" : m_value.GetType().Name; }
         public override bool CastFrom(object source)
         {
@@ -354,7 +354,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Mesh(GH_Mesh other) : base(other) { }
         public override bool IsValid { get { return m_value != null && m_value.IsValid; } }
         public override string TypeName { get { return "Mesh"; } }
-        public override string TypeDescription { get { return "Contains a polygon mesh"; } }
+        public override string TypeDescription { get { return "A mesh"; } }
         public override string ToString()
         {
             return m_value == null ? "Null Mesh" : string.Format("Mesh (V:{0} F:{1})", m_value.Vertices.Count, m_value.Faces.Count);
@@ -390,7 +390,7 @@ namespace Grasshopper.Kernel.Types
         public GH_Brep(GH_Brep other) : base(other) { }
         public override bool IsValid { get { return m_value != null && m_value.IsValid; } }
         public override string TypeName { get { return "Brep"; } }
-        public override string TypeDescription { get { return "Contains a boundary representation"; } }
+        public override string TypeDescription { get { return "A brep"; } }
         public override string ToString() { return m_value == null ? "Null Brep" : string.Format("Brep ({0} faces)", m_value.Faces.Count); }
         public override bool CastFrom(object source)
         {

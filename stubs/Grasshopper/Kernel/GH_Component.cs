@@ -198,14 +198,14 @@ namespace Grasshopper.Kernel
                 {
                     if (!p.Optional && p.VolatileDataCount == 0)
                     {
-                        AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, string.Format("Input parameter {0} failed to collect data", p.NickName));
+                        AddRuntimeMessage(GH_RuntimeMessageLevel.Warning, string.Format("Input {0} has no data", p.NickName));
                         missing = true;
                     }
                 }
                 if (!missing && !Locked)
                 {
                     BeforeSolveInstance();
-                    GH_StructureIterator da = new GH_StructureIterator(this);
+                    InputIterator da = new InputIterator(this);
                     while (da.Next())
                     {
                         SolveInstance(da);
@@ -218,7 +218,7 @@ namespace Grasshopper.Kernel
             }
             catch (Exception e)
             {
-                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Solution exception:" + e.Message);
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, "Solve failed: " + e.Message);
             }
             finally
             {

@@ -35,7 +35,7 @@ namespace Grasshopper.Kernel
     /// item per iteration under the branch's path; list outputs get a branch per iteration when a
     /// branch runs more than one iteration.
     /// </summary>
-    public class GH_StructureIterator : IGH_DataAccess
+    public class InputIterator : IGH_DataAccess
     {
         private readonly GH_Component m_owner;
         private readonly List<IGH_Param> m_inputs;
@@ -46,7 +46,7 @@ namespace Grasshopper.Kernel
         private int m_itemCount;
         private GH_Path m_path = new GH_Path(0);
 
-        public GH_StructureIterator(GH_Component owner)
+        public InputIterator(GH_Component owner)
         {
             m_owner = owner;
             m_inputs = owner.Params.Input;
@@ -122,7 +122,7 @@ namespace Grasshopper.Kernel
             if (GH_Convert.ToType(data, ref destination))
                 return true;
             string from = data is IGH_Goo ? ((IGH_Goo)data).TypeName : data.GetType().Name;
-            m_owner.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, string.Format("Invalid cast: {0} » {1}", from, typeof(T).Name));
+            m_owner.AddRuntimeMessage(GH_RuntimeMessageLevel.Error, string.Format("{0} cannot be read as {1}", from, typeof(T).Name));
             return false;
         }
 

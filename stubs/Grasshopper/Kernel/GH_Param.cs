@@ -119,7 +119,7 @@ namespace Grasshopper.Kernel
                 return true;
             }
             string from = data is IGH_Goo ? ((IGH_Goo)data).TypeName : data.GetType().Name;
-            AddRuntimeMessage(GH_RuntimeMessageLevel.Error, string.Format("Data conversion failed from {0} to {1}", from, TypeName));
+            AddRuntimeMessage(GH_RuntimeMessageLevel.Error, string.Format("{0} cannot be read as {1}", from, TypeName));
             return false;
         }
 
@@ -354,7 +354,7 @@ namespace Grasshopper.Kernel.Parameters
     public class Param_Integer : GH_PersistentParam<GH_Integer>
     {
         private readonly List<KeyValuePair<string, int>> m_namedValues = new List<KeyValuePair<string, int>>();
-        public Param_Integer() : base(new GH_InstanceDescription("Integer", "Int", "Contains a collection of integer numbers", "Params", "Primitive")) { }
+        public Param_Integer() : base(new GH_InstanceDescription("Integer", "Int", "Integers", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{2ae0050a-4ecd-42bf-81f6-d1e296ccfa30}"); } }
         public override string TypeName { get { return "Integer"; } }
         /// <summary>Names offered for values of this parameter (the menu shows them; data is unchanged).</summary>
@@ -366,7 +366,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Number : GH_PersistentParam<GH_Number>
     {
-        public Param_Number() : base(new GH_InstanceDescription("Number", "Num", "Contains a collection of floating point numbers", "Params", "Primitive")) { }
+        public Param_Number() : base(new GH_InstanceDescription("Number", "Num", "Numbers", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{803ca680-ffcb-45bf-af94-1af8159a7ade}"); } }
         public override string TypeName { get { return "Number"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Number value) { return GH_GetterResult.cancel; }
@@ -375,7 +375,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Boolean : GH_PersistentParam<GH_Boolean>
     {
-        public Param_Boolean() : base(new GH_InstanceDescription("Boolean", "Bool", "Contains a collection of boolean values", "Params", "Primitive")) { }
+        public Param_Boolean() : base(new GH_InstanceDescription("Boolean", "Bool", "Booleans", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{67222a34-7cba-45e5-8557-907e4764f4b1}"); } }
         public override string TypeName { get { return "Boolean"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Boolean value) { return GH_GetterResult.cancel; }
@@ -384,7 +384,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_String : GH_PersistentParam<GH_String>
     {
-        public Param_String() : base(new GH_InstanceDescription("Text", "Txt", "Contains a collection of text fragments", "Params", "Primitive")) { }
+        public Param_String() : base(new GH_InstanceDescription("Text", "Txt", "Texts", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{6435e874-3824-4295-858b-addf85bfb97d}"); } }
         public override string TypeName { get { return "Text"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_String value) { return GH_GetterResult.cancel; }
@@ -393,7 +393,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Colour : GH_PersistentParam<GH_Colour>
     {
-        public Param_Colour() : base(new GH_InstanceDescription("Colour", "Col", "Contains a collection of colours", "Params", "Primitive")) { }
+        public Param_Colour() : base(new GH_InstanceDescription("Colour", "Col", "Colours", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{1dd32f16-9fec-41f4-86af-4eef50a7fee2}"); } }
         public override string TypeName { get { return "Colour"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Colour value) { return GH_GetterResult.cancel; }
@@ -402,7 +402,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Transform : GH_PersistentParam<GH_Transform>
     {
-        public Param_Transform() : base(new GH_InstanceDescription("Transform", "X", "Contains a collection of transformations", "Params", "Primitive")) { }
+        public Param_Transform() : base(new GH_InstanceDescription("Transform", "X", "Transforms", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{f41ee8eb-a346-4fb2-b3e2-ce2c7a4ec5a8}"); } }
         public override string TypeName { get { return "Transform"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Transform value) { return GH_GetterResult.cancel; }
@@ -411,7 +411,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_GenericObject : GH_PersistentParam<IGH_Goo>
     {
-        public Param_GenericObject() : base(new GH_InstanceDescription("Generic Data", "Gen", "Contains a collection of generic data", "Params", "Primitive")) { }
+        public Param_GenericObject() : base(new GH_InstanceDescription("Generic Data", "Gen", "Any data", "Params", "Primitive")) { }
         public override Guid ComponentGuid { get { return new Guid("{0620a190-0b78-47ef-b818-d32ea195dcfc}"); } }
         public override string TypeName { get { return "Generic Data"; } }
         protected override GH_GetterResult Prompt_Singular(ref IGH_Goo value) { return GH_GetterResult.cancel; }
@@ -420,7 +420,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Geometry : GH_PersistentGeometryParam<IGH_GeometricGoo>
     {
-        public Param_Geometry() : base(new GH_InstanceDescription("Geometry", "Geo", "Contains a collection of generic geometry", "Params", "Geometry")) { }
+        public Param_Geometry() : base(new GH_InstanceDescription("Geometry", "Geo", "Any geometry", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{a7eacac1-befd-44ff-b7e1-b4796034f98b}"); } }
         public override string TypeName { get { return "Geometry"; } }
         protected override GH_GetterResult Prompt_Singular(ref IGH_GeometricGoo value) { return GH_GetterResult.cancel; }
@@ -429,7 +429,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Point : GH_PersistentGeometryParam<GH_Point>
     {
-        public Param_Point() : base(new GH_InstanceDescription("Point", "Pt", "Contains a collection of three-dimensional points", "Params", "Geometry")) { }
+        public Param_Point() : base(new GH_InstanceDescription("Point", "Pt", "Points", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{856fbdd0-1193-4f92-bd8c-674aeeb2fa99}"); } }
         public override string TypeName { get { return "Point"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Point value) { return GH_GetterResult.cancel; }
@@ -438,7 +438,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Vector : GH_PersistentGeometryParam<GH_Vector>
     {
-        public Param_Vector() : base(new GH_InstanceDescription("Vector", "Vec", "Contains a collection of three-dimensional vectors", "Params", "Geometry")) { }
+        public Param_Vector() : base(new GH_InstanceDescription("Vector", "Vec", "Vectors", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{45a4a5ec-62b6-4117-9984-62a49c56aeb1}"); } }
         public override string TypeName { get { return "Vector"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Vector value) { return GH_GetterResult.cancel; }
@@ -447,7 +447,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Plane : GH_PersistentGeometryParam<GH_Plane>
     {
-        public Param_Plane() : base(new GH_InstanceDescription("Plane", "Pln", "Contains a collection of three-dimensional axis-systems", "Params", "Geometry")) { }
+        public Param_Plane() : base(new GH_InstanceDescription("Plane", "Pln", "Planes", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{de5e3ee9-427c-4d16-87ff-14de00312156}"); } }
         public override string TypeName { get { return "Plane"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Plane value) { return GH_GetterResult.cancel; }
@@ -456,7 +456,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Curve : GH_PersistentGeometryParam<GH_Curve>
     {
-        public Param_Curve() : base(new GH_InstanceDescription("Curve", "Crv", "Contains a collection of generic curves", "Params", "Geometry")) { }
+        public Param_Curve() : base(new GH_InstanceDescription("Curve", "Crv", "Curves", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{d546ece5-c99d-4c93-8713-dbcb00602cab}"); } }
         public override string TypeName { get { return "Curve"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Curve value) { return GH_GetterResult.cancel; }
@@ -465,7 +465,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Mesh : GH_PersistentGeometryParam<GH_Mesh>
     {
-        public Param_Mesh() : base(new GH_InstanceDescription("Mesh", "Mesh", "Contains a collection of polygon meshes", "Params", "Geometry")) { }
+        public Param_Mesh() : base(new GH_InstanceDescription("Mesh", "Mesh", "Meshes", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{1fa6a47f-5ad9-4b3a-94a1-74d0a03bdfe0}"); } }
         public override string TypeName { get { return "Mesh"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Mesh value) { return GH_GetterResult.cancel; }
@@ -474,7 +474,7 @@ namespace Grasshopper.Kernel.Parameters
 
     public class Param_Brep : GH_PersistentGeometryParam<GH_Brep>
     {
-        public Param_Brep() : base(new GH_InstanceDescription("Brep", "Brep", "Contains a collection of Breps (Boundary REPresentations)", "Params", "Geometry")) { }
+        public Param_Brep() : base(new GH_InstanceDescription("Brep", "Brep", "Breps", "Params", "Geometry")) { }
         public override Guid ComponentGuid { get { return new Guid("{bbb94c52-e103-4ddc-a1aa-170ee926656f}"); } }
         public override string TypeName { get { return "Brep"; } }
         protected override GH_GetterResult Prompt_Singular(ref GH_Brep value) { return GH_GetterResult.cancel; }

@@ -96,6 +96,22 @@ namespace ZenviNia.Geometry
             long ci = CellIndex(point.X), cj = CellIndex(point.Y), ck = CellIndex(point.Z);
             TreeNode<int, PointLocation> best = null;
             double bestDistance = distance;
+            // A search wider than the cells held looks at every cell rather than every cell position.
+            double span = 2.0 * reach + 1;
+            if (span * span * span > mCells.Count)
+            {
+                foreach (List<TreeNode<int, PointLocation>> cell in mCells.Values)
+                    foreach (TreeNode<int, PointLocation> node in cell)
+                    {
+                        double d = node.Value.Location.DistanceTo(point);
+                        if (d <= bestDistance)
+                        {
+                            bestDistance = d;
+                            best = node;
+                        }
+                    }
+                return best;
+            }
             for (long i = ci - reach; i <= ci + reach; i++)
             {
                 for (long j = cj - reach; j <= cj + reach; j++)

@@ -156,7 +156,7 @@ namespace ZenviNia.Structure
             public override string ToString(GSAVersion version)
             {
                 string str = "SET LOAD_CASE.1 \n";
-                // In binary mode the note is written even when empty, and double quotes are
+                // With hidden data included the note is written even when empty, and double quotes are
                 // replaced with underscores first. This changes extraText on the object, not just
                 // the output.
                 if (extraText != "" || analysisModel.IncludeHidden)

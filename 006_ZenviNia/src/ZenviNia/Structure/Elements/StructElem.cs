@@ -246,22 +246,23 @@ namespace ZenviNia.Structure.Elements
         }
 
         /// <summary>
-        /// Orients the local axes by a point: the orientation node's offset from the first node,
-        /// given as a vector (or point) in model units, and the angle about the axis.
+        /// Orients the local axes by the orientation node's offset from the first node, in model
+        /// units, and the angle about the axis.
         /// </summary>
         internal void SetOrientation(Vector3d direction, double angle)
         {
-            SetOrientation(new Point3d(direction), angle);
+            List<Point3d> points = GetNodeCoordinates();
+            SetOrientation(points == null || points.Count < 1 ? Point3d.Unset : points[0] + direction, angle);
         }
-        internal void SetOrientation(Point3d point, double angle)
+        /// <summary>
+        /// Orients the local axes by the orientation node's position, in model units, and the angle
+        /// about the axis.
+        /// </summary>
+        internal void SetOrientation(Point3d location, double angle)
         {
             RotationAngle = angle;
-            if (analysisModel == null || !point.IsValid)
+            if (analysisModel == null || !location.IsValid)
                 return;
-            List<Point3d> points = GetNodeCoordinates();
-            if (points == null || points.Count < 1)
-                return;
-            Point3d location = points[0] + new Vector3d(point);
             int index = 1;
             bool created;
             GSANode node = analysisModel.Analysis.FindOrCreateNodeReport(location, ref index, out created);

@@ -236,6 +236,10 @@ namespace ZenviNia.Structure.GSA
 
     public class GSASectionProperty : ST.Props.StructPropSec
     {
+        /// <summary>
+        /// True for a section that has no definition yet (a blank row of the section table).
+        /// </summary>
+        public bool IsBlank { get { return string.IsNullOrEmpty(DefinitionText); } }
         public GSASectionProperty() : base()
         { }
         internal GSASectionProperty(ST.Props.StructPropSec prop) : base(prop)

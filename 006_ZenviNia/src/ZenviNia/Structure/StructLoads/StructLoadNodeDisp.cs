@@ -31,7 +31,7 @@ namespace ZenviNia.Structure.StructLoads
         {
             return StructListType.NODE;
         }
-        /// <summary>String representation of StructLoadNodeDisp: keyword, name (for versions above 0), list, axis, case, direction and value, tab separated.</summary>
+        /// <summary>String representation of StructLoadNodeDisp: keyword, name (for versions above 0), list, case, axis, direction and value, tab separated.</summary>
         /// <param name="version">GSA version the string is intended to be serialised into.</param>
         /// <returns>The converted String.</returns>
         public override string ToString(GSAVersion version)
@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.StructLoads
             string str = Keyword;
             if ((int)version > 0)
                 str += "\t" + objectName;
-            return str + "\t" + listString(version) + "\t" + AxisId.ToString() + "\t" + caseId.ToString() + "\t" + mDirection.ToString() + "\t" + loadValue.ToString(ggBasic.ni);
+            return str + "\t" + listString(version) + "\t" + caseId.ToString() + "\t" + AxisId.ToString() + "\t" + mDirection.ToString() + "\t" + loadValue.ToString(ggBasic.ni);
         }
     }
 }
