@@ -28,7 +28,6 @@ namespace GsaCom
         /// <summary>Keywords in the order they were first set, each with its records by index.</summary>
         private readonly List<string> keywordOrder = new List<string>();
         private readonly Dictionary<string, SortedDictionary<int, string>> records = new Dictionary<string, SortedDictionary<int, string>>(StringComparer.OrdinalIgnoreCase);
-        private int locale;
 
         protected ComAutoSession()
         {
@@ -160,9 +159,9 @@ namespace GsaCom
             return Get(args);
         }
 
+        /// <summary>The records are kept as text, so the number format needs no setting.</summary>
         protected short SetLocaleCode(int code)
         {
-            locale = code;
             return Ok;
         }
 

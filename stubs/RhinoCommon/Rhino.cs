@@ -25,26 +25,6 @@ namespace Rhino
         {
             Console.WriteLine(message);
         }
-
-        /// <summary>
-        /// Runs the command typed on the command line: the first word names a loaded command.
-        /// </summary>
-        public static bool RunScript(string script, bool echo)
-        {
-            if (string.IsNullOrWhiteSpace(script))
-                return false;
-            if (echo)
-                WriteLine(script);
-            string name = script.Trim().Split(new[] { ' ', '\t' }, 2)[0].TrimStart('_', '-', '!');
-            Commands.Command cmd = Commands.Command.Find(name);
-            if (cmd == null)
-            {
-                WriteLine("Unknown command: " + name);
-                return false;
-            }
-            cmd.Run(RhinoDoc.ActiveDoc, Commands.RunMode.Scripted);
-            return true;
-        }
     }
 
     /// <summary>

@@ -19,12 +19,10 @@ namespace GH_IO.Serialization
         void SetBoolean(string itemName, int itemIndex, bool itemValue);
         void SetInt32(string itemName, int itemValue);
         void SetInt32(string itemName, int itemIndex, int itemValue);
-        void SetInt64(string itemName, long itemValue);
         void SetDouble(string itemName, double itemValue);
         void SetDouble(string itemName, int itemIndex, double itemValue);
         void SetGuid(string itemName, Guid itemValue);
         void SetDrawingColor(string itemName, Color itemValue);
-        void SetByteArray(string itemName, byte[] itemValue);
     }
 
     /// <summary>Reads back named values and nested chunks.</summary>
@@ -32,12 +30,8 @@ namespace GH_IO.Serialization
     {
         string Name { get; }
         int Index { get; }
-        int ItemCount { get; }
-        int ChunkCount { get; }
         GH_IReader FindChunk(string name);
         GH_IReader FindChunk(string name, int index);
-        bool ChunkExists(string name);
-        bool ChunkExists(string name, int index);
         bool ItemExists(string itemName);
         bool ItemExists(string itemName, int itemIndex);
         string GetString(string itemName);
@@ -46,17 +40,13 @@ namespace GH_IO.Serialization
         bool GetBoolean(string itemName, int itemIndex);
         int GetInt32(string itemName);
         int GetInt32(string itemName, int itemIndex);
-        long GetInt64(string itemName);
         double GetDouble(string itemName);
         double GetDouble(string itemName, int itemIndex);
-        Guid GetGuid(string itemName);
         Color GetDrawingColor(string itemName);
-        byte[] GetByteArray(string itemName);
         bool TryGetString(string itemName, ref string value);
         bool TryGetBoolean(string itemName, ref bool value);
         bool TryGetInt32(string itemName, ref int value);
         bool TryGetDouble(string itemName, ref double value);
-        bool TryGetGuid(string itemName, ref Guid value);
     }
 
     /// <summary>Objects that write themselves to a chunk and read themselves back.</summary>
@@ -84,8 +74,6 @@ namespace GH_IO.Serialization
 
         public string Name { get; }
         public int Index { get; }
-        public int ItemCount { get { return m_items.Count; } }
-        public int ChunkCount { get { return m_chunks.Count; } }
         public IList<GH_Chunk> Chunks { get { return m_chunks.AsReadOnly(); } }
 
         private static string Key(string name, int index)
@@ -107,8 +95,6 @@ namespace GH_IO.Serialization
         {
             return m_chunks.Find(c => c.Name == name && c.Index == index);
         }
-        public bool ChunkExists(string name) { return FindChunk(name) != null; }
-        public bool ChunkExists(string name, int index) { return FindChunk(name, index) != null; }
 
         private void Set(string name, int index, object value) { m_items[Key(name, index)] = value; }
         public void SetString(string itemName, string itemValue) { Set(itemName, -1, itemValue); }
@@ -117,12 +103,10 @@ namespace GH_IO.Serialization
         public void SetBoolean(string itemName, int itemIndex, bool itemValue) { Set(itemName, itemIndex, itemValue); }
         public void SetInt32(string itemName, int itemValue) { Set(itemName, -1, itemValue); }
         public void SetInt32(string itemName, int itemIndex, int itemValue) { Set(itemName, itemIndex, itemValue); }
-        public void SetInt64(string itemName, long itemValue) { Set(itemName, -1, itemValue); }
         public void SetDouble(string itemName, double itemValue) { Set(itemName, -1, itemValue); }
         public void SetDouble(string itemName, int itemIndex, double itemValue) { Set(itemName, itemIndex, itemValue); }
         public void SetGuid(string itemName, Guid itemValue) { Set(itemName, -1, itemValue); }
         public void SetDrawingColor(string itemName, Color itemValue) { Set(itemName, -1, itemValue); }
-        public void SetByteArray(string itemName, byte[] itemValue) { Set(itemName, -1, itemValue); }
 
         public bool ItemExists(string itemName) { return m_items.ContainsKey(Key(itemName, -1)); }
         public bool ItemExists(string itemName, int itemIndex) { return m_items.ContainsKey(Key(itemName, itemIndex)); }
@@ -149,17 +133,13 @@ namespace GH_IO.Serialization
         public bool GetBoolean(string itemName, int itemIndex) { return Get<bool>(itemName, itemIndex); }
         public int GetInt32(string itemName) { return Get<int>(itemName, -1); }
         public int GetInt32(string itemName, int itemIndex) { return Get<int>(itemName, itemIndex); }
-        public long GetInt64(string itemName) { return Get<long>(itemName, -1); }
         public double GetDouble(string itemName) { return Get<double>(itemName, -1); }
         public double GetDouble(string itemName, int itemIndex) { return Get<double>(itemName, itemIndex); }
-        public Guid GetGuid(string itemName) { return Get<Guid>(itemName, -1); }
         public Color GetDrawingColor(string itemName) { return Get<Color>(itemName, -1); }
-        public byte[] GetByteArray(string itemName) { return Get<byte[]>(itemName, -1); }
         public bool TryGetString(string itemName, ref string value) { return TryGet(itemName, -1, ref value); }
         public bool TryGetBoolean(string itemName, ref bool value) { return TryGet(itemName, -1, ref value); }
         public bool TryGetInt32(string itemName, ref int value) { return TryGet(itemName, -1, ref value); }
         public bool TryGetDouble(string itemName, ref double value) { return TryGet(itemName, -1, ref value); }
-        public bool TryGetGuid(string itemName, ref Guid value) { return TryGet(itemName, -1, ref value); }
     }
 }
 

@@ -191,7 +191,6 @@ namespace Grasshopper.GUI
     {
         public static StringFormat NearCenter { get { return Format(StringAlignment.Near, StringAlignment.Center); } }
         public static StringFormat CenterCenter { get { return Format(StringAlignment.Center, StringAlignment.Center); } }
-        public static StringFormat NearNear { get { return Format(StringAlignment.Near, StringAlignment.Near); } }
         private static StringFormat Format(StringAlignment horizontal, StringAlignment vertical)
         {
             StringFormat f = new StringFormat();

@@ -103,8 +103,6 @@ namespace Grasshopper.Kernel
 
         /// <summary>True once ComputeData has run and until the data is cleared.</summary>
         public bool SolutionComputed { get; private set; }
-        /// <summary>Number of SolveInstance calls in the last solution.</summary>
-        public int RunCount { get; private set; }
 
         protected abstract void RegisterInputParams(GH_InputParamManager pManager);
         protected abstract void RegisterOutputParams(GH_OutputParamManager pManager);
@@ -189,7 +187,6 @@ namespace Grasshopper.Kernel
             CollectData();
             foreach (IGH_Param p in Params.Output)
                 p.ClearData();
-            RunCount = 0;
             m_solving = true;
             try
             {
@@ -207,12 +204,7 @@ namespace Grasshopper.Kernel
                     BeforeSolveInstance();
                     InputIterator da = new InputIterator(this);
                     while (da.Next())
-                    {
                         SolveInstance(da);
-                        RunCount++;
-                        if (da.Aborted)
-                            break;
-                    }
                     AfterSolveInstance();
                 }
             }

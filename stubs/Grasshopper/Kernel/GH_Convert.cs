@@ -601,11 +601,7 @@ namespace Grasshopper.Kernel
     public static class GH_TypeLib
     {
         public static readonly Type t_int32 = typeof(int);
-        public static readonly Type t_double = typeof(double);
-        public static readonly Type t_string = typeof(string);
         public static readonly Type t_gh_int = typeof(GH_Integer);
-        public static readonly Type t_gh_number = typeof(GH_Number);
-        public static readonly Type t_gh_string = typeof(GH_String);
         public static readonly Type t_gh_point = typeof(GH_Point);
         public static readonly Type t_gh_curve = typeof(GH_Curve);
         public static readonly Type t_gh_brep = typeof(GH_Brep);

@@ -25,7 +25,6 @@ namespace Grasshopper.Kernel
         bool SetDataList(int paramIndex, IEnumerable data);
         bool SetDataList(string paramName, IEnumerable data);
         bool SetDataTree(int paramIndex, IGH_Structure tree);
-        void AbortComponentSolution();
     }
 
     /// <summary>
@@ -58,7 +57,6 @@ namespace Grasshopper.Kernel
 
         public GH_Component Component { get { return m_owner; } }
         public int Iteration { get; private set; }
-        public bool Aborted { get; private set; }
 
         /// <summary>Moves to the next iteration; false when all are done.</summary>
         public bool Next()
@@ -227,6 +225,5 @@ namespace Grasshopper.Kernel
             return ok;
         }
 
-        public void AbortComponentSolution() { Aborted = true; }
     }
 }

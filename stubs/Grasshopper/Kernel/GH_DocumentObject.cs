@@ -79,7 +79,6 @@ namespace Grasshopper.Kernel
         string Category { get; set; }
         string SubCategory { get; set; }
         Guid InstanceGuid { get; }
-        void NewInstanceGuid();
     }
 
     public class GH_InstanceDescription : IGH_InstanceDescription
@@ -102,7 +101,6 @@ namespace Grasshopper.Kernel
         public string Category { get; set; }
         public string SubCategory { get; set; }
         public Guid InstanceGuid { get; private set; }
-        public void NewInstanceGuid() { InstanceGuid = Guid.NewGuid(); }
     }
 
     public interface IGH_DocumentObject : IGH_InstanceDescription
@@ -156,7 +154,6 @@ namespace Grasshopper.Kernel
         public string Category { get { return m_tag.Category; } set { m_tag.Category = value; } }
         public string SubCategory { get { return m_tag.SubCategory; } set { m_tag.SubCategory = value; } }
         public Guid InstanceGuid { get { return m_tag.InstanceGuid; } }
-        public void NewInstanceGuid() { m_tag.NewInstanceGuid(); }
 
         public abstract Guid ComponentGuid { get; }
         public virtual GH_Exposure Exposure { get { return GH_Exposure.primary; } }
@@ -308,9 +305,6 @@ namespace Grasshopper.Kernel
     {
         private readonly List<IGH_DocumentObject> m_objects = new List<IGH_DocumentObject>();
 
-        public GH_Document() { DocumentID = Guid.NewGuid(); }
-
-        public Guid DocumentID { get; }
         public string FilePath { get; set; }
         public bool Enabled { get; set; } = true;
         public IList<IGH_DocumentObject> Objects { get { return m_objects.AsReadOnly(); } }
@@ -372,8 +366,6 @@ namespace Grasshopper.Kernel
         public virtual Bitmap Icon { get { return null; } }
         public virtual string Description { get { return string.Empty; } }
         public virtual Guid Id { get { return Guid.Empty; } }
-        public virtual string AuthorName { get { return string.Empty; } }
-        public virtual string AuthorContact { get { return string.Empty; } }
         public virtual string Version { get { return GetType().Assembly.GetName().Version.ToString(); } }
     }
 }

@@ -15,7 +15,6 @@ namespace Grasshopper.Kernel.Types
     public interface IGH_Goo : GH_ISerializable
     {
         bool IsValid { get; }
-        string IsValidWhyNot { get; }
         string TypeName { get; }
         string TypeDescription { get; }
         IGH_Goo Duplicate();
@@ -57,7 +56,6 @@ namespace Grasshopper.Kernel.Types
         }
 
         public abstract bool IsValid { get; }
-        public virtual string IsValidWhyNot { get { return IsValid ? string.Empty : "Invalid " + TypeName; } }
         public abstract string TypeName { get; }
         public abstract string TypeDescription { get; }
         public abstract IGH_Goo Duplicate();

@@ -28,8 +28,6 @@ namespace Grasshopper.Kernel
         IList<IGH_Param> Recipients { get; }
         int SourceCount { get; }
         void AddSource(IGH_Param source);
-        void RemoveSource(IGH_Param source);
-        void RemoveAllSources();
         void AddVolatileData(GH_Path path, int index, object data);
         void AddVolatileDataList(GH_Path path, IEnumerable list);
         void CollectData();
@@ -94,16 +92,6 @@ namespace Grasshopper.Kernel
                 return;
             m_sources.Add(source);
             source.Recipients.Add(this);
-        }
-        public void RemoveSource(IGH_Param source)
-        {
-            if (m_sources.Remove(source))
-                source.Recipients.Remove(this);
-        }
-        public void RemoveAllSources()
-        {
-            foreach (IGH_Param source in m_sources.ToArray())
-                RemoveSource(source);
         }
 
         /// <summary>Converts data (goo or plain) to this parameter's goo type.</summary>
@@ -264,7 +252,6 @@ namespace Grasshopper.Kernel
         protected abstract GH_GetterResult Prompt_Singular(ref T value);
         protected abstract GH_GetterResult Prompt_Plural(ref List<T> values);
         protected virtual ToolStripMenuItem Menu_CustomSingleValueItem() { return null; }
-        protected virtual ToolStripMenuItem Menu_CustomMultiValueItem() { return null; }
 
         /// <summary>Without sources the persistent data is used; if there is none, handed-in data stays.</summary>
         protected override void CollectVolatileData_Custom()

@@ -103,7 +103,6 @@ namespace Grasshopper.Kernel.Data
         IList IGH_Structure.get_Branch(GH_Path path) { return get_Branch(path); }
         IList IGH_Structure.get_Branch(int index) { return get_Branch(index); }
         public GH_Path get_Path(int index) { return m_paths[index]; }
-        public bool PathExists(GH_Path path) { return m_paths.Contains(path); }
 
         /// <summary>Returns the branch at the path, creating it in path order when missing.</summary>
         public List<T> EnsurePath(GH_Path path)
