@@ -144,7 +144,8 @@ namespace GsaCom
                 int index;
                 if (int.TryParse(indexText, NumberStyles.Integer, CultureInfo.InvariantCulture, out index) && rest.Length > indexText.Length)
                     return SetRecord(rest.Substring(indexText.Length + 1), index) ? Ok : Failed;
-                return SetRecord(rest, null) ? Ok : Failed;
+                // Without an index (the file header) the whole line is kept, so it is saved as it came.
+                return SetRecord(line, null) ? Ok : Failed;
             }
             List<string> args = SplitArguments(rest);
             if (IsCommand(command, "GET"))

@@ -533,18 +533,18 @@ public static class RhinoMeshExtensions
             {
                 List<int> chain = new List<int> { naked[0].Item1, naked[0].Item2 };
                 naked.RemoveAt(0);
-                bool grown = true;
-                while (grown && chain[0] != chain[chain.Count - 1])
+                // The chain grows from its end, then (an open outline) from its start.
+                foreach (bool atEnd in new[] { true, false })
                 {
-                    grown = false;
-                    int endVertex = chain[chain.Count - 1];
-                    int next = naked.FindIndex(e => e.Item1 == endVertex || e.Item2 == endVertex);
-                    if (next >= 0)
+                    while (chain[0] != chain[chain.Count - 1])
                     {
+                        int vertex = atEnd ? chain[chain.Count - 1] : chain[0];
+                        int next = naked.FindIndex(e => e.Item1 == vertex || e.Item2 == vertex);
+                        if (next < 0)
+                            break;
                         Tuple<int, int> e = naked[next];
-                        chain.Add(e.Item1 == endVertex ? e.Item2 : e.Item1);
+                        chain.Insert(atEnd ? chain.Count : 0, e.Item1 == vertex ? e.Item2 : e.Item1);
                         naked.RemoveAt(next);
-                        grown = true;
                     }
                 }
                 result.Add(new Polyline(chain.Select(i => (Point3d)mesh.Vertices[i])));
