@@ -42,7 +42,7 @@ namespace GsaAPI
         /// <summary>
         /// Creates a new BeamLoad with default values.
         /// </summary>
-        public unsafe BeamLoad()
+        public BeamLoad()
         {
             // Flag stays true until every default has been set; if any setter throws, the finally
             // block disposes the wrapper so no native object leaks.
@@ -51,10 +51,10 @@ namespace GsaAPI
             {
                 // The type is set before the entity defaults, which matches the order the engine
                 // fields are filled.
-                Wrapped()->SetType((int)BeamLoadType.UNIFORM);
+                Type = BeamLoadType.UNIFORM;
 
                 //Defaults for this type of object
-                Wrapped()->SetAtt(0, (int)Module1.ConvertEntityTypeToSelType(GsaAPI.EntityType.Element));
+                EntityType = GsaAPI.EntityType.Element;
                 // An empty list means the load is not yet applied to any element.
                 EntityList = "";
 
@@ -92,6 +92,11 @@ namespace GsaAPI
                 GC.KeepAlive(this);
                 return value;
             }
+            private set
+            {
+                Wrapped()->SetAtt(0, (int)Module1.ConvertEntityTypeToSelType(value));
+                GC.KeepAlive(this);
+            }
         }
         /// <summary>
         /// The analysis case of this beam load
@@ -122,6 +127,11 @@ namespace GsaAPI
                 BeamLoadType value = (BeamLoadType)Wrapped()->GetType_();
                 GC.KeepAlive(this);
                 return value;
+            }
+            private set
+            {
+                Wrapped()->SetType((int)value);
+                GC.KeepAlive(this);
             }
         }
         /// <summary>

@@ -50,7 +50,7 @@ namespace GsaAPI
                 Wrapped()->SetThermalType(Pellenex.Data.CBeamThermalLoad.ThermalType.UNIFORM);
 
                 //Defaults for this type of object
-                Wrapped()->SetAtt(0, (int)Module1.ConvertEntityTypeToSelType(GsaAPI.EntityType.Element));
+                EntityType = GsaAPI.EntityType.Element;
                 // An empty list means the load is not applied to any element yet.
                 EntityList = "";
 
@@ -97,6 +97,11 @@ namespace GsaAPI
                 EntityType value = Module1.ConvertSelTypeToEntityType(type);
                 GC.KeepAlive(this);
                 return value;
+            }
+            private set
+            {
+                Wrapped()->SetAtt(0, (int)Module1.ConvertEntityTypeToSelType(value));
+                GC.KeepAlive(this);
             }
         }
         /// <summary>

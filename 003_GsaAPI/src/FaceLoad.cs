@@ -8,13 +8,13 @@ namespace GsaAPI
   public partial class FaceLoad : FaceLoadBase
   {
     /// <summary>
-    /// The parameterless base constructor allocates the native load, which the native calls
-    /// below then write the defaults into.
+    /// The parameterless base constructor allocates the native load, which the property setters
+    /// below then write into.
     /// </summary>
-    public unsafe FaceLoad() : base()
+    public FaceLoad() : base()
     {
-      Module1.SetFaceLoadType((CFaceLoadBase*)Wrapped(), CFaceLoadBase.Load2D.CONSTANT);
-      Module1.SetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)Wrapped()), 0, 15u, (uint)Module1.ConvertEntityTypeToSelType(EntityType.Element));
+      this.Type = FaceLoadType.CONSTANT;
+      this.EntityType = EntityType.Element;
       this.EntityList = "";
     }
     internal unsafe FaceLoad(Pellenex.Data.CFaceLoad* faceLoad, object owner)
@@ -34,6 +34,11 @@ namespace GsaAPI
         // the pointer mid-call.
         GC.KeepAlive((object)this);
         return entityType;
+      }
+      private set
+      {
+        Module1.SetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)Wrapped()), 0, 15u, (uint)Module1.ConvertEntityTypeToSelType(value));
+        GC.KeepAlive((object)this);
       }
     }
 
@@ -61,6 +66,11 @@ namespace GsaAPI
         FaceLoadType faceLoadType = (FaceLoadType)Module1.GetFaceLoadType((CFaceLoadBase*)Wrapped());
         GC.KeepAlive((object)this);
         return faceLoadType;
+      }
+      private set
+      {
+        Module1.SetFaceLoadType((CFaceLoadBase*)Wrapped(), (CFaceLoadBase.Load2D)(int)value);
+        GC.KeepAlive((object)this);
       }
     }
 

@@ -46,7 +46,7 @@ namespace GsaAPI
     {
       // The thermal type is set before the entity fields so a new load always starts as uniform.
       Module1.SetThermalType(this.Wrapped(), CFaceThermalLoad.ThermalType.UNIFORM);
-      Module1.SetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)this.Wrapped()), 0, 15u, (uint)Module1.ConvertEntityTypeToSelType(EntityType.Element));
+      this.EntityType = EntityType.Element;
       this.EntityList = "";
     }
     internal unsafe FaceThermalLoad(Pellenex.Data.CFaceThermalLoad* load, object owner)
@@ -72,6 +72,11 @@ namespace GsaAPI
         EntityType entityType = Module1.ConvertSelTypeToEntityType((Pellenex.SelType)(int)Module1.GetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)this.Wrapped()), 0, 15u));
         GC.KeepAlive((object)this);
         return entityType;
+      }
+      private set
+      {
+        Module1.SetEntityAttribute((Pellenex.BaseEntity*)Module1.GetLoadEntities((CLoadBase*)this.Wrapped()), 0, 15u, (uint)Module1.ConvertEntityTypeToSelType(value));
+        GC.KeepAlive((object)this);
       }
     }
     
