@@ -14,6 +14,8 @@ using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.StructLists;
 using ZenviNia.Structure.StructLoads;
 
+using static ZenviNia.Tests.GhHarness;
+
 namespace ZenviNia.Tests
 {
     /// <summary>
@@ -24,7 +26,6 @@ namespace ZenviNia.Tests
     /// </summary>
     public class GhLoadTests : IDisposable
     {
-        private const string Refusal = "Access refused by the licence server";
         private readonly StructureAnalysisModel previous = pelnoVan.AnalysisModel;
 
         /// <summary>The plug-in gets its own model back after each test.</summary>
@@ -38,11 +39,9 @@ namespace ZenviNia.Tests
         /// 1 from node 1 to 2, quad 2 over the four nodes, load case 1, element list 1, grid plane
         /// 1 and stage 1.
         /// </summary>
-        private static StructureModelData NewModel()
+        private static StructureModelData RectangleModel()
         {
-            pelnoVan.LicenseSuppression = true;
-            pelnoVan.AnalysisModel = new StructureAnalysisModel();
-            StructureModelData data = pelnoVan.AnalysisModel.Analysis;
+            StructureModelData data = NewModel();
             data.AddNode(new GSANode(1, 0, 0, 0));
             data.AddNode(new GSANode(2, 4, 0, 0));
             data.AddNode(new GSANode(3, 4, 3, 0));
@@ -61,42 +60,10 @@ namespace ZenviNia.Tests
             return new GH_LoadCase(data.LoadCases[1]);
         }
 
-        /// <summary>
-        /// Sets each non-null value (an array for a list) as the persistent data of the input of
-        /// the same index, as a user typing it in would, and solves.
-        /// </summary>
-        private static T Solve<T>(T component, params object[] inputs) where T : GH_Component
-        {
-            for (int i = 0; i < inputs.Length; i++)
-            {
-                if (inputs[i] != null)
-                    component.Params.Input[i].GetType().GetMethod("SetPersistentData").Invoke(component.Params.Input[i], new object[] { new[] { inputs[i] } });
-            }
-            component.ComputeData();
-            return component;
-        }
-
-        private static string[] Errors(GH_Component component)
-        {
-            return component.RuntimeMessages(GH_RuntimeMessageLevel.Error).Concat(component.RuntimeMessages(GH_RuntimeMessageLevel.Warning)).ToArray();
-        }
-
-        private static void AssertRefused(GH_Component component)
-        {
-            string message = Assert.Single(Errors(component));
-            Assert.StartsWith("Solve failed: ", message);
-            Assert.Contains(Refusal, message);
-        }
-
-        private static T Output<T>(GH_Component component, int index) where T : class
-        {
-            return Assert.IsAssignableFrom<T>(Assert.Single(component.Params.Output[index].VolatileData.AllData(true)));
-        }
-
         [Fact]
         public void NodeLoadStopsAtTheGateAndTheGateGuardsOneLoadPerComponent()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_Node node = new GH_Node((StructNode)data.GsaNodes[3]);
             // A force of 5 kN down and a moment about X, in kN.
             fenbeViaLoadNode component = Solve(new fenbeViaLoadNode(), Case(data), node, new GH_Vector(new Vector3d(0, 0, -5)), new GH_Vector(new Vector3d(2, 0, 0)), null, (int)Units.Force.kN);
@@ -115,7 +82,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void BeamUdlAndPointLoadStopAtTheGate()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_Beam beam = new GH_Beam((GSALineElem)data.Elements[1]);
             AssertRefused(Solve(new ggLoadBeamUDL(), Case(data), beam, -2.5));
             AssertRefused(Solve(new fenbeViaLoadBeamPoint(), Case(data), new GH_List(data.ListStore[1]), 0.5, -10.0));
@@ -125,7 +92,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void FaceLoadOnAQuadGoesIntoTheModelAndIsReleasedWithTheComponent()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_FiniteElem quad = new GH_FiniteElem((IStructFiniteElement)data.Elements[2]);
             // 5 kN/m2 along Z in the element's local axes (-1).
             ggLoad2dFace component = Solve(new ggLoad2dFace(), Case(data), quad, 5.0, (int)CARTAXIS.Z, -1);
@@ -151,7 +118,7 @@ namespace ZenviNia.Tests
         [InlineData(false, AxisReference.GLOBAL)]
         public void FaceLoadLocalAxisFlagGivesTheLocalAxisReference(bool local, AxisReference expected)
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_List list = new GH_List(new StructList(2, "Quads", StructListType.ELEMENT, "2"));
             data.ListStore.Add(list.Value as StructList);
             // The older face load takes a local-axis flag in place of the axis number.
@@ -165,7 +132,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void FaceLoadAxisNumberPicksAUserAxis()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_FiniteElem quad = new GH_FiniteElem((IStructFiniteElement)data.Elements[2]);
             StructLoad2DFace global = Assert.IsType<StructLoad2DFace>(Output<GH_StructLoad>(Solve(new ggLoad2dFace(), Case(data), quad, 1.0, (int)CARTAXIS.Y, 0), 0).Value);
             StructLoad2DFace user = Assert.IsType<StructLoad2DFace>(Output<GH_StructLoad>(Solve(new ggLoad2dFace(), Case(data), quad, 1.0, (int)CARTAXIS.Y, 3), 0).Value);
@@ -177,7 +144,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void GridAreaLoadIsMadeOnTheGridAndDecomposedBackInItsUnits()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             StructPolyLine outline = new StructPolyLine(1, "Bay", new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 3, 0), new Point3d(0, 0, 0) }));
             data.PolyLines.Add(outline);
             // Grid, polyline, pressure, axis Z, axis reference left at its default, load case.
@@ -205,7 +172,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void TributaryAreasAreSplitOverTheBeamsBetweenTheNodes()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             data.AddNode(new GSANode(5, 8, 0, 0));
             data.AddNode(new GSANode(6, 8, 3, 0));
             int[][] ends = { new[] { 1, 2 }, new[] { 2, 3 }, new[] { 3, 4 }, new[] { 4, 1 }, new[] { 2, 5 }, new[] { 5, 6 }, new[] { 6, 3 } };
@@ -241,7 +208,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void GravityLoadTakesTheListAndTheFactors()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             ggLoadGravity component = Solve(new ggLoadGravity(), Case(data), new GH_List(data.ListStore[1]), 0.0, 0.0, -1.0);
 
             Assert.Empty(Errors(component));
@@ -255,7 +222,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void LoadCaseAndCombinationStopAtTheGate()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             ggLoadCase loadCase = Solve(new ggLoadCase(), "Wind", 4, null, true);
             AssertRefused(loadCase);
             Assert.Null(data.LoadCases[4]);
@@ -274,7 +241,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void CombinationFromCasesAndFactorsGivesThemBack()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             data.LoadCases.Add(new StructLoadCase(2, "Live", StructLoadCase.TYPE.IMPOSED, false));
             data.LoadCases.Add(new StructLoadCase(3, "Wind", StructLoadCase.TYPE.WIND, false));
             StructLoadCaseCombination combination = new StructLoadCaseCombination(data.LoadCombinations.NextIndex(Math.Max(1, 0)), "ULS", "1.5A1 +A2 -2A3");
@@ -289,7 +256,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void StaticModalAndPDeltaTasksAreBuiltFromTheInputsBeforeTheGate()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_StructStage stage = new GH_StructStage(data.Stages[1]);
 
             ggAnalysisStatic statics = Solve(new ggAnalysisStatic(), "Static", 2, stage);
@@ -317,7 +284,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void Ec8ResponseSpectrumStopsAtTheGate()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             fenbeViaResponseSpectraEuroCode8 component = Solve(new fenbeViaResponseSpectraEuroCode8(), "Site", null, (int)GSAResponseSpectra_EC8.SOIL.C, (int)GSAResponseSpectra_EC8.SPECTRUMTYPE.TYPE_2, 0.25);
             AssertRefused(component);
             Assert.Equal(0, data.ResponseSpectra.Count);
@@ -326,7 +293,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void FormFindingTaskIsBuiltFromTheInputsBeforeTheGate()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             ggAnalysisFormFinding component = Solve(new ggAnalysisFormFinding(), "Form", 5, new GH_StructStage(data.Stages[1]), (int)FORMFINDING.SOAP_FORM, 500);
             AssertRefused(component);
 
@@ -341,7 +308,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void AlignmentPathAndMovingVehicleLoadStopAtTheGateAndChainBehindIt()
         {
-            StructureModelData data = NewModel();
+            StructureModelData data = RectangleModel();
             GH_StructAlignPoint start = Output<GH_StructAlignPoint>(Solve(new fenbeViaAlignmentPoint(), 0.0, 0.0), 0);
             GH_StructAlignPoint bend = Output<GH_StructAlignPoint>(Solve(new fenbeViaAlignmentPoint(), 20.0, 150.0), 0);
             AssertRefused(Solve(new fenbeViaAlignment(), "Deck", new GH_StructGridPlane(data.GridPlanes[1]), new object[] { start, bend }));

@@ -14,6 +14,8 @@ using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Props;
 using ZenviNia.Structure.StructLists;
 
+using static ZenviNia.Tests.GhHarness;
+
 namespace ZenviNia.Tests
 {
     /// <summary>
@@ -25,50 +27,12 @@ namespace ZenviNia.Tests
     /// </summary>
     public class GhModelTests : IDisposable
     {
-        private const string Refusal = "Access refused by the licence server";
         private readonly StructureAnalysisModel previous = pelnoVan.AnalysisModel;
 
         /// <summary>The plug-in gets its own model back after each test.</summary>
         public void Dispose()
         {
             pelnoVan.AnalysisModel = previous;
-        }
-
-        /// <summary>A fresh, empty model for the plug-in.</summary>
-        private static StructureModelData NewModel()
-        {
-            pelnoVan.LicenseSuppression = true;
-            pelnoVan.AnalysisModel = new StructureAnalysisModel();
-            return pelnoVan.AnalysisModel.Analysis;
-        }
-
-        /// <summary>
-        /// Sets each non-null value (an array for a list) as the persistent data of the input of
-        /// the same index, as a user typing it in would, and solves.
-        /// </summary>
-        private static T Solve<T>(T component, params object[] inputs) where T : GH_Component
-        {
-            for (int i = 0; i < inputs.Length; i++)
-            {
-                if (inputs[i] != null)
-                {
-                    object[] values = inputs[i] as object[] ?? new[] { inputs[i] };
-                    component.Params.Input[i].GetType().GetMethod("SetPersistentData").Invoke(component.Params.Input[i], new object[] { values });
-                }
-            }
-            component.ComputeData();
-            return component;
-        }
-
-        private static string[] Errors(GH_Component component)
-        {
-            return component.RuntimeMessages(GH_RuntimeMessageLevel.Error).Concat(component.RuntimeMessages(GH_RuntimeMessageLevel.Warning)).ToArray();
-        }
-
-        private static void AssertRefused(GH_Component component)
-        {
-            Assert.Contains(Errors(component), m => m.Contains(Refusal));
-            Assert.All(component.Params.Output, p => Assert.Equal(0, p.VolatileDataCount));
         }
 
         private static Brep Square(double size)
@@ -120,7 +84,7 @@ namespace ZenviNia.Tests
             StructureModelData data = NewModel();
             data.AddNode(new GSANode(1, 0, 0, 0));
             Curve line = new LineCurve(new Point3d(0, 0, 0), new Point3d(4, 0, 0));
-            AssertRefused(Solve(new fenbeViaCreateBeam(), 1, new GH_Curve(line)));
+            AssertRefusedWithoutOutput(Solve(new fenbeViaCreateBeam(), 1, new GH_Curve(line)));
             Assert.Equal(0, data.Elements.Count);
             Assert.Equal(1, data.GsaNodes.Count);
 
@@ -139,7 +103,7 @@ namespace ZenviNia.Tests
         {
             StructureModelData data = NewModel();
             Curve line = new LineCurve(new Point3d(0, 0, 0), new Point3d(4, 0, 0));
-            AssertRefused(Solve(new fenbeViaGenLineSegmentBeams(), new GH_Curve(line), new GH_Brep(Square(4)), 0.2, null, 4));
+            AssertRefusedWithoutOutput(Solve(new fenbeViaGenLineSegmentBeams(), new GH_Curve(line), new GH_Brep(Square(4)), 0.2, null, 4));
             Assert.Equal(0, data.Elements.Count);
 
             // Behind the gate, as generateLineSegBeams does: the curve divided into 4 gives 5
@@ -167,7 +131,7 @@ namespace ZenviNia.Tests
             StructureModelData data = NewModel();
             data.AddNode(new GSANode(1, 0, 0, 0));
             data.AddNode(new GSANode(2, 0, 0, 3));
-            AssertRefused(Solve(new fenbeViaCreateMember1d(), 7, new GH_Node((StructNode)data.GsaNodes[1]), new GH_Node((StructNode)data.GsaNodes[2])));
+            AssertRefusedWithoutOutput(Solve(new fenbeViaCreateMember1d(), 7, new GH_Node((StructNode)data.GsaNodes[1]), new GH_Node((StructNode)data.GsaNodes[2])));
             Assert.Equal(0, data.Members.Count);
 
             // Behind the gate, as allocateMember1d does.
@@ -188,7 +152,7 @@ namespace ZenviNia.Tests
         {
             StructureModelData data = NewModel();
             Struct2DProp prop = new Struct2DProp(1, "Slab", "", 0.2);
-            AssertRefused(Solve(new ggFEMeshBrep(), new GH_Struct2dProp(prop), new GH_Brep(Square(2)), 1.0));
+            AssertRefusedWithoutOutput(Solve(new ggFEMeshBrep(), new GH_Struct2dProp(prop), new GH_Brep(Square(2)), 1.0));
             Assert.Equal(0, data.Elements.Count);
             Assert.Equal(0, data.GsaNodes.Count);
 
@@ -228,7 +192,7 @@ namespace ZenviNia.Tests
             mesh.Faces.AddFace(0, 1, 2, 3);
             mesh.Faces.AddFace(5, 4, 2);
             ggFEConvMesh component = Solve(new ggFEConvMesh(), new GH_Struct2dProp(new Struct2DProp(1, "Slab", "", 0.2)), new GH_Mesh(mesh));
-            AssertRefused(component);
+            AssertRefusedWithoutOutput(component);
             Assert.Equal(0, data.GsaNodes.Count);
 
             // Behind the gate, as MeshGenFE and allocateFE do: vertices within the coincidence
@@ -258,7 +222,7 @@ namespace ZenviNia.Tests
             RegionAttributes regionAtts = Assert.IsType<GH_RegionAtts>(Assert.Single(atts.Params.Output[0].VolatileData.AllData(true))).Value;
             Assert.Equal(new object[] { "Slab", MESHGENOFFSET.YES, MESHGENMEMB.NO, MESHGENSS.YES }, new object[] { regionAtts.mName, regionAtts.mOffset, regionAtts.mMemb, regionAtts.mSoilSpring });
             Assert.Equal(0.5 * SolviFen.SolviFen.mScaleFromCAD, regionAtts.mElementSize, 9);
-            AssertRefused(Solve(new ggCreateRegionFromBrep(), new GH_Brep(Square(2)), new GH_RegionAtts(regionAtts), (int)AREATYPE.TWO_WAY, 3));
+            AssertRefusedWithoutOutput(Solve(new ggCreateRegionFromBrep(), new GH_Brep(Square(2)), new GH_RegionAtts(regionAtts), (int)AREATYPE.TWO_WAY, 3));
             Assert.Equal(0, data.Entries.Count);
 
             // Behind the gate: GsaRegion.FromBrep, as allocateRegion calls it.
@@ -301,7 +265,7 @@ namespace ZenviNia.Tests
             data.AddNode(new GSANode(1, 1, 0, 0));
             data.AddNode(new GSANode(2, 5, 0, 0));
             Transform move = Transform.Translation(0, 0, 3);
-            AssertRefused(Solve(new ggTransformStructure(), new GH_Transform(move), new GH_Node((StructNode)data.GsaNodes[1])));
+            AssertRefusedWithoutOutput(Solve(new ggTransformStructure(), new GH_Transform(move), new GH_Node((StructNode)data.GsaNodes[1])));
             Assert.Equal(2, data.GsaNodes.Count);
 
             // Behind the gate, as TransformNode does: the node is taken into document units,

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Grasshopper.Kernel;
-using Grasshopper.Kernel.Parameters;
 using Grasshopper.Kernel.Types;
 using Rhino.Geometry;
 using Xunit;
@@ -11,6 +10,7 @@ using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.GSA;
 using ZenviNia.Structure.Props;
+using static ZenviNia.Tests.GhHarness;
 
 namespace ZenviNia.Tests
 {
@@ -22,8 +22,6 @@ namespace ZenviNia.Tests
     /// </summary>
     public class GhPropertyTests
     {
-        private const string Refusal = "Access refused by the licence server";
-
         private static string S(int id)
         {
             return EncodedStringTable.GetString(id);
@@ -32,38 +30,6 @@ namespace ZenviNia.Tests
         private static void Near(double expected, double actual)
         {
             Assert.True(Math.Abs(expected - actual) <= 1e-9 * Math.Max(1, Math.Abs(expected)), "expected " + expected + " got " + actual);
-        }
-
-        /// <summary>
-        /// Wires each value (index, value pairs) to the input as a source would, then solves.
-        /// </summary>
-        private static GH_Component Solve(GH_Component component, params object[] inputs)
-        {
-            pelnoVan.LicenseSuppression = true;
-            for (int i = 0; i < inputs.Length; i += 2)
-            {
-                IGH_Param source = inputs[i + 1] as IGH_Param;
-                if (source == null)
-                {
-                    Param_GenericObject value = new Param_GenericObject();
-                    value.SetPersistentData(inputs[i + 1]);
-                    source = value;
-                }
-                component.Params.Input[(int)inputs[i]].AddSource(source);
-            }
-            component.ComputeData();
-            return component;
-        }
-
-        private static T Output<T>(GH_Component component)
-        {
-            return ((GH_Goo<T>)component.Params.Output[0].VolatileData.AllData(true).Single()).Value;
-        }
-
-        private static void Refused(GH_Component component)
-        {
-            Assert.Contains(component.RuntimeMessages(GH_RuntimeMessageLevel.Error), m => m.Contains(Refusal));
-            Assert.Equal(0, component.Params.Output[0].VolatileDataCount);
         }
 
         /// <summary>
@@ -84,7 +50,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void SectionIsMadeFromACatalogueNameAndFromDimensions()
         {
-            StructPropSec.Parameters prms = Output<StructPropSec.Parameters>(Solve(new fenbeViaSectionPropertyParameters()));
+            StructPropSec.Parameters prms = Value<StructPropSec.Parameters>(SolveWired(new fenbeViaSectionPropertyParameters()), 0);
             Exception refused = Assert.ThrowsAny<Exception>(() => pelnoVan.allocateSection("CAT UB UB457x191x67", "", null, prms));
             Assert.Contains(Refusal, refused.Message);
 
@@ -105,7 +71,7 @@ namespace ZenviNia.Tests
         [Fact]
         public void AxialSpringPropertyIsWrittenWithItsTypeStiffnessAndDamping()
         {
-            Refused(Solve(new fenbeViaCreatePropAxialSpring(), 1, "Bearing", 4, (int)StructPropSpring.AXIALTYPE.COMPRESSION, 5, 2e6, 6, 0.05));
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreatePropAxialSpring(), 1, "Bearing", 4, (int)StructPropSpring.AXIALTYPE.COMPRESSION, 5, 2e6, 6, 0.05));
 
             // Behind the gate a compression axial type makes a compression spring.
             StructureAnalysisModel model = new StructureAnalysisModel();
@@ -119,11 +85,11 @@ namespace ZenviNia.Tests
         [Fact]
         public void ConcreteSteelTimberAndRebarMaterialsEachNumberInTheirOwnStore()
         {
-            Refused(Solve(new fenbeViaCreateMaterialConcrete(), 0, "C30"));
-            Refused(Solve(new fenbeViaCreateSteelMaterial(), 0, "S355"));
-            Refused(Solve(new fenbeViaCreateTimberMaterial(), 0, "C24"));
-            GH_Component atts = Solve(new fenbeViaCreateRebarMaterialAtts(), 0, 0.7, 8, 2.5);
-            Refused(Solve(new fenbeViaCreateRebarMaterial(), 0, "B500", 16, atts.Params.Output[0]));
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateMaterialConcrete(), 0, "C30"));
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateSteelMaterial(), 0, "S355"));
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateTimberMaterial(), 0, "C24"));
+            GH_Component atts = SolveWired(new fenbeViaCreateRebarMaterialAtts(), 0, 0.7, 8, 2.5);
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateRebarMaterial(), 0, "B500", 16, atts.Params.Output[0]));
 
             // Behind the gates each kind takes the first free id of its own store, and the rebar
             // takes the attributes of the attribute component.
@@ -132,7 +98,7 @@ namespace ZenviNia.Tests
             StructMaterialSteel steel = new StructMaterialSteel(1, "S355", 355e6, 470e6, 0.05, 2.1e11, 0.3, 0, 7850, 1.2e-5);
             StructMaterialTimber timber = new StructMaterialTimber(1, "C24", 24e6, 0, 1.1e10, 0.3, 0, 420, 5e-6, 0);
             StructMaterialRebar rebar = new StructMaterialRebar(1, "B500", StructMaterialRebar.BARTYPE.STEEL, 500e6, 0, 2e11, 0.3, 0, 7850, 1.2e-5);
-            rebar.setAtts(Output<StructMaterialRebar.Attributes>(atts));
+            rebar.setAtts(Value<StructMaterialRebar.Attributes>(atts, 0));
             model.Analysis.ConcreteMaterials.Add(concrete);
             model.Analysis.SteelMaterials.Add(steel);
             model.Analysis.TimberMaterials.Add(timber);
@@ -148,17 +114,17 @@ namespace ZenviNia.Tests
         [Fact]
         public void TwoDPropertyKeepsItsDeckingProfileAfterVersion10()
         {
-            GH_Component decking = Solve(new fenbeViaCreate2DProfileDecking(), 0, 100.0, 1, 200.0, 2, 1.0, 3, 2.0, 4, 3.0, 5, 4.0, 6, 5.0);
-            GH_Component parameters = Solve(new fenbeViaProp2dParameters());
-            Refused(Solve(new fenbeViaCreateProp2d(), 0, "Deck", 1, 250.0, 2, decking.Params.Output[0], 3, "C30", 6, parameters.Params.Output[0]));
+            GH_Component decking = SolveWired(new fenbeViaCreate2DProfileDecking(), 0, 100.0, 1, 200.0, 2, 1.0, 3, 2.0, 4, 3.0, 5, 4.0, 6, 5.0);
+            GH_Component parameters = SolveWired(new fenbeViaProp2dParameters());
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateProp2d(), 0, "Deck", 1, 250.0, 2, decking.Params.Output[0], 3, "C30", 6, parameters.Params.Output[0]));
 
             // Behind the gate: the property takes the next free id; the profile is written after
             // the thickness from version 10.1 on.
             double scale = SolviFen.SolviFen.mScaleFromCAD;
             StructureAnalysisModel model = new StructureAnalysisModel();
-            Struct2DProp prop = new Struct2DProp(0, "Deck", 250.0 * scale, new StructMaterial(0, "C30"), Output<Struct2DProp.Parameters>(parameters))
+            Struct2DProp prop = new Struct2DProp(0, "Deck", 250.0 * scale, new StructMaterial(0, "C30"), Value<Struct2DProp.Parameters>(parameters, 0))
             {
-                m2DProfileDefinition = Output<GSA2DProfileDefinition>(decking)
+                m2DProfileDefinition = Value<GSA2DProfileDefinition>(decking, 0)
             };
             prop.objectId = model.Analysis.Properties2D.NextIndex(1);
             model.Analysis.Properties2D.Add(prop);
@@ -170,15 +136,15 @@ namespace ZenviNia.Tests
         [Fact]
         public void SteelDesignAndRestraintPropertyAreWrittenFromTheComponentsValues()
         {
-            GH_Component restraint = Solve(new ggSteelRestraint(), 0, false, 1, "0.5", 2, 0.0, 3, "F12L");
-            Refused(Solve(new ggSteelRestraintProperty(), 1, "Top", 2, restraint.Params.Output[0]));
-            Refused(Solve(new ggSteelBeamDesign(), 1, "Beams", 2, "S355", 3, 0.9, 7, -0.5));
+            GH_Component restraint = SolveWired(new ggSteelRestraint(), 0, false, 1, "0.5", 2, 0.0, 3, "F12L");
+            AssertRefusedWithoutOutput(SolveWired(new ggSteelRestraintProperty(), 1, "Top", 2, restraint.Params.Output[0]));
+            AssertRefusedWithoutOutput(SolveWired(new ggSteelBeamDesign(), 1, "Beams", 2, "S355", 3, 0.9, 7, -0.5));
 
             // Behind the gates: any effective length override ends the calculated lengths.
             StructureAnalysisModel model = new StructureAnalysisModel();
             SteelBeamDesign design = new SteelBeamDesign(model.Analysis.SteelBeamDesigns.NextIndex(1), "Beams", "S355", 0.9, 1.0, SteelBeamDesign.Exposure.Sheltered) { CalculatedEffectiveLength = false, Llt = -0.5 };
             model.Analysis.SteelBeamDesigns.Add(design);
-            SteelRestraint property = new SteelRestraint(model.Analysis.SteelRestraints.NextIndex(1), "Top", new List<SteelRestraint.Restraint> { Output<SteelRestraint.Restraint>(restraint) });
+            SteelRestraint property = new SteelRestraint(model.Analysis.SteelRestraints.NextIndex(1), "Top", new List<SteelRestraint.Restraint> { Value<SteelRestraint.Restraint>(restraint, 0) });
             model.Analysis.SteelRestraints.Add(property);
             Assert.Equal("STEEL_BEAM_DESIGN\t1\tBeams\tS355\t0.9\t1\tSheltered\t0\t0\t-0.5\t20", design.ToString(GSAVersion.v10));
             Assert.Equal("STEEL_RESTRAINT\t1\tTop\tSPAN 0.5 0 F12L", property.ToString(GSAVersion.v10));
@@ -194,7 +160,7 @@ namespace ZenviNia.Tests
             Near(0.008, i.tw);
             Near(0.01, i.tf);
             // A profile goo is taken as it is.
-            GH_Component cellular = Solve(new fenbeViaProfileIBeamCellular(), 0, 0.5, 1, 0.2, 2, 0.02, 3, 0.01, 4, 0.3, 5, 0.6);
+            GH_Component cellular = SolveWired(new fenbeViaProfileIBeamCellular(), 0, 0.5, 1, 0.2, 2, 0.02, 3, 0.01, 4, 0.3, 5, 0.6);
             IGH_Goo shape = cellular.Params.Output[0].VolatileData.AllData(true).Single();
             Assert.IsType<GSACellularIBeam>(GH_StructProfileShape.convert(shape));
         }
@@ -204,11 +170,11 @@ namespace ZenviNia.Tests
         {
             int type = (int)StructMaterialCurve.CurveType.ForceVsDisplacement;
             Polyline lifted = new Polyline(new[] { new Point3d(0, 0, 1), new Point3d(0.001, 200, 1) });
-            GH_Component rejected = Solve(new fenbeViaCreateMaterialCurve(), 0, "Bearing", 1, type, 2, lifted.ToNurbsCurve());
+            GH_Component rejected = SolveWired(new fenbeViaCreateMaterialCurve(), 0, "Bearing", 1, type, 2, lifted.ToNurbsCurve());
             Assert.Contains("Polyline is not planar in XY plane", rejected.RuntimeMessages(GH_RuntimeMessageLevel.Error));
 
             Polyline table = new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(0.001, 200, 0), new Point3d(0.01, 300, 0) });
-            Refused(Solve(new fenbeViaCreateMaterialCurve(), 0, "Bearing", 1, type, 2, table.ToNurbsCurve()));
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateMaterialCurve(), 0, "Bearing", 1, type, 2, table.ToNurbsCurve()));
 
             // Behind the gate: the vertices' X and Y become the table, under the type's labels.
             StructureAnalysisModel model = new StructureAnalysisModel();
@@ -221,7 +187,7 @@ namespace ZenviNia.Tests
         public void SectionModifiersAreAppliedToAValueOrByAFactor()
         {
             // Area set to 0.02, Iyy multiplied by 0.5, everything else by 1.
-            StructPropSec.Section_Analysis modifier = Output<StructPropSec.Section_Analysis>(Solve(new fenbeViaPropSecMod(), 0, true, 1, 0.02, 3, 0.5));
+            StructPropSec.Section_Analysis modifier = Value<StructPropSec.Section_Analysis>(SolveWired(new fenbeViaPropSecMod(), 0, true, 1, 0.02, 3, 0.5), 0);
             StructureAnalysisModel model = new StructureAnalysisModel();
             GSASectionProperty section = new GSASectionProperty(3, "Beam", null, new StructPropSec.Parameters());
             model.Analysis.SectionProperties.Add(section);

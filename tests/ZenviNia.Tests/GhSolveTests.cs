@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 
 using Grasshopper.GUI;
@@ -25,6 +24,8 @@ using ZenviNia.Structure.GSA.Results;
 using ZenviNia.Structure.Results;
 using ZenviNia.Structure.StructLoads;
 
+using static ZenviNia.Tests.GhHarness;
+
 namespace ZenviNia.Tests
 {
     /// <summary>
@@ -34,27 +35,9 @@ namespace ZenviNia.Tests
     /// </summary>
     public class GhSolveTests
     {
-        private const string Refusal = "Access refused by the licence server";
-        private static readonly string[] BakeSteps = { "BakeMaterials", "BakeProperties", "BakeAxesAndGrids", "BakeNodes", "BakeElements", "BakeLinesAndAreas", "BakeGridLines", "BakeLists", "BakeLinks", "BakeLoads", "BakeTasks" };
-
-        private static void Set(GH_Component component, int input, params object[] values)
-        {
-            IGH_Param param = component.Params.Input[input];
-            MethodInfo setPersistent = param.GetType().GetMethod("SetPersistentData");
-            if (setPersistent != null)
-                setPersistent.Invoke(param, new object[] { values });
-            else
-                param.AddVolatileDataList(new GH_Path(0), values);
-        }
-
         private static List<IGH_Goo> Out(GH_Component component, int output)
         {
             return component.Params.Output[output].VolatileData.AllData(true).ToList();
-        }
-
-        private static T Single<T>(GH_Component component, int output)
-        {
-            return (T)(object)Out(component, output).Single();
         }
 
         private static GH_Component InDocument(GH_Component component)
@@ -84,23 +67,6 @@ namespace ZenviNia.Tests
         {
             pelnoVan.AnalysisModels.Remove(model);
             pelnoVan.changeDatabase(0);
-        }
-
-        /// <summary>
-        /// What BakeModel does once its licence check has passed: the model's records are sent
-        /// to the session.
-        /// </summary>
-        private static void BakeBehindTheGate(StructureAnalysisModel model, GSAComAuto com)
-        {
-            StructureAnalysisModel.BakeOptions options = new StructureAnalysisModel.BakeOptions(com, true, true, true) { Version = GSAVersion.v10 };
-            StructureAnalysisModel.BakeFactory factory = new StructureAnalysisModel.BakeFactory();
-            MethodInfo[] methods = typeof(StructureAnalysisModel).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            methods.Single(m => m.Name == "InitializeBake").Invoke(model, new object[] { com, options });
-            foreach (string step in BakeSteps)
-            {
-                MethodInfo method = methods.Single(m => m.Name == step);
-                method.Invoke(model, new object[] { options, factory }.Take(method.GetParameters().Length).ToArray());
-            }
         }
 
         private static string TempFile(string extension)
@@ -137,7 +103,7 @@ namespace ZenviNia.Tests
             try
             {
                 GSAComAuto com = GSAComAuto.GetComAuto(GSAVersion.v10, true);
-                BakeBehindTheGate(model, com);
+                Bake(model, com, true);
                 string baked = Saved(com);
                 List<ResultsExtract> queries = new List<ResultsExtract> { pelnoVan.createResultNodeDisp(new List<int> { 1, 2, 3 }, new List<string> { "A1" }) };
                 List<List<object>> results = new List<List<object>>();
@@ -176,7 +142,7 @@ namespace ZenviNia.Tests
                 // Behind the gate BakeFromFile saves through a session of its own asking, which must
                 // be the one the bake filled.
                 GSAComAuto com = GSAComAuto.GetComAuto(GSAVersion.v10, true);
-                BakeBehindTheGate(model, com);
+                Bake(model, com, true);
                 object comObject = null;
                 Assert.True(model.SaveModelAs(path, GSAVersion.v10, ref comObject));
                 Assert.Same(com.ComAuto, comObject);
@@ -198,7 +164,7 @@ namespace ZenviNia.Tests
             valroLixButtonComponent_Attributes button = (valroLixButtonComponent_Attributes)bake.Attributes;
             button.PerformLayout();
             bake.ComputeData();
-            Assert.False(Single<GH_Boolean>(bake, 0).Value);
+            Assert.False(Output<GH_Boolean>(bake, 0).Value);
 
             // The button is the strip the attributes add under the component body; the bake runs
             // on release, while the press is still held.
@@ -207,7 +173,7 @@ namespace ZenviNia.Tests
             button.RespondToMouseDown(canvas, new GH_CanvasMouseEvent(MouseButtons.Left, centre));
             button.RespondToMouseUp(canvas, new GH_CanvasMouseEvent(MouseButtons.Left, centre));
 
-            Assert.True(Single<GH_Boolean>(bake, 0).Value);
+            Assert.True(Output<GH_Boolean>(bake, 0).Value);
             Assert.False(button.Activate);
         }
 
@@ -274,7 +240,7 @@ namespace ZenviNia.Tests
                 Set(query, 0, new GH_Node(model.Analysis.GsaNodes[1]), new GH_Node(model.Analysis.GsaNodes[3]));
                 Set(query, 1, new GH_LoadCase(model.Analysis.LoadCases[1]));
                 query.ComputeData();
-                GSANodeDisplacementExtract extract = Assert.IsType<GSANodeDisplacementExtract>(Single<GH_ResultsExtract>(query, 0).Value);
+                GSANodeDisplacementExtract extract = Assert.IsType<GSANodeDisplacementExtract>(Output<GH_ResultsExtract>(query, 0).Value);
                 Assert.Equal(new[] { 1, 3 }, extract.getIDs());
                 Assert.Equal(new[] { "A1" }, extract.ResultCases);
 
@@ -303,7 +269,7 @@ namespace ZenviNia.Tests
                 Set(query, 7, true);
                 query.ComputeData();
 
-                GSA1dForceExtract extract = Assert.IsType<GSA1dForceExtract>(Single<GH_ResultsExtract>(query, 0).Value);
+                GSA1dForceExtract extract = Assert.IsType<GSA1dForceExtract>(Output<GH_ResultsExtract>(query, 0).Value);
                 Assert.Equal(new[] { 2 }, extract.getIDs());
                 Assert.Equal(new[] { "C4" }, extract.ResultCases);
                 Assert.Equal(new[] { true, false, false, false, false, true }, new[] { extract.ExtractFx, extract.ExtractFy, extract.ExtractFz, extract.ExtractMxx, extract.ExtractMyy, extract.ExtractMzz });
@@ -327,13 +293,13 @@ namespace ZenviNia.Tests
                 Set(query, 1, new GH_AnalysisCase(new StructAnalysisCase(2, "Wind", 1, "L2")));
                 Set(query, 5, true);
                 query.ComputeData();
-                GSA2dMeshDerivedStressExtract mesh = Assert.IsType<GSA2dMeshDerivedStressExtract>(Single<GH_ResultsExtract>(query, 0).Value);
+                GSA2dMeshDerivedStressExtract mesh = Assert.IsType<GSA2dMeshDerivedStressExtract>(Output<GH_ResultsExtract>(query, 0).Value);
                 Assert.Equal(new[] { 3 }, mesh.getIDs());
                 Assert.Equal(new[] { "A2" }, mesh.ResultCases);
 
                 Set(query, 8, false);
                 query.ComputeData();
-                Assert.IsType<GSAResults2dDerivedStress>(Single<GH_ResultsExtract>(query, 0).Value);
+                Assert.IsType<GSAResults2dDerivedStress>(Output<GH_ResultsExtract>(query, 0).Value);
             }
             finally
             {
@@ -348,7 +314,7 @@ namespace ZenviNia.Tests
             {
                 Set(query, 0, new GH_AnalysisCase(new StructAnalysisCase(3, "Modal", 2, "")), new GH_AnalysisCase(new StructAnalysisCase(5, "Modal", 2, "")));
                 query.ComputeData();
-                ResultsExtract extract = Single<GH_ResultsExtract>(query, 0).Value;
+                ResultsExtract extract = Output<GH_ResultsExtract>(query, 0).Value;
                 Assert.IsType(query is ggQueryFrequency ? typeof(GSAResultsExtractFrequency) : typeof(GSAResultsExtractWeight), extract);
                 Assert.Equal(new[] { "3", "5" }, extract.ResultCases);
             }
@@ -362,15 +328,15 @@ namespace ZenviNia.Tests
             Set(node, 0, new GH_ResultSetNode(new ResultSetNode(new List<int> { 4, 7 }, "A1", "Node", "mm", new List<Vector3d> { a, b }, b, a)));
             node.ComputeData();
             Assert.Equal(new[] { 4, 7 }, Out(node, 0).Cast<GH_Integer>().Select(g => g.Value));
-            Assert.Equal("mm", Single<GH_String>(node, 3).Value);
+            Assert.Equal("mm", Output<GH_String>(node, 3).Value);
             Assert.Equal(new[] { a, b }, Out(node, 4).Cast<GH_Vector>().Select(g => g.Value));
-            Assert.Equal(b, Single<GH_Vector>(node, 5).Value);
+            Assert.Equal(b, Output<GH_Vector>(node, 5).Value);
 
             GH_Component mass = new ggResultNodeMassDecompose();
             Set(mass, 0, new GH_ResultNodeMass(new ResultNodeMass(7, "A1") { mMass = 120, mIZZ = 3, mIZX = -1 }));
             mass.ComputeData();
-            Assert.Equal(7, Single<GH_Integer>(mass, 0).Value);
-            Assert.Equal(new double[] { 120, 0, 0, 3, 0, 0, -1 }, Enumerable.Range(2, 7).Select(i => Single<GH_Number>(mass, i).Value));
+            Assert.Equal(7, Output<GH_Integer>(mass, 0).Value);
+            Assert.Equal(new double[] { 120, 0, 0, 3, 0, 0, -1 }, Enumerable.Range(2, 7).Select(i => Output<GH_Number>(mass, i).Value));
         }
 
         [Fact]
@@ -385,7 +351,7 @@ namespace ZenviNia.Tests
             Assert.Equal(2, positions.PathCount);
             Assert.Equal(3, positions.get_Branch(1).Count);
             Assert.Equal(new double[] { 5, 6, 7 }, beam.Params.Output[5].VolatileData.get_Branch(1).Cast<GH_Number>().Select(g => g.Value));
-            Assert.Equal(7, Single<GH_Number>(beam, 6).Value);
+            Assert.Equal(7, Output<GH_Number>(beam, 6).Value);
 
             List<List<double>> Fx(double v) { return new List<List<double>> { new List<double> { v, v }, new List<double> { v, v, v } }; }
             GH_Component forces = new ggResult1dForcesDecompose();
@@ -397,8 +363,8 @@ namespace ZenviNia.Tests
             GH_Component utilisation = new ggMemberUtilDecompose();
             Set(utilisation, 0, new GH_ResultSetUtilizations(new ResultSetUtilization(9, "C2") { BucklingAxialFlexuralTorsion = 0.8 }));
             utilisation.ComputeData();
-            Assert.Equal(9, Single<GH_Integer>(utilisation, 0).Value);
-            Assert.Equal(0.8, Single<GH_Number>(utilisation, 15).Value);
+            Assert.Equal(9, Output<GH_Integer>(utilisation, 0).Value);
+            Assert.Equal(0.8, Output<GH_Number>(utilisation, 15).Value);
         }
 
         [Fact]
@@ -415,15 +381,15 @@ namespace ZenviNia.Tests
             Set(principal, 0, new GH_ResultSetPrincipalStress(new ResultSet2dElementsPrincipalStress(new List<int> { 3 }, "A1", new List<Point3d> { new Point3d(1, 2, 0) },
                 new List<Vector3d> { Vector3d.XAxis }, new List<Vector3d> { Vector3d.YAxis }, new List<double> { 12 }, new List<double> { -4 })));
             principal.ComputeData();
-            Assert.Equal(new Point3d(1, 2, 0), Single<GH_Point>(principal, 4).Value);
-            Assert.Equal(-4, Single<GH_Number>(principal, 6).Value);
-            Assert.Equal(Vector3d.YAxis, Single<GH_Vector>(principal, 8).Value);
+            Assert.Equal(new Point3d(1, 2, 0), Output<GH_Point>(principal, 4).Value);
+            Assert.Equal(-4, Output<GH_Number>(principal, 6).Value);
+            Assert.Equal(Vector3d.YAxis, Output<GH_Vector>(principal, 8).Value);
 
             GH_Component footfall = new ggResultFootfallSummaryDecompose();
             Set(footfall, 0, new GH_ResultSetFootfallSummary(new ResultSetFootfallSummary(new List<int> { 5 }, "A3", "Footfall", "", new List<double> { 1.5 }, new List<double> { 2.5 }, new List<double> { 2.5 }, 2.5, 1.5)));
             footfall.ComputeData();
-            Assert.Equal(5, Single<GH_Integer>(footfall, 0).Value);
-            Assert.Equal(new double[] { 1.5, 2.5, 2.5, 2.5, 1.5 }, Enumerable.Range(4, 5).Select(i => Single<GH_Number>(footfall, i).Value));
+            Assert.Equal(5, Output<GH_Integer>(footfall, 0).Value);
+            Assert.Equal(new double[] { 1.5, 2.5, 2.5, 2.5, 1.5 }, Enumerable.Range(4, 5).Select(i => Output<GH_Number>(footfall, i).Value));
         }
 
         [Fact]
@@ -449,7 +415,7 @@ namespace ZenviNia.Tests
             bake.ComputeData();
 
             // Not enabled, so nothing is baked; the settings are the document's from now on.
-            Assert.False(Single<GH_Boolean>(bake, 0).Value);
+            Assert.False(Output<GH_Boolean>(bake, 0).Value);
             StructureAnalysisModel.BakeOptions settings = valroLixSettingsDocObject.EnsureSettings(doc).BakeOptions;
             Assert.Equal(GSAVersion.v10_1, settings.Version);
             Assert.Equal(Units.Force.kN, settings.UnitSettings.ail);
@@ -471,7 +437,7 @@ namespace ZenviNia.Tests
                     GH_Component location = new fenbeViaProjectLocation();
                     Set(location, 1, 10.0);
                     location.ComputeData();
-                    double elevation = Single<GH_ProjectLocation>(location, 0).Value.Elevation;
+                    double elevation = Output<GH_ProjectLocation>(location, 0).Value.Elevation;
                     Assert.Equal(system == UnitSystem.Feet ? 3.048 : 10, elevation, 12);
                 }
             }
