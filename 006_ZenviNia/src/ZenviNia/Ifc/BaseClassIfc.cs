@@ -153,7 +153,6 @@ namespace ZenviNia.Ifc
     /// <summary>Options for copying entities from one database to another.</summary>
     public class DuplicateOptions
     {
-        public bool DuplicateDownstream { get; set; } = true;
         public DuplicateOptions() { }
     }
     internal static class JsonExtensions

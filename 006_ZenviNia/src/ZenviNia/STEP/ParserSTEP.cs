@@ -331,10 +331,6 @@ namespace ZenviNia.STEP
         {
             return double.IsNaN(d) ? "$" : DoubleToString(d);
         }
-        public static string IntToString(int i)
-        {
-            return i.ToString(Invariant);
-        }
         /// <summary>A quoted, escaped string, or $ for null or empty.</summary>
         public static string StrToString(string s)
         {
@@ -343,17 +339,6 @@ namespace ZenviNia.STEP
         public static string BoolToString(bool b)
         {
             return b ? ".T." : ".F.";
-        }
-        public static string LinkToString(int stepId)
-        {
-            return stepId > 0 ? "#" + stepId.ToString(Invariant) : "$";
-        }
-        public static string ListLinkToString(IEnumerable<int> stepIds)
-        {
-            List<string> parts = new List<string>();
-            foreach (int id in stepIds)
-                parts.Add("#" + id.ToString(Invariant));
-            return "(" + string.Join(",", parts) + ")";
         }
         public static string ListDoubleToString(IEnumerable<double> values)
         {

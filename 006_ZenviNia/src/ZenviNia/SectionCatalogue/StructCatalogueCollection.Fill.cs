@@ -14,8 +14,9 @@ namespace ZenviNia.SectionCatalogue
     /// Loading and look-up of the section catalogue. The catalogue is plain text, one section a
     /// line: "region;family;abbreviation;shape;unit;name;dimensions..." with the dimensions
     /// separated by spaces in the order BaseProfile.CreateProfile takes them; '#' starts a
-    /// comment. It comes from the file shipped beside the code (SectionCatalogue.txt, embedded in
-    /// the assembly or beside it), then from every .txt file in the user's profile folder.
+    /// comment. It comes from the file shipped with the code (SectionCatalogue.txt, embedded in
+    /// the assembly), then from every .txt file in the user's profile folder, which the section
+    /// dialog opens for the user.
     /// </summary>
     public partial class StructCatalogueCollection
     {
@@ -43,23 +44,8 @@ namespace ZenviNia.SectionCatalogue
             SortedDictionary<string, StructRegCollection> dic = new SortedDictionary<string, StructRegCollection>();
             Assembly asm = typeof(StructCatalogueCollection).Assembly;
             string res = asm.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(CatalogueFileName, StringComparison.OrdinalIgnoreCase));
-            if (res != null)
-            {
-                using (StreamReader sr = new StreamReader(asm.GetManifestResourceStream(res)))
-                    readCatalogue(sr.ReadToEnd(), dic);
-            }
-            else
-            {
-                string dir = Path.GetDirectoryName(asm.Location);
-                foreach (string f in new string[] { Path.Combine(dir, CatalogueFileName), Path.Combine(dir, "SectionCatalogue", CatalogueFileName) })
-                {
-                    if (File.Exists(f))
-                    {
-                        readCatalogue(File.ReadAllText(f), dic);
-                        break;
-                    }
-                }
-            }
+            using (StreamReader sr = new StreamReader(asm.GetManifestResourceStream(res)))
+                readCatalogue(sr.ReadToEnd(), dic);
             string user = getUserProfDir();
             if (Directory.Exists(user))
                 foreach (string f in Directory.GetFiles(user, "*.txt"))
