@@ -170,7 +170,7 @@ internal class GsaCommands
         string sCAD = model.BuildFileHeader(GSAVersion.v8_7);
         ZenviNia.Structure.StructureModel.LayerManager.createLayers(doc, model, true, true);
 
-        int iLayerIndex = ZenviNia.Structure.StructureModel.LayerManager.layerNodes.LayerIndex;
+        int iLayerIndex = ZenviNia.Structure.StructureModel.LayerManager.cwf.LayerIndex;
         int iLayerIndexModel = ZenviNia.Structure.StructureModel.LayerManager.layer1D.LayerIndex;
 
         List<Curve> cGeom = new List<Curve>();
@@ -377,11 +377,11 @@ internal class GsaCommands
         {
             if (rc == Rhino.Input.GetResult.Option)
             {
-                props.UpdateFromOptions();
+                props.cln();
             }
             else
             {
-                nextElementId = props.NextElementId;
+                nextElementId = props.clm;
                 iProperty = props.Property;
                 iGroup = props.Group;
 
@@ -663,10 +663,10 @@ internal class GsaCommands
                 secondPoints.Add(p);
         }
         PointSet secondSet = new PointSet(secondPoints);
-        // OrderedPoints orders each point set using the node tolerance. The pairing below depends on both
+        // bip orders each point set using the node tolerance. The pairing below depends on both
         // rows coming back in matching order.
-        List<Point3d> first = firstSet.OrderedPoints(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
-        List<Point3d> second = secondSet.OrderedPoints(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
+        List<Point3d> first = firstSet.bip(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
+        List<Point3d> second = secondSet.bip(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
         // Points are paired by position in the two rows, so unequal counts cannot be paired and
         // the command fails.
         if (first.Count != second.Count)
@@ -691,7 +691,7 @@ internal class GsaCommands
         for (int i = 0; i < first.Count; i++)
         {
             node = null;
-            sUD = firstSet.FindObject(first[i]).Attributes.GetUserString(key);
+            sUD = firstSet.bin(first[i]).Attributes.GetUserString(key);
             // Points that already carry node data reuse that node. Only the rest get new ids and
             // node lines.
             if (!string.IsNullOrEmpty(sUD))
@@ -707,7 +707,7 @@ internal class GsaCommands
         for (int i = 0; i < second.Count; i++)
         {
             node = null;
-            sUD = secondSet.FindObject(second[i]).Attributes.GetUserString(key);
+            sUD = secondSet.bin(second[i]).Attributes.GetUserString(key);
             if (!string.IsNullOrEmpty(sUD))
                 node = GSANode.Parse(model, sUD);
             if (node == null)

@@ -191,7 +191,7 @@ internal static class ModelTools {
             GSAElement eleme = am.Analysis.Elements[el];
             if (eleme == null)
                 continue;
-            if (!eleme.Is2D())
+            if (!eleme.edm())
                 continue;
             // Corner IDs are mapped through arrs to mesh vertex indices, so every referenced node
             // must have been visited by the vertex loop above; arrs entries for skipped IDs stay
@@ -390,7 +390,7 @@ internal static class ModelTools {
             GSAElement eleme = am.Analysis.Elements[el];
             if (eleme == null)
                 continue;
-            if (!eleme.Is2D())
+            if (!eleme.edm())
                 continue;
             int nd0 = arrs[eleme.NodeIndices[0]], nd1 = arrs[eleme.NodeIndices[1]], nd2 = arrs[eleme.NodeIndices[2]];
             if (eleme.NodeIndices.GetUpperBound(0) > 2) {
@@ -789,7 +789,7 @@ internal static class ModelTools {
             // Scan backwards to find the highest selected ID for the reported range.
             for (j = iLast; j > 0; j--) {
                 if (arrdNodes[j] == StructList.SelectionFlag.Selected) {
-                    strPrint += EncodedStringTable.GetString(32582) + nNumOnLine.ToString() + EncodedStringTable.GetString(32621) + iFirst.ToString() + EncodedStringTable.GetString(32641) + j.ToString() + EncodedStringTable.GetString(32675) + StructList.ToRangeDefinition(strLast) + EncodedStringTable.GetString( 32693);
+                    strPrint += EncodedStringTable.GetString(32582) + nNumOnLine.ToString() + EncodedStringTable.GetString(32621) + iFirst.ToString() + EncodedStringTable.GetString(32641) + j.ToString() + EncodedStringTable.GetString(32675) + StructList.ebm(strLast) + EncodedStringTable.GetString( 32693);
                     break;
                 }
             }
@@ -812,7 +812,7 @@ internal static class ModelTools {
             }
             for (j = iStKl; j > 0; j--) {
                 if (arrdEls[j] == StructList.SelectionFlag.Selected) {
-                    strPrint += EncodedStringTable.GetString(32715) + nNumOnLine.ToString() + EncodedStringTable.GetString(32732) + iFirst.ToString() + EncodedStringTable.GetString(24839) + j.ToString() + EncodedStringTable.GetString(25354) + StructList.ToRangeDefinition(strLast) + EncodedStringTable.GetString( 32693);
+                    strPrint += EncodedStringTable.GetString(32715) + nNumOnLine.ToString() + EncodedStringTable.GetString(32732) + iFirst.ToString() + EncodedStringTable.GetString(24839) + j.ToString() + EncodedStringTable.GetString(25354) + StructList.ebm(strLast) + EncodedStringTable.GetString( 32693);
                     break;
                 }
             }
@@ -1094,7 +1094,7 @@ internal static class ModelTools {
                 lsDrawNow.Add(new OrientationArrow(pt1, pt1 + pl.ZAxis, colorB));
             }
             else {
-                if (!el.Is2D())
+                if (!el.edm())
                     continue;
                 Plane pl = el.OrientationPlane();
                 // Elements without a usable orientation plane are skipped.

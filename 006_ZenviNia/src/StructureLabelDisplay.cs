@@ -38,7 +38,7 @@ class StructureLabelDisplay
         ElementLabelConduit = new ggTextConduit(ElementPoints, System.Drawing.Color.FromArgb(127, 255, 0), -5, -5);
         NodeNameConduit = new ggTextConduit(NodeNames, System.Drawing.Color.FromArgb(255, 0, 255), 5, -5);
         ElementNameConduit = new ggTextConduit(ElementNames, System.Drawing.Color.FromArgb(0, 255, 255), 5, -5);
-        // ContourMax is still 1 here; CollectContours passes the real maximum through SetMaxLevel once it
+        // ContourMax is still 1 here; CollectContours passes the real maximum through aol once it
         // has scanned the nodes.
         ContourConduit = new ggContourSphereConduit(ContourPoints, ContourMax);
     }
@@ -159,7 +159,7 @@ class StructureLabelDisplay
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
                 // Unlike CollectNamePoints, this position is not passed through mXformToCAD.
-                Point3d point = element.CentrePoint();
+                Point3d point = element.edv();
                 LabelPoint label = new LabelPoint(element.ID.ToString(), point);
                 ElementPoints.Add(label);
             }
@@ -194,7 +194,7 @@ class StructureLabelDisplay
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(element.Guid);
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
-                Point3d point = element.CentrePoint();
+                Point3d point = element.edv();
                 point.Transform(SolviFen.mXformToCAD);
                 LabelPoint label = new LabelPoint(element.Name, point);
                 ElementNames.Add(label);
@@ -234,7 +234,7 @@ class StructureLabelDisplay
                     }
                 }
             }
-            ContourConduit.SetMaxLevel(ContourMax);
+            ContourConduit.aol(ContourMax);
         }
         return true;
     }

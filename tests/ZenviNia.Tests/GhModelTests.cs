@@ -144,7 +144,7 @@ namespace ZenviNia.Tests
             Assert.Same(member, data.Members[1]);
             Assert.Equal(7, member.Property);
             Assert.Equal(new[] { 1, 2 }, member.NodeIndices.Take(2));
-            Assert.Equal(StructMember.MemberType.COLUMN, member.mMemberType);
+            Assert.Equal(StructMember.MemberType.COLUMN, member.ehf);
         }
 
         [Fact]
@@ -255,7 +255,7 @@ namespace ZenviNia.Tests
             StructList list = new StructList(data.ListStore.NextIndex(1), "Supports", StructListType.NODE, string.Join(" ", new[] { 1, 2, 3, 7 }), pelnoVan.AnalysisModel);
             data.ListStore.Add(list);
             Assert.Equal(new[] { 1, 2, 3, 7 }, list.getIDs(data.ListStore));
-            Assert.Equal("1 to 3 7", StructList.ToRangeDefinition(list.Definition));
+            Assert.Equal("1 to 3 7", StructList.ebm(list.Definition));
         }
 
         [Fact]

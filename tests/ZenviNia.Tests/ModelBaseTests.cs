@@ -86,7 +86,7 @@ namespace ZenviNia.Tests
             Assert.Equal(quad.Property, read.Property);
             Assert.Equal(quad.GroupID, read.GroupID);
             Assert.Equal(quad.NodeIndices, read.NodeIndices);
-            Assert.True(read.Is2D());
+            Assert.True(read.edm());
         }
 
         [Fact]
@@ -170,7 +170,7 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { 2, 3 }, new StructList(0, "", StructListType.NODE, "(1 to 3) not 1").GetItemList(null));
             Assert.Equal(new[] { 4, 6 }, new StructList(0, "", StructListType.NODE, "all not 5").GetItemList(new[] { 4, 5, 6 }));
             Assert.Equal(new[] { 7, 7, 8 }, StructList.SplitDefinition(StructList.parseForParenthesisAndAsterisk("7*2 8", true, model)).Select(int.Parse));
-            Assert.Equal("1 to 3 5 7 to 8", StructList.ToRangeDefinition("3 1 2 5 7 8"));
+            Assert.Equal("1 to 3 5 7 to 8", StructList.ebm("3 1 2 5 7 8"));
         }
     }
 }

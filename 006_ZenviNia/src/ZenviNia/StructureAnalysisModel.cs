@@ -244,30 +244,30 @@ namespace ZenviNia
                         return a;
                 }
                 Dictionary<string, string> translations = new Dictionary<string, string>();
-                /// <summary>
-                /// Reads a map from a file of "name,replacement" lines (a tab also separates). An
-                /// empty file name gives an empty map; with report set, a file that cannot be found
-                /// is reported and also gives an empty map.
-                /// </summary>
-                internal static NameMap Read(string fileName, bool report)
+            }
+            /// <summary>
+            /// Reads a map from a file of "name,replacement" lines (a tab also separates). An
+            /// empty file name gives an empty map; with report set, a file that cannot be found
+            /// is reported and also gives an empty map.
+            /// </summary>
+            internal static NameMap cck(string fileName, bool report)
+            {
+                NameMap map = new NameMap();
+                if (string.IsNullOrEmpty(fileName))
+                    return map;
+                if (!File.Exists(fileName))
                 {
-                    NameMap map = new NameMap();
-                    if (string.IsNullOrEmpty(fileName))
-                        return map;
-                    if (!File.Exists(fileName))
-                    {
-                        if (report)
-                            ggBasic.printMessage(fileName + " not found");
-                        return map;
-                    }
-                    foreach (string line in File.ReadAllLines(fileName))
-                    {
-                        string[] fields = line.Split(new char[] { ',', '\t' }, 2);
-                        if (fields.Length == 2 && fields[0].Trim() != "")
-                            map.AddTranslation(fields[0], fields[1]);
-                    }
+                    if (report)
+                        ggBasic.printMessage(fileName + " not found");
                     return map;
                 }
+                foreach (string line in File.ReadAllLines(fileName))
+                {
+                    string[] fields = line.Split(new char[] { ',', '\t' }, 2);
+                    if (fields.Length == 2 && fields[0].Trim() != "")
+                        map.AddTranslation(fields[0], fields[1]);
+                }
+                return map;
             }
             public class ConvertToIfcOptions
             {
@@ -2849,7 +2849,7 @@ namespace ZenviNia
             internal StructureAnalysisModel() : this(RhinoDoc.ActiveDoc == null ? 0.001 : RhinoDoc.ActiveDoc.ModelAbsoluteTolerance) { }
             internal int ClearBakedObjects(RhinoDoc a, bool b)
             {
-                Layer curTop = LayerManager.findRootLayer(a, LayerName, false);
+                Layer curTop = LayerManager.cwm(a, LayerName, false);
                 if (Analysis != null)
                     Analysis.Reset(b);
                 if (Results != null)
@@ -3119,7 +3119,7 @@ namespace ZenviNia
                 {
                     StructPolyLine cs = Analysis.PolyLines[i];
                     if (cs != null)
-                        cs.AddToDocument(LayerManager.layerPolylines.LayerIndex);
+                        cs.AddToDocument(LayerManager.cwg.LayerIndex);
                 }
                 a.Views.Redraw();
                 return true;
@@ -3176,7 +3176,7 @@ namespace ZenviNia
                         GSAElement cs = Analysis.Elements[i];
                         if (cs != null)
                         {
-                            if (cs.Is2D())
+                            if (cs.edm())
                             {
                                 if (DocOptions.optExtrude2d)
                                     cs.bake(a);
@@ -3414,7 +3414,7 @@ namespace ZenviNia
                         for (int k = 0; k <= curFull_gf_Length; k++)
                         {
                             int curIndex = int.Parse(curJ[k]);
-                            curNList.Mark(curIndex);
+                            curNList.ecq(curIndex);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3426,7 +3426,7 @@ namespace ZenviNia
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
-                                    curListNI = curNList.GetFlag(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
+                                    curListNI = curNList.ecs(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         if (b)
@@ -3461,7 +3461,7 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.GetFlag(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO, true);
@@ -3485,7 +3485,7 @@ namespace ZenviNia
                         for (int k = 0; k <= curFull_gf_Length; k++)
                         {
                             int curIndex = int.Parse(curJ[k]);
-                            curElList.Mark(curIndex);
+                            curElList.ecq(curIndex);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3501,13 +3501,13 @@ namespace ZenviNia
                                         if (curEl2 != null)
                                             curEl = curEl2;
                                     }
-                                    curListNI = curElList.GetFlag(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
+                                    curListNI = curElList.ecs(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            curNList.Mark(curW);
+                                            curNList.ecq(curW);
                                         }
                                         if (b)
                                             curRO.Select(true);
@@ -3536,7 +3536,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.GetFlag(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
                                         {
                                             if (b)
                                                 RhinoDoc.ActiveDoc.Objects.Select(curRO.Id);
@@ -3562,7 +3562,7 @@ namespace ZenviNia
                             {
                                 StructNode curN = Analysis.GsaNodes[k];
                                 if (curN != null && a.containsGeometry(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.Position }, curTol) == (StructList.SelectionFlag)1)
-                                    curNList.Mark(k);
+                                    curNList.ecq(k);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                             {
@@ -3577,12 +3577,12 @@ namespace ZenviNia
                                         if (curN.objectId > 0 && curN.objectId <= hh)
                                         {
                                             if (curPO == null)
-                                                curListNI = curNList.GetFlag(curN.objectId, null);
+                                                curListNI = curNList.ecs(curN.objectId, null);
                                             else
                                             {
                                                 Point3d curPt = curPO.PointGeometry.Location;
                                                 if (curPt.DistanceTo(Analysis.GsaNodes[curN.objectId].Position) < DocOptions.dNodeTol)
-                                                    curListNI = curNList.GetFlag(curN.objectId, null);
+                                                    curListNI = curNList.ecs(curN.objectId, null);
                                             }
                                         }
                                         if (curListNI == (StructList.SelectionFlag)0)
@@ -3622,7 +3622,7 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.GetFlag(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
@@ -3651,7 +3651,7 @@ namespace ZenviNia
                             {
                                 GSAElement curEl = Analysis.Elements[k];
                                 if (curEl != null && a.containsGeometry(curEl.GetDatabaseLines(), curEl.GetNodeCoordinates(), curTol) == (StructList.SelectionFlag)1)
-                                    curElList.Mark(curEl.objectId);
+                                    curElList.ecq(curEl.objectId);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                             {
@@ -3666,13 +3666,13 @@ namespace ZenviNia
                                         GSAElement curEl2 = Analysis.Elements[curEl.objectId];
                                         if (curEl2 != null)
                                             curEl = curEl2;
-                                        curListNI = curElList.GetFlag(curEl.objectId, null);
+                                        curListNI = curElList.ecs(curEl.objectId, null);
                                         if (curListNI == (StructList.SelectionFlag)1)
                                         {
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                curNList.Mark(curW);
+                                                curNList.ecq(curW);
                                             }
                                             if (b)
                                                 curRO.Select(true);
@@ -3701,7 +3701,7 @@ namespace ZenviNia
                                         StructNode curN = GSANode.Parse(this, curStr);
                                         if (curN != null)
                                         {
-                                            if (curNList.GetFlag(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                             else
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
@@ -3716,7 +3716,7 @@ namespace ZenviNia
                         for (int k = 1; k <= hh; k++)
                         {
                             if (Analysis.GsaNodes[k] != null && a.contains(new string[] { @"+" + k.ToString() + @"+" }) == (StructList.SelectionFlag)1)
-                                curNList.Mark(k);
+                                curNList.ecq(k);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3728,7 +3728,7 @@ namespace ZenviNia
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
-                                    curListNI = curNList.GetFlag(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
+                                    curListNI = curNList.ecs(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         if (b)
@@ -3761,7 +3761,7 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            if (curNList.GetFlag(curW, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
                                             {
                                                 curListNI = (StructList.SelectionFlag)1;
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
@@ -3805,7 +3805,7 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            curNList.Mark(curW);
+                                            curNList.ecq(curW);
                                         }
                                         if (b)
                                             curRO.Select(true);
@@ -3834,7 +3834,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.GetFlag(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
                                             RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                         else
                                             RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
@@ -4091,7 +4091,7 @@ namespace ZenviNia
                             b.Add((IStructBeam)(GSALineElem)(object)curEl);
                             curStrings.Add(curEl.ToString());
                         }
-                        else if (curEl.Is2D())
+                        else if (curEl.edm())
                         {
                             c.Add((IStructFiniteElement)(GSA2dElem)(object)curEl);
                             curStrings2D.Add(curEl.ToString());
@@ -4178,8 +4178,8 @@ namespace ZenviNia
             }
             internal DatabaseIfc ConvertToIfc(ModelView a, ConvertToIfcOptions b)
             {
-                ElementLoads = NameMap.Read(b.NodeNameFilter, true);
-                NodeLoads = NameMap.Read(b.ElementNameFilter, true);
+                ElementLoads = cck(b.NodeNameFilter, true);
+                NodeLoads = cck(b.ElementNameFilter, true);
                 MaterialCache materials = new MaterialCache();
                 ModelView view = a;
                 // Producing an analysis model needs a view that carries analysis entities, so
@@ -4314,7 +4314,7 @@ namespace ZenviNia
                         curRegion.ConvertToIfcMember(analysisModel, b);
                 }
                 for (int i = 0; i < elements.Count; i++)
-                    elements[i].AddToIfcBuilding(building, b, materials, surfaceMembers);
+                    elements[i].eez(building, b, materials, surfaceMembers);
                 foreach (IfcStructuralSurfaceMember.StoreyFaces surfaceMember in surfaceMembers)
                 {
                     IfcSpatialElement host = surfaceMember.Storey;

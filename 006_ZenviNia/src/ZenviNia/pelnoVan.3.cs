@@ -175,7 +175,7 @@ namespace ZenviNia
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
                     atts.Apply(t);
-                    if (atts.mMidsideNodes)
+                    if (atts.efn)
                         t.AddMidsideNodes(ref lowNodeID);
                     t.objectName = atts.Name;
                 }
@@ -195,7 +195,7 @@ namespace ZenviNia
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
                     atts.Apply(t);
-                    if (atts.mMidsideNodes)
+                    if (atts.efn)
                         t.AddMidsideNodes(ref lowNodeID);
                 }
                 else
@@ -217,7 +217,7 @@ namespace ZenviNia
                         t.groupId = atts.mGroup;
                         t.isDummy = atts.mDummy;
                         atts.Apply(t);
-                        if (atts.mMidsideNodes)
+                        if (atts.efn)
                             t.AddMidsideNodes(ref lowNodeID);
                         return t;
                     }
@@ -329,7 +329,7 @@ namespace ZenviNia
                         triAdditional.groupId = atts.mGroup;
                         triAdditional.isDummy = atts.mDummy;
                         atts.Apply(triAdditional);
-                        if (atts.mMidsideNodes)
+                        if (atts.efn)
                             triAdditional.AddMidsideNodes(ref lowNodeID);
                     }
                     else
@@ -351,7 +351,7 @@ namespace ZenviNia
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
                     atts.Apply(t);
-                    if (atts.mMidsideNodes)
+                    if (atts.efn)
                         t.AddMidsideNodes(ref lowNodeID);
                 }
 

@@ -18,7 +18,7 @@ namespace ZenviNia.Structure
         internal StructNodeSupport mSupport;
         /// <summary>Constraint axis id (0 is global).</summary>
         internal int axis;
-        internal double MeshSize;
+        internal double cpj;
         internal int SpringProperty, MassProperty, DamperProperty;
         /// <summary>
         /// Number of allocations holding the node; each allocation is paired with one release.
@@ -61,7 +61,7 @@ namespace ZenviNia.Structure
             mRestraint = node.mRestraint == null ? null : node.mRestraint.Duplicate();
             mSupport = node.mSupport == null ? null : node.mSupport.Duplicate();
             axis = node.axis;
-            MeshSize = node.MeshSize;
+            cpj = node.cpj;
             SpringProperty = node.SpringProperty;
             MassProperty = node.MassProperty;
             DamperProperty = node.DamperProperty;
@@ -96,7 +96,7 @@ namespace ZenviNia.Structure
             axis = atts.mAxis;
             SpringProperty = atts.mPointSpringProp;
             MassProperty = atts.mMassProperty;
-            MeshSize = atts.mLocalElementSize;
+            cpj = atts.mLocalElementSize;
         }
 
         internal void AttachElement(int elementId)

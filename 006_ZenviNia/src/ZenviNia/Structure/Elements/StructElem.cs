@@ -28,10 +28,10 @@ namespace ZenviNia.Structure.Elements
         /// <summary>Offset of each node, or null.</summary>
         internal Vector3d[] mOffsets;
         /// <summary>Release of each node, or null.</summary>
-        internal StructElementRelease[] mReleases;
+        internal StructElementRelease[] egj;
         internal bool egh = true;
         /// <summary>Number of corner nodes of a 2D element.</summary>
-        internal int CornerCount;
+        internal int ecz;
         /// <summary>Curve the element follows, when it is not the straight line between its nodes.</summary>
         internal Curve mAxisCurve;
         /// <summary>IFC items kept from the last conversion, cleared before the next.</summary>
@@ -74,14 +74,14 @@ namespace ZenviNia.Structure.Elements
             OrientationNode = e.OrientationNode;
             RotationAngle = e.RotationAngle;
             mOffsets = e.mOffsets == null ? null : (Vector3d[])e.mOffsets.Clone();
-            if (e.mReleases != null)
+            if (e.egj != null)
             {
-                mReleases = new StructElementRelease[e.mReleases.Length];
-                for (int i = 0; i < mReleases.Length; i++)
-                    mReleases[i] = e.mReleases[i] == null ? null : e.mReleases[i].Duplicate();
+                egj = new StructElementRelease[e.egj.Length];
+                for (int i = 0; i < egj.Length; i++)
+                    egj[i] = e.egj[i] == null ? null : e.egj[i].Duplicate();
             }
             egh = e.egh;
-            CornerCount = e.CornerCount;
+            ecz = e.ecz;
             mAxisCurve = e.mAxisCurve == null ? null : e.mAxisCurve.DuplicateCurve();
             groupId = e.groupId;
             objectColor = e.objectColor;
@@ -167,8 +167,8 @@ namespace ZenviNia.Structure.Elements
             Array.Reverse(mNodes);
             if (mOffsets != null)
                 Array.Reverse(mOffsets);
-            if (mReleases != null)
-                Array.Reverse(mReleases);
+            if (egj != null)
+                Array.Reverse(egj);
             if (mAxisCurve != null)
                 mAxisCurve.Reverse();
         }
@@ -189,7 +189,7 @@ namespace ZenviNia.Structure.Elements
             if (atts.mGlobalID != Guid.Empty)
                 Guid = atts.mGlobalID;
             if (atts.mReleaseA != null || atts.mReleaseB != null)
-                mReleases = new StructElementRelease[] { atts.mReleaseA == null ? new StructElementRelease() : atts.mReleaseA.Duplicate(), atts.mReleaseB == null ? new StructElementRelease() : atts.mReleaseB.Duplicate() };
+                egj = new StructElementRelease[] { atts.mReleaseA == null ? new StructElementRelease() : atts.mReleaseA.Duplicate(), atts.mReleaseB == null ? new StructElementRelease() : atts.mReleaseB.Duplicate() };
             if (!atts.mOffsetA.IsZero || !atts.mOffsetB.IsZero)
                 mOffsets = new Vector3d[] { atts.mOffsetA, atts.mOffsetB };
         }
@@ -225,7 +225,7 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// A 2D (shell) element.
         /// </summary>
-        internal bool Is2D()
+        internal bool edm()
         {
             return mElemType == ELEMTYPE.QUAD4 || mElemType == ELEMTYPE.QUAD8 || mElemType == ELEMTYPE.TRI3 || mElemType == ELEMTYPE.TRI6;
         }
@@ -233,13 +233,13 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// The mean of the element's node points, where its label goes.
         /// </summary>
-        internal Point3d CentrePoint()
+        internal Point3d edv()
         {
             List<Point3d> points = GetNodeCoordinates();
             if (points == null || points.Count == 0)
                 return Point3d.Unset;
             Point3d sum = Point3d.Origin;
-            int count = Is2D() && CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
+            int count = edm() && ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
             for (int i = 0; i < count; i++)
                 sum += points[i];
             return sum / count;
@@ -363,19 +363,19 @@ namespace ZenviNia.Structure.Elements
         /// highest storey at or below the face's centre (the lowest storey when none is). Other
         /// elements add nothing here.
         /// </summary>
-        internal void AddToIfcBuilding(ZenviNia.Ifc.IfcSpatialElement building, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.MaterialCache materials, List<ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces> storeys)
+        internal void eez(ZenviNia.Ifc.IfcSpatialElement building, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.MaterialCache materials, List<ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces> storeys)
         {
-            if (!Is2D() || storeys == null || storeys.Count == 0 || building == null)
+            if (!edm() || storeys == null || storeys.Count == 0 || building == null)
                 return;
             if (isDummy && options != null && options.IgnoreDummyElements)
                 return;
             List<Point3d> points = GetNodeCoordinates();
             if (points == null)
                 return;
-            int corners = CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
+            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
             if (corners < 3)
                 return;
-            double z = CentrePoint().Z;
+            double z = edv().Z;
             ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces target = null;
             foreach (ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces storey in storeys)
             {
@@ -409,16 +409,16 @@ namespace ZenviNia.Structure.Elements
         }
         internal virtual bool HasBrepGeometry()
         {
-            return IsLinear() || Is2D();
+            return IsLinear() || edm();
         }
         protected virtual Brep getBrepWorker(bool accurate)
         {
-            if (Is2D())
+            if (edm())
             {
                 List<Point3d> points = GetNodeCoordinates();
                 if (points == null)
                     return null;
-                int corners = CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
+                int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
                 if (corners == 3)
                     return Brep.CreateFromCornerPoints(points[0], points[1], points[2], RhinoMath.ZeroTolerance);
                 if (corners == 4)
@@ -436,12 +436,12 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         internal virtual Mesh GetMesh()
         {
-            if (!Is2D())
+            if (!edm())
                 return null;
             List<Point3d> points = GetNodeCoordinates();
             if (points == null)
                 return null;
-            int corners = CornerCount > 0 ? Math.Min(CornerCount, points.Count) : points.Count;
+            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
             if (corners < 3)
                 return null;
             Mesh mesh = new Mesh();
@@ -467,7 +467,7 @@ namespace ZenviNia.Structure.Elements
             atts.LayerIndex = layerIndex;
             ApplyAttributes(atts);
             Guid id = Guid.Empty;
-            if (Is2D())
+            if (edm())
             {
                 Mesh mesh = GetMesh();
                 if (mesh == null)
@@ -572,7 +572,7 @@ namespace ZenviNia.Structure.Elements
             public double mCoincTol;
             public double mAngle;
             /// <summary>True when midside nodes are added (TRI3 to TRI6, QUAD4 to QUAD8).</summary>
-            public bool mMidsideNodes;
+            public bool efn;
 
             public StructFiniteElemAtts() : base()
             {
@@ -584,7 +584,7 @@ namespace ZenviNia.Structure.Elements
                 mOffsets = atts.mOffsets;
                 mCoincTol = atts.mCoincTol;
                 mAngle = atts.mAngle;
-                mMidsideNodes = atts.mMidsideNodes;
+                efn = atts.efn;
                 mGlobalID = atts.mGlobalID;
             }
             public StructFiniteElemAtts(int lowID, string name, int group, Color col, bool dummy, int lowNodeID, StructElementRelease[] releases, Vector3d[] offsets, double coincTol)
@@ -603,7 +603,7 @@ namespace ZenviNia.Structure.Elements
                 mOffsets = offsets;
                 mCoincTol = coincTol;
                 mAngle = angle;
-                mMidsideNodes = midsideNodes;
+                efn = midsideNodes;
             }
 
             /// <summary>
@@ -615,9 +615,9 @@ namespace ZenviNia.Structure.Elements
                     element.objectColor = objectColor;
                 if (mReleases != null)
                 {
-                    element.mReleases = new StructElementRelease[mReleases.Length];
+                    element.egj = new StructElementRelease[mReleases.Length];
                     for (int i = 0; i < mReleases.Length; i++)
-                        element.mReleases[i] = mReleases[i] == null ? null : mReleases[i].Duplicate();
+                        element.egj[i] = mReleases[i] == null ? null : mReleases[i].Duplicate();
                 }
                 if (mOffsets != null)
                     element.mOffsets = (Vector3d[])mOffsets.Clone();

@@ -13,16 +13,16 @@ namespace ZenviNia.Structure.Elements
         public enum MemberType { GENERIC_1D, GENERIC_2D, BEAM, COLUMN, SLAB, WALL, CANTILEVER, RIBBED_SLAB, COMPOSITE, PILE, EXPLICIT, VOID_CUTTER_1D, VOID_CUTTER_2D }
         public enum Exposure { Default, All, TopBottom, Top, Bottom, None }
 
-        internal MemberType mMemberType = MemberType.GENERIC_1D;
+        internal MemberType ehf = MemberType.GENERIC_1D;
         /// <summary>Target mesh size.</summary>
-        internal double mMeshSize;
+        internal double ehc;
         /// <summary>Whether the member is a meshing intersector.</summary>
         internal bool mIntersector = true;
         /// <summary>Fire resistance period.</summary>
-        internal double mFireResistance;
+        internal double ehg;
         /// <summary>Limiting temperature.</summary>
-        internal double mLimitingTemperature;
-        internal MemberTimeExposureParams mTimeExposure;
+        internal double ehh;
+        internal MemberTimeExposureParams ehi;
         internal Exposure mExposure = Exposure.Default;
 
         protected StructMember() : base()
@@ -75,15 +75,15 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (mReleases == null)
-                mReleases = new StructElementRelease[2];
-            mReleases[0] = new StructElementRelease(x, y, z, xx, yy, zz);
+            if (egj == null)
+                egj = new StructElementRelease[2];
+            egj[0] = new StructElementRelease(x, y, z, xx, yy, zz);
         }
         public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (mReleases == null)
-                mReleases = new StructElementRelease[2];
-            mReleases[1] = new StructElementRelease(x, y, z, xx, yy, zz);
+            if (egj == null)
+                egj = new StructElementRelease[2];
+            egj[1] = new StructElementRelease(x, y, z, xx, yy, zz);
         }
         /// <summary>
         /// Null when no release for this end is held.
@@ -98,9 +98,9 @@ namespace ZenviNia.Structure.Elements
         }
         private bool[] ReleaseFlags(int end)
         {
-            if (mReleases == null || mReleases.Length <= end || mReleases[end] == null)
+            if (egj == null || egj.Length <= end || egj[end] == null)
                 return null;
-            StructElementRelease r = mReleases[end];
+            StructElementRelease r = egj[end];
             return new bool[] { r.ReleaseX, r.ReleaseY, r.ReleaseZ, r.ReleaseXx, r.ReleaseYy, r.ReleaseZz };
         }
         #endregion

@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.Elements {
 
     internal StructMember1d(int id, StructMember.MemberType type, int property, int nodeA, int nodeB) : base(id) {
       Property = property;
-      mMemberType = type;
+      ehf = type;
       NodeA = nodeA;
       NodeB = nodeB;
     }
@@ -54,13 +54,13 @@ namespace ZenviNia.Structure.Elements {
       AutoOffsetEnd2 = atts.mAutoOffsetXEnd2;
       LoadHeight = atts.mLoadHeight;
       LoadReference = atts.mLoadRef;
-      mLimitingTemperature = atts.mFireParams.mLimitingTemperature;
-      mFireResistance = atts.mFireParams.mFireResistance;
-      mMeshSize = atts.mMeshParams.mMeshSize;
+      ehh = atts.mFireParams.mLimitingTemperature;
+      ehg = atts.mFireParams.mFireResistance;
+      ehc = atts.mMeshParams.mMeshSize;
       mIntersector = atts.mMeshParams.mIntersector;
       mExposure = atts.mTimeExposureParams.mExposure;
-      mTimeExposure = atts.mTimeExposureParams;
-      mMemberType = atts.mType;
+      ehi = atts.mTimeExposureParams;
+      ehf = atts.mType;
       // The element type is matched by name. If no ELEM1DTYPE member has the same name, TryParse
       // leaves ElementType at its default, BAR.
       Enum.TryParse(elementType.ToString(), out ElementType);
@@ -110,7 +110,7 @@ namespace ZenviNia.Structure.Elements {
         string name = LoadNameFromDocument();
         // Only BEAM and COLUMN get their own text here. Every other type falls to the third
         // string.
-        string memberType = mMemberType == StructMember.MemberType.BEAM ? EncodedStringTable.GetString(21059) : mMemberType == StructMember.MemberType.COLUMN ? EncodedStringTable.GetString(21043) : EncodedStringTable.GetString(21034);
+        string memberType = ehf == StructMember.MemberType.BEAM ? EncodedStringTable.GetString(21059) : ehf == StructMember.MemberType.COLUMN ? EncodedStringTable.GetString(21043) : EncodedStringTable.GetString(21034);
         record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + EncodedStringTable.GetString(21282) + Material.ToString() + EncodedStringTable.GetString(21285) + memberType + delimiter + Property.ToString() + delimiter;
         // In the 9.x layout, only steel members get the option, group, node and orientation
         // fields. Other materials end after the property id.
@@ -121,12 +121,12 @@ namespace ZenviNia.Structure.Elements {
         record += EncodedStringTable.GetString(21302);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
-        string memberType = MemberTypeName(mMemberType);
+        string memberType = MemberTypeName(ehf);
         record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
         // The two end nodes are joined by a token rather than the column delimiter, so together
         // they form one column.
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + mMeshSize.ToString(ggBasic.ni) + delimiter + mIntersector.ToString() + delimiter + ElementType.ToString() + delimiter + mFireResistance.ToString(ggBasic.ni) + delimiter
-          + (mTimeExposure == null ? StructMember.MemberTimeExposureParams.NullString() : mTimeExposure.ToString())
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + mIntersector.ToString() + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
+          + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(21341))
           + RestraintEndOne.ToString() + delimiter + RestraintEndTwo.ToString();
         // A null effective length writes a fixed string instead. When present, the effective
@@ -140,24 +140,24 @@ namespace ZenviNia.Structure.Elements {
         record += EncodedStringTable.GetString(21998);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
-        string memberType = MemberTypeName(mMemberType);
+        string memberType = MemberTypeName(ehf);
         // In this layout mExposure sits right after the member type. In the 10.1 layout it is the last
         // field.
         record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + mExposure.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + mMeshSize.ToString(ggBasic.ni) + delimiter
-          + (mIntersector ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + mFireResistance.ToString(ggBasic.ni) + delimiter + mLimitingTemperature.ToString(ggBasic.ni) + delimiter
-          + (mTimeExposure == null ? StructMember.MemberTimeExposureParams.NullString() : mTimeExposure.ToString())
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter
+          + (mIntersector ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter + ehh.ToString(ggBasic.ni) + delimiter
+          + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(22566));
         // With no release array a fixed string is written. Otherwise each entry's formatted text
         // is followed by its suffix, and one trailing delimiter closes the group.
-        if (mReleases == null) {
+        if (egj == null) {
           record += EncodedStringTable.GetString(17784);
         } else {
           // GetUpperBound(0) is the last index, so the loop covers every entry in the first
           // dimension.
-          for (int i = 0; i <= mReleases.GetUpperBound(0); i++) {
+          for (int i = 0; i <= egj.GetUpperBound(0); i++) {
             string suffix;
-            record = record + delimiter + GSAElement.FormatReleases(mReleases[i], out suffix);
+            record = record + delimiter + GSAElement.FormatReleases(egj[i], out suffix);
             record += suffix;
           }
           record += delimiter;

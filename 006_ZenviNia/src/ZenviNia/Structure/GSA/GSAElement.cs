@@ -48,10 +48,10 @@ namespace ZenviNia.Structure.GSA
             // orientation vector is read per node.
             if (string.Compare(s, "axis", true) == 0 || string.Compare(s, EncodedStringTable.GetString(21541), true) == 0)
             {
-                mReleases = new StructElementRelease[N];
+                egj = new StructElementRelease[N];
                 for (int i = 0; i < N; i++)
                 {
-                    StructElementRelease release = mReleases[i] = new StructElementRelease();
+                    StructElementRelease release = egj[i] = new StructElementRelease();
                     s = bits[c++];
                     // A three-letter code carries only the rotational flags; 'P' marks a released
                     // rotation and any other letter leaves it fixed.
@@ -71,7 +71,7 @@ namespace ZenviNia.Structure.GSA
                         if (s[0] == 'K')
                             release.Sx = double.Parse(bits[c++], ggBasic.ni) * factor;
                         else if (s[0] == 'R')
-                            mReleases[i].ReleaseX = true;
+                            egj[i].ReleaseX = true;
                         if (s[1] == 'K')
                             release.Sy = double.Parse(bits[c++], ggBasic.ni) * factor;
                         else if (s[1] == 'R')
@@ -219,18 +219,18 @@ namespace ZenviNia.Structure.GSA
                 return ans;
             ans += delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter;
             // Bars, struts and ties are always written as NO_RLS, even when release data is held.
-            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || mReleases == null)
+            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || egj == null)
                 ans += "NO_RLS";
             else
             {
-                int c = mReleases.GetUpperBound(0);
+                int c = egj.GetUpperBound(0);
                 ans += "RLS";
                 for (int i = 0; i <= c; ++i)
                 {
                     string addend = "";
                     // Each end's code is followed directly by its stiffness values, so a reader
                     // expects exactly one number per 'K'.
-                    ans += delimiter + FormatReleases(mReleases[i], out addend) + addend;
+                    ans += delimiter + FormatReleases(egj[i], out addend) + addend;
                 }
                 ans += delimiter;
             }
@@ -550,7 +550,7 @@ namespace ZenviNia.Structure.GSA
             string type = EncodedStringTable.GetString(17637);
             // The checks run in order, and the first match sets the type. When no check matches,
             // the default type text is kept.
-            if (Is2D())
+            if (edm())
                 type = EncodedStringTable.GetString(17842);
             else if (mElemType == ELEMTYPE.SPRING)
                 type = "1D_SPRING";
@@ -573,31 +573,31 @@ namespace ZenviNia.Structure.GSA
         /// </summary>
         public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (mReleases == null)
-                mReleases = new StructElementRelease[2];
-            mReleases[0] = new StructElementRelease(x,y,z,xx,yy,zz);
+            if (egj == null)
+                egj = new StructElementRelease[2];
+            egj[0] = new StructElementRelease(x,y,z,xx,yy,zz);
         }
         public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (mReleases == null)
-                mReleases = new StructElementRelease[2];
-            mReleases[1] = new StructElementRelease(x,y,z,xx,yy,zz);
+            if (egj == null)
+                egj = new StructElementRelease[2];
+            egj[1] = new StructElementRelease(x,y,z,xx,yy,zz);
         }      
         /// <summary>
         /// Returns null when no release for this end is held.
         /// </summary>
         public bool[] getReleaseA()
         {
-            if (mReleases == null || mReleases.Length < 1)
+            if (egj == null || egj.Length < 1)
                 return null;
-            StructElementRelease sr = mReleases[0];
+            StructElementRelease sr = egj[0];
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         public bool[] getReleaseB()
         {
-            if (mReleases == null || mReleases.Length < 2)
+            if (egj == null || egj.Length < 2)
                 return null;
-            StructElementRelease sr = mReleases[1];
+            StructElementRelease sr = egj[1];
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         #endregion

@@ -122,7 +122,7 @@ namespace ZenviNia.Structure.StructLists
         /// A definition for the ids in the text (any non-digit separates them), with runs of
         /// consecutive ids written as ranges: "1 2 3 5 7 8" gives "1 to 3 5 7 to 8".
         /// </summary>
-        internal static string ToRangeDefinition(string ids)
+        internal static string ebm(string ids)
         {
             SortedSet<int> sorted = new SortedSet<int>();
             foreach (string word in System.Text.RegularExpressions.Regex.Split(ids ?? "", "[^0-9]+"))
@@ -476,7 +476,7 @@ namespace ZenviNia.Structure.StructLists
                 mFlags = new SelectionFlag[Math.Max(count, 0) + 1];
             }
             /// <summary>Marks the id selected.</summary>
-            internal void Mark(int id)
+            internal void ecq(int id)
             {
                 if (id >= 0 && id < mFlags.Length)
                     mFlags[id] = SelectionFlag.Selected;
@@ -484,7 +484,7 @@ namespace ZenviNia.Structure.StructLists
             /// <summary>
             /// The id's state: selected when marked, or when the list selects one of its words.
             /// </summary>
-            internal SelectionFlag GetFlag(int id, string[] itemWords)
+            internal SelectionFlag ecs(int id, string[] itemWords)
             {
                 if (id >= 0 && id < mFlags.Length && mFlags[id] == SelectionFlag.Selected)
                     return SelectionFlag.Selected;
