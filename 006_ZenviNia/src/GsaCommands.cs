@@ -382,8 +382,8 @@ internal class GsaCommands
             else
             {
                 nextElementId = props.clm;
-                iProperty = props.Property;
-                iGroup = props.Group;
+                iProperty = props.clk;
+                iGroup = props.cll;
 
                 StructureAnalysisModel sub = ModelTools.ReadModelFromRhinoObjects(model, "", false);
                 ObjRef oref = props.Object(0);

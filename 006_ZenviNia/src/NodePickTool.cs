@@ -12,14 +12,14 @@ using Rhino.Input.Custom;
 internal class NodePickTool : GetObject
 {
     internal double Tolerance;
-    internal int Property, Group, clm;
+    internal int clk, cll, clm;
     private OptionInteger mProperty, mGroup, mNextElementId;
 
     internal NodePickTool(string prompt, double tolerance, int property, int group, int nextElementId)
     {
         Tolerance = tolerance;
-        Property = property;
-        Group = group;
+        clk = property;
+        cll = group;
         clm = nextElementId;
         SetCommandPrompt(prompt);
         mProperty = new OptionInteger(property);
@@ -32,8 +32,8 @@ internal class NodePickTool : GetObject
 
     internal void cln()
     {
-        Property = mProperty.CurrentValue;
-        Group = mGroup.CurrentValue;
+        clk = mProperty.CurrentValue;
+        cll = mGroup.CurrentValue;
         clm = mNextElementId.CurrentValue;
     }
 }

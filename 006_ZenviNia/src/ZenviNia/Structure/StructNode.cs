@@ -19,7 +19,7 @@ namespace ZenviNia.Structure
         /// <summary>Constraint axis id (0 is global).</summary>
         internal int axis;
         internal double cpj;
-        internal int SpringProperty, MassProperty, DamperProperty;
+        internal int cpi, MassProperty, DamperProperty;
         /// <summary>
         /// Number of allocations holding the node; each allocation is paired with one release.
         /// </summary>
@@ -62,7 +62,7 @@ namespace ZenviNia.Structure
             mSupport = node.mSupport == null ? null : node.mSupport.Duplicate();
             axis = node.axis;
             cpj = node.cpj;
-            SpringProperty = node.SpringProperty;
+            cpi = node.cpi;
             MassProperty = node.MassProperty;
             DamperProperty = node.DamperProperty;
         }
@@ -94,7 +94,7 @@ namespace ZenviNia.Structure
             mRestraint = atts.mRestraint;
             mSupport = atts.mSpringStiff;
             axis = atts.mAxis;
-            SpringProperty = atts.mPointSpringProp;
+            cpi = atts.mPointSpringProp;
             MassProperty = atts.mMassProperty;
             cpj = atts.mLocalElementSize;
         }

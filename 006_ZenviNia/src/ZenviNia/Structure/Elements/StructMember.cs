@@ -17,13 +17,13 @@ namespace ZenviNia.Structure.Elements
         /// <summary>Target mesh size.</summary>
         internal double ehc;
         /// <summary>Whether the member is a meshing intersector.</summary>
-        internal bool mIntersector = true;
+        internal bool ehd = true;
         /// <summary>Fire resistance period.</summary>
         internal double ehg;
         /// <summary>Limiting temperature.</summary>
         internal double ehh;
         internal MemberTimeExposureParams ehi;
-        internal Exposure mExposure = Exposure.Default;
+        internal Exposure ehj = Exposure.Default;
 
         protected StructMember() : base()
         {
@@ -53,7 +53,7 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// The member type as the record writes it.
         /// </summary>
-        internal static string MemberTypeName(MemberType type)
+        internal static string ehm(MemberType type)
         {
             return type.ToString();
         }
@@ -108,29 +108,29 @@ namespace ZenviNia.Structure.Elements
         /// <summary>Meshing settings: target size and whether the member is an intersector.</summary>
         public class MemberMeshParams
         {
-            public double mMeshSize;
-            public bool mIntersector = true;
+            public double ehn;
+            public bool eho = true;
             public MemberMeshParams()
             {
             }
             public MemberMeshParams(double meshSize, bool intersector)
             {
-                mMeshSize = meshSize;
-                mIntersector = intersector;
+                ehn = meshSize;
+                eho = intersector;
             }
         }
         /// <summary>Fire settings: resistance period and limiting temperature.</summary>
         public class MemberFireParams
         {
-            public double mFireResistance;
-            public double mLimitingTemperature;
+            public double ehp;
+            public double ehq;
             public MemberFireParams()
             {
             }
             public MemberFireParams(double resistance, double limitingTemperature)
             {
-                mFireResistance = resistance;
-                mLimitingTemperature = limitingTemperature;
+                ehp = resistance;
+                ehq = limitingTemperature;
             }
         }
         /// <summary>Time-exposure settings of the record: creep, drying, age at loading, duration and exposure.</summary>

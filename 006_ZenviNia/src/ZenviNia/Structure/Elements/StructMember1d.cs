@@ -54,11 +54,11 @@ namespace ZenviNia.Structure.Elements {
       AutoOffsetEnd2 = atts.mAutoOffsetXEnd2;
       LoadHeight = atts.mLoadHeight;
       LoadReference = atts.mLoadRef;
-      ehh = atts.mFireParams.mLimitingTemperature;
-      ehg = atts.mFireParams.mFireResistance;
-      ehc = atts.mMeshParams.mMeshSize;
-      mIntersector = atts.mMeshParams.mIntersector;
-      mExposure = atts.mTimeExposureParams.mExposure;
+      ehh = atts.mFireParams.ehq;
+      ehg = atts.mFireParams.ehp;
+      ehc = atts.mMeshParams.ehn;
+      ehd = atts.mMeshParams.eho;
+      ehj = atts.mTimeExposureParams.mExposure;
       ehi = atts.mTimeExposureParams;
       ehf = atts.mType;
       // The element type is matched by name. If no ELEM1DTYPE member has the same name, TryParse
@@ -121,11 +121,11 @@ namespace ZenviNia.Structure.Elements {
         record += EncodedStringTable.GetString(21302);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
-        string memberType = MemberTypeName(ehf);
+        string memberType = ehm(ehf);
         record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
         // The two end nodes are joined by a token rather than the column delimiter, so together
         // they form one column.
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + mIntersector.ToString() + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehd.ToString() + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
           + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(21341))
           + RestraintEndOne.ToString() + delimiter + RestraintEndTwo.ToString();
@@ -135,17 +135,17 @@ namespace ZenviNia.Structure.Elements {
           + LoadHeight.ToString(ggBasic.ni) + delimiter + LoadReference.ToString()
           + (AutoOffsetEnd1 ? EncodedStringTable.GetString(21415) : EncodedStringTable.GetString(21419))
           + (AutoOffsetEnd2 ? EncodedStringTable.GetString(21762) : EncodedStringTable.GetString(21425))
-          + AxisOneX.ToString(ggBasic.ni) + delimiter + AxisTwoX.ToString(ggBasic.ni) + delimiter + AxisOneY.ToString(ggBasic.ni) + delimiter + AxisOneZ.ToString(ggBasic.ni) + delimiter + mExposure.ToString();
+          + AxisOneX.ToString(ggBasic.ni) + delimiter + AxisTwoX.ToString(ggBasic.ni) + delimiter + AxisOneY.ToString(ggBasic.ni) + delimiter + AxisOneZ.ToString(ggBasic.ni) + delimiter + ehj.ToString();
       } else {
         record += EncodedStringTable.GetString(21998);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
-        string memberType = MemberTypeName(ehf);
-        // In this layout mExposure sits right after the member type. In the 10.1 layout it is the last
+        string memberType = ehm(ehf);
+        // In this layout ehj sits right after the member type. In the 10.1 layout it is the last
         // field.
-        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + mExposure.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
+        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + ehj.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
         record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter
-          + (mIntersector ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter + ehh.ToString(ggBasic.ni) + delimiter
+          + (ehd ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter + ehh.ToString(ggBasic.ni) + delimiter
           + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(22566));
         // With no release array a fixed string is written. Otherwise each entry's formatted text

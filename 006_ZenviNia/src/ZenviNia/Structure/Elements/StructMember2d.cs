@@ -28,7 +28,7 @@ namespace ZenviNia.Structure.Elements {
 
     /// <summary>
     /// Copies every setting from the attribute set. The name is taken only when it is non-empty, so
-    /// an empty name in the set never clears an existing one. mExposure gets the exposure value and ehi
+    /// an empty name in the set never clears an existing one. ehj gets the exposure value and ehi
     /// keeps the whole time-exposure object.
     /// </summary>
     internal void ApplyAttributes(StructMember2dAtts atts) {
@@ -37,11 +37,11 @@ namespace ZenviNia.Structure.Elements {
       }
       OffsetZ = atts.mOffZ;
       OffsetAutoInternal = atts.mOffAutoInternal;
-      ehh = atts.mFireParams.mLimitingTemperature;
-      ehg = atts.mFireParams.mFireResistance;
-      ehc = atts.mMeshParams.mMeshSize;
-      mIntersector = atts.mMeshParams.mIntersector;
-      mExposure = atts.mTimeExposureParams.mExposure;
+      ehh = atts.mFireParams.ehq;
+      ehg = atts.mFireParams.ehp;
+      ehc = atts.mMeshParams.ehn;
+      ehd = atts.mMeshParams.eho;
+      ehj = atts.mTimeExposureParams.mExposure;
       ehi = atts.mTimeExposureParams;
       ehf = StructMember.convert(atts.mType);
       AnalysisType = atts.mAnalysisType2d;
@@ -69,18 +69,18 @@ namespace ZenviNia.Structure.Elements {
       }
 
       string name = LoadNameFromDocument();
-      string memberType = MemberTypeName(ehf);
+      string memberType = ehm(ehf);
       string delimiter = EncodedStringTable.GetString(21493);
       // The column order is fixed by the file format. Inserting or moving a field shifts every
       // later column.
       record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
       // ehi may be null. In that case a placeholder string is written so the number of columns
       // stays the same. Numbers are formatted with ggBasic.ni rather than the current culture.
-      record = record + Topology.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + mIntersector.ToString() + delimiter + AnalysisType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
+      record = record + Topology.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehd.ToString() + delimiter + AnalysisType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
         + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
         + (isDummy ? EncodedStringTable.GetString(21534) : EncodedStringTable.GetString(21515))
         + (OffsetAutoInternal ? EncodedStringTable.GetString(21564) : EncodedStringTable.GetString(21546))
-        + OffsetZ.ToString(ggBasic.ni) + delimiter + mExposure.ToString();
+        + OffsetZ.ToString(ggBasic.ni) + delimiter + ehj.ToString();
       return record;
     }
 
