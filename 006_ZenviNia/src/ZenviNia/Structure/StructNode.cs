@@ -19,7 +19,8 @@ namespace ZenviNia.Structure
         /// <summary>Constraint axis id (0 is global).</summary>
         internal int axis;
         internal double cpj;
-        internal int cpi, MassProperty, DamperProperty;
+        /// <summary>Spring, mass and damper property ids.</summary>
+        internal int cpi, cpk, cpl;
         /// <summary>
         /// Number of allocations holding the node; each allocation is paired with one release.
         /// </summary>
@@ -63,8 +64,8 @@ namespace ZenviNia.Structure
             axis = node.axis;
             cpj = node.cpj;
             cpi = node.cpi;
-            MassProperty = node.MassProperty;
-            DamperProperty = node.DamperProperty;
+            cpk = node.cpk;
+            cpl = node.cpl;
         }
         internal StructNode(IStructNode node) : base(node)
         {
@@ -95,7 +96,7 @@ namespace ZenviNia.Structure
             mSupport = atts.mSpringStiff;
             axis = atts.mAxis;
             cpi = atts.mPointSpringProp;
-            MassProperty = atts.mMassProperty;
+            cpk = atts.mMassProperty;
             cpj = atts.mLocalElementSize;
         }
 

@@ -30,8 +30,8 @@ namespace ZenviNia.Structure.GSA
       Rotation = node.Rotation;
       HasExtendedData = node.HasExtendedData;
       cpi = node.cpi;
-      MassProperty = node.MassProperty;
-      DamperProperty = node.DamperProperty;
+      cpk = node.cpk;
+      cpl = node.cpl;
     }
     #endregion
 
@@ -218,7 +218,7 @@ namespace ZenviNia.Structure.GSA
         StructNodeRestraint r = Restraint;
         if (r != null)
           rest = (r.X ? EncodedStringTable.GetString(16412) : "") + (r.Y ? EncodedStringTable.GetString(16402) : "") + (r.Z ? EncodedStringTable.GetString(17252) : "") + (r.XX ? EncodedStringTable.GetString(17274) : "") + (r.YY ? EncodedStringTable.GetString(17339) : "") + (r.ZZ ? EncodedStringTable.GetString(17336) : "");
-        str += rest + sep + axis.ToString() + sep + cpj.ToString() + sep + cpi.ToString() + sep + MassProperty.ToString() + sep + DamperProperty.ToString();
+        str += rest + sep + axis.ToString() + sep + cpj.ToString() + sep + cpi.ToString() + sep + cpk.ToString() + sep + cpl.ToString();
         return str;
       }
       str += gridString();
