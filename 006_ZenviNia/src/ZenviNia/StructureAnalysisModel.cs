@@ -3230,7 +3230,7 @@ namespace ZenviNia
                         curLayerName = StripGuidSuffix(curLayerName);
                         if (string.IsNullOrEmpty(curLayerName))
                             continue;
-                        string[] curFullName = StructList.SplitDefinition(curList.GetResolvedDefinition(Analysis.ListStore));
+                        string[] curFullName = StructList.ebl(curList.eav(Analysis.ListStore));
                         Layer curTop = SolviFen.SolviFen.findLayer(a, curLayerName, LayerManager.layerRoot, true);
                         for (int k = 0; k <= curFullName.GetUpperBound(0); k++)
                         {
@@ -3394,7 +3394,7 @@ namespace ZenviNia
                     hnn = hy;
                 }
                 StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
-                string fp_gf = string.Join(" ", a.getIDs(d));
+                string fp_gf = a.eax(d);
                 StructListType curT = a.Type;
 
                 string curStr = "";
@@ -3407,7 +3407,7 @@ namespace ZenviNia
                     settings.HiddenObjects = false;
                 if (a.isNumeric(Analysis.ListStore))
                 {
-                    string[] curJ = StructList.SplitDefinition(fp_gf);
+                    string[] curJ = StructList.ebl(fp_gf);
                     int curFull_gf_Length = curJ.GetUpperBound(0);
                     if (curT == StructListType.NODE)
                     {

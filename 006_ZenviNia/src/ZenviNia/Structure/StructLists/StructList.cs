@@ -91,7 +91,7 @@ namespace ZenviNia.Structure.StructLists
         /// Splits a definition into its words; spaces, tabs and commas separate them, and a quoted
         /// name stays one word with its quotes.
         /// </summary>
-        internal static string[] SplitDefinition(string definition)
+        internal static string[] ebl(string definition)
         {
             List<string> words = new List<string>();
             if (string.IsNullOrEmpty(definition))
@@ -155,7 +155,7 @@ namespace ZenviNia.Structure.StructLists
         /// </summary>
         internal static string compact(string definition)
         {
-            return string.Join(" ", SplitDefinition(definition));
+            return string.Join(" ", ebl(definition));
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace ZenviNia.Structure.StructLists
                 return "";
             string flat = definition.Replace("(", " ").Replace(")", " ");
             List<string> words = new List<string>();
-            foreach (string word in SplitDefinition(flat))
+            foreach (string word in ebl(flat))
             {
                 int star = word.IndexOf('*');
                 if (star > 0)
@@ -210,7 +210,7 @@ namespace ZenviNia.Structure.StructLists
         private static string Resolve(string definition, StructListStore store, HashSet<StructList> visiting)
         {
             List<string> words = new List<string>();
-            foreach (string word in SplitDefinition(definition))
+            foreach (string word in ebl(definition))
             {
                 StructList referenced = null;
                 if (store != null)
@@ -237,10 +237,17 @@ namespace ZenviNia.Structure.StructLists
         /// <summary>
         /// The definition with the lists it names written out.
         /// </summary>
-        internal string GetResolvedDefinition(StructListStore store)
+        internal string eav(StructListStore store)
         {
             resolveReferences(store);
             return mResolved;
+        }
+        /// <summary>
+        /// The definition reduced to the ids it selects, separated by spaces.
+        /// </summary>
+        internal string eax(StructListStore store)
+        {
+            return string.Join(" ", getIDs(store));
         }
 
         /// <summary>
@@ -253,7 +260,7 @@ namespace ZenviNia.Structure.StructLists
         internal List<int> expand(IEnumerable<int> allIds)
         {
             List<string> words = new List<string>();
-            foreach (string word in SplitDefinition((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
+            foreach (string word in ebl((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
             {
                 int star = word.IndexOf('*');
                 int count;
@@ -411,7 +418,7 @@ namespace ZenviNia.Structure.StructLists
         internal bool isNumeric(StructListStore store)
         {
             resolveReferences(store);
-            foreach (string word in SplitDefinition(parseForParenthesisAndAsterisk(mResolved, false, null)))
+            foreach (string word in ebl(parseForParenthesisAndAsterisk(mResolved, false, null)))
             {
                 if (!IsDefinitionWord(word))
                     return false;
