@@ -314,19 +314,25 @@ namespace Grasshopper.Kernel.Types
         }
     }
 
-    public class GH_Curve : GH_GeometricGoo<Curve>
+    /// <summary>
+    /// The part the curve, mesh and brep goo share: the geometry is duplicated, transformed and
+    /// saved as itself; each type converts its own input.
+    /// </summary>
+    public abstract class GH_GeometryGoo<T> : GH_GeometricGoo<T> where T : GeometryBase
     {
-        public GH_Curve() { }
-        public GH_Curve(Curve internal_data) : base(internal_data) { }
-        public GH_Curve(GH_Curve other) : base(other) { }
+        protected GH_GeometryGoo() { }
+        protected GH_GeometryGoo(T internal_data) : base(internal_data) { }
+        protected GH_GeometryGoo(GH_GeometryGoo<T> other) : base(other) { }
+
+        /// <summary>A goo of the same type holding the geometry given.</summary>
+        protected abstract GH_GeometryGoo<T> Wrap(T geometry);
+        protected abstract bool Convert(object source, ref T value);
+
         public override bool IsValid { get { return m_value != null && m_value.IsValid; } }
-        public override string TypeName { get { return "Curve"; } }
-        public override string TypeDescription { get { return "A curve"; } }
-        public override string ToString() { return m_value == null ? "Null Curve" : m_value.GetType().Name; }
         public override bool CastFrom(object source)
         {
-            Curve v = null;
-            if (!GH_Convert.ToCurve(source, ref v, GH_Conversion.Both))
+            T v = null;
+            if (!Convert(source, ref v))
                 return false;
             m_value = v;
             return true;
@@ -334,85 +340,55 @@ namespace Grasshopper.Kernel.Types
         public override bool CastTo<Q>(ref Q target) { return GH_Convert.CastValue(m_value, ref target); }
         public override BoundingBox Boundingbox { get { return m_value == null ? BoundingBox.Empty : m_value.GetBoundingBox(true); } }
         public override BoundingBox GetBoundingBox(Transform xform) { return m_value == null ? BoundingBox.Empty : m_value.GetBoundingBox(xform); }
-        public override IGH_GeometricGoo DuplicateGeometry() { return new GH_Curve(m_value == null ? null : m_value.DuplicateCurve()); }
+        public override IGH_GeometricGoo DuplicateGeometry() { return Wrap(m_value == null ? null : (T)m_value.Duplicate()); }
         public override IGH_GeometricGoo Transform(Transform xform)
         {
-            GH_Curve dup = (GH_Curve)DuplicateGeometry();
+            GH_GeometryGoo<T> dup = (GH_GeometryGoo<T>)DuplicateGeometry();
             if (dup.m_value != null)
                 dup.m_value.Transform(xform);
             return dup;
         }
         public override IGH_GeometricGoo Morph(SpaceMorph xmorph) { return null; }
         public override bool Write(GH_IWriter writer) { return GH_Convert.WriteGeometry(writer, m_value); }
-        public override bool Read(GH_IReader reader) { m_value = GH_Convert.ReadGeometry(reader) as Curve; return m_value != null; }
+        public override bool Read(GH_IReader reader) { m_value = GH_Convert.ReadGeometry(reader) as T; return m_value != null; }
     }
 
-    public class GH_Mesh : GH_GeometricGoo<Mesh>
+    public class GH_Curve : GH_GeometryGoo<Curve>
+    {
+        public GH_Curve() { }
+        public GH_Curve(Curve internal_data) : base(internal_data) { }
+        public GH_Curve(GH_Curve other) : base(other) { }
+        public override string TypeName { get { return "Curve"; } }
+        public override string TypeDescription { get { return "A curve"; } }
+        public override string ToString() { return m_value == null ? "Null Curve" : m_value.GetType().Name; }
+        protected override GH_GeometryGoo<Curve> Wrap(Curve geometry) { return new GH_Curve(geometry); }
+        protected override bool Convert(object source, ref Curve value) { return GH_Convert.ToCurve(source, ref value, GH_Conversion.Both); }
+    }
+
+    public class GH_Mesh : GH_GeometryGoo<Mesh>
     {
         public GH_Mesh() { }
         public GH_Mesh(Mesh internal_data) : base(internal_data) { }
         public GH_Mesh(GH_Mesh other) : base(other) { }
-        public override bool IsValid { get { return m_value != null && m_value.IsValid; } }
         public override string TypeName { get { return "Mesh"; } }
         public override string TypeDescription { get { return "A mesh"; } }
         public override string ToString()
         {
             return m_value == null ? "Null Mesh" : string.Format("Mesh (V:{0} F:{1})", m_value.Vertices.Count, m_value.Faces.Count);
         }
-        public override bool CastFrom(object source)
-        {
-            Mesh v = null;
-            if (!GH_Convert.ToMesh(source, ref v, GH_Conversion.Both))
-                return false;
-            m_value = v;
-            return true;
-        }
-        public override bool CastTo<Q>(ref Q target) { return GH_Convert.CastValue(m_value, ref target); }
-        public override BoundingBox Boundingbox { get { return m_value == null ? BoundingBox.Empty : m_value.GetBoundingBox(true); } }
-        public override BoundingBox GetBoundingBox(Transform xform) { return m_value == null ? BoundingBox.Empty : m_value.GetBoundingBox(xform); }
-        public override IGH_GeometricGoo DuplicateGeometry() { return new GH_Mesh(m_value == null ? null : m_value.DuplicateMesh()); }
-        public override IGH_GeometricGoo Transform(Transform xform)
-        {
-            GH_Mesh dup = (GH_Mesh)DuplicateGeometry();
-            if (dup.m_value != null)
-                dup.m_value.Transform(xform);
-            return dup;
-        }
-        public override IGH_GeometricGoo Morph(SpaceMorph xmorph) { return null; }
-        public override bool Write(GH_IWriter writer) { return GH_Convert.WriteGeometry(writer, m_value); }
-        public override bool Read(GH_IReader reader) { m_value = GH_Convert.ReadGeometry(reader) as Mesh; return m_value != null; }
+        protected override GH_GeometryGoo<Mesh> Wrap(Mesh geometry) { return new GH_Mesh(geometry); }
+        protected override bool Convert(object source, ref Mesh value) { return GH_Convert.ToMesh(source, ref value, GH_Conversion.Both); }
     }
 
-    public class GH_Brep : GH_GeometricGoo<Brep>
+    public class GH_Brep : GH_GeometryGoo<Brep>
     {
         public GH_Brep() { }
         public GH_Brep(Brep internal_data) : base(internal_data) { }
         public GH_Brep(GH_Brep other) : base(other) { }
-        public override bool IsValid { get { return m_value != null && m_value.IsValid; } }
         public override string TypeName { get { return "Brep"; } }
         public override string TypeDescription { get { return "A brep"; } }
         public override string ToString() { return m_value == null ? "Null Brep" : string.Format("Brep ({0} faces)", m_value.Faces.Count); }
-        public override bool CastFrom(object source)
-        {
-            Brep v = null;
-            if (!GH_Convert.ToBrep(source, ref v, GH_Conversion.Both))
-                return false;
-            m_value = v;
-            return true;
-        }
-        public override bool CastTo<Q>(ref Q target) { return GH_Convert.CastValue(m_value, ref target); }
-        public override BoundingBox Boundingbox { get { return m_value == null ? BoundingBox.Empty : m_value.GetBoundingBox(true); } }
-        public override BoundingBox GetBoundingBox(Transform xform) { return m_value == null ? BoundingBox.Empty : m_value.GetBoundingBox(xform); }
-        public override IGH_GeometricGoo DuplicateGeometry() { return new GH_Brep(m_value == null ? null : m_value.DuplicateBrep()); }
-        public override IGH_GeometricGoo Transform(Transform xform)
-        {
-            GH_Brep dup = (GH_Brep)DuplicateGeometry();
-            if (dup.m_value != null)
-                dup.m_value.Transform(xform);
-            return dup;
-        }
-        public override IGH_GeometricGoo Morph(SpaceMorph xmorph) { return null; }
-        public override bool Write(GH_IWriter writer) { return GH_Convert.WriteGeometry(writer, m_value); }
-        public override bool Read(GH_IReader reader) { m_value = GH_Convert.ReadGeometry(reader) as Brep; return m_value != null; }
+        protected override GH_GeometryGoo<Brep> Wrap(Brep geometry) { return new GH_Brep(geometry); }
+        protected override bool Convert(object source, ref Brep value) { return GH_Convert.ToBrep(source, ref value, GH_Conversion.Both); }
     }
 }
