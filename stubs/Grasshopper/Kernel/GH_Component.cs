@@ -239,106 +239,25 @@ namespace Grasshopper.Kernel
             return true;
         }
 
-        /// <summary>Registers the input parameters; each Add returns the new parameter's index.</summary>
-        public class GH_InputParamManager
+        /// <summary>Registers parameters on one side of a component; each Add returns the new parameter's index.</summary>
+        public abstract class GH_ParamManager
         {
-            private readonly GH_Component m_owner;
+            protected readonly GH_Component m_owner;
 
-            internal GH_InputParamManager(GH_Component owner) { m_owner = owner; }
+            internal GH_ParamManager(GH_Component owner) { m_owner = owner; }
 
-            public IGH_Param this[int index] { get { return m_owner.Params.Input[index]; } }
-            public IGH_Param Param(int index) { return m_owner.Params.Input[index]; }
-            public int ParamCount { get { return m_owner.Params.Input.Count; } }
+            /// <summary>The parameters of this side.</summary>
+            protected abstract List<IGH_Param> Side { get; }
+            protected abstract void Register(IGH_Param parameter);
+
+            public IGH_Param this[int index] { get { return Side[index]; } }
+            public IGH_Param Param(int index) { return Side[index]; }
+            public int ParamCount { get { return Side.Count; } }
 
             public int AddParameter(IGH_Param parameter)
             {
-                m_owner.Params.RegisterInputParam(parameter);
-                return m_owner.Params.Input.IndexOf(parameter);
-            }
-            public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
-            {
-                parameter.Name = name;
-                parameter.NickName = nickname;
-                parameter.Description = description;
-                parameter.Access = access;
-                return AddParameter(parameter);
-            }
-            private int Add<P>(P param, string name, string nickname, string description, GH_ParamAccess access, object @default, bool hasDefault) where P : IGH_Param
-            {
-                if (hasDefault && param is IGH_PersistentDataSetter)
-                    ((IGH_PersistentDataSetter)param).SetDefault(@default);
-                return AddParameter(param, name, nickname, description, access);
-            }
-
-            public int AddGenericParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_GenericObject(), name, nickname, description, access, null, false); }
-            public int AddGeometryParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Geometry(), name, nickname, description, access, null, false); }
-            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Number(), name, nickname, description, access, null, false); }
-            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access, double @default)
-            { return Add(new Param_Number(), name, nickname, description, access, @default, true); }
-            public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Integer(), name, nickname, description, access, null, false); }
-            public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access, int @default)
-            { return Add(new Param_Integer(), name, nickname, description, access, @default, true); }
-            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Boolean(), name, nickname, description, access, null, false); }
-            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool @default)
-            { return Add(new Param_Boolean(), name, nickname, description, access, @default, true); }
-            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_String(), name, nickname, description, access, null, false); }
-            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access, string @default)
-            { return Add(new Param_String(), name, nickname, description, access, @default, true); }
-            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Colour(), name, nickname, description, access, null, false); }
-            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access, Color @default)
-            { return Add(new Param_Colour(), name, nickname, description, access, @default, true); }
-            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Vector(), name, nickname, description, access, null, false); }
-            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access, Vector3d @default)
-            { return Add(new Param_Vector(), name, nickname, description, access, @default, true); }
-            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Point(), name, nickname, description, access, null, false); }
-            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access, Point3d @default)
-            { return Add(new Param_Point(), name, nickname, description, access, @default, true); }
-            public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Plane(), name, nickname, description, access, null, false); }
-            public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access, Plane @default)
-            { return Add(new Param_Plane(), name, nickname, description, access, @default, true); }
-            public int AddCurveParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Curve(), name, nickname, description, access, null, false); }
-            public int AddMeshParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Mesh(), name, nickname, description, access, null, false); }
-            public int AddBrepParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Brep(), name, nickname, description, access, null, false); }
-            public int AddTransformParameter(string name, string nickname, string description, GH_ParamAccess access)
-            { return Add(new Param_Transform(), name, nickname, description, access, null, false); }
-
-            /// <summary>Turns off the preview of a geometry parameter.</summary>
-            public void HideParameter(int index)
-            {
-                IGH_PreviewObject p = m_owner.Params.Input[index] as IGH_PreviewObject;
-                if (p != null)
-                    p.Hidden = true;
-            }
-        }
-
-        /// <summary>Registers the output parameters; each Add returns the new parameter's index.</summary>
-        public class GH_OutputParamManager
-        {
-            private readonly GH_Component m_owner;
-
-            internal GH_OutputParamManager(GH_Component owner) { m_owner = owner; }
-
-            public IGH_Param this[int index] { get { return m_owner.Params.Output[index]; } }
-            public IGH_Param Param(int index) { return m_owner.Params.Output[index]; }
-            public int ParamCount { get { return m_owner.Params.Output.Count; } }
-
-            public int AddParameter(IGH_Param parameter)
-            {
-                m_owner.Params.RegisterOutputParam(parameter);
-                return m_owner.Params.Output.IndexOf(parameter);
+                Register(parameter);
+                return Side.IndexOf(parameter);
             }
             public int AddParameter(IGH_Param parameter, string name, string nickname, string description, GH_ParamAccess access)
             {
@@ -377,6 +296,55 @@ namespace Grasshopper.Kernel
             { return AddParameter(new Param_Brep(), name, nickname, description, access); }
             public int AddTransformParameter(string name, string nickname, string description, GH_ParamAccess access)
             { return AddParameter(new Param_Transform(), name, nickname, description, access); }
+        }
+
+        /// <summary>Registers the input parameters, some with a default value.</summary>
+        public class GH_InputParamManager : GH_ParamManager
+        {
+            internal GH_InputParamManager(GH_Component owner) : base(owner) { }
+
+            protected override List<IGH_Param> Side { get { return m_owner.Params.Input; } }
+            protected override void Register(IGH_Param parameter) { m_owner.Params.RegisterInputParam(parameter); }
+
+            private int Add(IGH_Param param, string name, string nickname, string description, GH_ParamAccess access, object @default)
+            {
+                ((IGH_PersistentDataSetter)param).SetDefault(@default);
+                return AddParameter(param, name, nickname, description, access);
+            }
+
+            public int AddNumberParameter(string name, string nickname, string description, GH_ParamAccess access, double @default)
+            { return Add(new Param_Number(), name, nickname, description, access, @default); }
+            public int AddIntegerParameter(string name, string nickname, string description, GH_ParamAccess access, int @default)
+            { return Add(new Param_Integer(), name, nickname, description, access, @default); }
+            public int AddBooleanParameter(string name, string nickname, string description, GH_ParamAccess access, bool @default)
+            { return Add(new Param_Boolean(), name, nickname, description, access, @default); }
+            public int AddTextParameter(string name, string nickname, string description, GH_ParamAccess access, string @default)
+            { return Add(new Param_String(), name, nickname, description, access, @default); }
+            public int AddColourParameter(string name, string nickname, string description, GH_ParamAccess access, Color @default)
+            { return Add(new Param_Colour(), name, nickname, description, access, @default); }
+            public int AddVectorParameter(string name, string nickname, string description, GH_ParamAccess access, Vector3d @default)
+            { return Add(new Param_Vector(), name, nickname, description, access, @default); }
+            public int AddPointParameter(string name, string nickname, string description, GH_ParamAccess access, Point3d @default)
+            { return Add(new Param_Point(), name, nickname, description, access, @default); }
+            public int AddPlaneParameter(string name, string nickname, string description, GH_ParamAccess access, Plane @default)
+            { return Add(new Param_Plane(), name, nickname, description, access, @default); }
+
+            /// <summary>Turns off the preview of a geometry parameter.</summary>
+            public void HideParameter(int index)
+            {
+                IGH_PreviewObject p = m_owner.Params.Input[index] as IGH_PreviewObject;
+                if (p != null)
+                    p.Hidden = true;
+            }
+        }
+
+        /// <summary>Registers the output parameters.</summary>
+        public class GH_OutputParamManager : GH_ParamManager
+        {
+            internal GH_OutputParamManager(GH_Component owner) : base(owner) { }
+
+            protected override List<IGH_Param> Side { get { return m_owner.Params.Output; } }
+            protected override void Register(IGH_Param parameter) { m_owner.Params.RegisterOutputParam(parameter); }
 
             // The older registration calls: item access unless given, no index returned.
             public void Register_PointParam(string name, string nickname, string description)
