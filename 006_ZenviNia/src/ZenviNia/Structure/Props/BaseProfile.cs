@@ -287,6 +287,27 @@ namespace ZenviNia.Structure.Props
         }
 
         /// <summary>
+        /// Two sections back to back, a gap apart: the single outline moved to +y and its mirror.
+        /// </summary>
+        internal static List<Polyline> BackToBack(Polyline single, double b, double gap)
+        {
+            single.Transform(Transform.Translation(0, b / 2 + gap / 2, 0));
+            Polyline mirrored = new Polyline(single);
+            mirrored.Transform(Transform.Mirror(Plane.WorldZX));
+            return new List<Polyline> { single, mirrored };
+        }
+        /// <summary>
+        /// Properties of two sections back to back: area and moduli from their outline, the
+        /// torsion constant and shear areas twice those of one.
+        /// </summary>
+        internal static void SetFromPair(StructBaseProperties p, StructBaseProperties single, IList<Polyline> outline)
+        {
+            SetFromOutline(p, outline);
+            p.It = 2 * single.It;
+            p.Asz = 2 * single.Asz;
+            p.Asy = 2 * single.Asy;
+        }
+        /// <summary>
         /// Fills area, centroid, second moments and elastic and plastic moduli of a profile from
         /// its outline (outer loop first, then holes). Torsion and shear areas are left to the
         /// caller.

@@ -169,25 +169,12 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            StructChannelProperties single = new StructChannelProperties("", h, b, tw, tf, r, er);
             dgx = h; dgy = 2 * b + gap;
-            BaseProfile.SetFromOutline(this, outline(true));
-            It = 2 * single.It;
-            Asz = 2 * single.Asz;
-            Asy = 2 * single.Asy;
+            BaseProfile.SetFromPair(this, new StructChannelProperties("", h, b, tw, tf, r, er), outline(true));
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            List<Polyline> res = new List<Polyline>();
-            if (b <= 0)
-                return res;
-            Polyline right = base.outline(fillets)[0];
-            right.Transform(Transform.Translation(0, b / 2 + gap / 2, 0));
-            Polyline left = new Polyline(right);
-            left.Transform(Transform.Mirror(Plane.WorldZX));
-            res.Add(right);
-            res.Add(left);
-            return res;
+            return b <= 0 ? new List<Polyline>() : BaseProfile.BackToBack(base.outline(fillets)[0], b, gap);
         }
         internal override double[] dimensions() { return new double[] { h, b, tw, tf, r, er, gap }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructChannelDoubleProperties(mName, d[0], d[1], d[2], d[3], d[4], d[5], d[6]); }
@@ -251,25 +238,12 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            StructAngleProperties single = new StructAngleProperties("", h, b, tw, tf, r, er);
             dgx = h; dgy = 2 * b + gap;
-            BaseProfile.SetFromOutline(this, outline(true));
-            It = 2 * single.It;
-            Asz = 2 * single.Asz;
-            Asy = 2 * single.Asy;
+            BaseProfile.SetFromPair(this, new StructAngleProperties("", h, b, tw, tf, r, er), outline(true));
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            List<Polyline> res = new List<Polyline>();
-            if (b <= 0)
-                return res;
-            Polyline right = base.outline(fillets)[0];
-            right.Transform(Transform.Translation(0, b / 2 + gap / 2, 0));
-            Polyline left = new Polyline(right);
-            left.Transform(Transform.Mirror(Plane.WorldZX));
-            res.Add(right);
-            res.Add(left);
-            return res;
+            return b <= 0 ? new List<Polyline>() : BaseProfile.BackToBack(base.outline(fillets)[0], b, gap);
         }
         internal override double[] dimensions() { return new double[] { h, b, tw, tf, r, er, gap }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructAngleDoubleProperties(mName, d[0], d[1], d[2], d[3], d[4], d[5], d[6]); }
