@@ -12,6 +12,32 @@ using System.Text;
 namespace GsaCom
 {
     /// <summary>
+    /// The calls that every version's ComAuto has; each version names its own Locale and ResHeader.
+    /// </summary>
+    public interface IComAuto<Locale, ResHeader>
+    {
+        short NewFile();
+        short Close();
+        short Open(string sFileName);
+        short SaveAs(string sFileName);
+        object GwaCommand(string sGwaCommand);
+        short SetLocale(Locale locale);
+        string VersionString();
+        short Delete(string sContent);
+        short Analyse(object task);
+        void UpdateViews();
+        short Output_Init(int iFlags, string sAxis, string sCase, int iDataRef, int iNumEqInt1DPos);
+        short Output_Init_Arr(int iFlags, string sAxis, string sCase, ResHeader header, int iNumEqInt1DPos);
+        short Output_SetStage(int iStage);
+        short Output_DataExist(int iRef);
+        string Output_DataTitle(int iFlags);
+        int Output_NumElemPos(int iRef);
+        double Output_1DElemPos(int iRef);
+        object Output_Extract(int iRef, int iPos);
+        string Output_UnitString();
+    }
+
+    /// <summary>
     /// Record store behind each namespace's ComAutoClass.
     /// </summary>
     public abstract class ComAutoSession

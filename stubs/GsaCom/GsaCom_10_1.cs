@@ -24,28 +24,9 @@ namespace Interop.Gsa_10_1
         public double Pos;
     }
 
-    public interface ComAuto
+    public interface ComAuto : IComAuto<Locale, ResHeader>
     {
-        short NewFile();
-        short Close();
-        short Open(string sFileName);
-        short SaveAs(string sFileName);
-        object GwaCommand(string sGwaCommand);
-        short SetLocale(Locale locale);
-        string VersionString();
-        short Delete(string sContent);
-        short Analyse(object task);
-        void UpdateViews();
-        short Output_Init(int iFlags, string sAxis, string sCase, int iDataRef, int iNumEqInt1DPos);
-        short Output_Init_Arr(int iFlags, string sAxis, string sCase, ResHeader header, int iNumEqInt1DPos);
-        short Output_SetStage(int iStage);
-        short Output_DataExist(int iRef);
-        string Output_DataTitle(int iFlags);
-        int Output_NumElemPos(int iRef);
-        double Output_1DElemPos(int iRef);
-        object Output_Extract(int iRef, int iPos);
         short Output_Extract_CutAssembly(int iRef, bool bAvg2D, bool bDisp, string sCase, string sAxis, ref GsaResults[] results);
-        string Output_UnitString();
     }
 
     public class ComAutoClass : ComAutoSession, ComAuto
