@@ -273,7 +273,7 @@ namespace ZenviNia.Structure.Elements
 
         /// <summary>
         /// The local axes at the element's first node: X along the element, Z towards the
-        /// orientation node (or global Z, or global X for vertical elements), turned by the angle.
+        /// orientation node (or global Z, or global -X for vertical elements), turned by the angle.
         /// </summary>
         public Plane OrientationPlane()
         {
@@ -377,11 +377,15 @@ namespace ZenviNia.Structure.Elements
                 return;
             double z = edv().Z;
             ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces target = null;
+            double targetElevation = 0;
             foreach (ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces storey in storeys)
             {
                 double elevation = storey.Storey == null ? 0 : storey.Storey.Elevation;
-                if (elevation <= z + RhinoMath.SqrtEpsilon && (target == null || elevation > target.Storey.Elevation))
+                if (elevation <= z + RhinoMath.SqrtEpsilon && (target == null || elevation > targetElevation))
+                {
                     target = storey;
+                    targetElevation = elevation;
+                }
             }
             if (target == null)
                 target = storeys.OrderBy(x => x.Storey == null ? 0 : x.Storey.Elevation).First();
