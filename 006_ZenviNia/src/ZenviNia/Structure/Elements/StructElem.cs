@@ -324,7 +324,7 @@ namespace ZenviNia.Structure.Elements
         /// The element's geometry as an IFC representation item: the polyline through its nodes
         /// (null when a node is missing).
         /// </summary>
-        internal virtual ZenviNia.Ifc.IfcRepresentationItem CreateRepresentationItem(ZenviNia.Ifc.DatabaseIfc db, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styles)
+        internal virtual ZenviNia.Ifc.IfcRepresentationItem __nb50c70715eb4c08cb9cacfe3(ZenviNia.Ifc.DatabaseIfc db, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styles)
         {
             List<Point3d> points = GetNodeCoordinates();
             if (points == null || points.Count < 2)

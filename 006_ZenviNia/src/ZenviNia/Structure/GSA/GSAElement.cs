@@ -503,7 +503,7 @@ namespace ZenviNia.Structure.GSA
                     return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.NOTDEFINED;
             }
         }
-        internal override ZenviNia.Ifc.IfcRepresentationItem CreateRepresentationItem(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
+        internal override ZenviNia.Ifc.IfcRepresentationItem __nb50c70715eb4c08cb9cacfe3(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
         {
             switch (mElemType)
             {
@@ -517,7 +517,7 @@ namespace ZenviNia.Structure.GSA
                 default:
                     break;
             }
-            return base.CreateRepresentationItem(m, styleSelect);
+            return base.__nb50c70715eb4c08cb9cacfe3(m, styleSelect);
         }
         /// <summary>
         /// Returns the offset lines only when at least one offset exceeds the point tolerance.
