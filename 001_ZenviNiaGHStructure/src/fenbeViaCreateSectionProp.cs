@@ -60,6 +60,49 @@ namespace ZenviNia.GH.Structure
             param1.Optional = true;
         }
 
+        /// <summary>
+        /// A profile given as text goes to the text allocator, a curve or surface to the geometry
+        /// one; the offset is carried in the parameters.
+        /// </summary>
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            IGH_Goo profile = null;
+            if (!DA.GetData(0, ref profile))
+                return;
+            ZenviNia.Structure.Props.StructPropSec.Parameters param = new ZenviNia.Structure.Props.StructPropSec.Parameters();
+            GH_StructPropSecParams param_gh = new GH_StructPropSecParams(param);
+            if (DA.GetData(4, ref param_gh))
+                param = param_gh.Value;
+            int offset = 0;
+            DA.GetData(3, ref offset);
+            param.mSectionOffset = (GSASECTIONPROPOFFSET)offset;
+            string name = "";
+            DA.GetData(1, ref name);
+            IGH_Goo goo = null;
+            StructMaterial mat = null;
+            if (DA.GetData(2, ref goo))
+            {
+                GH_StructMaterial mat_gh = goo as GH_StructMaterial;
+                string sMat = "";
+                if (mat_gh != null)
+                    mat = mat_gh.Value;
+                else if (GH_Convert.ToString(goo, out sMat, GH_Conversion.Both) && sMat != "")
+                    mat = new StructMaterial(0, sMat);
+            }
+            GeometryBase geometry = profile.ScriptVariable() as GeometryBase;
+            string text = "";
+            GSASectionProperty prop = null;
+            if (geometry != null)
+                prop = pelnoVan.allocateSection(geometry, name, mat, param);
+            else if (GH_Convert.ToString(profile, out text, GH_Conversion.Both))
+                prop = pelnoVan.allocateSection(text, name, mat, param);
+            if (prop != null)
+            {
+                mExistData.Add(prop.ID);
+                DA.SetData(0, new GH_StructPropSec(prop));
+            }
+        }
+
         public override Guid ComponentGuid => new Guid("{8D6F90F0-AFC0-499F-A929-D943C6C16AE6}");
         protected override System.Drawing.Bitmap Icon { get { return Properties.Resources.props; } }
     }
@@ -107,6 +150,11 @@ namespace ZenviNia.GH.Structure
     {
         public ggCreateSectionPropertySS2_OBSOLETE() : base(valroLix.mPref + "CreateSectionProp", "ggSP", "Create Structural Section Property") { }
         public override GH_Exposure Exposure => GH_Exposure.hidden;
+
+        /// <summary>
+        /// Its inputs are not the current component's, so it keeps no solve of its own.
+        /// </summary>
+        protected override void SolveInstance(IGH_DataAccess DA) { }
 
         /// <summary>
         /// Its base class ClearData also releases the same list after this loop has cleared it, so

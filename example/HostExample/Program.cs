@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Grasshopper.Kernel;
 using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
@@ -127,7 +128,7 @@ namespace HostExample
                     foreach (string message in c.RuntimeMessages(level))
                         Console.WriteLine("  " + level + ": " + message);
             }
-            Console.WriteLine(file + (File.Exists(file) ? " written" : " not written"));
+            Console.WriteLine(file + (File.Exists(file) ? " written, " + new FileInfo(file).Length + " bytes" : " not written"));
             return 0;
         }
 
@@ -155,8 +156,13 @@ namespace HostExample
         private static void Set(GH_Component component, string input, params IGH_Goo[] values)
         {
             IGH_Param param = component.Params.Input[component.Params.IndexOfInputParam(input)];
-            for (int i = 0; i < values.Length; i++)
-                param.AddVolatileData(new GH_Path(0), i, values[i]);
+            // As a user typing them in: the input's persistent data where it keeps any.
+            MethodInfo setPersistent = param.GetType().GetMethod("SetPersistentData");
+            if (setPersistent != null)
+                setPersistent.Invoke(param, new object[] { values });
+            else
+                for (int i = 0; i < values.Length; i++)
+                    param.AddVolatileData(new GH_Path(0), i, values[i]);
         }
 
         private static void Wire(GH_Component from, GH_Component to, string input)

@@ -90,6 +90,17 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void GridPointLoadIsScaledByItsForceUnit()
+        {
+            StructureModelData data = RectangleModel();
+            // -2 MN on grid plane 1, axis and axis reference at their defaults.
+            fenbeViaLoadGridPoint component = Solve(new fenbeViaLoadGridPoint(), new GH_StructGridPlane(data.GridPlanes[1]), new GH_Point(new Point3d(1, 1, 0)), -2.0, null, null, Case(data), null, (int)Units.Force.MN);
+
+            Assert.Empty(Errors(component));
+            Assert.Equal(-2e6, Assert.IsType<StructLoadGridPoint>(Output<GH_StructLoad>(component, 0).Value).loadValue, 6);
+        }
+
+        [Fact]
         public void FaceLoadOnAQuadGoesIntoTheModelAndIsReleasedWithTheComponent()
         {
             StructureModelData data = RectangleModel();

@@ -69,6 +69,31 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void SectionComponentGivesTextAndOutlinesEachToItsOwnAllocator()
+        {
+            StructureModelData data = NewModel();
+            Curve outline = new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(0.2, 0, 0), new Point3d(0.2, 0.3, 0), new Point3d(0, 0.3, 0), new Point3d(0, 0, 0) });
+            // The text allocator and the geometry one each stop at their own licence check.
+            GH_Component text = Solve(new ggCreateSectionProperty(), "CAT UB UB457x191x67", "CatSecA", "S355");
+            AssertRefused(text);
+            Assert.EndsWith(S(13427) + "ZenviNia", Errors(text)[0]);
+            GH_Component geometry = Solve(new ggCreateSectionProperty(), new GH_Curve(outline), "Plate", "S355");
+            AssertRefused(geometry);
+            Assert.EndsWith(S(13630) + "ZenviNia", Errors(geometry)[0]);
+            Assert.Equal(0, data.SectionProperties.Count);
+
+            // Behind the gates the catalogue name gives a catalogue section, the planar outline a
+            // rectangle of its sizes.
+            StructPropSec.Parameters prms = new StructPropSec.Parameters();
+            Assert.True(AllocateSection(pelnoVan.AnalysisModel, "CAT UB UB457x191x67", prms).SectionProperties.mIsCatalogue);
+            GSASectionProperty plate = new GSASectionProperty(data.SectionProperties.NextIndex(prms.LocalId), "Plate", null, prms);
+            Assert.True(plate.SetFromGeometry(outline, 0.0001, 0.01));
+            StructRectProperties rect = Assert.IsType<StructRectProperties>(plate.SectionProperties);
+            Near(0.3, rect.h);
+            Near(0.2, rect.b);
+        }
+
+        [Fact]
         public void AxialSpringPropertyIsWrittenWithItsTypeStiffnessAndDamping()
         {
             AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreatePropAxialSpring(), 1, "Bearing", 4, (int)StructPropSpring.AXIALTYPE.COMPRESSION, 5, 2e6, 6, 0.05));

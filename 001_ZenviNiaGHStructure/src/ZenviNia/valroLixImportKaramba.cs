@@ -31,6 +31,12 @@ namespace ZenviNia
             pManager.AddGenericParameter("Materials", "M", "Materials", GH_ParamAccess.list);
             pManager.AddGenericParameter("Joints", "J", "Joints", GH_ParamAccess.list);
         }
+        protected override void SolveInstance(IGH_DataAccess DA)
+        {
+            string log = "";
+            if (ggKarambaDetect.CheckKaramba(ref log) == KarambaReference.None)
+                AddRuntimeMessage(GH_RuntimeMessageLevel.Error, log);
+        }
         public override Guid ComponentGuid { get { return new Guid("{4B47692C-2DE8-4322-8E7E-D86478BA358C}"); } }
         protected override Bitmap Icon { get { return Properties.Resources.GWAFromFileGSA01; } }
     }

@@ -1991,7 +1991,7 @@ namespace ZenviNia
                         GSACableProperty cps = Analysis.CableProperties[i];
                         if (cps != null)
                         {
-                            string cur = cps.ToString(a.Version);
+                            string cur = cps.ToString();
                             if (cur != "")
                             {
                                 if (a.OutputText != null)
