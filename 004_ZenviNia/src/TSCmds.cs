@@ -117,7 +117,7 @@ namespace ZenviNia
             go.AddOptionToggle(ssiUtilListApply.mMode, ref eView);
             OptionToggle eType = new OptionToggle(false, ssiUtilListApply.mNodes, ssiUtilListApply.mElements);
             go.AddOptionToggle(ssiUtilListApply.mType, ref eType);
-            OptionToggle eReset = new OptionToggle(true, ssiUtilListApply.mTrue, ssiUtilListApply.mFalse);
+            OptionToggle eReset = new OptionToggle(true, ssiUtilListApply.mFalse, ssiUtilListApply.mTrue);
             go.AddOptionToggle(ssiUtilListApply.mResetHidden, ref eReset);
             int iClearType = go.AddOption(ssiUtilListApply.mClear);
             Rhino.Input.GetResult Get_rc = go.Get();

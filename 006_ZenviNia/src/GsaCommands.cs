@@ -841,11 +841,11 @@ internal class GsaCommands
                     // A-C, otherwise A-C.
                     if ((b2.DistanceTo(d) < a.DistanceTo(c)))
                     {
-                        e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[3] });
+                        e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[3] }) { analysisModel = model };
                         e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
-                        e2 = new GSATri3(index, prop, new int[] { indices[1], indices[2], indices[3] });
+                        e2 = new GSATri3(index, prop, new int[] { indices[1], indices[2], indices[3] }) { analysisModel = model };
                         e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
@@ -854,11 +854,11 @@ internal class GsaCommands
                     {
                         // Both triangles keep the face winding A-B-C and C-D-A, so their normals
                         // match the mesh.
-                        e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[2] });
+                        e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[2] }) { analysisModel = model };
                         e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
-                        e2 = new GSATri3(index, prop, new int[] { indices[2], indices[3], indices[0] });
+                        e2 = new GSATri3(index, prop, new int[] { indices[2], indices[3], indices[0] }) { analysisModel = model };
                         e2.Property = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
@@ -866,7 +866,7 @@ internal class GsaCommands
                 }
                 else
                 {
-                    Quad4Elem e3 = new Quad4Elem(index, prop, indices);
+                    Quad4Elem e3 = new Quad4Elem(index, prop, indices) { analysisModel = model };
                     e3.Property = group;
                     index = model.Analysis.Elements.NextIndex(index + 1);
                     sOut += e3.ToString() + "\r\n";
@@ -874,7 +874,7 @@ internal class GsaCommands
             }
             else
             {
-                GSATri3 e2 = new GSATri3(index, prop, new int[] { il[q.A], il[q.B], il[q.C] });
+                GSATri3 e2 = new GSATri3(index, prop, new int[] { il[q.A], il[q.B], il[q.C] }) { analysisModel = model };
                 e2.Property = group;
                 index = model.Analysis.Elements.NextIndex(index + 1);
                 sOut += e2.ToString() + "\r\n";

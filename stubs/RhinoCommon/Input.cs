@@ -187,13 +187,14 @@ namespace Rhino.Input.Custom
         public string StringResult() { return m_string; }
 
         /// <summary>
-        /// Cancel when the prompt was cancelled, otherwise Success.
+        /// Cancel when the prompt was cancelled, Nothing for an empty answer that the prompt does
+        /// not accept, otherwise Success.
         /// </summary>
         public Commands.Result CommandResult()
         {
             if (m_result == GetResult.Cancel)
                 return Commands.Result.Cancel;
-            return m_result == GetResult.Nothing ? Commands.Result.Nothing : Commands.Result.Success;
+            return m_result == GetResult.Nothing && !m_acceptNothing ? Commands.Result.Nothing : Commands.Result.Success;
         }
 
         /// <summary>

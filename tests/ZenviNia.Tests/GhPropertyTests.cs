@@ -71,7 +71,8 @@ namespace ZenviNia.Tests
         [Fact]
         public void SectionComponentGivesTextAndOutlinesEachToItsOwnAllocator()
         {
-            StructureModelData data = NewModel();
+            pelnoVan.LicenseSuppression = true;
+            int held = pelnoVan.AnalysisModel.Analysis.SectionProperties.Count;
             Curve outline = new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(0.2, 0, 0), new Point3d(0.2, 0.3, 0), new Point3d(0, 0.3, 0), new Point3d(0, 0, 0) });
             // The text allocator and the geometry one each stop at their own licence check.
             GH_Component text = Solve(new ggCreateSectionProperty(), "CAT UB UB457x191x67", "CatSecA", "S355");
@@ -80,13 +81,14 @@ namespace ZenviNia.Tests
             GH_Component geometry = Solve(new ggCreateSectionProperty(), new GH_Curve(outline), "Plate", "S355");
             AssertRefused(geometry);
             Assert.EndsWith(S(13630) + "ZenviNia", Errors(geometry)[0]);
-            Assert.Equal(0, data.SectionProperties.Count);
+            Assert.Equal(held, pelnoVan.AnalysisModel.Analysis.SectionProperties.Count);
 
             // Behind the gates the catalogue name gives a catalogue section, the planar outline a
             // rectangle of its sizes.
+            StructureAnalysisModel model = new StructureAnalysisModel();
             StructPropSec.Parameters prms = new StructPropSec.Parameters();
-            Assert.True(AllocateSection(pelnoVan.AnalysisModel, "CAT UB UB457x191x67", prms).SectionProperties.mIsCatalogue);
-            GSASectionProperty plate = new GSASectionProperty(data.SectionProperties.NextIndex(prms.LocalId), "Plate", null, prms);
+            Assert.True(AllocateSection(model, "CAT UB UB457x191x67", prms).SectionProperties.mIsCatalogue);
+            GSASectionProperty plate = new GSASectionProperty(model.Analysis.SectionProperties.NextIndex(prms.LocalId), "Plate", null, prms);
             Assert.True(plate.SetFromGeometry(outline, 0.0001, 0.01));
             StructRectProperties rect = Assert.IsType<StructRectProperties>(plate.SectionProperties);
             Near(0.3, rect.h);

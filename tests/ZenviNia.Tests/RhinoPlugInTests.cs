@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using Rhino;
@@ -99,6 +100,52 @@ namespace ZenviNia.Tests
 
             Assert.Equal(Result.Success, Run(doc, "DeleteModel", "Reset=Specific\n" + id + "\n"));
             Assert.Equal("", doc.Objects.Find(id).Attributes.GetUserString(StructureAnalysisModel.UserStringKey));
+        }
+
+        [Fact]
+        public void EnterOnDeleteModelKeepsAllAndDeletesTheModel()
+        {
+            RhinoDoc doc = new RhinoDoc();
+            LoadPlugIn(doc);
+            for (int i = 1; i <= 3; i++)
+                SolviFenUtil.Instance.AnalysisModel.Analysis.AddNode(new GSANode(i, new Point3d(i, 0, 0)));
+
+            Assert.Equal(Result.Success, Run(doc, "DeleteModel", "\n"));
+            Assert.Equal(0, SolviFenUtil.Instance.AnalysisModel.Analysis.GsaNodes.Count);
+        }
+
+        [Fact]
+        public void LabelsAreShownAsTheVisibleAnswerIsTyped()
+        {
+            RhinoDoc doc = new RhinoDoc();
+            LoadPlugIn(doc);
+
+            Run(doc, "LabelNodes", "Visible=No\n\n");
+            Run(doc, "LabelElems", "Visible=True\n\n");
+
+            Assert.False(StructureModel.DocOptions.bVisNodeLabels);
+            Assert.True(StructureModel.DocOptions.bVisElemLabels);
+        }
+
+        [Fact]
+        public void MeshToGwaPutsTwoQuadsOnTheClipboard()
+        {
+            RhinoDoc doc = new RhinoDoc();
+            LoadPlugIn(doc);
+            Mesh mesh = new Mesh();
+            for (int i = 0; i < 6; i++)
+                mesh.Vertices.Add(i % 3, i / 3, 0);
+            mesh.Faces.AddFace(0, 1, 4, 3);
+            mesh.Faces.AddFace(1, 2, 5, 4);
+            Guid id = doc.Objects.AddMesh(mesh);
+            Clipboard.Clear();
+
+            Assert.Equal(Result.Success, Run(doc, "MeshToGWA", id + "\n"));
+            // Six node records, then the two flat quads as element records.
+            string[] records = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(8, records.Length);
+            Assert.All(records.Skip(6), r => Assert.StartsWith(EncodedStringTable.GetString(23340), r));
+            Assert.All(records.Skip(6), r => Assert.Contains("QUAD4", r));
         }
 
         [Fact]

@@ -478,7 +478,7 @@ namespace ZenviNia
             bool temp = !StructureModel.DocOptions.bVisNameLabels;
             GetOption opt = new GetOption();
             opt.SetCommandPrompt("Display name labels");
-            OptionToggle bOT = new OptionToggle(temp, "On", "Off");
+            OptionToggle bOT = new OptionToggle(temp, "Off", "On");
             int opOff = opt.AddOptionToggle("Visible", ref bOT);
             opt.AcceptNothing(true);
             // After an option click, the second Get lets the user either accept the flipped value
@@ -497,7 +497,7 @@ namespace ZenviNia
             bool temp = !StructureModel.DocOptions.bVisNodeLabels;
             GetOption opt = new GetOption();
             opt.SetCommandPrompt("Display node labels");
-            OptionToggle bOT = new OptionToggle(temp, "Yes", "No");
+            OptionToggle bOT = new OptionToggle(temp, "No", "Yes");
             int opOff = opt.AddOptionToggle("Visible", ref bOT);
             opt.AcceptNothing(true);
             if (opt.Get() == GetResult.Option)
@@ -513,7 +513,7 @@ namespace ZenviNia
             bool temp = !StructureModel.DocOptions.bVisElemLabels;
             GetOption opt = new GetOption();
             opt.SetCommandPrompt("Display element labels");
-            OptionToggle bOT = new OptionToggle(temp, "True", "False");
+            OptionToggle bOT = new OptionToggle(temp, "False", "True");
             int opOff = opt.AddOptionToggle("Visible", ref bOT);
             opt.AcceptNothing(true);
             if (opt.Get() == GetResult.Option)
@@ -529,7 +529,7 @@ namespace ZenviNia
             bool temp = !StructureModel.DocOptions.bVisElemOrients;
             GetOption opt = new GetOption();
             opt.SetCommandPrompt("Display element orientations");
-            OptionToggle bOT = new OptionToggle(temp, "True", "False");
+            OptionToggle bOT = new OptionToggle(temp, "False", "True");
             opt.AcceptNothing(true);
             if (opt.Get() == GetResult.Option)
                 opt.Get();
@@ -552,7 +552,7 @@ namespace ZenviNia
             bool temp = !StructureModel.DocOptions.bVisCountourConn;
             GetOption opt = new GetOption();
             opt.SetCommandPrompt("Display contour connectivity");
-            OptionToggle bOT = new OptionToggle(temp, "True", "False");
+            OptionToggle bOT = new OptionToggle(temp, "False", "True");
             int opOff = opt.AddOptionToggle("Visible", ref bOT);
             opt.AcceptNothing(true);
             if (opt.Get() == GetResult.Option)
