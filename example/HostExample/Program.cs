@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,6 +8,8 @@ using Grasshopper.Kernel.Data;
 using Grasshopper.Kernel.Types;
 using Rhino;
 using Rhino.Commands;
+using Rhino.DocObjects;
+using Rhino.FileIO;
 using Rhino.Geometry;
 using Rhino.PlugIns;
 using ZenviNia;
@@ -15,9 +18,10 @@ using ZenviNia.GH.Structure;
 namespace HostExample
 {
     /// <summary>
-    /// Does what the hosts do and no more. "rhino [file.gwa]": creates the document, loads the
-    /// plug-in (OnLoad), imports the named file through the plug-in, then runs each command name
-    /// typed on standard input; the commands' prompts read their answers from the same input.
+    /// Does what the hosts do and no more. "rhino [file.gwa | file.3dm]": creates the document,
+    /// loads the plug-in (OnLoad), imports a named .gwa through the plug-in or opens a named .3dm
+    /// into the document, then runs each command name typed on standard input; the commands'
+    /// prompts read their answers from the same input.
     /// "gh [file.gwa]": loads the Grasshopper plug-in's components, builds one small definition,
     /// wires and solves it, and prints each output and each runtime message.
     /// </summary>
@@ -34,7 +38,7 @@ namespace HostExample
                 case "gh":
                     return RunGrasshopper(args.Length > 1 ? args[1] : "model.gwa");
                 default:
-                    Console.WriteLine("usage: HostExample rhino [file.gwa] | HostExample gh [file.gwa]");
+                    Console.WriteLine("usage: HostExample rhino [file.gwa | file.3dm] | HostExample gh [file.gwa]");
                     return 1;
             }
         }
@@ -49,7 +53,9 @@ namespace HostExample
             Console.WriteLine("Load: " + rc + (string.IsNullOrEmpty(errorMessage) ? "" : " (" + errorMessage + ")"));
             if (rc != LoadReturnCode.Success)
                 return 1;
-            if (!string.IsNullOrEmpty(file))
+            if (!string.IsNullOrEmpty(file) && string.Equals(Path.GetExtension(file), ".3dm", StringComparison.OrdinalIgnoreCase))
+                Open(doc, file);
+            else if (!string.IsNullOrEmpty(file))
                 Console.WriteLine("Import " + file + ": " + plugIn.Import(Path.GetFullPath(file), doc));
             string line;
             while ((line = Console.In.ReadLine()) != null)
@@ -74,6 +80,33 @@ namespace HostExample
             }
             plugIn.Shutdown();
             return 0;
+        }
+
+        /// <summary>
+        /// Opens a .3dm into the document as Rhino does when one is named: its layers, then its
+        /// objects with their attributes (name, layer, user strings), each printed with the id
+        /// that a prompt picks it by.
+        /// </summary>
+        private static void Open(RhinoDoc doc, string file)
+        {
+            File3dm model = File3dm.Read(file);
+            if (model == null)
+            {
+                Console.WriteLine("Open " + file + ": not a .3dm file");
+                return;
+            }
+            Dictionary<int, int> layers = new Dictionary<int, int>();
+            foreach (Layer layer in model.AllLayers)
+                layers[layer.Index] = doc.Layers.Add(layer);
+            Console.WriteLine("Open " + file + ": " + model.Objects.Count + " objects");
+            foreach (File3dmObject obj in model.Objects)
+            {
+                ObjectAttributes attributes = obj.Attributes.Duplicate();
+                int index;
+                attributes.LayerIndex = layers.TryGetValue(attributes.LayerIndex, out index) ? index : doc.Layers.CurrentLayerIndex;
+                Guid id = doc.Objects.Add(obj.Geometry, attributes);
+                Console.WriteLine("  " + id + " " + obj.Geometry.ObjectType + " " + attributes.Name);
+            }
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Rhino.DocObjects.Tables
             m_doc = doc;
         }
 
-        private Guid Add(GeometryBase geometry, ObjectAttributes attributes)
+        public Guid Add(GeometryBase geometry, ObjectAttributes attributes)
         {
             if (geometry == null)
                 return Guid.Empty;
