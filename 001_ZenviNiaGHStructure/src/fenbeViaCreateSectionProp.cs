@@ -17,9 +17,9 @@ using ZenviNia.Structure.GSA;
 namespace ZenviNia.GH.Structure
 {
     /// <summary>
-    /// Base section-property component; it registers inputs and output but adds no SolveInstance of
-    /// its own here. Derived components inherit its ClearData, which releases section properties by
-    /// ID.
+    /// Base section-property component; its solve allocates a section from a profile text or from a
+    /// planar curve or surface, with its material and offset. Derived components inherit its
+    /// ClearData, which releases section properties by ID.
     /// </summary>
     public class ggCreateSectionProperty : valroLixCompStructureAttributes
     {

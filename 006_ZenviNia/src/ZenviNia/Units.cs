@@ -15,7 +15,7 @@ namespace ZenviNia
         public enum Area { Default, m2, cm2, mm2, ft2, in2 }
         public enum Force { Default, N, kN, MN, lb, kip }
         public enum Moment { Default, N_m, kN_m, lb_ft, kip_ft }
-        public enum ForcePerLength { Default, N_m, kN_m, mN_m, lb_ft, kip_ft }
+        public enum ForcePerLength { Default, N_m, kN_m, MN_m, lb_ft, kip_ft }
         public enum Stress { Default, Pa, kPa, MPa, Nm2, kN_m2, Nmm2, psi, ksi, kipin2 }
         public enum Mass { Default, kg, t, lb, slug }
         public enum Temperature { Default, C, F, K }
@@ -48,7 +48,7 @@ namespace ZenviNia
         internal static readonly double[] aij = { 1, 1, 1e-3, 1e-6, 1, 1e-3, 1e-6, InchToMetre * InchToMetre / PoundForceToNewton, 1e-3 * InchToMetre * InchToMetre / PoundForceToNewton, 1e-3 * InchToMetre * InchToMetre / PoundForceToNewton };
         /// <summary>
         /// Newtons per metre in one unit, indexed by ForcePerLength, whose members line up with
-        /// Force's (mN_m is MN/m).
+        /// Force's.
         /// </summary>
         private static readonly double[] forcePerLengthInBase = { 1, 1, 1000, 1e6, PoundForceToNewton / FeetToMetre, 1000 * PoundForceToNewton / FeetToMetre };
 
