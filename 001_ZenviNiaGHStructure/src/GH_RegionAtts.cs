@@ -12,8 +12,8 @@ namespace ZenviNia.GH.Structure
     public class GH_RegionAtts : GH_Goo<RegionAttributes>
     {
         /// <summary>
-        /// Node tolerance kept on this wrapper only; it starts at zero and is not copied by the
-        /// copy constructor, so Duplicate resets it to zero.
+        /// Node tolerance kept on this wrapper only; it starts at zero and is copied by the
+        /// copy constructor, so Duplicate keeps it.
         /// </summary>
         internal double mNodeTol = 0;
         public GH_RegionAtts() : base()
@@ -22,9 +22,9 @@ namespace ZenviNia.GH.Structure
         }
         public GH_RegionAtts(GH_RegionAtts ba) : base()
         {
-            // Only the attributes reference is copied here, which is why the tolerance is lost on
-            // duplication.
+            // The attributes reference is shared here; the tolerance is copied along with it.
             Value = ba.Value;
+            mNodeTol = ba.mNodeTol;
         }
         public GH_RegionAtts(RegionAttributes ba) : base()
         {
