@@ -25,7 +25,7 @@ namespace ZenviNia.GH.Structure
         internal GH_SPoint() : base() { }
 
         internal GH_SPoint(GH_Point pt, ZenviNia.Structure.StructNodeAttributes atts, int lowID) : base(pelnoVan.allocatePoint(pt.Value, atts, lowID, 0)) { if(pt.IsValid) mPoint = pt.Value; }
-        internal GH_SPoint(GH_SPoint node) : base(pelnoVan.duplicateNode(node.Value)) { }
+        internal GH_SPoint(GH_SPoint node) : base(pelnoVan.duplicateNode(node.Value)) { mPoint = node.mPoint; }
 
         public override Rhino.Geometry.BoundingBox GetBoundingBox(Rhino.Geometry.Transform xform)
         {
@@ -93,7 +93,7 @@ namespace ZenviNia.GH.Structure
             if (GH_Convert.ToGHPoint(source, GH_Conversion.Both, ref pt))
             {
                 mPoint = pt.Value;
-                Value.Point = mPoint;
+                if (Value != null) Value.Point = mPoint;
                 return true;
             }
             return false;
