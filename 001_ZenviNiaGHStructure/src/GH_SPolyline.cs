@@ -88,9 +88,8 @@ namespace ZenviNia.GH.Structure
         }
         public override void ClearCaches()
         {
-            // Only the wrapped polyline is dropped; the cached curve survives, so preview still
-            // draws while the item reports invalid.
-            Value = null;
+            // The wrapped polyline is kept; only the cached curve is rebuilt from its vertices.
+            mCentLine = Value != null ? new Rhino.Geometry.PolylineCurve(Value.Polyline) : null;
         }
         public override bool IsGeometryLoaded
         {
