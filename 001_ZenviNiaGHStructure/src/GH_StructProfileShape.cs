@@ -128,11 +128,10 @@ namespace ZenviNia.GH.Structure
         }
 
         /// <summary>
-        /// Declared virtual rather than override, so this hides GH_Goo.CastTo; calls made through
-        /// the base type do not reach it. The brep is tried before the curve, and each result is a
-        /// duplicate.
+        /// Overrides GH_Goo.CastTo, so calls made through the base type reach it. The brep is tried
+        /// before the curve, and each result is a duplicate.
         /// </summary>
-        public virtual bool CastTo<Q>(ref Q target)
+        public override bool CastTo<Q>(ref Q target)
         {
             if (mBrep != null)
             {
@@ -164,8 +163,7 @@ namespace ZenviNia.GH.Structure
                     return true;
                 }
             }
-            target = default(Q);
-            return false;
+            return base.CastTo(ref target);
         }
 
         public override IGH_Goo Duplicate()
