@@ -394,23 +394,18 @@ namespace ZenviNia.GH.Structure
                     GH_Struct2dPropParams ghParams = new GH_Struct2dPropParams(new st.Props.Struct2DProp.Parameters());
                     DA.GetData(6, ref ghParams);
                     int offset = 0;
-          // The offset is applied after the parameters are read, so it always overwrites
-          // mSurfaceReference. That includes any value set on connected parameters.
+          // The offset always overwrites the property's mSurfaceReference, whatever the connected
+          // parameters hold; the parameters themselves, which other components may share, stay as
+          // they are.
           DA.GetData(5, ref offset);
-          try
-          {
-            ghParams.Value.mSurfaceReference = (st.GSA.GSA2DPROPOFFSET)offset;
-          }
-          catch(Exception e)
-          {
-          }
                     // Thickness is converted from CAD units by mScaleFromCAD. For example, with a
                     // factor of 0.001, an input of 200 gives 0.2. The ID of 0 is passed here, and
                     // prop.ID is read after allocation.
                     st.Props.Struct2DProp prop = new st.Props.Struct2DProp(0, aName.Value, aThickness.Value * SolviFen.SolviFen.mScaleFromCAD, material, ghParams.Value)
                     {
             m2DProfileDefinition = profileDefinition, 
-            mDesignProp = concPropID
+            mDesignProp = concPropID,
+            mSurfaceReference = (st.GSA.GSA2DPROPOFFSET)offset
           };
           // Allocation must happen before prop.ID is recorded and before the property is output.
           pelnoVan.allocate2dProp(prop);
@@ -497,19 +492,13 @@ namespace ZenviNia.GH.Structure
                     GH_Struct2dPropParams ghParams = new GH_Struct2dPropParams(new st.Props.Struct2DProp.Parameters());
                     DA.GetData(5, ref ghParams);
                     int offset = 0;
-                    // As in the newer component, this offset overrides mSurfaceReference on
-                    // whichever parameters object was read.
+                    // As in the newer component, this offset overrides the property's
+                    // mSurfaceReference and leaves the parameters object as it is.
                     DA.GetData(4, ref offset);
-                    try
-                    {
-                        ghParams.Value.mSurfaceReference = (st.GSA.GSA2DPROPOFFSET)offset;
-                    }
-                    catch (Exception e)
-                    {
-                    }
                     st.Props.Struct2DProp prop = new st.Props.Struct2DProp(0, aName.Value, aThickness.Value * SolviFen.SolviFen.mScaleFromCAD, material, ghParams.Value)
                     {
-                        m2DProfileDefinition = profileDefinition
+                        m2DProfileDefinition = profileDefinition,
+                        mSurfaceReference = (st.GSA.GSA2DPROPOFFSET)offset
                     };
                     pelnoVan.allocate2dProp(prop);
                     mExistData.Add(prop.ID);
