@@ -446,7 +446,7 @@ namespace ZenviNia.GH
                     path = "";
                     string ghPath = OnPingDocument().FilePath;
                     DA.GetData(2, ref path);
-                    
+                    path = valroLixBasic.filePathWithGhDefault(path, OnPingDocument(), ".ifc", false);
                     DA.GetData(3, ref bAnalysis);
                     DA.GetData(4, ref bMerge);
 
