@@ -213,6 +213,13 @@ namespace ZenviNia.GH
                     sender.Refresh();
                     return GH_ObjectResponse.Release;
                 }
+                if (Activate || Activate2)
+                {
+                    Activate = false;
+                    Activate2 = false;
+                    sender.Refresh();
+                    return GH_ObjectResponse.Release;
+                }
             }
 
             return base.RespondToMouseUp(sender, e);
