@@ -156,7 +156,7 @@ namespace ZenviNia.GH
         {
             if (mOpeningSettings != null)
             {
-                if (FindSettings(doc) == null)
+                if (doc != null && !doc.Objects.Any(o => o is valroLixSettingsDocObject))
                     doc.AddObject(mOpeningSettings, false, int.MaxValue);
                 mOpeningSettings = null;
             }
