@@ -173,9 +173,10 @@ namespace ZenviNia.GH.Structure
             DA.GetData<double>(11, ref fcs);
             DA.GetData<double>(12, ref psc);
             DA.GetData<double>(13, ref fe);
-            // Arguments are positional and must follow the DesignParameters constructor's order.
+            // Arguments are positional and must follow the DesignParameters constructor's order,
+            // which has no slot for the slab axial strain, so epsax is read but not passed on.
             // No ID is reserved, so nothing needs releasing on clear.
-            GH_StructConcDesignParams ghatts = new GH_StructConcDesignParams(new StructMaterialConcrete.DesignParameters(ep, em, eu, eta, et, epsax, mnr, mxr, b, e9, fcs, psc, fe));
+            GH_StructConcDesignParams ghatts = new GH_StructConcDesignParams(new StructMaterialConcrete.DesignParameters(ep, em, eu, et, eta, mnr, mxr, b, e9, cs, fcs, psc, fe));
             DA.SetData(0, ghatts);
         }
 
