@@ -133,21 +133,21 @@ namespace ZenviNia.GH.Structure
             // Peak Strength FIB has no default, so it gives 0 when unconnected.
             double cs = 0, ft = 0, em = 0;
             bool lw = false;
-            cementClass cc = default(cementClass);
             int i = 0;
             DA.GetData<double>(0, ref cs);
             DA.GetData<double>(1, ref ft);
             DA.GetData<double>(2, ref em);
             DA.GetData<bool>(3, ref lw);
             DA.GetData<int>(4, ref i);
-            double d1 = 0, d2 = 0, d3 = 0;
+            double d1 = 0, d2 = 0, d3 = 0, d4 = 0;
             DA.GetData<double>(5, ref d1);
-            cementClass e4 = cc;
+            cementClass e4 = (cementClass)i;
             DA.GetData<double>(6, ref d2);
             DA.GetData<double>(7, ref d3);
+            DA.GetData<double>(8, ref d4);
             // Arguments are positional and must follow the Attributes constructor's order. This
             // component reserves no ID, so it has no ClearData override.
-            GH_StructConcMaterialAtts ghatts = new GH_StructConcMaterialAtts(new StructMaterialConcrete.Attributes(cs, ft, em, lw, e4, i * SolviFen.SolviFen.mScaleFromCAD, d1, d2, d3));
+            GH_StructConcMaterialAtts ghatts = new GH_StructConcMaterialAtts(new StructMaterialConcrete.Attributes(cs, ft, em, lw, e4, d1 * SolviFen.SolviFen.mScaleFromCAD, d2, d3, d4));
             DA.SetData(0, ghatts);
         }
 
