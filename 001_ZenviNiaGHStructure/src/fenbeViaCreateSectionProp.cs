@@ -221,7 +221,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddTextParameter("Name", "N", "Name", GH_ParamAccess.item, "");
             pManager.AddNumberParameter("AE", "S", "Stiffness (AE) Newtons", GH_ParamAccess.item);
             pManager.AddNumberParameter("Mass", "M", "Mass  kg/m", GH_ParamAccess.item);
-            pManager.AddNumberParameter("ThermalExp", "α", "Temperature coefficient of expansion /°C", GH_ParamAccess.item, 1);
+            pManager.AddNumberParameter("ThermalExp", "α", "Temperature coefficient of expansion /°C", GH_ParamAccess.item, 0);
             pManager.AddNumberParameter("DampingRatio", "%", "Damping Ratio", GH_ParamAccess.item, 0);
             pManager.AddColourParameter("Color", "C", "Color", GH_ParamAccess.item);
             // Damping, colour, thermal expansion and mass are optional; ID, name and stiffness are
