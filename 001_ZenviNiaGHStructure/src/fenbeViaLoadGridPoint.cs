@@ -113,6 +113,8 @@ namespace ZenviNia.GH.Structure
                         }
                         // Recording the ID lets ClearData remove this load on the next solve.
                         // Without it, loads would pile up in the model on every recompute.
+                        if (sl == null)
+                            return;
                         mExistData.Add(sl.ID);
                         DA.SetData(0, new GH_StructLoad(sl));
                     }
