@@ -63,7 +63,7 @@ namespace ZenviNia.GH.Structure
                     // direction and leaves iLoadDir at global Z; a load direction sets iLoadDir
                     // and leaves direction Unset. Both are passed on to radialGridLoads.
                     StructLoads.StructLoadDirection iLoadDir = new StructLoads.StructLoadDirection(StructLoads.AxisReference.GLOBAL, DIRECTION.Z);
-                    if (ghVector == null)
+                    if (ghVector == null && gDir != null)
                     {
                         GH_LoadDir ghLoadDir = gDir as GH_LoadDir;
                         if (ghLoadDir == null)
@@ -75,7 +75,7 @@ namespace ZenviNia.GH.Structure
                         }
                         iLoadDir = ghLoadDir.Value;
                     }
-                    else
+                    else if (ghVector != null)
                         direction = ghVector.Value;
                     if (DA.GetData<GH_Integer>(3, ref loadCase))
                     {
