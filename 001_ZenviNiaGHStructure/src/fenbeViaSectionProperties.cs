@@ -49,7 +49,7 @@ namespace ZenviNia.GH.Structure
             // Param(9) is the Units input. Adding or reordering inputs above it would attach the
             // enum list to the wrong parameter.
             valroLixBasic.setIntParameterWithEnum(pManager.Param(9) as Grasshopper.Kernel.Parameters.Param_Integer, Enum.GetNames(typeof(Units.Length)));
-            pManager[2].Optional = true;
+            pManager[1].Optional = pManager[2].Optional = true;
         }
         protected override void SolveInstance(IGH_DataAccess DA)
         {
