@@ -88,7 +88,7 @@ namespace ZenviNia.GH.Structure
                         else if (i is GH_List gl)
                             lst.Add("\"" + gl.Value.Name + "\"");
                         else
-                            actives += i.ToString();
+                            lst.Add(i.ToString());
                     }
                     // Tokens are separated by single spaces. For example, beam 3, element 7 and
                     // list Roof give: 3 7 "Roof".
@@ -193,7 +193,7 @@ namespace ZenviNia.GH.Structure
                         else if (i is GH_List gl)
                             lst.Add("\"" + gl.Value.Name + "\"");
                         else
-                            actives += i.ToString();
+                            lst.Add(i.ToString());
                     }
                     actives = string.Join(" ", lst);
                 }
