@@ -89,7 +89,7 @@ namespace ZenviNia.GH.Structure
                     if (fu != Units.Force.N)
                         scl = 1 / Units.getForceUnitFactor(fu);
                     // Only the Z component of each axle force is kept; X and Y are discarded.
-                    UserVehicle uv = pelnoVan.allocateUserVehicle(name, width, axles.ConvertAll(x => new VehicleAxle(x.Value.Location * scale, x.Value.Offset * scale, x.Value.LeftForce.Z * scl, x.Value.RightForce.Z * scl)));
+                    UserVehicle uv = pelnoVan.allocateUserVehicle(name, width * scale, axles.ConvertAll(x => new VehicleAxle(x.Value.Location * scale, x.Value.Offset * scale, x.Value.LeftForce.Z * scl, x.Value.RightForce.Z * scl)));
                     // The allocated ID is recorded so that ClearData can release the vehicle on
                     // the next solve.
                     mExistData.Add(uv.ID);
