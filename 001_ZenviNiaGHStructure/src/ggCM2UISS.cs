@@ -109,7 +109,7 @@ namespace ZenviNia.GH.Structure
             if (DA.GetData(0, ref OL))
                 cmtools.mOptimumLevel = OL;
             if (DA.GetData(1, ref target))
-                cmtools.mTarget = target;
+                cmtools.mTarget = target / SolviFen.SolviFen.mScaleToCAD;
             if (DA.GetData(2, ref max))
                 cmtools.mMaxGradient = max;
             if (DA.GetData(3, ref shape))
