@@ -103,15 +103,14 @@ namespace ZenviNia.GH.Structure
                         GSA2dElem st2d = pelnoVan.allocateFE(prop, id1, id2, id3, id4, point1, point2, point3, point4, null, Vector3d.Unset, atts, ref extra2d, GSA2dElem.ShapeCheckAcceptance.SEVEREWARNING, out actual);
                         if (st2d != null)
                         {
-                            DA.SetData(0, new GH_FiniteElem(st2d));
+                            if (extra2d == null) DA.SetData(0, new GH_FiniteElem(st2d));
                             mExistData.Add(st2d.ID);
                         }
-                        // For a split quad, SetData on the same output index is called twice, so
-                        // the second element replaces the first in the output. Both IDs are still
-                        // recorded for release.
+                        // For a split quad, both elements are written to the output together.
+                        // Both IDs are recorded for release.
                         if (extra2d != null)
                         {
-                             DA.SetData(0, new GH_FiniteElem(extra2d));
+                             DA.SetDataList(0, st2d != null ? new GH_FiniteElem[] { new GH_FiniteElem(st2d), new GH_FiniteElem(extra2d) } : new GH_FiniteElem[] { new GH_FiniteElem(extra2d) });
                             mExistData.Add(extra2d.ID);
                         }
                     }
