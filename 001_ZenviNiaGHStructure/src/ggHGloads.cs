@@ -307,7 +307,7 @@ namespace ZenviNia.GH.Structure
                     }
                     DA.SetDataList(0, ghs);
                     List<GH_Curve> ghc = new List<GH_Curve>(tribArea.Count);
-                    for (int i = 1; i < tribArea.Count; i++)
+                    for (int i = 0; i < tribArea.Count; i++)
                     {
                         Curve c = tribArea[i];
                         if (c == null) ghc.Add(null);
