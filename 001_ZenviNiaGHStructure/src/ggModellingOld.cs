@@ -93,8 +93,8 @@ namespace ZenviNia.GH.Structure
     public class ggCreateListSS_OBSOLETE : valroLixCompStructureAttributes
     {
         /// <summary>
-        /// These two instances live as long as the component, and every solve refills them through
-        /// setList instead of creating new lists.
+        /// These two fields hold the lists made by the most recent solve; each solve assigns new
+        /// instances before filling them through setList.
         /// </summary>
         internal GH_List mNodes = new GH_List(ZenviNia.Structure.StructLists.StructListType.NODE);
         internal GH_List mElems = new GH_List(ZenviNia.Structure.StructLists.StructListType.ELEMENT);
@@ -137,14 +137,16 @@ namespace ZenviNia.GH.Structure
             // flattened.
             if (nodeIDs.Count > 0)
             {
+                mNodes = new GH_List(ZenviNia.Structure.StructLists.StructListType.NODE);
                 mNodes.setList(ghS.Value, 1, nodeIDs, System.Drawing.Color.Empty);
                 lists.Add(mNodes);
-                // The ID is recorded again on each solve that fills mNodes, so mExistData can hold
-                // the same ID more than once before ClearData runs.
+                // The ID is recorded on each solve that fills mNodes, so mExistData holds one
+                // entry per solve before ClearData runs.
                 mExistData.Add(mNodes.Value.ID);
             }
             if (elemsIDs.Count > 0)
             {
+                mElems = new GH_List(ZenviNia.Structure.StructLists.StructListType.ELEMENT);
                 mElems.setList(ghS.Value, 1, elemsIDs, System.Drawing.Color.Empty);
                 // Each solve that has elements records mElems' ID in the same way.
                 mExistData.Add(mElems.Value.ID);
