@@ -36,7 +36,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddIntegerParameter("Property ID", "I", "Lowest Acceptable Property ID", GH_ParamAccess.item, 1);
             pManager.AddTextParameter(name: "Name", nickname: "N", "Name", GH_ParamAccess.item);
             pManager.AddTextParameter(name: "Grade", nickname: "G", "Grade", GH_ParamAccess.item);
-            pManager.AddNumberParameter("AreaRatio", "A", "Net : Gross Area Ratio", GH_ParamAccess.item, 1.5);
+            pManager.AddNumberParameter("AreaRatio", "A", "Net : Gross Area Ratio", GH_ParamAccess.item, 1.0);
             pManager.AddNumberParameter("PlasticElastic", "P", "Plastic : Elastic Ratio", GH_ParamAccess.item, 1.0);
             // Positive values are lengths in CAD units and get scaled; negative values are
             // fractions passed through unscaled, e.g. -0.5 means 50%.
