@@ -50,12 +50,12 @@ namespace ZenviNia.GH.Structure
                         // if the save then throws.
                         mEnabled = true;
                         DA.GetData(2, ref tempPath);
-                        // The case test below runs on the original path, not this lowered copy, so
-                        // "model.GWA" fails it and becomes "model.gwa.gwb".
+                        // The case test below runs on this lowered copy, so "model.GWA" passes it
+                        // and is kept as "model.gwa".
                         string fn = path.ToLower();
                         // A path with neither extension gets ".gwb", e.g. "c:\\jobs\\frame" is
                         // saved as "c:\\jobs\\frame.gwb".
-                        if(!path.EndsWith(".gwa") && !path.EndsWith(".gwb"))
+                        if(!fn.EndsWith(".gwa") && !fn.EndsWith(".gwb"))
                             fn += ".gwb";
                         object gsaObject = null;
                         DA.GetData(3, ref closeFile);
@@ -103,7 +103,7 @@ namespace ZenviNia.GH.Structure
                     {
                         mEnabled = true;
                         string fn = path.Value.ToLower();
-                        if (!path.Value.EndsWith(".gwa") && !path.Value.EndsWith(".gwb"))
+                        if (!fn.EndsWith(".gwa") && !fn.EndsWith(".gwb"))
                             fn += ".gwb";
                         object gsaObject = null;
                         valroLixSettingsDocObject settings = valroLixSettingsDocObject.EnsureSettings(this);
@@ -146,7 +146,7 @@ namespace ZenviNia.GH.Structure
                     {
                         mEnabled = true;
                         string fn = path.Value.ToLower();
-                        if (!path.Value.EndsWith(".gwa") && !path.Value.EndsWith(".gwb"))
+                        if (!fn.EndsWith(".gwa") && !fn.EndsWith(".gwb"))
                             fn += ".gwb";
                         object gsaObject = null;
                         valroLixSettingsDocObject settings = valroLixSettingsDocObject.EnsureSettings(this);
