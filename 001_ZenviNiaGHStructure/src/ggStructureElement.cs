@@ -246,12 +246,11 @@ namespace ZenviNia.GH.Structure
                             {
                                 // The final fallback is an integer node ID. If every conversion
                                 // fails, the whole solution is abandoned without any output.
-                                if (!GH_Convert.ToPoint3d_Primary(orientGoo, ref tmpPt) && !GH_Convert.ToPoint3d_Secondary(orientGoo, ref tmpPt) && !GH_Convert.ToInt32(orientGoo, out orientatID, GH_Conversion.Both))
+                                if (GH_Convert.ToPoint3d_Primary(orientGoo, ref tmpPt) || GH_Convert.ToPoint3d_Secondary(orientGoo, ref tmpPt))
+                                    ptO = tmpPt;
+                                else if (!GH_Convert.ToInt32(orientGoo, out orientatID, GH_Conversion.Both))
                                     return;
-                                // When only the integer conversion succeeded, tmpPt still holds
-                                // whatever an earlier conversion left in it, so ptO is set from
-                                // that.
-                                ptO = tmpPt;
+                                // ptO is set only when a point conversion succeeded.
                             }
                         }
                     }
