@@ -160,9 +160,9 @@ namespace ZenviNia.GH.Structure {
                     DA.GetData(3, ref iSpan) ;
                     try { newObj.LoadElementType = (StructGridSurface.LOADELEMENTS)(iSpan) ; } catch (System.Exception) { }
                     DA.GetData(4, ref dTol) ;
-                    // Unlike the grid plane, this tolerance is stored as given without
-                    // mScaleFromCAD, while its default is still divided by that factor.
-                    newObj.PlaneTolerance = dTol ;
+                    // As for the grid plane, this tolerance is scaled by mScaleFromCAD, so its
+                    // default reaches the model as 0.01.
+                    newObj.PlaneTolerance = dTol * SolviFen.SolviFen.mScaleFromCAD ;
                     // Each local is reset to its parameter's default before reading, so a failed
                     // read leaves the documented default rather than the previous field's value.
                     iSpan = 1 ;
