@@ -168,6 +168,7 @@ namespace ZenviNia.GH.Structure {
             foreach (GH_CartAxis value in PersistentData) m_old_options.Add(value);
             Menu_AppendCustomItem(menuItem.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150);
             menuItem.DropDownClosed += Menu_LoftOptionsClosed;
+            menuItem.DropDownOpening += (s, args) => { m_old_options = new List<GH_CartAxis>(); foreach (GH_CartAxis value in PersistentData) m_old_options.Add(value); };
             return menuItem;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e) { m_old_options.Clear(); }
@@ -199,8 +200,8 @@ namespace ZenviNia.GH.Structure {
                 case Keys.Escape:
                 case Keys.Cancel:
                     PersistentData.Clear();
-                    // Escape restores the snapshot taken when the menu opened. Once the drop-down
-                    // has closed the snapshot is empty, so a later Escape clears the data.
+                    // Escape restores the snapshot taken when the menu opened. The snapshot is
+                    // taken again each time the drop-down reopens.
                     if (m_old_options != null) PersistentData.AppendRange(m_old_options);
                     ExpireSolution(true);
                     break;
