@@ -500,7 +500,7 @@ namespace ZenviNia.GH.Structure
                                     if (ggL != null)
                                         actives.Add("\""+ggL.Value.Name+"\"");
                                     else
-                                        activeElems += goo.ToString();
+                                        actives.Add(goo.ToString());
                                 }
 
 
@@ -545,7 +545,7 @@ namespace ZenviNia.GH.Structure
                                     if (ggL != null)
                                         locks.Add("\"" + ggL.Value.Name + "\"");
                                     else
-                                        lockElems += goo.ToString();
+                                        locks.Add(goo.ToString());
                                 }
                             }
                         }
