@@ -50,7 +50,7 @@ namespace ZenviNia
             {
                 errorMessage = "Exception " + mName + " " + e.Message;
             }
-            return LoadReturnCode.Success;
+            return LoadReturnCode.ErrorShowDialog;
         }
         protected override void OnShutdown()
         {
