@@ -119,7 +119,7 @@ internal class FreeformProfileProperties : StructGeomProperties
         entities.Add(id);
       
       Point3d pc = (l.From + l.To) / 2;
-      IfcCartesianPoint p3d = new IfcCartesianPoint(db, pc.X, pc.Y);
+      IfcCartesianPoint p3d = new IfcCartesianPoint(db, pc.X * unitToDatabaseScaleConversion, pc.Y * unitToDatabaseScaleConversion);
       entities.Add(p3d.StepId);
       
       IfcAxis2Placement2D place = new IfcAxis2Placement2D(p3d);
