@@ -53,7 +53,7 @@ internal class GsaArea : StructArea
         }
         string sep = EncodedStringTable.GetString(20501);
         str += sep + objectId.ToString() + sep + objectName + sep + strName + sep + AreaType.ToString() + sep;
-        str += Thickness.ToString() + sep + mGroup.ToString() + sep + groupId.ToString() + sep;
+        str += Thickness.ToString(ggBasic.ni) + sep + mGroup.ToString() + sep + groupId.ToString() + sep;
         // Only the first loop is written; any further loops in mLoops are not exported.
         ZenviNia.Structure.StructArea.Loop mda = mLoops[0];
         if (mda.mNodes != null)
@@ -61,7 +61,7 @@ internal class GsaArea : StructArea
             for (int j = 0; j < mda.mNodes.Count; j++)
                 str += mda.mNodes[j].ToString() + (j + 1 < mda.mNodes.Count ? EncodedStringTable.GetString(20507) : "");
         }
-        return str + sep + Offset.ToString();
+        return str + sep + Offset.ToString(ggBasic.ni);
     }
     internal static GsaArea FromFields(List<string> str, ZenviNia.Structure.StructureAnalysisModel model)
     {
