@@ -199,9 +199,9 @@ internal static class ModelTools {
             int nd0 = arrs[eleme.NodeIndices[0]], nd1 = arrs[eleme.NodeIndices[1]], nd2 = arrs[eleme.NodeIndices[2]];
             if (eleme.NodeIndices.GetUpperBound(0) > 2) {
                 int nd3 = arrs[eleme.NodeIndices[3]];
-                // A fourth corner mapped to 0, or equal to the first or third corner, is treated
+                // A fourth corner ID of 0, or a corner equal to the first or third corner, is treated
                 // as a repeated corner, so the face is added as a triangle instead of a quad.
-                if (nd3 <= 0 || nd3 == nd0 || nd3 == nd2) {
+                if (eleme.NodeIndices[3] <= 0 || nd3 == nd0 || nd3 == nd2) {
                     if (xc)
                         mX.Faces.AddFace(nd0, nd1, nd2);
                     if (yc)
@@ -395,9 +395,9 @@ internal static class ModelTools {
             int nd0 = arrs[eleme.NodeIndices[0]], nd1 = arrs[eleme.NodeIndices[1]], nd2 = arrs[eleme.NodeIndices[2]];
             if (eleme.NodeIndices.GetUpperBound(0) > 2) {
                 int nd3 = arrs[eleme.NodeIndices[3]];
-                // A fourth corner mapped to 0, or repeating the first or third corner, gives a
+                // A fourth corner ID of 0, or a corner repeating the first or third corner, gives a
                 // triangle instead of a quad.
-                if (nd3 <= 0 || nd3 == nd0 || nd3 == nd2) {
+                if (eleme.NodeIndices[3] <= 0 || nd3 == nd0 || nd3 == nd2) {
                     if (xc)
                         mX.Faces.AddFace(nd0, nd1, nd2);
                     if (yc)
@@ -569,7 +569,7 @@ internal static class ModelTools {
             GetObject getOb = new GetObject();
             getOb.SetCommandPrompt(layName);
             getOb.GeometryFilter = Rhino.DocObjects.ObjectType.Curve;
-            getOb.Get();
+            getOb.GetMultiple(1, 0);
             if (getOb.CommandResult() != Rhino.Commands.Result.Success)
                 return null;
             for (int i = 0; i < getOb.ObjectCount; i++) {
