@@ -121,9 +121,9 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
         if (!m1.IsZero)
             lmin.LinearMoment = m1;
         IfcStructuralLoadLinearForce lmax = null;
-        // Equal magnitudes at both ends reuse one load object. Only lengths are compared, so end
-        // values of 5 and -5 count as equal and the end sign is lost.
-        if (Math.Abs(v1.Length - v2.Length) < 1e-9 && Math.Abs(m1.Length - m2.Length) < 1e-9)
+        // Equal values at both ends reuse one load object. The vectors themselves are compared, so end
+        // values of 5 and -5 give two load objects and the end sign is kept.
+        if ((v1 - v2).Length < 1e-9 && (m1 - m2).Length < 1e-9)
             lmax = lmin;
         else
         {
@@ -149,7 +149,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
             {
                 Line l = e.getLine();
                 double length = l.Length;
-                varLoad = new IfcStructuralLoadConfiguration(lmin, -StartLoad * length, lmax, -EndLoad * length);
+                varLoad = new IfcStructuralLoadConfiguration(lmin, StartLoad < 0 ? -StartLoad * length : StartLoad, lmax, EndLoad < 0 ? -EndLoad * length : EndLoad);
             }
             // The element's Ifc object is cast with "as", so a non-curve member passes null here.
             ss.Add(new IfcStructuralCurveAction(c, e.mIFC as IfcStructuralCurveMember, varLoad, linear, parabolic, IfcStructuralCurveActivityTypeEnum.LINEAR));
