@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using Rhino;
 using Rhino.Geometry;
@@ -190,6 +191,8 @@ internal class StructureModelData
     RebarMaterials.CopyFrom(source.RebarMaterials);
     TimberMaterials.CopyFrom(source.TimberMaterials);
     ConcreteMaterials.CopyFrom(source.ConcreteMaterials);
+    CurveMaterials.CopyFrom(source.CurveMaterials);
+    Constraints.CopyFrom(source.Constraints);
     FrpMaterials.CopyFrom(source.FrpMaterials);
     Records.CopyFrom(source.Records);
     Entries.CopyFrom(source.Entries);
@@ -348,7 +351,10 @@ internal class StructureModelData
       created = true;
       return CreateStructNode(point, ref index);
     }
-    StructNode node = FindStructNode(point);
+    if (structNodeIndex == null)
+      structNodeIndex = new PointIndex(this, false);
+    int found = structNodeIndex.FindIndex(point, tolerance);
+    StructNode node = found < 1 ? null : Nodes[found];
     created = false;
     if (node == null)
     {
@@ -429,7 +435,7 @@ internal class StructureModelData
     int sectionIndex = SectionProperties.NextIndex(1);
     string definition = properties == null ? EncodedStringTable.GetString(6692) : properties.ToString();
     GSASectionProperty section = new GSASectionProperty(sectionIndex, sectionName, structMaterial, definition, StructPropSec.TYPE.NA, 0);
-    string asciiName = ZenviNia.ggBasic.ASCII(profile.Name.ToLower());
+    string asciiName = ZenviNia.ggBasic.ASCII((profile == null ? sectionName : profile.Name).ToLower());
     string resolvedName = AnalysisModel.NodeLoads.Translate(asciiName);
     if (string.Compare(resolvedName, asciiName, true) != 0)
     {
@@ -454,22 +460,22 @@ internal class StructureModelData
       {
         ZenviNia.Ifc.IfcPropertySingleValue value = profileProperties[EncodedStringTable.GetString(6707)] as ZenviNia.Ifc.IfcPropertySingleValue;
         if (value != null)
-          section.SectionProperties.A = Convert.ToDouble(value.NominalValue.ValueString);
+          section.SectionProperties.A = Convert.ToDouble(value.NominalValue.ValueString, CultureInfo.InvariantCulture);
         value = profileProperties[EncodedStringTable.GetString(6751)] as ZenviNia.Ifc.IfcPropertySingleValue;
         if (value != null)
-          section.SectionProperties.Asy = Convert.ToDouble(value.NominalValue.ValueString);
+          section.SectionProperties.Asy = Convert.ToDouble(value.NominalValue.ValueString, CultureInfo.InvariantCulture);
         value = profileProperties[EncodedStringTable.GetString(6760)] as ZenviNia.Ifc.IfcPropertySingleValue;
         if (value != null)
-          section.SectionProperties.Asz = Convert.ToDouble(value.NominalValue.ValueString);
+          section.SectionProperties.Asz = Convert.ToDouble(value.NominalValue.ValueString, CultureInfo.InvariantCulture);
         value = profileProperties[EncodedStringTable.GetString(6781)] as ZenviNia.Ifc.IfcPropertySingleValue;
         if (value != null)
-          section.SectionProperties.Iyy = Convert.ToDouble(value.NominalValue.ValueString);
+          section.SectionProperties.Iyy = Convert.ToDouble(value.NominalValue.ValueString, CultureInfo.InvariantCulture);
         value = profileProperties[EncodedStringTable.GetString(29492)] as ZenviNia.Ifc.IfcPropertySingleValue;
         if (value != null)
-          section.SectionProperties.Izz = Convert.ToDouble(value.NominalValue.ValueString);
+          section.SectionProperties.Izz = Convert.ToDouble(value.NominalValue.ValueString, CultureInfo.InvariantCulture);
         value = profileProperties[EncodedStringTable.GetString(29522)] as ZenviNia.Ifc.IfcPropertySingleValue;
         if (value != null)
-          section.SectionProperties.It = Convert.ToDouble(value.NominalValue.ValueString);
+          section.SectionProperties.It = Convert.ToDouble(value.NominalValue.ValueString, CultureInfo.InvariantCulture);
       }
     }
 
@@ -558,6 +564,8 @@ internal class StructureModelData
   /// </summary>
   internal bool AddNode(GSANode node)
   {
+    if (gsaNodeIndex == null)
+      gsaNodeIndex = new PointIndex(this, true);
     GSANode existing = GsaNodes[node.objectId];
     if (existing != null)
     {
@@ -569,8 +577,6 @@ internal class StructureModelData
       }
       gsaNodeIndex.Remove(existing);
     }
-    if (gsaNodeIndex == null)
-      gsaNodeIndex = new PointIndex(this, true);
     node.analysisModel = AnalysisModel;
     // Insertion into the index must come before adding to GsaNodes so that a FindNode straight
     // after this call sees the new node.
@@ -584,6 +590,8 @@ internal class StructureModelData
   /// </summary>
   internal bool AddStructNode(StructNode node)
   {
+    if (structNodeIndex == null)
+      structNodeIndex = new PointIndex(this, false);
     StructNode existing = Nodes[node.objectId];
     if (existing != null)
     {
@@ -595,8 +603,6 @@ internal class StructureModelData
       }
       structNodeIndex.Remove(existing);
     }
-    if (structNodeIndex == null)
-      structNodeIndex = new PointIndex(this, false);
     structNodeIndex.Insert(node, structNodeIndex.Tolerance);
     return Nodes.Add(node);
   }
