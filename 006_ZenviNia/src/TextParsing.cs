@@ -32,9 +32,9 @@ internal static class TextParsing
         int end = text.IndexOf("$");
         string number = "";
         if (end < 0)
-            number = text.Substring(start + 1);
+            number = text.Substring(start + 4);
         else
-            number = text.Substring(start + 1, end - start - 1);
+            number = text.Substring(start + 4, end - start - 4);
         if (!int.TryParse(number, out index))
             index = 1;
         return text.Substring(0, start);
@@ -354,7 +354,7 @@ internal static class TextParsing
     internal static List<string> ReadClipboardLines()
     {
         IDataObject data = Clipboard.GetDataObject();
-        return SplitLines(data.GetData(DataFormats.Text).ToString());
+        return SplitLines(data?.GetData(DataFormats.Text)?.ToString() ?? "");
     }
     /// <summary>
     /// "\r\n" pairs are removed before splitting, so only a lone ';', '\r' or '\n' ends a record.
@@ -503,7 +503,7 @@ internal static class TextParsing
         int capacity = 100;
         Tuple<double, double, double>[] buffer = new Tuple<double, double, double>[capacity];
         if (text == "()")
-            return buffer;
+            return new Tuple<double, double, double>[0];
         int count = 0, length = text.Length, index = 2;
         string token = "";
         while (true)
@@ -567,8 +567,8 @@ internal static class TextParsing
     {
         int capacity = 100;
         Tuple<double, double>[] buffer = new Tuple<double, double>[capacity];
-        if (text == "(!)")
-            return buffer;
+        if (text == "()" || text == "(!)")
+            return new Tuple<double, double>[0];
         int count = 0, length = text.Length, index = 2;
         string token = "";
         while (true)
