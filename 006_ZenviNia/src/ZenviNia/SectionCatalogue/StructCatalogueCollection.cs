@@ -49,6 +49,7 @@ namespace ZenviNia.SectionCatalogue
                         s += "\t\t" + sbp.Title + "\r\n";
                 }
             }
+            RhinoApp.WriteLine(s);
         }
     }
 }
