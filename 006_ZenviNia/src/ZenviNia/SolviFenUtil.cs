@@ -242,6 +242,8 @@ namespace ZenviNia
                     opt.SetCommandPrompt("Import IFC Absolute Placement Coordinates: Yes, place structural analysis elements according to absolute IFC coordinates.  No, Structural elements will be placed in plane of STRU layer and translated to internal X=0 and Y=0.");
                     if (model != null)
                         opt.AddOptionToggle("IfcStructuralAnalysisModelPlacementInAnalysisModelOnly", ref structAnalysisModelPlacementOT);
+                    if (opt.Get() == GetResult.Option)
+                        opt.Get();
                 }
                 opts.AnalysisMembersOnly = structAnalysisModelPlacementOT.CurrentValue;
                 StructureAnalysisModel strucAnalModel = new StructureAnalysisModel();
