@@ -121,18 +121,22 @@ namespace ZenviNia.Structure.GSA
                 double da = 0;
                 // From version 3, orientation is present only when the next field is numeric. The
                 // presence of orientation clears egh.
-                if (double.TryParse(s, out da))
+                if (double.TryParse(s, NumberStyles.Float, ggBasic.ni, out da))
                 {
                     egh = false;
                     double zb = 0;
                     double yb = 0;
                     double ybz = 0, zby = 0;
-                    double.TryParse(bits[c++], out zb);
-                    double.TryParse(bits[c++], out ybz);
-                    double.TryParse(bits[c++], out zby);
-                    // A further field is read only if at least two fields remain after the cursor.
-                    if (c + 1 < bits.Count)
-                        double.TryParse(bits[c++], out zby);
+                    double.TryParse(bits[c++], NumberStyles.Float, ggBasic.ni, out zb);
+                    double.TryParse(bits[c++], NumberStyles.Float, ggBasic.ni, out ybz);
+                    double.TryParse(bits[c++], NumberStyles.Float, ggBasic.ni, out zby);
+                    // A further numeric field is read only if at least two fields remain after the cursor.
+                    double extra;
+                    if (c + 1 < bits.Count && double.TryParse(bits[c], NumberStyles.Float, ggBasic.ni, out extra))
+                    {
+                        zby = extra;
+                        c++;
+                    }
                     if (IsLinear())
                     {
                         mOffsets = new Vector3d[2] { new Vector3d(da, ybz, zby), new Vector3d(zb, ybz, zby) };
@@ -220,7 +224,7 @@ namespace ZenviNia.Structure.GSA
             ans += delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter;
             // Bars, struts and ties are always written as NO_RLS, even when release data is held.
             if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || egj == null)
-                ans += "NO_RLS";
+                ans += "NO_RLS" + delimiter;
             else
             {
                 int c = egj.GetUpperBound(0);
@@ -241,7 +245,7 @@ namespace ZenviNia.Structure.GSA
                 bool useit = false;
                 if (mOffsets != null)
                 {
-                    orient += (egh ? "" : "-") + "notUsed";
+                    orient += (egh ? "" : "-") + "notUsed" + delimiter;
                     for (int i = 0, c = mOffsets.GetUpperBound(0); i <= c; i++)
                     {
                         if (!mOffsets[i].IsValid)
@@ -591,6 +595,8 @@ namespace ZenviNia.Structure.GSA
             if (egj == null || egj.Length < 1)
                 return null;
             StructElementRelease sr = egj[0];
+            if (sr == null)
+                return null;
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         public bool[] getReleaseB()
@@ -598,6 +604,8 @@ namespace ZenviNia.Structure.GSA
             if (egj == null || egj.Length < 2)
                 return null;
             StructElementRelease sr = egj[1];
+            if (sr == null)
+                return null;
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         #endregion
