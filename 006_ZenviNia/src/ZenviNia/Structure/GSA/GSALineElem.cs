@@ -57,9 +57,9 @@ namespace ZenviNia.Structure.GSA
                 string keyword = TextParsing.TruncateAtMarker(fields[0]);
                 try
                 {
-                    // Keywords of six characters or fewer cannot carry a type name after the
+                    // Keywords of three characters or fewer cannot carry a type name after the
                     // three-character prefix, so they are rejected.
-                    if (keyword.Length > 6)
+                    if (keyword.Length > 3)
                     {
                         ELEMTYPE elemType;
                         // The element type is whatever follows the first three characters; an
