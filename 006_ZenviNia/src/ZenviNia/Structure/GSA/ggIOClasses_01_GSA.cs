@@ -178,7 +178,11 @@ namespace ZenviNia.Structure.GSA
         public GSAResponseSpectra() : base()
         { }
         public GSAResponseSpectra(GSAResponseSpectra p) : base(p)
-        { }
+        {
+            mCQC = p.mCQC;
+            mScale = p.mScale;
+            mCQCdamping = p.mCQCdamping;
+        }
         public GSAResponseSpectra(int id, string name) : base(id, name) { }
     }
     public class GSAResponseSpectra_EC8 : GSAResponseSpectra
