@@ -130,11 +130,11 @@ namespace ZenviNia.Structure.Props
           if (loft!=null) innerMid = (loft.Length == 1 ? loft[0] : Brep.MergeBreps(loft, tol));
         }
       }
-      // Minimal meshing keeps the meshes coarse; only the first mesh of the outer breps is kept.
+      // Minimal meshing keeps the meshes coarse.
       MeshingParameters partial = MeshingParameters.Minimal;
       Mesh innerMesh = inner == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(inner, partial)), innerMidMesh = innerMid == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(innerMid, partial));
-      Mesh outerMesh = outer == null ? null : Mesh.CreateFromBrep(outer, partial)[0];
-      Mesh outerMidMesh = outerMid == null ? null : Mesh.CreateFromBrep(outerMid, partial)[0];
+      Mesh outerMesh = outer == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(outer, partial));
+      Mesh outerMidMesh = outerMid == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(outerMid, partial));
       mGeom = new GeomXsect(mName, innerMesh, innerMidMesh, outerMidMesh, outerMesh, inner, innerMid, outerMid, outer);
     }
 
