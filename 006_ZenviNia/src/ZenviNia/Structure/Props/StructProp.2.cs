@@ -138,8 +138,12 @@ namespace ZenviNia.Structure.Props
 			if (k > 1 && k < 4)
 			{
 				String tmp = arrText[j++];
-				if (String.Compare(tmp, "All", true) != 0 && String.Compare(tmp, "Ux", true) != 0 && String.Compare(tmp, "X", true) != 0)
-					Int32.Parse(tmp);
+				if (String.Compare(tmp, "GLOBAL", true) == 0)
+					Axis = -1;
+				else if (String.Compare(tmp, "LOCAL", true) == 0)
+					Axis = -2;
+				else if (String.Compare(tmp, "All", true) != 0 && String.Compare(tmp, "Ux", true) != 0 && String.Compare(tmp, "X", true) != 0)
+					Axis = Int32.Parse(tmp);
 			}
 			// The first layout gives only the type, at fixed index 4.
 			if (k == 1)
@@ -147,7 +151,7 @@ namespace ZenviNia.Structure.Props
 				Enum.TryParse<TYPE>(arrText[4], out SpringType);
 				return;
 			}
-			Enum.TryParse<TYPE>(arrText[5], out SpringType);
+			Enum.TryParse<TYPE>(arrText[j], out SpringType);
 			// Only spring-like types carry curve and stiffness pairs. Damper, friction, matrix and
 			// the axial-type families skip straight to damping.
 			if (SpringType != TYPE.DAMPER && SpringType != TYPE.FRICTION && SpringType != TYPE.MATRIX && SpringType != TYPE.COMPRESSION && SpringType != TYPE.TENSION && SpringType != TYPE.AXIAL)
