@@ -145,12 +145,12 @@ namespace ZenviNia.Structure.Props
     }
     /// <summary>
     /// Pads the id with zeros to prefixLength + 1 digits. Example: prefixLength 3 and id 42 give
-    /// "0042;name". An id of 0 gives a log of negative infinity, so the loop never ends.
+    /// "0042;name". An id of 0 is padded like a single digit id.
     /// </summary>
     protected virtual string genName(int prefixLength)
     {
       string str = "";
-      while (str.Length < prefixLength - Math.Floor(Math.Log10(objectId)))
+      while (str.Length < prefixLength - Math.Floor(objectId == 0 ? 0 : Math.Log10(objectId)))
         str += "0";
       return str + objectId + ";" + objectName;
     }
