@@ -198,6 +198,9 @@ namespace ZenviNia.Structure.Props
             mCardinalPoint = sps.mCardinalPoint;
             DefinitionParseable = sps.DefinitionParseable;
             DefinitionText = sps.DefinitionText;
+            PlateForm = sps.PlateForm;
+            CalculateTorsion = sps.CalculateTorsion;
+            Mesh = sps.Mesh;
             SectionProperties = sps.SectionProperties;
             SectionOffset = sps.SectionOffset;
             Fillets = true;
@@ -614,9 +617,13 @@ namespace ZenviNia.Structure.Props
                             MaterialType = mt;
                         MaterialId = int.Parse(arrText[5]);
                         DefinitionText = arrText[7];
+                        skip = 8;
                     }
                     else if (loop == 2)
+                    {
                         DefinitionText = arrText[5];
+                        skip = 6;
+                    }
                     else
                     {
                         DefinitionText = arrText[skip++];
@@ -624,7 +631,7 @@ namespace ZenviNia.Structure.Props
                         SectionType = (StructPropSec.TYPE)Enum.Parse(typeof(StructPropSec.TYPE), arrText[skip++]);
                     }
                     // Cost is read at whatever position skip has reached. The fixed-position
-                    // branches do not advance skip past the definition.
+                    // branches move skip past the definition.
                     Cost = double.Parse(arrText[skip++], ni);
                     if (skip < count)
                     {
