@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace ZenviNia.Structure.Props
 {
@@ -24,29 +25,29 @@ namespace ZenviNia.Structure.Props
                 return null;
             StructSpringMatrix mat = new StructSpringMatrix(Int32.Parse(arrStr[1]), arrStr[2]);
             // Each term that fails to parse becomes 0, so a bad field silently zeroes its
-            // stiffness. This uses the current culture, unlike ToString, which uses ggBasic.ni.
+            // stiffness. This uses ggBasic.ni, the same format that ToString uses.
             // Fewer than 24 fields throws.
-            Double.TryParse(arrStr[3], out mat.K11);
-            Double.TryParse(arrStr[4], out mat.K12);
-            Double.TryParse(arrStr[5], out mat.K13);
-            Double.TryParse(arrStr[6], out mat.K14);
-            Double.TryParse(arrStr[7], out mat.K15);
-            Double.TryParse(arrStr[8], out mat.K16);
-            Double.TryParse(arrStr[9], out mat.K22);
-            Double.TryParse(arrStr[10], out mat.K23);
-            Double.TryParse(arrStr[11], out mat.K24);
-            Double.TryParse(arrStr[12], out mat.K25);
-            Double.TryParse(arrStr[13], out mat.K26);
-            Double.TryParse(arrStr[14], out mat.K33);
-            Double.TryParse(arrStr[15], out mat.K34);
-            Double.TryParse(arrStr[16], out mat.K35);
-            Double.TryParse(arrStr[17], out mat.K36);
-            Double.TryParse(arrStr[18], out mat.K44);
-            Double.TryParse(arrStr[19], out mat.K45);
-            Double.TryParse(arrStr[20], out mat.K46);
-            Double.TryParse(arrStr[21], out mat.K55);
-            Double.TryParse(arrStr[22], out mat.K56);
-            Double.TryParse(arrStr[23], out mat.K66);
+            Double.TryParse(arrStr[3], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K11);
+            Double.TryParse(arrStr[4], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K12);
+            Double.TryParse(arrStr[5], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K13);
+            Double.TryParse(arrStr[6], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K14);
+            Double.TryParse(arrStr[7], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K15);
+            Double.TryParse(arrStr[8], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K16);
+            Double.TryParse(arrStr[9], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K22);
+            Double.TryParse(arrStr[10], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K23);
+            Double.TryParse(arrStr[11], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K24);
+            Double.TryParse(arrStr[12], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K25);
+            Double.TryParse(arrStr[13], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K26);
+            Double.TryParse(arrStr[14], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K33);
+            Double.TryParse(arrStr[15], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K34);
+            Double.TryParse(arrStr[16], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K35);
+            Double.TryParse(arrStr[17], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K36);
+            Double.TryParse(arrStr[18], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K44);
+            Double.TryParse(arrStr[19], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K45);
+            Double.TryParse(arrStr[20], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K46);
+            Double.TryParse(arrStr[21], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K55);
+            Double.TryParse(arrStr[22], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K56);
+            Double.TryParse(arrStr[23], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out mat.K66);
             return mat;
         }
         public override string ToString(GSAVersion version)
