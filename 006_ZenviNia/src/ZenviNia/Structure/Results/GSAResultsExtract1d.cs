@@ -47,7 +47,7 @@ namespace ZenviNia.Structure.Results
 				com.Output_SetStage(0);
 
 				// Only elements found in the model are added, so pos and results can be shorter
-				// than Ids, while the result set is built with Ids.
+				// than Ids, and the result set is built with the matching filtered ids.
 				List<int> ids = new List<int>(Ids.Count);
 				List<List<double>> pos = new List<List<double>>(Ids.Count);
 				List<List<double>> results = new List<List<double>>(Ids.Count);
@@ -150,9 +150,8 @@ namespace ZenviNia.Structure.Results
 						results.Add(resultsLocal);
 					}
 				}
-				// Ids is passed rather than the filtered ids list, so entries match pos and
-				// results only when every element was found.
-				return new ResultSet1dElements(Ids, Case, com.Output_DataTitle(1), com.Output_UnitString(), pos, results, maximumValue, minimumValue);
+				// The filtered ids list is passed, so entries match pos and results.
+				return new ResultSet1dElements(ids, Case, com.Output_DataTitle(1), com.Output_UnitString(), pos, results, maximumValue, minimumValue);
 			}
             return null;
 		}
