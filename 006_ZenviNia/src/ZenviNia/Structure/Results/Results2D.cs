@@ -107,7 +107,7 @@ internal class ItemRegistry
             Entries.Add(entry);
         }
         else
-            entry = new RegistryEntry(name, description);
+            return entry;
         return entry;
     }
     internal RegistryEntry Find(string name)
