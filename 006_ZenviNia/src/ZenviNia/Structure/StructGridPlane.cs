@@ -78,17 +78,20 @@ namespace ZenviNia.Structure
                     // An unrecognised storey flag leaves the default storey setting unchanged.
                     if (System.Enum.TryParse(items[3], true, out s))
                         gpp.IsStorey = s == StoreyFlag.On;
+                    else if (string.Compare(items[3], GSA_KEYWORD.FALSE, true) == 0)
+                        gpp.IsStorey = false;
                     gpp.Below = double.Parse(items[6], ggBasic.ni);
                     gpp.Above = double.Parse(items[7], ggBasic.ni);
                     return gpp;
                 }
                 // A non-numeric third field that parses as a storey flag is the same layout
-                // without an index; the flag is not applied here, so IsStorey stays true.
+                // without an index; the flag is applied here as well.
                 if (!int.TryParse(items[3], out int outInt) && System.Enum.TryParse(items[3], out s))
                 {
                     int height = int.Parse(items[4]);
                     return new StructGridPlane(int.Parse(items[1]), items[2], height, double.Parse(items[5], ggBasic.ni))
                     {
+                        IsStoreyValue = s == StoreyFlag.On,
                         Below = double.Parse(items[6], ggBasic.ni),
                         Above = double.Parse(items[7], ggBasic.ni)
                     };
