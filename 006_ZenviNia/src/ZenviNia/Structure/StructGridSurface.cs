@@ -74,9 +74,9 @@ namespace ZenviNia.Structure
                     // followed by a simple or complex tag; an unparseable span becomes ONE, the
                     // default.
                     System.Enum.TryParse<SPAN>(parts[0], true, out sa.SpanValue);
-                    // This comparison is case-sensitive. A SIMPLE suffix sets mSimpleTribAreas to
-                    // false, which is the opposite of what the writer emits.
-                    if (parts.Length > 1 && string.Compare(parts[1], GSA_KEYWORD.SIMPLE) == 0)
+                    // This comparison is case-sensitive. A suffix other than SIMPLE sets
+                    // mSimpleTribAreas to false, matching what the writer emits.
+                    if (parts.Length > 1 && string.Compare(parts[1], GSA_KEYWORD.SIMPLE) != 0)
                         sa.mSimpleTribAreas = false;
                     sa.Angle = double.Parse(items[8], ggBasic.ni);
                     // An unrecognised grid value becomes LEGACY, the default.
