@@ -142,7 +142,7 @@ namespace ZenviNia.Structure
             internal List<IfcStructuralPointConnection> GetPointConnections()
             {
                 StructListType type = GetStructListType();
-                List<int> ids = getIDs(type);
+                List<int> ids = getIDs(type) ?? new List<int>();
                 List<IfcStructuralPointConnection> results = new List<IfcStructuralPointConnection>(ids.Count);
                 foreach (int id in ids)
                 {
