@@ -163,7 +163,7 @@ namespace ZenviNia.Structure
                 {
                     if (analysisModel.IncludeHidden)
                         extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "_");
-                    str += "SET LOAD_CASE.2 NOTE " + extraText;
+                    str += "SET LOAD_CASE.2 NOTE " + extraText + "\n";
                 }
                 // Both branches currently produce the same line, so the version has no effect on
                 // the output.
