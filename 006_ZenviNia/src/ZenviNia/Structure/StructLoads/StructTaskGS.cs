@@ -169,9 +169,8 @@ namespace ZenviNia.Structure.StructLoads
             HighFrequency = f2;
             DampingCalculation = dampingcalc;
             DampingScale = dampingscale;
-            // The damping argument is ignored, and DefaultDamping is fixed at 0.02 rather than the
-            // field's initial 2.
-            DefaultDamping = 0.02;
+            // DefaultDamping takes the damping argument, replacing the field's initial 2.
+            DefaultDamping = damping;
             Source = source;
             if (result != null)
                 mResult = result;
