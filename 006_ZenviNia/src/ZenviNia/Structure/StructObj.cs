@@ -161,13 +161,13 @@ namespace ZenviNia.Structure
 			return fields;
 		}
 		/// <summary>
-		/// A value ending in "mm" has only its final character dropped before parsing, and the
-		/// result is negated and multiplied by 0.001; for example "5mm" parses "5m".
+		/// A value ending in "mm" has the suffix dropped before parsing, and the
+		/// result is multiplied by 0.001; for example "5mm" parses "5".
 		/// </summary>
 		internal static double ParseLength(string str)
 		{
 			if (str.EndsWith("mm"))
-				return -0.001 * double.Parse(str.Substring(0, str.Length - 1), ggBasic.ni);
+				return 0.001 * double.Parse(str.Substring(0, str.Length - 2), ggBasic.ni);
 			else
 				return double.Parse(str, ggBasic.ni);
 		}
