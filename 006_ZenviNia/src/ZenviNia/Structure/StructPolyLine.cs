@@ -91,10 +91,9 @@ namespace ZenviNia.Structure
                     // be comma-separated.
                     if (items.Count == 4)
                     {
-                        string separators = "\t ,";
+                        string separators = "\t ";
                         // A comma is added as a separator only when the number format does not use
-                        // it as the decimal mark; it is already in the list, so this changes
-                        // nothing.
+                        // it as the decimal mark.
                         if (ggBasic.ni.NumberDecimalSeparator != ",")
                             separators += ",";
                         pts = items[3].Split(separators.ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
@@ -147,10 +146,10 @@ namespace ZenviNia.Structure
             }
             // An empty label falls back to the grid keyword plus the id, so the written record
             // always has a name.
-            s += sepChar + objectId.ToString() + sepChar + (string.IsNullOrEmpty(Label) ? GSA_KEYWORD.GRID + objectId.ToString() : Label) + sepChar;
+            s += sepChar + objectId.ToString() + sepChar + (string.IsNullOrEmpty(Label) ? GSA_KEYWORD.GRID + objectId.ToString() : Label);
             string name = LoadNameFromDocument();
             if ((int)version > 3)
-                s += name + sepChar + Group.ToString() + sepChar + ((int)Kind).ToString() + sepChar;
+                s += sepChar + name + sepChar + Group.ToString() + sepChar + ((int)Kind).ToString();
             // Coordinates are written with the dot number format, so the output does not depend on
             // the current culture.
             return s + sepChar + string.Join(" ", Vertices.ConvertAll(x => x.X.ToString(ggBasic.niDOT) + " " + x.Y.ToString(ggBasic.niDOT))) + sepChar;
