@@ -53,7 +53,7 @@ namespace ZenviNia.Structure
 			if (n <= 4)
 				stage = new StructStage(int.Parse(a[1]), a[2], Color.Empty, a[3], 0, 0, "");
 			else
-				stage = new StructStage(int.Parse(a[1]), a[2], GwaColorParser.Parse(a[3]), a[4], n > 5 ? double.Parse(a[5], ggBasic.ni) : 0, n > 7 ? int.Parse(a[7]) : 0, n > 6 ? a[6] : "");
+				stage = new StructStage(int.Parse(a[1]), a[2], GwaColorParser.Parse(a[3]), a[4], n > 5 ? double.Parse(a[5], ggBasic.ni) : 0, n > 7 ? int.Parse(a[6]) : 0, n > 7 ? a[7] : (n > 6 ? a[6] : ""));
 			return stage;
 		}
 
