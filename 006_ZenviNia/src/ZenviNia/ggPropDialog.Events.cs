@@ -351,7 +351,7 @@ namespace ZenviNia
                     sps.ClearSection();
                     string def = buildDefString(sps);
                     sps.IP = mCardPoint;
-                    sps.Description = def;
+                    sps.Def = def;
                     SolviFenUtil.Instance.AnalysisModel.DrawAnalysisGeometry(RhinoDoc.ActiveDoc, new List<StructNode>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int>(new int[] { sps.ID }));
                     RhinoDoc.ActiveDoc.Views.Redraw();
                     this.Refresh();
