@@ -309,11 +309,19 @@ namespace ZenviNia
                         {
                             t = new GSATri3(i, propID, new int[] { n1, n2, n4 });
                             triAdditional = new GSATri3(j, propID, new int[] { n2, n3, n4 });
+                            if (t2 != null)
+                                t2.ReferenceCount = t2.ReferenceCount + 1;
+                            if (t4 != null)
+                                t4.ReferenceCount = t4.ReferenceCount + 1;
                         }
                         else
                         {
                             t = new GSATri3(i, propID, new int[] { n1, n2, n3 });
                             triAdditional = new GSATri3(j, propID, new int[] { n3, n4, n1 });
+                            if (t1 != null)
+                                t1.ReferenceCount = t1.ReferenceCount + 1;
+                            if (t3 != null)
+                                t3.ReferenceCount = t3.ReferenceCount + 1;
                         }
                         AnalysisModel.Analysis.AddElement(t);
                         AnalysisModel.Analysis.AddElement(triAdditional);
