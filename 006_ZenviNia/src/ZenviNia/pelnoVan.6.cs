@@ -143,9 +143,10 @@ namespace ZenviNia
                         crv.Transform(Transform.ChangeBasis(Plane.WorldXY, plane));
                         crv.Transform(Transform.ChangeBasis(Plane.WorldYZ, Plane.WorldXY));
                         crv.Transform(SolviFen.SolviFen.mXformFromCAD);
-                        // The profile tolerances come from the first section entry for every
-                        // segment, whichever entry secAtts currently holds.
-                        polys.Add(CurveUtils.processProfile(crv, satts[0].Tolerance, satts[0].Tolerance * 2.0, tol1));
+                        // The profile tolerances come from the first section entry, when one is
+                        // given, for every segment, whichever entry secAtts currently holds.
+                        StructPropSec.Parameters tolAtts = (satts != null && satts.Count > 0) ? satts[0] : secAtts;
+                        polys.Add(CurveUtils.processProfile(crv, tolAtts.Tolerance, tolAtts.Tolerance * 2.0, tol1));
                     }
                     StructGeoPerim prof = new StructGeoPerim(polys, tol, 1.0);
                     // The section name is the element name plus the 1-based segment number.
@@ -214,7 +215,8 @@ namespace ZenviNia
                         // section plane, using a tolerance scaled into analysis units. Only the
                         // first offset curve is kept.
                         if (offset) crv = crv.Offset(Point3d.Origin, Vector3d.XAxis, thick / 2.0, tol* SolviFen.SolviFen.mScaleFromCAD, CurveOffsetCornerStyle.None)[0];
-                        polys.Add(CurveUtils.processProfile(crv, satts[0].Tolerance, satts[0].Tolerance * 2.0, tol1));
+                        StructPropSec.Parameters tolAtts = (satts != null && satts.Count > 0) ? satts[0] : secAtts;
+                        polys.Add(CurveUtils.processProfile(crv, tolAtts.Tolerance, tolAtts.Tolerance * 2.0, tol1));
                     }
                     FreeformProperties lineThick = new FreeformProperties(polys, new List<double>() { thick });
                     StructPropSec section = allocateSection(lineThick.Title, elemAtts.Name + " - " + (k).ToString(), mat, secAtts);
@@ -279,7 +281,7 @@ namespace ZenviNia
             int edgeIndex = 0;
             for (int i = 0; i < mesh.Count; i++)
             {
-                Rhino.Geometry.Polyline[] nakedPolys = mesh[i].GetNakedEdges();
+                Rhino.Geometry.Polyline[] nakedPolys = mesh[i].GetNakedEdges() ?? new Rhino.Geometry.Polyline[0];
 
                 // Every naked edge is split at sharp turns by angTol, so one tie covers one smooth
                 // run.
@@ -305,7 +307,7 @@ namespace ZenviNia
             double maxDuplicateDistance = 0;
             double minOverlap = 0, maxOverlap = 0, avOverlap = 0;
             // The tie search distance is adjTol in analysis units. The duplicate tests below
-            // compare against adjTol unscaled.
+            // compare against the same distance.
             double dist = adjTol* scale;
 
             for (int i = 0; i < edges.Count; i++)
@@ -321,14 +323,14 @@ namespace ZenviNia
                     // so that duplicates are compared in the same direction.
                     if (other.PointAtEnd.DistanceTo(crv.PointAtStart) < other.PointAtEnd.DistanceTo(crv.PointAtEnd))
                         crv.Reverse();
-                    if (other.PointAtStart.DistanceTo(crv.PointAtStart) < adjTol)
-                        if (other.PointAtEnd.DistanceTo(crv.PointAtEnd) < adjTol)
+                    if (other.PointAtStart.DistanceTo(crv.PointAtStart) < dist)
+                        if (other.PointAtEnd.DistanceTo(crv.PointAtEnd) < dist)
                         {
-                            Curve.GetDistancesBetweenCurves(crv, other, tol, out maxDuplicateDistance, out minOverlap, out maxOverlap, out avOverlap, out _, out _);
+                            Curve.GetDistancesBetweenCurves(crv, other, tol * scale, out maxDuplicateDistance, out minOverlap, out maxOverlap, out avOverlap, out _, out _);
                             // An edge counts as a duplicate only when both ends match and the full
-                            // curves stay within adjTol. Shared edges between meshes then produce
+                            // curves stay within dist. Shared edges between meshes then produce
                             // a single tie builder.
-                            if (maxDuplicateDistance < adjTol) dup = true;
+                            if (maxDuplicateDistance < dist) dup = true;
                         }
                 }
                 if (dup==false)
