@@ -76,9 +76,9 @@ namespace ZenviNia
         {
             List<StructNode> nodes = new List<StructNode>();
             // Every polyline vertex becomes a node. For a closed polyline the repeated end point
-            // goes through allocateNode a second time, and the given atts and loID are not used.
+            // goes through allocateNode a second time, with the given atts and loID.
             foreach (Point3d pt in outline)
-                nodes.Add(allocateNode(pt, null, 1, tol, false));
+                nodes.Add(allocateNode(pt, atts, loID, tol, false));
 
             return new StructMember2d.NodeList( nodes );
         }
