@@ -113,7 +113,8 @@ class StructLoadDirection2DOffset : StructLoad
             if (string.Compare(TextParsing.TruncateAtMarker(a[0]), EncodedStringTable.GetString(25403), true) == 0)
             {
                 DIRECTION2d dir;
-                if (Enum.TryParse(a[4], out dir))
+                int wholeValue;
+                if (!int.TryParse(a[4], out wholeValue) && Enum.TryParse(a[4], out dir))
                 {
                     temp = new StructLoadDirection2DOffset(a[2], int.Parse(a[3]), dir, double.Parse(a[5], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(a[0]), Name = a[1] };
                     if (a.Count > 6)
