@@ -276,11 +276,11 @@ internal static class PageCache
                                 // Stress extremes keep separate copies that carry the stress in
                                 // Utilization. This leaves the force extremes, which may be the
                                 // same rows, untouched.
-                                if (highest > maxStress.Utilization)
+                                if ((ia.ett ? Math.Abs(highest) : highest) > maxStress.Utilization)
                                 {
                                     maxStress = new Entry(entry.Index, entry.Label, entry.Member, entry.Axial, entry.MomentY, entry.MomentZ, entry.ShearY, entry.ShearZ, entry.Torsion, highest);
                                 }
-                                if (lowest < minStress.Utilization)
+                                if ((ia.ett ? Math.Abs(lowest) : lowest) < minStress.Utilization)
                                 {
                                     minStress = new Entry(entry.Index, entry.Label, entry.Member, entry.Axial, entry.MomentY, entry.MomentZ, entry.ShearY, entry.ShearZ, entry.Torsion, lowest);
                                 }
@@ -439,9 +439,9 @@ internal static class PageCache
                         member = fields[1];
                     }
                     label = fields[2];
-                    // A range reading keeps fields 3, 4 and 6, with field 6 stored as MomentZ. The
+                    // A range reading keeps fields 3, 4 and 6, with field 6 stored as ShearY. The
                     // other slots stay zero.
-                    reading = new Reading(nodeIndex, label, member, double.Parse(fields[3]), double.Parse(fields[4]), double.Parse(fields[6]), 0.0, 0.0, 0.0);
+                    reading = new Reading(nodeIndex, label, member, double.Parse(fields[3]), double.Parse(fields[4]), 0.0, double.Parse(fields[6]), 0.0, 0.0);
                     groups[position] = new EntryGroup(reading);
                     // Meeting the closing label fixes the count at this position plus one. For
                     // example, if the closing label appears at position 3, the group has four
@@ -477,7 +477,7 @@ internal static class PageCache
                         double momentZ;
                         if (fields.Length >= 7 && double.TryParse(fields[3], out axial) && double.TryParse(fields[4], out momentY) && double.TryParse(fields[6], out momentZ))
                         {
-                            reading = new Reading(nodeIndex, label, member, axial, momentY, momentZ, 0.0, 0.0, 0.0);
+                            reading = new Reading(nodeIndex, label, member, axial, momentY, 0.0, momentZ, 0.0, 0.0);
                             groups[group].Add(reading);
                         }
                         // The row for the next position is read before it is used. On the last
