@@ -16,6 +16,9 @@ namespace ZenviNia.Structure.GSA.Results
             List<object> ret = new List<object>();
             for (int i = 0; i < ResultCases.Count; i++)
             {
+                // Each case adds one entry, NaN where the reply gives no value, so output
+                // positions match ResultCases.
+                double value = double.NaN;
                 try
                 {
                     // The frequency is field 2 of the tab-delimited reply.
@@ -26,14 +29,13 @@ namespace ZenviNia.Structure.GSA.Results
                         if (string.IsNullOrEmpty(s) == false)
                         {
                             List<string> arr = TextParsing.SplitTabDelimitedLine(s);
-                            // Empty, short or non-string replies add nothing, so output positions
-                            // can drift from ResultCases.
                             if (arr.Count > 2)
-                                ret.Add(double.Parse(arr[2], ggBasic.niDOT));
+                                value = double.Parse(arr[2], ggBasic.niDOT);
                         }
                     }
                 }
                 catch (Exception) { }
+                ret.Add(value);
             }
             return ret;
         }

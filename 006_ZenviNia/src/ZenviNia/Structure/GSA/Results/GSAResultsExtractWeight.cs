@@ -16,6 +16,9 @@ namespace ZenviNia.Structure.GSA.Results
             List<object> ret = new List<object>();
             for (int i = 0; i < ResultCases.Count; i++)
             {
+                // Each case adds one entry, NaN where the reply gives no value, so output
+                // positions match ResultCases.
+                double value = double.NaN;
                 try
                 {
                     // The reply is a tab-delimited GWA record; the weight is taken from field 5.
@@ -26,15 +29,13 @@ namespace ZenviNia.Structure.GSA.Results
                         if (string.IsNullOrEmpty(s) == false)
                         {
                             List<string> arr = TextParsing.SplitTabDelimitedLine(s);
-                            // Cases whose reply is empty, short or not a string add nothing, so
-                            // the output can be shorter than ResultCases and its indices need not
-                            // match.
                             if (arr.Count > 5)
-                                ret.Add(double.Parse(arr[5], ggBasic.niDOT));
+                                value = double.Parse(arr[5], ggBasic.niDOT);
                         }
                     }
                 }
                 catch (Exception) { }
+                ret.Add(value);
             }
             return ret;
         }
