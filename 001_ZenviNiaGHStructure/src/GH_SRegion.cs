@@ -72,9 +72,7 @@ namespace ZenviNia.GH.Structure
         }
         public override void ClearCaches()
         {
-            // Dropping the region makes the item invalid; any brep already set remains for
-            // preview.
-            Value = null;
+            // The wrapped region is kept, so the item stays valid; there is no cache to rebuild.
         }
         public override bool IsGeometryLoaded
         {

@@ -83,9 +83,8 @@ namespace ZenviNia.GH.Structure
         }
         public override void ClearCaches()
         {
-            // Drops the wrapped line but keeps the cached curve, so afterwards the item reports
-            // invalid while it still previews.
-            Value = null;
+            // The wrapped line is kept; only the cached curve is taken again from its centre line.
+            mCurve = Value != null ? Value.CentLine : null;
         }
         public override bool IsGeometryLoaded
         {
