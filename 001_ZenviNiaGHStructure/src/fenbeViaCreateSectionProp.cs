@@ -57,7 +57,7 @@ namespace ZenviNia.GH.Structure
             IGH_Param pi0 = pManager.Param(3), pi1 = pManager.Param(4);
             pi0.Optional = pi1.Optional = true;
             IGH_Param param1 = pManager.Param(1);
-            param1.Optional = true;
+            param1.Optional = pManager.Param(2).Optional = true;
         }
 
         /// <summary>
@@ -296,7 +296,7 @@ namespace ZenviNia.GH.Structure
             pManager.AddGenericParameter("Section Property Parameters", "P", "Section Property Parameters", GH_ParamAccess.item);
             pManager.AddCurveParameter("Polylines", "S", "Polyline segments in XY plane", GH_ParamAccess.list);
             pManager.AddNumberParameter("Thicknesses", "T", "Thickness of Segments", GH_ParamAccess.list);
-            pManager.Param(2).Optional = true;
+            pManager.Param(1).Optional = pManager.Param(2).Optional = true;
         }
 
         protected override void SolveInstance(IGH_DataAccess DA)
