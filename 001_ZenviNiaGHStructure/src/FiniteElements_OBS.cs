@@ -158,15 +158,14 @@ namespace ZenviNia.GH.Structure
                             GSA2dElem e = pelnoVan.allocateFE(struct2dproperty, id0, id1, id2, id3, p0, p1, p2, p3, null, Vector3d.Unset, new StructElem.StructFiniteElemAtts(1, "", gi.Value, Color.Empty, dummy, 1, null, null, 0, gn.Value), ref second_fe, GSA2dElem.ShapeCheckAcceptance.WARNING, out result);
                             if (e != null)
                             {
-                                DA.SetData(0, new GH_FiniteElem(e));
+                                if (second_fe == null) DA.SetData(0, new GH_FiniteElem(e));
                                 mExistData.Add(e.ID);
                             }
-                            // Both elements are written to the same item output, so the second
-                            // replaces the first on output. Both ids are still tracked so that
-                            // ClearData releases each of them.
+                            // For a split quad, both elements are written to the output together.
+                            // Both ids are tracked so that ClearData releases each of them.
                             if (second_fe != null)
                             {
-                                DA.SetData(0, new GH_FiniteElem(second_fe));
+                                DA.SetDataList(0, e != null ? new GH_FiniteElem[] { new GH_FiniteElem(e), new GH_FiniteElem(second_fe) } : new GH_FiniteElem[] { new GH_FiniteElem(second_fe) });
                                 mExistData.Add(second_fe.ID);
                             }
                         }
