@@ -104,7 +104,7 @@ namespace ZenviNia.GH.Structure
                     // A path that does not end in .gwa or .gwb gets .gwb appended, e.g. "model"
                     // becomes "model.gwb", and "model.txt" becomes "model.txt.gwb".
                     if (DA.GetData<string>(5, ref path))
-                        if (!String.IsNullOrEmpty(path) && !path.EndsWith(".gwa") && !path.EndsWith(".gwb"))
+                        if (!String.IsNullOrEmpty(path) && !path.EndsWith(".gwa", StringComparison.OrdinalIgnoreCase) && !path.EndsWith(".gwb", StringComparison.OrdinalIgnoreCase))
                             path += ".gwb";
                     DA.GetData<bool>(6, ref preSave);
                     if (mBakeViaGWA)

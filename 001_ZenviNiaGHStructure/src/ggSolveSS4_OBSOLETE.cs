@@ -84,9 +84,9 @@ namespace ZenviNia.GH.Structure
                 if (DA.GetData(5, ref path) && !string.IsNullOrEmpty(path))
                 {
                     // A path without a .gwa or .gwb ending gets .gwb added, e.g. "C:\m\frame"
-                    // becomes "C:\m\frame.gwb". The check is case-sensitive, so ".GWB" also gets
-                    // ".gwb" appended.
-                    if (!path.EndsWith(".gwa") && !path.EndsWith(".gwb"))
+                    // becomes "C:\m\frame.gwb". The check ignores case, so ".GWB" is kept as it
+                    // is.
+                    if (!path.EndsWith(".gwa", StringComparison.OrdinalIgnoreCase) && !path.EndsWith(".gwb", StringComparison.OrdinalIgnoreCase))
                         path += ".gwb";
                 }
                 valroLixSettingsDocObject setting = valroLixSettingsDocObject.EnsureSettings(this);

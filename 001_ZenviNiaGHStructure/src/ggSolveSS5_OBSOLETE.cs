@@ -90,7 +90,7 @@ namespace ZenviNia.GH.Structure
                 DA.GetData<string>(5, ref path);
                 // The extension check runs even if GetData fails, since path starts as an empty
                 // string, which is left as it is.
-                if (!String.IsNullOrEmpty(path) && !path.EndsWith(".gwa") && !path.EndsWith(".gwb"))
+                if (!String.IsNullOrEmpty(path) && !path.EndsWith(".gwa", StringComparison.OrdinalIgnoreCase) && !path.EndsWith(".gwb", StringComparison.OrdinalIgnoreCase))
                     path += ".gwb";
                 if (mBakeViaGWA)
                 {
