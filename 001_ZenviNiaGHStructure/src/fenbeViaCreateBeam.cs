@@ -173,10 +173,10 @@ namespace ZenviNia.GH.Structure
                                         ptOri = mid + (v3 * ZenviNia.SolviFen.SolviFen.mScaleToCAD);
                                     }
                                 }
-                                else if (!Grasshopper.Kernel.GH_Convert.ToPoint3d_Primary(o1, ref p3) && !Grasshopper.Kernel.GH_Convert.ToPoint3d_Secondary(o1, ref p3) && !Grasshopper.Kernel.GH_Convert.ToInt32(o1, out oriId, Grasshopper.Kernel.GH_Conversion.Both))
-                                    return;
-                                else
+                                else if (Grasshopper.Kernel.GH_Convert.ToPoint3d_Primary(o1, ref p3) || Grasshopper.Kernel.GH_Convert.ToPoint3d_Secondary(o1, ref p3))
                                     ptOri = p3;
+                                else if (!Grasshopper.Kernel.GH_Convert.ToInt32(o1, out oriId, Grasshopper.Kernel.GH_Conversion.Both))
+                                    return;
                             }
                         }
                     }

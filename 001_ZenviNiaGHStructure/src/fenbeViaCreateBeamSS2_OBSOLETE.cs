@@ -181,9 +181,9 @@ namespace ZenviNia.GH.Structure
                                         ptOrientate = pt0a + vx * GGUtil.mScaleToCAD;
                                     }
                                 }
-                                else if (GH_Convert.ToPoint3d_Primary(goo2, ref pt) || GH_Convert.ToPoint3d_Secondary(goo2, ref pt) || GH_Convert.ToInt32(goo2, out iOrientID, GH_Conversion.Primary))
+                                else if (GH_Convert.ToPoint3d_Primary(goo2, ref pt) || GH_Convert.ToPoint3d_Secondary(goo2, ref pt))
                                     ptOrientate = pt;
-                                else
+                                else if (!GH_Convert.ToInt32(goo2, out iOrientID, GH_Conversion.Primary))
                                     return;
                             }
                         }
@@ -336,9 +336,9 @@ namespace ZenviNia.GH.Structure
                                         ptOrientate = pt0a + vx * GGUtil.mScaleToCAD;
                                     }
                                 }
-                                else if (GH_Convert.ToPoint3d_Primary(goo2, ref pt) || GH_Convert.ToPoint3d_Secondary(goo2, ref pt) || GH_Convert.ToInt32(goo2, out iOrientID, GH_Conversion.Primary))
+                                else if (GH_Convert.ToPoint3d_Primary(goo2, ref pt) || GH_Convert.ToPoint3d_Secondary(goo2, ref pt))
                                     ptOrientate = pt;
-                                else
+                                else if (!GH_Convert.ToInt32(goo2, out iOrientID, GH_Conversion.Primary))
                                     return;
                             }
                         }
