@@ -49,6 +49,7 @@ namespace ZenviNia.GH.Structure
             // write to PersistentData by itself.
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ControlOptions, keyDownEventHandler, true, 150, true);
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_StructSolveRestraint>(); foreach (GH_StructSolveRestraint option in PersistentData) m_old_options.Add(option); };
             return item;
         }
         /// <summary>
@@ -138,6 +139,7 @@ namespace ZenviNia.GH.Structure
             Grasshopper.GUI.GH_MenuCustomControl.KeyDownEventHandler keyDownEventHandler = new Grasshopper.GUI.GH_MenuCustomControl.KeyDownEventHandler(Menu_LoftOptionsKeyDown);
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ControlOptions, keyDownEventHandler, true, 150, true);
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_StructSolveMassOpt>(); foreach (GH_StructSolveMassOpt option in PersistentData) m_old_options.Add(option); };
             return item;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e) { m_old_options.Clear(); }

@@ -40,14 +40,14 @@ namespace ZenviNia.GH.Structure
                 m_old_options.Add(v);
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, panel, Menu_LoftOptionsKeyDown, true, 150, true);
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_Load2dDir>(); foreach (GH_Load2dDir v in PersistentData) m_old_options.Add(v); };
 
             return item;
 
         }
 
         /// <summary>
-        /// The snapshot is dropped once the drop-down closes, after which a later Escape has
-        /// nothing to restore.
+        /// The snapshot is dropped once the drop-down closes and taken again when it reopens.
         /// </summary>
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e)
         {

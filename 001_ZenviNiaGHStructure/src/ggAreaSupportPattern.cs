@@ -71,6 +71,7 @@ namespace ZenviNia.GH.Structure
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
             // The snapshot is discarded once the drop-down closes.
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_AreaSupportPattern>(); foreach (GH_AreaSupportPattern x in PersistentData) m_old_options.Add(x); };
             return item;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e)

@@ -358,9 +358,9 @@ namespace ZenviNia.GH.Structure
             foreach (GH_StructSolveFrontOp option in PersistentData)
                 m_old_options.Add(option);
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, control, Menu_LoftOptionsKeyDown, true);
-            // Closing the dropdown discards the snapshot. A later Escape therefore restores
-            // nothing and leaves the data empty.
+            // Closing the dropdown discards the snapshot; reopening it takes the snapshot again.
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_StructSolveFrontOp>(); foreach (GH_StructSolveFrontOp option in PersistentData) m_old_options.Add(option); };
             return item;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e)
@@ -428,13 +428,14 @@ namespace ZenviNia.GH.Structure
                 control.setArgs(PersistentData.get_FirstItem(true).Value);
             else
                 control.setArgs(StructTaskGss.StructTaskGssParam.PRECONDITIONER.PRE_DIRECT);
-            // The snapshot used by Escape/Cancel is taken when the menu is built and cleared when
-            // the dropdown closes.
+            // The snapshot used by Escape/Cancel is taken when the menu is built or the dropdown
+            // reopens, and cleared when the dropdown closes.
             m_old_options = new List<GH_StructSolvePreConditioner>();
             foreach (GH_StructSolvePreConditioner option in PersistentData)
                 m_old_options.Add(option);
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, control, Menu_LoftOptionsKeyDown, true);
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_StructSolvePreConditioner>(); foreach (GH_StructSolvePreConditioner option in PersistentData) m_old_options.Add(option); };
             return item;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e)
@@ -464,9 +465,7 @@ namespace ZenviNia.GH.Structure
                     break;
                 case Keys.Cancel:
                 case Keys.Escape:
-                    // The stored data is restored from the snapshot taken on menu open. If the
-                    // dropdown has already closed, the snapshot is empty and the data stays
-                    // cleared.
+                    // The stored data is restored from the snapshot taken when the dropdown opened.
                     PersistentData.Clear();
                     if (m_old_options != null)
                         PersistentData.AppendRange(m_old_options);

@@ -41,6 +41,7 @@ namespace ZenviNia.GH.Structure
                 m_old_options.Add(release);
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_ElemRelease>(); foreach (GH_ElemRelease release in PersistentData) m_old_options.Add(release); };
             return item;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e)

@@ -48,6 +48,7 @@ namespace ZenviNia.GH.Structure
 
             GH_DocumentObject.Menu_AppendCustomItem(quarkMode.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
             quarkMode.DropDownClosed += Menu_LoftOptionsClosed;
+            quarkMode.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionType>(); foreach (GH_RegionType cWS in PersistentData) m_old_options.Add(cWS); };
             return quarkMode;
         }
         protected void Menu_LoftOptionsClosed(Object sender, EventArgs e)

@@ -49,6 +49,7 @@ namespace ZenviNia.GH.Structure
 
             GH_DocumentObject.Menu_AppendCustomItem(quarkMode.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
             quarkMode.DropDownClosed += Menu_LoftOptionsClosed;
+            quarkMode.DropDownOpening += (s, a) => { m_old_options = new List<GH_ShapeCheckLevelFE>(); foreach (GH_ShapeCheckLevelFE cWS in PersistentData) m_old_options.Add(cWS); };
             return quarkMode;
         }
         protected void Menu_LoftOptionsClosed(Object sender, EventArgs e)

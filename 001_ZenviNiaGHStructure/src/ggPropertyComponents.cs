@@ -236,6 +236,7 @@ namespace ZenviNia.GH.Structure
       Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
 
       item.DropDownClosed += new EventHandler(Menu_LoftOptionsClosed);
+      item.DropDownOpening += (s, a) => { m_old_options = new List<GH_PropSecType>(); foreach (GH_PropSecType pm in PersistentData) m_old_options.Add(pm); };
       return item;
     }
     protected void Menu_LoftOptionsClosed(object sender, EventArgs e)
@@ -305,6 +306,7 @@ namespace ZenviNia.GH.Structure
       Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
 
       item.DropDownClosed += new EventHandler(Menu_LoftOptionsClosed);
+      item.DropDownOpening += (s, a) => { m_old_options = new List<GH_AreaType>(); foreach (GH_AreaType pm in PersistentData) m_old_options.Add(pm); };
       return item;
     }
     protected void Menu_LoftOptionsClosed(object sender, EventArgs e)
@@ -368,6 +370,7 @@ namespace ZenviNia.GH.Structure
       Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
 
       item.DropDownClosed += new EventHandler(Menu_LoftOptionsClosed);
+      item.DropDownOpening += (s, a) => { m_old_options = new List<GH_SpacerType>(); foreach (GH_SpacerType pm in PersistentData) m_old_options.Add(pm); };
       return item;
     }
     protected void Menu_LoftOptionsClosed(object sender, EventArgs e)

@@ -520,6 +520,7 @@ namespace ZenviNia.GH.Structure
             // Once the dropdown closes, the snapshot is cleared, so a later Escape restores
             // nothing and leaves the data empty.
             menu_item.DropDownClosed += Menu_LoftOptionsClosed;
+            menu_item.DropDownOpening += (s, a) => { m_old_options = new List<GH_Result2dLayer>(); foreach (GH_Result2dLayer option in PersistentData) m_old_options.Add(option); };
             return menu_item;
         }
         protected void Menu_LoftOptionsClosed(object sender, EventArgs e) { m_old_options.Clear(); }

@@ -47,6 +47,7 @@ namespace ZenviNia.GH.Structure
                 m_old_options.Add(new ggStructMatType(type.Value));
             GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, custom_control, Menu_LoftOptionsKeyDown, true, 150, true);
             item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<ggStructMatType>(); foreach (ggStructMatType type in PersistentData) m_old_options.Add(new ggStructMatType(type.Value)); };
             return item;
         }
 

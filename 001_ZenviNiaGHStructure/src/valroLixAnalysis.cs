@@ -494,6 +494,7 @@ namespace ZenviNia.GH.Structure
             // Key presses inside the control are routed to Menu_LoftOptionsKeyDown.
             Menu_AppendCustomItem(menuItem.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
             menuItem.DropDownClosed += Menu_LoftOptionsClosed;
+            menuItem.DropDownOpening += (s, a) => { m_old_options = new List<GH_BeamType>(); foreach (GH_BeamType opt in PersistentData) m_old_options.Add(opt); };
             return menuItem;
         }
 
@@ -598,6 +599,7 @@ namespace ZenviNia.GH.Structure
 
             Menu_AppendCustomItem(menuItem.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
             menuItem.DropDownClosed += Menu_LoftOptionsClosed;
+            menuItem.DropDownOpening += (s, a) => { m_old_options = new List<GH_LoadTempBeamType>(); foreach (GH_LoadTempBeamType opt in PersistentData) m_old_options.Add(opt); };
             return menuItem;
         }
 
