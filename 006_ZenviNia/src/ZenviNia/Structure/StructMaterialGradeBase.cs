@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace ZenviNia.Structure
 {
@@ -102,15 +103,15 @@ namespace ZenviNia.Structure
             string label = TextParsing.ParseIndexedName(arrText[icounter++], ref num);
             objectName = arrText[icounter++];
             icounter++;
-            // These parse with the current culture, unlike the writers, which use
-            // ggBasic.ni; a field that fails to parse sets the value to 0.
-            double.TryParse(arrText[icounter++], out ElasticModulusValue);
-            double.TryParse(arrText[icounter++], out PoissonRatioValue);
-            double.TryParse(arrText[icounter++], out DensityValue);
-            double.TryParse(arrText[icounter++], out ThermalExpansionValue);
+            // These parse with ggBasic.ni, as the writers use; a field that fails to parse sets
+            // the value to 0.
+            double.TryParse(arrText[icounter++], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out ElasticModulusValue);
+            double.TryParse(arrText[icounter++], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out PoissonRatioValue);
+            double.TryParse(arrText[icounter++], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out DensityValue);
+            double.TryParse(arrText[icounter++], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out ThermalExpansionValue);
             // Four fields are skipped before ThermalCoefficient.
             icounter += 4;
-            double.TryParse(arrText[icounter++], out ThermalCoefficient);
+            double.TryParse(arrText[icounter++], NumberStyles.Float | NumberStyles.AllowThousands, ggBasic.ni, out ThermalCoefficient);
         }
     }
 }
