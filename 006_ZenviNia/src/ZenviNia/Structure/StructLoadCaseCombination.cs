@@ -51,7 +51,7 @@ namespace ZenviNia.Structure
                 {
                     if (analysisModel.IncludeHidden)
                         extraText = TextParsing.ReplaceMatchingToken(extraText, "\"", "_");
-                    str += "SET LOAD_COMBINATION.2 NOTE " + extraText;
+                    str += "SET LOAD_COMBINATION.2 NOTE " + extraText + "\n";
                 }
                 return str + "," + objectId.ToString() + "," + objectName + "," + mDef;
             }
