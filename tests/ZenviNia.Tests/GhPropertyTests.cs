@@ -136,6 +136,15 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { "REBAR", "1" }, fields.Take(2));
             Assert.Contains("STEEL", fields);
             Assert.Equal("2.5", fields[fields.Length - 2]);
+
+            // The concrete attribute and design parameter components pass each input to its own
+            // field.
+            StructMaterialConcrete.Attributes grade = Value<StructMaterialConcrete.Attributes>(SolveWired(new fenbeViaConcreteGradeAtts(), 4, 2, 5, 0.03 / SolviFen.SolviFen.mScaleFromCAD, 8, 2.5), 0);
+            Assert.Equal(StructMaterialConcrete.cementClass.RapidHardening, grade.CementClass);
+            Near(0.03, grade.AggregateSize);
+            Assert.Equal(2.5, grade.StressBlockExponent);
+            StructMaterialConcrete.DesignParameters design = Value<StructMaterialConcrete.DesignParameters>(SolveWired(new fenbeViaConcreteDesignParams(), 3, 0.0035, 4, 0.002, 6, 0.1, 10, 1.5), 0);
+            Assert.Equal(new[] { 0.0035, 0.002, 0.1, 1.5 }, new[] { design.AxialStrain, design.TransverseStrain, design.MinDepth, design.ConfinementFactor });
         }
 
         [Fact]
@@ -143,7 +152,9 @@ namespace ZenviNia.Tests
         {
             GH_Component decking = SolveWired(new fenbeViaCreate2DProfileDecking(), 0, 100.0, 1, 200.0, 2, 1.0, 3, 2.0, 4, 3.0, 5, 4.0, 6, 5.0);
             GH_Component parameters = SolveWired(new fenbeViaProp2dParameters());
-            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateProp2d(), 0, "Deck", 1, 250.0, 2, decking.Params.Output[0], 3, "C30", 6, parameters.Params.Output[0]));
+            AssertRefusedWithoutOutput(SolveWired(new fenbeViaCreateProp2d(), 0, "Deck", 1, 250.0, 2, decking.Params.Output[0], 3, "C30", 5, 2, 6, parameters.Params.Output[0]));
+            // The offset goes to the property, not to the parameters it shares.
+            Assert.Equal(default(ZenviNia.Structure.GSA.GSA2DPROPOFFSET), Value<Struct2DProp.Parameters>(parameters, 0).mSurfaceReference);
 
             // Behind the gate: the property takes the next free id; the profile is written after
             // the thickness from version 10.1 on.

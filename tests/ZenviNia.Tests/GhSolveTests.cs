@@ -175,6 +175,11 @@ namespace ZenviNia.Tests
 
             Assert.True(Output<GH_Boolean>(bake, 0).Value);
             Assert.False(button.Activate);
+
+            // A press released off the button is let go.
+            button.RespondToMouseDown(canvas, new GH_CanvasMouseEvent(MouseButtons.Left, centre));
+            button.RespondToMouseUp(canvas, new GH_CanvasMouseEvent(MouseButtons.Left, new PointF(-1000, -1000)));
+            Assert.False(button.Activate);
         }
 
         [Fact]

@@ -153,6 +153,10 @@ namespace ZenviNia.Tests
             Assert.True(longForm.mBridge);
             Assert.Equal(StructLoadCase.TYPE.UNDEF, StructLoadCase.Parse(Tabs("LOAD_CASE", "7", "Soil", "LC_PERM_SOIL", "", "0")).mType);
             Assert.Null(StructLoadCase.Parse(Tabs("LOAD_COMBINATION", "1", "x", "DEAD", "CASE")));
+
+            // A note stands on its own line before the case.
+            wind.extraText = "memo";
+            Assert.Equal(new[] { "SET LOAD_CASE.2 NOTE memo", ",4,Wind,WIND,CASE" }, wind.ToString(GSAVersion.v10).Split('\n').Skip(1));
         }
 
         [Fact]
@@ -170,6 +174,9 @@ namespace ZenviNia.Tests
             Assert.Equal(2, read.ID);
             Assert.Equal("ULS", read.Name);
             Assert.Equal(combination.mDef, read.mDef);
+
+            combination.extraText = "memo";
+            Assert.Equal(new[] { "SET LOAD_COMBINATION.2 NOTE memo", ",2,ULS,1.35A1 + 1.5A2" }, combination.ToString(GSAVersion.v10).Split('\n').Skip(1));
         }
 
         [Fact]
@@ -190,6 +197,35 @@ namespace ZenviNia.Tests
             cases = combination.Cases();
             Assert.Equal(new[] { 2, -0.5 }, cases.Select(c => c.Item1));
             Assert.Equal(new[] { 3, 1 }, cases.Select(c => c.Item2.ID));
+        }
+
+        [Fact]
+        public void GridPolylineAndStageRecordsAreReadBackAsWritten()
+        {
+            StructureAnalysisModel model = new StructureAnalysisModel();
+            // A plane flagged Off is no storey; a surface keeps its kind of tributary areas.
+            Assert.False(StructGridPlane.Parse(Tabs("GRID_PLANE", "1", "L1", "Off", "0", "3.5", "0.1", "0.2")).IsStorey);
+            Assert.False(StructGridSurface.Parse(Tabs("GRID_SURFACE", "1", "S", "1", "2", "all", "0.01", "TWO_COMPLEX", "0", "LEGACY")).mSimpleTribAreas);
+            Assert.True(StructGridSurface.Parse(Tabs("GRID_SURFACE", "1", "S", "1", "2", "all", "0.01", "TWO_SIMPLE", "0", "LEGACY")).mSimpleTribAreas);
+
+            // A polyline is read back with its vertices in both the newer and the older layout.
+            StructPolyLine outline = new StructPolyLine(1, "Bay", new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 3, 0) }));
+            model.Analysis.PolyLines.Add(outline);
+            foreach (Tuple<GSAVersion, string> layout in new[] { Tuple.Create(GSAVersion.v10, "POLYLINE"), Tuple.Create(GSAVersion.v8_6, "GRID") })
+            {
+                string[] fields = outline.ToString(layout.Item1).Split('\t');
+                fields[0] = layout.Item2;
+                Assert.Equal(outline.Vertices.ToArray(), StructPolyLine.Parse(Tabs(fields)).Vertices.ToArray());
+            }
+
+            // From version 4 a stage writes its age before its lock group.
+            StructStage stage = new StructStage(1, "S1", System.Drawing.Color.Empty, "1 2", 0.5, 28, "G1");
+            model.Analysis.Stages.Add(stage);
+            List<string> stageFields = Fields(stage.ToString(GSAVersion.v10), 4855).ToList();
+            stageFields[0] = S(4779);
+            StructStage readStage = StructStage.ParseStageFields(stageFields);
+            Assert.Equal(28, readStage.TimeValue);
+            Assert.Equal("G1", readStage.ListLock);
         }
 
         [Fact]
@@ -309,6 +345,14 @@ namespace ZenviNia.Tests
             // Absolute values drop the signs.
             List<object> absolute = new GSA1dForcesExtract(new List<int> { 1 }, new List<string> { "A1" }, new Results1DOption(true, false, 1), model).getResults(com);
             Assert.Equal(new[] { 50.0, 51, 52 }, ((ResultSet1dElementForces)absolute[0]).mResultMyy[0]);
+
+            // Strain energy leaves the missing element out of its ids as well as its values.
+            com.Add(14004001, 1, 5, 6, 7);
+            com.Add(14004002, 1, 0, 0, 0);
+            com.Add(14004003, 1, 0, 0, 0);
+            ResultSet1dElements energy = (ResultSet1dElements)new GSA1dStrainEnergyExtract(new List<int> { 9, 1 }, new List<string> { "A1" }, new Results1DOption(), model).getResults(com)[0];
+            Assert.Equal(new[] { 1 }, energy.mIDs);
+            Assert.Equal(new[] { 5.0, 6, 7 }, energy.mResults[0]);
         }
 
         [Fact]

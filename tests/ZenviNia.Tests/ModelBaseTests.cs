@@ -69,6 +69,12 @@ namespace ZenviNia.Tests
             Assert.Equal(beam.GroupID, read.GroupID);
             Assert.Equal(beam.NodeIndices, read.NodeIndices);
             Assert.Equal(beam.RotationAngle, read.RotationAngle);
+
+            // A tie writes no releases, in a field of its own, and is read back as a tie.
+            GSALineElem tie = new GSALineElem(5, 2, 10, 11) { mElemType = ELEMTYPE.TIE };
+            model.Analysis.AddElement(tie);
+            Assert.Equal("NO_RLS", Fields(tie.ToString(GSAVersion.v10_2), 23496)[11]);
+            Assert.Equal(ELEMTYPE.TIE, GSALineElem.Parse(string.Join("\t", "EL_TIE", "5", "2", "0", "10", "11", "0", "0"), model).mElemType);
         }
 
         [Fact]
@@ -155,6 +161,14 @@ namespace ZenviNia.Tests
             data.SetNodeFlag(first, false);
             Assert.Null(data.FindNode(new Point3d(1, 1, 0)));
             Assert.Equal(1, data.FindOrCreateNode(new Point3d(5, 5, 5)).ID);
+
+            // Structural nodes merge within the tolerance the caller gives.
+            StructureModelData fresh = NewModel().Analysis;
+            int low = 1;
+            bool created;
+            StructNode a = fresh.FindOrCreateStructNodeWithTolerance(new Point3d(1, 1, 0), ref low, 0.001, out created);
+            Assert.Same(a, fresh.FindOrCreateStructNodeWithTolerance(new Point3d(1.0004, 1, 0), ref low, 0.001, out created));
+            Assert.NotSame(a, fresh.FindOrCreateStructNodeWithTolerance(new Point3d(1.0004, 1, 0), ref low, 0.0001, out created));
         }
 
         [Fact]
