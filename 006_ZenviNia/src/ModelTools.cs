@@ -789,7 +789,7 @@ internal static class ModelTools {
             // Scan backwards to find the highest selected ID for the reported range.
             for (j = iLast; j > 0; j--) {
                 if (arrdNodes[j] == StructList.SelectionFlag.Selected) {
-                    strPrint += EncodedStringTable.GetString(32582) + nNumOnLine.ToString() + EncodedStringTable.GetString(32621) + iFirst.ToString() + EncodedStringTable.GetString(32641) + j.ToString() + EncodedStringTable.GetString(32675) + StructList.ebm(strLast) + EncodedStringTable.GetString( 32693);
+                    strPrint += EncodedStringTable.GetString(32582) + nNumOnLine.ToString() + EncodedStringTable.GetString(32621) + iFirst.ToString() + EncodedStringTable.GetString(32641) + j.ToString() + EncodedStringTable.GetString(32675) + StructList.definitionFromIds(strLast) + EncodedStringTable.GetString( 32693);
                     break;
                 }
             }
@@ -812,7 +812,7 @@ internal static class ModelTools {
             }
             for (j = iStKl; j > 0; j--) {
                 if (arrdEls[j] == StructList.SelectionFlag.Selected) {
-                    strPrint += EncodedStringTable.GetString(32715) + nNumOnLine.ToString() + EncodedStringTable.GetString(32732) + iFirst.ToString() + EncodedStringTable.GetString(24839) + j.ToString() + EncodedStringTable.GetString(25354) + StructList.ebm(strLast) + EncodedStringTable.GetString( 32693);
+                    strPrint += EncodedStringTable.GetString(32715) + nNumOnLine.ToString() + EncodedStringTable.GetString(32732) + iFirst.ToString() + EncodedStringTable.GetString(24839) + j.ToString() + EncodedStringTable.GetString(25354) + StructList.definitionFromIds(strLast) + EncodedStringTable.GetString( 32693);
                     break;
                 }
             }

@@ -26,7 +26,7 @@ internal static class PageCache
         string listText = "";
         if (nodeList != null)
         {
-            listText = new ZenviNia.Structure.StructLists.StructList(0, EncodedStringTable.GetString(23721), ZenviNia.Structure.StructLists.StructListType.NODE, nodeList).eax(null);
+            listText = new ZenviNia.Structure.StructLists.StructList(0, EncodedStringTable.GetString(23721), ZenviNia.Structure.StructLists.StructListType.NODE, nodeList).getIDString(null);
         }
         string[] fields;
         Entry maxAxial = null;
@@ -355,7 +355,7 @@ internal static class PageCache
         result = string.Concat(result, EncodedStringTable.GetString(16868), columnIndex.ToString(), EncodedStringTable.GetString(17294));
         if (nodeList != null)
         {
-            listText = new ZenviNia.Structure.StructLists.StructList(0, EncodedStringTable.GetString(17327), ZenviNia.Structure.StructLists.StructListType.NODE, nodeList).eax(null);
+            listText = new ZenviNia.Structure.StructLists.StructList(0, EncodedStringTable.GetString(17327), ZenviNia.Structure.StructLists.StructListType.NODE, nodeList).getIDString(null);
         }
         start = 0;
         while (start < lines.Count)

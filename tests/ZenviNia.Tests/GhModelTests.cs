@@ -255,7 +255,7 @@ namespace ZenviNia.Tests
             StructList list = new StructList(data.ListStore.NextIndex(1), "Supports", StructListType.NODE, string.Join(" ", new[] { 1, 2, 3, 7 }), pelnoVan.AnalysisModel);
             data.ListStore.Add(list);
             Assert.Equal(new[] { 1, 2, 3, 7 }, list.getIDs(data.ListStore));
-            Assert.Equal("1 to 3 7", StructList.ebm(list.Definition));
+            Assert.Equal("1 to 3 7", StructList.definitionFromIds(list.Definition));
         }
 
         [Fact]

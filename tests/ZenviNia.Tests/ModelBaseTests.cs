@@ -183,8 +183,8 @@ namespace ZenviNia.Tests
             Assert.Equal(new[] { 1, 2, 20, 22 }, new StructList(0, "", StructListType.NODE, "1 2 \"corner\"").getIDs(store));
             Assert.Equal(new[] { 2, 3 }, new StructList(0, "", StructListType.NODE, "(1 to 3) not 1").GetItemList(null));
             Assert.Equal(new[] { 4, 6 }, new StructList(0, "", StructListType.NODE, "all not 5").GetItemList(new[] { 4, 5, 6 }));
-            Assert.Equal(new[] { 7, 7, 8 }, StructList.ebl(StructList.parseForParenthesisAndAsterisk("7*2 8", true, model)).Select(int.Parse));
-            Assert.Equal("1 to 3 5 7 to 8", StructList.ebm("3 1 2 5 7 8"));
+            Assert.Equal(new[] { 7, 7, 8 }, StructList.splitWords(StructList.parseForParenthesisAndAsterisk("7*2 8", true, model)).Select(int.Parse));
+            Assert.Equal("1 to 3 5 7 to 8", StructList.definitionFromIds("3 1 2 5 7 8"));
         }
     }
 }

@@ -3230,7 +3230,7 @@ namespace ZenviNia
                         curLayerName = StripGuidSuffix(curLayerName);
                         if (string.IsNullOrEmpty(curLayerName))
                             continue;
-                        string[] curFullName = StructList.ebl(curList.eav(Analysis.ListStore));
+                        string[] curFullName = StructList.splitWords(curList.getResolvedDefinition(Analysis.ListStore));
                         Layer curTop = SolviFen.SolviFen.findLayer(a, curLayerName, LayerManager.layerRoot, true);
                         for (int k = 0; k <= curFullName.GetUpperBound(0); k++)
                         {
@@ -3394,7 +3394,7 @@ namespace ZenviNia
                     hnn = hy;
                 }
                 StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
-                string fp_gf = a.eax(d);
+                string fp_gf = a.getIDString(d);
                 StructListType curT = a.Type;
 
                 string curStr = "";
@@ -3407,14 +3407,14 @@ namespace ZenviNia
                     settings.HiddenObjects = false;
                 if (a.isNumeric(Analysis.ListStore))
                 {
-                    string[] curJ = StructList.ebl(fp_gf);
+                    string[] curJ = StructList.splitWords(fp_gf);
                     int curFull_gf_Length = curJ.GetUpperBound(0);
                     if (curT == StructListType.NODE)
                     {
                         for (int k = 0; k <= curFull_gf_Length; k++)
                         {
                             int curIndex = int.Parse(curJ[k]);
-                            curNList.ecq(curIndex);
+                            curNList.markSelected(curIndex);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3426,7 +3426,7 @@ namespace ZenviNia
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
-                                    curListNI = curNList.ecs(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
+                                    curListNI = curNList.getState(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         if (b)
@@ -3461,7 +3461,7 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.getState(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO, true);
@@ -3485,7 +3485,7 @@ namespace ZenviNia
                         for (int k = 0; k <= curFull_gf_Length; k++)
                         {
                             int curIndex = int.Parse(curJ[k]);
-                            curElList.ecq(curIndex);
+                            curElList.markSelected(curIndex);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3501,13 +3501,13 @@ namespace ZenviNia
                                         if (curEl2 != null)
                                             curEl = curEl2;
                                     }
-                                    curListNI = curElList.ecs(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
+                                    curListNI = curElList.getState(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            curNList.ecq(curW);
+                                            curNList.markSelected(curW);
                                         }
                                         if (b)
                                             curRO.Select(true);
@@ -3536,7 +3536,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.getState(curN.objectId, null) == (StructList.SelectionFlag)1)
                                         {
                                             if (b)
                                                 RhinoDoc.ActiveDoc.Objects.Select(curRO.Id);
@@ -3562,7 +3562,7 @@ namespace ZenviNia
                             {
                                 StructNode curN = Analysis.GsaNodes[k];
                                 if (curN != null && a.containsGeometry(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.Position }, curTol) == (StructList.SelectionFlag)1)
-                                    curNList.ecq(k);
+                                    curNList.markSelected(k);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                             {
@@ -3577,12 +3577,12 @@ namespace ZenviNia
                                         if (curN.objectId > 0 && curN.objectId <= hh)
                                         {
                                             if (curPO == null)
-                                                curListNI = curNList.ecs(curN.objectId, null);
+                                                curListNI = curNList.getState(curN.objectId, null);
                                             else
                                             {
                                                 Point3d curPt = curPO.PointGeometry.Location;
                                                 if (curPt.DistanceTo(Analysis.GsaNodes[curN.objectId].Position) < DocOptions.dNodeTol)
-                                                    curListNI = curNList.ecs(curN.objectId, null);
+                                                    curListNI = curNList.getState(curN.objectId, null);
                                             }
                                         }
                                         if (curListNI == (StructList.SelectionFlag)0)
@@ -3622,7 +3622,7 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.getState(curW, null) == (StructList.SelectionFlag)1)
                                                 {
                                                     curListNI = (StructList.SelectionFlag)1;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
@@ -3651,7 +3651,7 @@ namespace ZenviNia
                             {
                                 GSAElement curEl = Analysis.Elements[k];
                                 if (curEl != null && a.containsGeometry(curEl.GetDatabaseLines(), curEl.GetNodeCoordinates(), curTol) == (StructList.SelectionFlag)1)
-                                    curElList.ecq(curEl.objectId);
+                                    curElList.markSelected(curEl.objectId);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                             {
@@ -3666,13 +3666,13 @@ namespace ZenviNia
                                         GSAElement curEl2 = Analysis.Elements[curEl.objectId];
                                         if (curEl2 != null)
                                             curEl = curEl2;
-                                        curListNI = curElList.ecs(curEl.objectId, null);
+                                        curListNI = curElList.getState(curEl.objectId, null);
                                         if (curListNI == (StructList.SelectionFlag)1)
                                         {
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                curNList.ecq(curW);
+                                                curNList.markSelected(curW);
                                             }
                                             if (b)
                                                 curRO.Select(true);
@@ -3701,7 +3701,7 @@ namespace ZenviNia
                                         StructNode curN = GSANode.Parse(this, curStr);
                                         if (curN != null)
                                         {
-                                            if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.getState(curN.objectId, null) == (StructList.SelectionFlag)1)
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                             else
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
@@ -3716,7 +3716,7 @@ namespace ZenviNia
                         for (int k = 1; k <= hh; k++)
                         {
                             if (Analysis.GsaNodes[k] != null && a.contains(new string[] { @"+" + k.ToString() + @"+" }) == (StructList.SelectionFlag)1)
-                                curNList.ecq(k);
+                                curNList.markSelected(k);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
                         {
@@ -3728,7 +3728,7 @@ namespace ZenviNia
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
-                                    curListNI = curNList.ecs(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
+                                    curListNI = curNList.getState(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
                                     if (curListNI == (StructList.SelectionFlag)1)
                                     {
                                         if (b)
@@ -3761,7 +3761,7 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            if (curNList.ecs(curW, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.getState(curW, null) == (StructList.SelectionFlag)1)
                                             {
                                                 curListNI = (StructList.SelectionFlag)1;
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
@@ -3805,7 +3805,7 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            curNList.ecq(curW);
+                                            curNList.markSelected(curW);
                                         }
                                         if (b)
                                             curRO.Select(true);
@@ -3834,7 +3834,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.ecs(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.getState(curN.objectId, null) == (StructList.SelectionFlag)1)
                                             RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                         else
                                             RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);

@@ -181,7 +181,7 @@ namespace ZenviNia.Structure
                 {
                     StructListType type = sl.GetStructListType();
                     StructList sll = new StructList(0, "", type, sl.listText, analysisModel);
-                    sl.listText = sll.eav(analysisModel.Analysis.ListStore).Trim();
+                    sl.listText = sll.getResolvedDefinition(analysisModel.Analysis.ListStore).Trim();
                 }
             }
             /// <summary>

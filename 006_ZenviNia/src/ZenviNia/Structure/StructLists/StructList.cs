@@ -91,7 +91,7 @@ namespace ZenviNia.Structure.StructLists
         /// Splits a definition into its words; spaces, tabs and commas separate them, and a quoted
         /// name stays one word with its quotes.
         /// </summary>
-        internal static string[] ebl(string definition)
+        internal static string[] splitWords(string definition)
         {
             List<string> words = new List<string>();
             if (string.IsNullOrEmpty(definition))
@@ -122,7 +122,7 @@ namespace ZenviNia.Structure.StructLists
         /// A definition for the ids in the text (any non-digit separates them), with runs of
         /// consecutive ids written as ranges: "1 2 3 5 7 8" gives "1 to 3 5 7 to 8".
         /// </summary>
-        internal static string ebm(string ids)
+        internal static string definitionFromIds(string ids)
         {
             SortedSet<int> sorted = new SortedSet<int>();
             foreach (string word in System.Text.RegularExpressions.Regex.Split(ids ?? "", "[^0-9]+"))
@@ -155,7 +155,7 @@ namespace ZenviNia.Structure.StructLists
         /// </summary>
         internal static string compact(string definition)
         {
-            return string.Join(" ", ebl(definition));
+            return string.Join(" ", splitWords(definition));
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace ZenviNia.Structure.StructLists
                 return "";
             string flat = definition.Replace("(", " ").Replace(")", " ");
             List<string> words = new List<string>();
-            foreach (string word in ebl(flat))
+            foreach (string word in splitWords(flat))
             {
                 int star = word.IndexOf('*');
                 if (star > 0)
@@ -210,7 +210,7 @@ namespace ZenviNia.Structure.StructLists
         private static string Resolve(string definition, StructListStore store, HashSet<StructList> visiting)
         {
             List<string> words = new List<string>();
-            foreach (string word in ebl(definition))
+            foreach (string word in splitWords(definition))
             {
                 StructList referenced = null;
                 if (store != null)
@@ -237,7 +237,7 @@ namespace ZenviNia.Structure.StructLists
         /// <summary>
         /// The definition with the lists it names written out.
         /// </summary>
-        internal string eav(StructListStore store)
+        internal string getResolvedDefinition(StructListStore store)
         {
             resolveReferences(store);
             return mResolved;
@@ -245,7 +245,7 @@ namespace ZenviNia.Structure.StructLists
         /// <summary>
         /// The definition reduced to the ids it selects, separated by spaces.
         /// </summary>
-        internal string eax(StructListStore store)
+        internal string getIDString(StructListStore store)
         {
             return string.Join(" ", getIDs(store));
         }
@@ -260,7 +260,7 @@ namespace ZenviNia.Structure.StructLists
         internal List<int> expand(IEnumerable<int> allIds)
         {
             List<string> words = new List<string>();
-            foreach (string word in ebl((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
+            foreach (string word in splitWords((mResolved ?? mDefinition).Replace("(", " ( ").Replace(")", " ) ")))
             {
                 int star = word.IndexOf('*');
                 int count;
@@ -418,7 +418,7 @@ namespace ZenviNia.Structure.StructLists
         internal bool isNumeric(StructListStore store)
         {
             resolveReferences(store);
-            foreach (string word in ebl(parseForParenthesisAndAsterisk(mResolved, false, null)))
+            foreach (string word in splitWords(parseForParenthesisAndAsterisk(mResolved, false, null)))
             {
                 if (!IsDefinitionWord(word))
                     return false;
@@ -483,7 +483,7 @@ namespace ZenviNia.Structure.StructLists
                 mFlags = new SelectionFlag[Math.Max(count, 0) + 1];
             }
             /// <summary>Marks the id selected.</summary>
-            internal void ecq(int id)
+            internal void markSelected(int id)
             {
                 if (id >= 0 && id < mFlags.Length)
                     mFlags[id] = SelectionFlag.Selected;
@@ -491,7 +491,7 @@ namespace ZenviNia.Structure.StructLists
             /// <summary>
             /// The id's state: selected when marked, or when the list selects one of its words.
             /// </summary>
-            internal SelectionFlag ecs(int id, string[] itemWords)
+            internal SelectionFlag getState(int id, string[] itemWords)
             {
                 if (id >= 0 && id < mFlags.Length && mFlags[id] == SelectionFlag.Selected)
                     return SelectionFlag.Selected;
