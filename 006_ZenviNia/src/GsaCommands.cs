@@ -170,7 +170,7 @@ internal class GsaCommands
         string sCAD = model.BuildFileHeader(GSAVersion.v8_7);
         ZenviNia.Structure.StructureModel.LayerManager.createLayers(doc, model, true, true);
 
-        int iLayerIndex = ZenviNia.Structure.StructureModel.LayerManager.cwf.LayerIndex;
+        int iLayerIndex = ZenviNia.Structure.StructureModel.LayerManager.layerNodes.LayerIndex;
         int iLayerIndexModel = ZenviNia.Structure.StructureModel.LayerManager.layer1D.LayerIndex;
 
         List<Curve> cGeom = new List<Curve>();

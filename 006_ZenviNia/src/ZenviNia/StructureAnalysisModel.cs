@@ -2849,7 +2849,7 @@ namespace ZenviNia
             internal StructureAnalysisModel() : this(RhinoDoc.ActiveDoc == null ? 0.001 : RhinoDoc.ActiveDoc.ModelAbsoluteTolerance) { }
             internal int ClearBakedObjects(RhinoDoc a, bool b)
             {
-                Layer curTop = LayerManager.cwm(a, LayerName, false);
+                Layer curTop = LayerManager.findRootLayer(a, LayerName, false);
                 if (Analysis != null)
                     Analysis.Reset(b);
                 if (Results != null)
@@ -3119,7 +3119,7 @@ namespace ZenviNia
                 {
                     StructPolyLine cs = Analysis.PolyLines[i];
                     if (cs != null)
-                        cs.AddToDocument(LayerManager.cwg.LayerIndex);
+                        cs.AddToDocument(LayerManager.layerPolylines.LayerIndex);
                 }
                 a.Views.Redraw();
                 return true;

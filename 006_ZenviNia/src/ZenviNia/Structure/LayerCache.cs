@@ -13,12 +13,12 @@ namespace ZenviNia.Structure
     {
         internal bool hasLayers;
         internal Layer layerRoot;
-        internal Layer cwf;
+        internal Layer layerNodes;
         internal Layer layer1D;
         internal Layer layerAnalysis2D;
         internal Layer layerExtrusion;
         internal Layer layerLines;
-        internal Layer cwg;
+        internal Layer layerPolylines;
         internal Layer GridLayer;
 
         /// <summary>
@@ -31,17 +31,17 @@ namespace ZenviNia.Structure
                 return;
             if (hasLayers && !refresh)
                 return;
-            layerRoot = cwm(doc, StructureAnalysisModel.LayerName, true);
-            cwf = FindOrAdd(doc, "Nodes", layerRoot);
+            layerRoot = findRootLayer(doc, StructureAnalysisModel.LayerName, true);
+            layerNodes = FindOrAdd(doc, "Nodes", layerRoot);
             layer1D = FindOrAdd(doc, "Elements 1D", layerRoot);
             layerAnalysis2D = FindOrAdd(doc, "Elements 2D", layerRoot);
             layerExtrusion = FindOrAdd(doc, "Extrusions", layerRoot);
             layerLines = FindOrAdd(doc, "Lines", layerRoot);
-            cwg = FindOrAdd(doc, "Polylines", layerRoot);
+            layerPolylines = FindOrAdd(doc, "Polylines", layerRoot);
             GridLayer = FindOrAdd(doc, "Grid", layerRoot);
             if (clear)
             {
-                foreach (Layer layer in new Layer[] { cwf, layer1D, layerAnalysis2D, layerExtrusion, layerLines, cwg, GridLayer })
+                foreach (Layer layer in new Layer[] { layerNodes, layer1D, layerAnalysis2D, layerExtrusion, layerLines, layerPolylines, GridLayer })
                 {
                     foreach (RhinoObject obj in doc.Objects.FindByLayer(layer))
                         doc.Objects.Delete(obj.Id, true);
@@ -53,7 +53,7 @@ namespace ZenviNia.Structure
         /// <summary>
         /// The top-level layer with the given name, made when create is true and there is none.
         /// </summary>
-        internal Layer cwm(RhinoDoc doc, string name, bool create)
+        internal Layer findRootLayer(RhinoDoc doc, string name, bool create)
         {
             if (doc == null)
                 return null;
