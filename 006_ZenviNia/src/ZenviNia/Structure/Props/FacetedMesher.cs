@@ -34,7 +34,7 @@ namespace ZenviNia.Structure
         /// One mesh of all the meshes given, its coincident vertices welded; null when there are
         /// none.
         /// </summary>
-        public static Mesh bgl(Mesh[] meshes)
+        public static Mesh joinMeshes(Mesh[] meshes)
         {
             if (meshes == null || meshes.Length == 0)
                 return null;
@@ -65,7 +65,7 @@ namespace ZenviNia.Structure
             mp.RefineAngle = options.angleTolerance;
             mp.JaggedSeams = false;
             mp.SimplePlanes = false;
-            Mesh mesh = bgl(Mesh.CreateFromBrep(brep, mp));
+            Mesh mesh = joinMeshes(Mesh.CreateFromBrep(brep, mp));
             if (mesh == null || mesh.Faces.Count == 0)
             {
                 msg = "the brep could not be meshed";

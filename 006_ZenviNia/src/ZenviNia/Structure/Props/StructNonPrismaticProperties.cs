@@ -132,9 +132,9 @@ namespace ZenviNia.Structure.Props
       }
       // Minimal meshing keeps the meshes coarse.
       MeshingParameters partial = MeshingParameters.Minimal;
-      Mesh innerMesh = inner == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(inner, partial)), innerMidMesh = innerMid == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(innerMid, partial));
-      Mesh outerMesh = outer == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(outer, partial));
-      Mesh outerMidMesh = outerMid == null ? null : FacetedMesher.bgl(Mesh.CreateFromBrep(outerMid, partial));
+      Mesh innerMesh = inner == null ? null : FacetedMesher.joinMeshes(Mesh.CreateFromBrep(inner, partial)), innerMidMesh = innerMid == null ? null : FacetedMesher.joinMeshes(Mesh.CreateFromBrep(innerMid, partial));
+      Mesh outerMesh = outer == null ? null : FacetedMesher.joinMeshes(Mesh.CreateFromBrep(outer, partial));
+      Mesh outerMidMesh = outerMid == null ? null : FacetedMesher.joinMeshes(Mesh.CreateFromBrep(outerMid, partial));
       mGeom = new GeomXsect(mName, innerMesh, innerMidMesh, outerMidMesh, outerMesh, inner, innerMid, outerMid, outer);
     }
 
