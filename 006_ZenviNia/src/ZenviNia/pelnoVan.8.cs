@@ -172,7 +172,7 @@ public partial class pelnoVan
         double angleTol = Math.PI / 1800;
         List<Polyline> projected = new List<Polyline>();
         foreach (Polyline pl in segments) {
-          Plane pln = CurveUtils.bcb(pl, tol);
+          Plane pln = CurveUtils.polylinePlane(pl, tol);
           if (!pln.IsValid) {
             // A two-point polyline has no single fitting plane, so its plane is chosen from its
             // coordinates. One lying in z = 0 then takes the projection branch below.

@@ -51,7 +51,7 @@ namespace ZenviNia.Structure
         /// average), or Plane.Unset when they do not span a plane or stray from it by more than
         /// tol.
         /// </summary>
-        public static Plane bcb(Polyline pl, double tol)
+        public static Plane polylinePlane(Polyline pl, double tol)
         {
             if (pl == null || pl.Count < 3)
                 return Plane.Unset;
@@ -81,7 +81,7 @@ namespace ZenviNia.Structure
         /// (global -X for a vertical member), y = z × x; then turned about x by rotation
         /// degrees. The plane's X, Y and Z axes are the local x, y and z.
         /// </summary>
-        public static Plane bcy(double t, Point3d pt, double rotation, Curve c)
+        public static Plane localAxesPlane(double t, Point3d pt, double rotation, Curve c)
         {
             Point3d o = c.PointAt(t);
             Vector3d x = c.TangentAt(t);

@@ -1291,7 +1291,7 @@ namespace ZenviNia.Structure.Props
             {
                 LineCurve lnc = new LineCurve(ln);
                 double scale = ZenviNia.SolviFen.SolviFen.mScaleToCAD;
-                Plane pl = CurveUtils.bcy(lnc.Domain.Min, insPt, rotation, lnc);
+                Plane pl = CurveUtils.localAxesPlane(lnc.Domain.Min, insPt, rotation, lnc);
                 List<Curve> crvs = GetProfileCurves(loc);
                 if (crvs == null)
                     return Guid.Empty;
@@ -1366,7 +1366,7 @@ namespace ZenviNia.Structure.Props
         {
             if (gp == null)
                 return null;
-            Plane localPlane = CurveUtils.bcy(t, pt, rotation, at);
+            Plane localPlane = CurveUtils.localAxesPlane(t, pt, rotation, at);
             Point3d origin = localPlane.Origin;
             origin.Transform(ZenviNia.SolviFen.SolviFen.mXformFromCAD);
             localPlane = new Plane(origin, localPlane.XAxis, localPlane.YAxis);
@@ -1397,7 +1397,7 @@ namespace ZenviNia.Structure.Props
             if (crv == null)
                 return null;
             crv = crv.DuplicateCurve();
-            Transform t = Transform.ChangeBasis(CurveUtils.bcy(c.Domain.Min, pt, ptR, c), Plane.WorldXY);
+            Transform t = Transform.ChangeBasis(CurveUtils.localAxesPlane(c.Domain.Min, pt, ptR, c), Plane.WorldXY);
             crv.Transform(t);
             return crv;
         }
@@ -1419,7 +1419,7 @@ namespace ZenviNia.Structure.Props
                     // The section solid has unit length along X and is stretched to the member
                     // length before being placed.
                     Transform s = Transform.Scale(Plane.WorldXY, length, 1, 1);
-                    Transform t = Transform.ChangeBasis(CurveUtils.bcy(at.Domain.Min, pt, rotation, at), Plane.WorldXY);
+                    Transform t = Transform.ChangeBasis(CurveUtils.localAxesPlane(at.Domain.Min, pt, rotation, at), Plane.WorldXY);
                     m.Transform(t * s);
                     return m;
                 }
@@ -1436,7 +1436,7 @@ namespace ZenviNia.Structure.Props
                 return null;
             if (at == null)
                 return null;
-            Plane localPlane = CurveUtils.bcy(at.Domain.Min, pt, rotation, at);
+            Plane localPlane = CurveUtils.localAxesPlane(at.Domain.Min, pt, rotation, at);
             if (at.IsLinear(tol))
             {
                 Brep b = gp.GetBrep(loc, outer, fillets);
