@@ -170,13 +170,13 @@ internal static class PageCache
                 {
                     // Stress is axial over area plus bending about both axes, with bending taken
                     // as a magnitude. For example, axial 10 with A 5000 gives 2. A ShearZ value of
-                    // 3 with dgx 200 and Iyy 1e7 gives 3 × 1e6 × 100 / 1e7 = 30. With no third
+                    // 3 with Depth 200 and Iyy 1e7 gives 3 × 1e6 × 100 / 1e7 = 30. With no third
                     // term this makes highest 32 and lowest -28.
                     double axialStress = maxAxial.Axial * 1000.0 / property.A;
                     // The two bending terms read the values stored in ShearZ and Torsion, which
                     // are the fifth and sixth force fields of the row (fields 7 and 8).
-                    double bendingY = Math.Abs(maxAxial.ShearZ) * 1000000.0 * (property.dgx / 2.0) / property.Iyy;
-                    double bendingZ = Math.Abs(maxAxial.Torsion) * 1000000.0 * (property.dgy / 2.0) / property.Izz;
+                    double bendingY = Math.Abs(maxAxial.ShearZ) * 1000000.0 * (property.Depth / 2.0) / property.Iyy;
+                    double bendingZ = Math.Abs(maxAxial.Torsion) * 1000000.0 * (property.Width / 2.0) / property.Izz;
                     double highest = axialStress + bendingY + bendingZ;
                     double lowest = axialStress - bendingY - bendingZ;
                     maxStress = new Entry(maxAxial.Index, maxAxial.Label, maxAxial.Member, maxAxial.Axial, maxAxial.MomentY, maxAxial.MomentZ, maxAxial.ShearY, maxAxial.ShearZ, maxAxial.Torsion, highest);
@@ -269,8 +269,8 @@ internal static class PageCache
                             if (property != null)
                             {
                                 double axialStress = entry.Axial * 1000.0 / property.A;
-                                double bendingY = Math.Abs(entry.ShearZ) * 1000000.0 * (property.dgx / 2.0) / property.Iyy;
-                                double bendingZ = Math.Abs(entry.Torsion) * 1000000.0 * (property.dgy / 2.0) / property.Izz;
+                                double bendingY = Math.Abs(entry.ShearZ) * 1000000.0 * (property.Depth / 2.0) / property.Iyy;
+                                double bendingZ = Math.Abs(entry.Torsion) * 1000000.0 * (property.Width / 2.0) / property.Izz;
                                 double highest = axialStress + bendingY + bendingZ;
                                 double lowest = axialStress - bendingY - bendingZ;
                                 // Stress extremes keep separate copies that carry the stress in

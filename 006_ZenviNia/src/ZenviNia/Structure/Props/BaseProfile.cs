@@ -423,8 +423,8 @@ namespace ZenviNia.Structure.Props
             BoundingBox bb = BoundingBox.Empty;
             foreach (Polyline pl in o)
                 bb.Union(new BoundingBox(pl));
-            p.dgx = bb.Max.Z - bb.Min.Z;
-            p.dgy = bb.Max.Y - bb.Min.Y;
+            p.Depth = bb.Max.Z - bb.Min.Z;
+            p.Width = bb.Max.Y - bb.Min.Y;
             p.A = a;
             if (a <= 0)
                 return;

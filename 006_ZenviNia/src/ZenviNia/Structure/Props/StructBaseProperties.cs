@@ -32,7 +32,7 @@ namespace ZenviNia.Structure.Props
         /// <summary>
         /// Overall depth (along z) and width (along y).
         /// </summary>
-        public double dgx, dgy;
+        public double Depth, Width;
         internal bool mIsCatalogue = false;
         internal bool mIsExplicit = false;
         /// <summary>
@@ -63,7 +63,7 @@ namespace ZenviNia.Structure.Props
         {
             mName = p.mName;
             A = p.A; Iyy = p.Iyy; Izz = p.Izz; It = p.It; Asy = p.Asy; Asz = p.Asz; Iw = p.Iw; weight = p.weight;
-            Zy = p.Zy; Zz = p.Zz; Sy = p.Sy; Sz = p.Sz; Cy = p.Cy; Cz = p.Cz; dgx = p.dgx; dgy = p.dgy;
+            Zy = p.Zy; Zz = p.Zz; Sy = p.Sy; Sz = p.Sz; Cy = p.Cy; Cz = p.Cz; Depth = p.Depth; Width = p.Width;
             mIsCatalogue = p.mIsCatalogue;
             mIsExplicit = p.mIsExplicit;
             mCatAbrev = p.mCatAbrev;
@@ -113,7 +113,7 @@ namespace ZenviNia.Structure.Props
         }
         internal double getDepth()
         {
-            return dgx;
+            return Depth;
         }
         /// <summary>
         /// Copy with every dimension multiplied by the factor, or null when there is no shape.

@@ -25,7 +25,7 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgx = h; dgy = b;
+            Depth = h; Width = b;
             A = b * h;
             Iyy = b * h * h * h / 12;
             Izz = h * b * b * b / 12;
@@ -69,7 +69,7 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgx = dgy = d;
+            Depth = Width = d;
             A = Math.PI * d * d / 4;
             Iyy = Izz = Math.PI * Math.Pow(d, 4) / 64;
             It = 2 * Iyy;
@@ -107,7 +107,7 @@ namespace ZenviNia.Structure.Props
         public override void computeAttributes()
         {
             double di = d - 2 * t;
-            dgx = dgy = d;
+            Depth = Width = d;
             A = Math.PI * (d * d - di * di) / 4;
             Iyy = Izz = Math.PI * (Math.Pow(d, 4) - Math.Pow(di, 4)) / 64;
             It = 2 * Iyy;
@@ -144,7 +144,7 @@ namespace ZenviNia.Structure.Props
         public override void computeAttributes()
         {
             double hi = h - 2 * tf, bi = b - 2 * tw;
-            dgx = h; dgy = b;
+            Depth = h; Width = b;
             // Square corners first; each rounded corner then takes away (1 - pi/4) r² lying
             // 0.2234 r in from both faces.
             double ao = (1 - Math.PI / 4) * r * r, ai = (1 - Math.PI / 4) * ri * ri;

@@ -93,8 +93,8 @@ namespace ZenviNia.Structure.Props
             BoundingBox bb = BoundingBox.Empty;
             foreach (Polyline pl in o)
                 bb.Union(new BoundingBox(pl));
-            dgx = bb.Max.Z - bb.Min.Z;
-            dgy = bb.Max.Y - bb.Min.Y;
+            Depth = bb.Max.Z - bb.Min.Z;
+            Width = bb.Max.Y - bb.Min.Y;
             BaseProfile.SetFromOutline(this, o);
             double ip = Iyy + Izz;
             It = ip > 0 ? Math.Pow(A, 4) / (4 * Math.PI * Math.PI * ip) : 0;

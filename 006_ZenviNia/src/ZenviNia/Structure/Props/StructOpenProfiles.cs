@@ -24,7 +24,7 @@ namespace ZenviNia.Structure.Props
         public override void computeAttributes()
         {
             double hw = h - 2 * tf;
-            dgx = h; dgy = b;
+            Depth = h; Width = b;
             // Each of the four root fillets adds (1 - pi/4) r², its centroid 0.2234 r from the
             // web and the flange.
             double af = (1 - Math.PI / 4) * r * r, g = r * (10 - 3 * Math.PI) / (12 - 3 * Math.PI);
@@ -76,7 +76,7 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgx = h; dgy = b;
+            Depth = h; Width = b;
             BaseProfile.SetFromOutline(this, outline(true));
             It = (2 * b * tf * tf * tf + (h - tf) * tw * tw * tw) / 3;
             Asz = h * tw;
@@ -122,7 +122,7 @@ namespace ZenviNia.Structure.Props
                 base.computeAttributes();
                 return;
             }
-            dgx = h; dgy = b;
+            Depth = h; Width = b;
             BaseProfile.SetFromOutline(this, outline(true));
             It = tw * tw * tw * (h + 2 * b + 2 * dhv - 4 * tw) / 3;
             Asz = h * tw;
@@ -169,7 +169,7 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgx = h; dgy = 2 * b + gap;
+            Depth = h; Width = 2 * b + gap;
             BaseProfile.SetFromPair(this, new StructChannelProperties("", h, b, tw, tf, r, er), outline(true));
         }
         internal override List<Polyline> outline(bool fillets)
@@ -198,7 +198,7 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgx = h; dgy = b;
+            Depth = h; Width = b;
             BaseProfile.SetFromOutline(this, outline(true));
             It = (h * tw * tw * tw + (b - tw) * tf * tf * tf) / 3;
             Asz = h * tw;
@@ -238,7 +238,7 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgx = h; dgy = 2 * b + gap;
+            Depth = h; Width = 2 * b + gap;
             BaseProfile.SetFromPair(this, new StructAngleProperties("", h, b, tw, tf, r, er), outline(true));
         }
         internal override List<Polyline> outline(bool fillets)
@@ -250,7 +250,7 @@ namespace ZenviNia.Structure.Props
     }
 
     /// <summary>
-    /// I section with tapered flanges: depth dgx, width diu, web thickness div, mean flange
+    /// I section with tapered flanges: depth Depth, width diu, web thickness div, mean flange
     /// thickness diw, root radius dix, toe radius diz and flange slope diy in degrees.
     /// </summary>
     public class StructTapIProperties : StructBaseProperties
@@ -258,7 +258,7 @@ namespace ZenviNia.Structure.Props
         public double diu, div, diw, dix, diy, diz;
         public StructTapIProperties(string name, double h, double b, double tw, double tf, double r1, double r2, double slope) : base(name)
         {
-            dgx = h; diu = b; div = tw; diw = tf; dix = r1; diz = r2; diy = slope;
+            Depth = h; diu = b; div = tw; diw = tf; dix = r1; diz = r2; diy = slope;
             computeAttributes();
         }
         public StructTapIProperties(StructTapIProperties p) : base(p)
@@ -267,15 +267,15 @@ namespace ZenviNia.Structure.Props
         }
         public override void computeAttributes()
         {
-            dgy = diu;
+            Width = diu;
             BaseProfile.SetFromOutline(this, outline(true));
-            It = (2 * diu * diw * diw * diw + (dgx - diw) * div * div * div) / 3;
+            It = (2 * diu * diw * diw * diw + (Depth - diw) * div * div * div) / 3;
             Asz = A - 2 * diu * diw + (div + 2 * dix) * diw;
-            Asy = A - (dgx - 2 * diw) * div;
+            Asy = A - (Depth - 2 * diw) * div;
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            double y = diu / 2, z = dgx / 2, w = div / 2;
+            double y = diu / 2, z = Depth / 2, w = div / 2;
             // The flange's inner face falls by the slope from the web to the toe; the mean
             // thickness is reached half way along the outstand.
             double drop = (diu - div) / 4 * Math.Tan(diy * Math.PI / 180);
@@ -290,7 +290,7 @@ namespace ZenviNia.Structure.Props
             double[] rad = new double[] { 0, 0, re, rr, rr, re, 0, 0, re, rr, rr, re };
             return new List<Polyline>() { BaseProfile.Rounded(pts, rad, 6) };
         }
-        internal override double[] dimensions() { return new double[] { dgx, diu, div, diw, dix, diz, diy }; }
+        internal override double[] dimensions() { return new double[] { Depth, diu, div, diw, dix, diz, diy }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructTapIProperties(mName, d[0], d[1], d[2], d[3], d[4], d[5], d[6]); }
         public override StructBaseProperties scale(double s)
         {
@@ -298,11 +298,11 @@ namespace ZenviNia.Structure.Props
             d[6] = diy;
             return withDimensions(d);
         }
-        public override string ToString() { return stdText(BaseProfile.SHAPE_I, dgx, diu, div, diw); }
+        public override string ToString() { return stdText(BaseProfile.SHAPE_I, Depth, diu, div, diw); }
     }
 
     /// <summary>
-    /// Tee, flange at the top: depth dgx, width dgy, web thickness djd at the flange and dje at
+    /// Tee, flange at the top: depth Depth, width Width, web thickness djd at the flange and dje at
     /// the toe, flange thickness dhg.
     /// </summary>
     public class StructTapTeeProperties : StructBaseProperties
@@ -310,7 +310,7 @@ namespace ZenviNia.Structure.Props
         public double djd, dje, dhg;
         public StructTapTeeProperties(string name, double h, double b, double twTop, double twBottom, double tf) : base(name)
         {
-            dgx = h; dgy = b; djd = twTop; dje = twBottom; dhg = tf;
+            Depth = h; Width = b; djd = twTop; dje = twBottom; dhg = tf;
             computeAttributes();
         }
         public StructTapTeeProperties(StructTapTeeProperties p) : base(p)
@@ -321,27 +321,27 @@ namespace ZenviNia.Structure.Props
         {
             BaseProfile.SetFromOutline(this, outline(true));
             double tw = (djd + dje) / 2;
-            It = (dgy * dhg * dhg * dhg + (dgx - dhg / 2) * tw * tw * tw) / 3;
-            Asz = dgx * tw;
-            Asy = dgy * dhg;
+            It = (Width * dhg * dhg * dhg + (Depth - dhg / 2) * tw * tw * tw) / 3;
+            Asz = Depth * tw;
+            Asy = Width * dhg;
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            double y = dgy / 2, z = dgx / 2, zi = z - dhg;
+            double y = Width / 2, z = Depth / 2, zi = z - dhg;
             return new List<Polyline>() { new Polyline(new Point3d[]
             {
                 BaseProfile.P(-dje / 2, -z), BaseProfile.P(dje / 2, -z), BaseProfile.P(djd / 2, zi), BaseProfile.P(y, zi),
                 BaseProfile.P(y, z), BaseProfile.P(-y, z), BaseProfile.P(-y, zi), BaseProfile.P(-djd / 2, zi), BaseProfile.P(-dje / 2, -z)
             }) };
         }
-        internal override double[] dimensions() { return new double[] { dgx, dgy, djd, dje, dhg }; }
+        internal override double[] dimensions() { return new double[] { Depth, Width, djd, dje, dhg }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructTapTeeProperties(mName, d[0], d[1], d[2], d[3], d[4]); }
         public override StructBaseProperties scale(double s) { return withDimensions(dimensions().Select(x => x * s).ToArray()); }
         public override string ToString()
         {
             if (djd == dje)
-                return stdText(BaseProfile.SHAPE_TEE, dgx, dgy, djd, dhg);
-            return stdText(BaseProfile.SHAPE_TAPER_TEE, dgx, dgy, djd, dje, dhg);
+                return stdText(BaseProfile.SHAPE_TEE, Depth, Width, djd, dhg);
+            return stdText(BaseProfile.SHAPE_TAPER_TEE, Depth, Width, djd, dje, dhg);
         }
     }
 }

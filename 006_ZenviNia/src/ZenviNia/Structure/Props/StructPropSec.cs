@@ -1156,14 +1156,14 @@ namespace ZenviNia.Structure.Props
             StructTapIProperties stip = gp as StructTapIProperties;
             if (stip != null)
             {
-                SectionProperties = new StructTapIProperties(stip.Title, stip.dgx, stip.diu, stip.div, stip.diw, stip.dix, stip.diz, stip.diy);
+                SectionProperties = new StructTapIProperties(stip.Title, stip.Depth, stip.diu, stip.div, stip.diw, stip.dix, stip.diz, stip.diy);
                 DefinitionText = SectionProperties.ToString();
                 return true;
             }
             StructTapTeeProperties sttp = gp as StructTapTeeProperties;
             if (sttp != null)
             {
-                SectionProperties = new StructTapTeeProperties(name, sttp.dgx, sttp.dgy, sttp.djd, sttp.dje, sttp.dhg);
+                SectionProperties = new StructTapTeeProperties(name, sttp.Depth, sttp.Width, sttp.djd, sttp.dje, sttp.dhg);
                 DefinitionText = SectionProperties.ToString();
                 return true;
             }
