@@ -100,49 +100,49 @@ namespace ZenviNia.Structure.Props
     }
 
     /// <summary>
-    /// Cold-formed lipped channel: depth h, width b, lip depth dhv, thickness tw, inner bend
+    /// Cold-formed lipped channel: depth h, width b, lip depth lipDepth, thickness tw, inner bend
     /// radius r.
     /// </summary>
     public class StructCProperties : StructChannelProperties
     {
-        public double dhv;
-        public StructCProperties(string name, double h, double b, double dhv, double tw, double r) : base(name, h, b, tw, tw, r, 0)
+        public double lipDepth;
+        public StructCProperties(string name, double h, double b, double lipDepth, double tw, double r) : base(name, h, b, tw, tw, r, 0)
         {
-            this.dhv = dhv;
+            this.lipDepth = lipDepth;
             computeAttributes();
         }
         public StructCProperties(StructCProperties p) : base(p)
         {
-            dhv = p.dhv;
+            lipDepth = p.lipDepth;
         }
         public override void computeAttributes()
         {
-            if (dhv <= 0)
+            if (lipDepth <= 0)
             {
                 base.computeAttributes();
                 return;
             }
             Depth = h; Width = b;
             BaseProfile.SetFromOutline(this, outline(true));
-            It = tw * tw * tw * (h + 2 * b + 2 * dhv - 4 * tw) / 3;
+            It = tw * tw * tw * (h + 2 * b + 2 * lipDepth - 4 * tw) / 3;
             Asz = h * tw;
             Asy = 2 * b * tw;
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            if (dhv <= 0)
+            if (lipDepth <= 0)
                 return base.outline(fillets);
             double y = b / 2, z = h / 2, t = tw, ri = fillets ? r : 0, ro = fillets ? r + tw : 0;
             Point3d[] pts = new Point3d[]
             {
-                BaseProfile.P(-y, -z), BaseProfile.P(y, -z), BaseProfile.P(y, -z + dhv), BaseProfile.P(y - t, -z + dhv),
+                BaseProfile.P(-y, -z), BaseProfile.P(y, -z), BaseProfile.P(y, -z + lipDepth), BaseProfile.P(y - t, -z + lipDepth),
                 BaseProfile.P(y - t, -z + t), BaseProfile.P(-y + t, -z + t), BaseProfile.P(-y + t, z - t), BaseProfile.P(y - t, z - t),
-                BaseProfile.P(y - t, z - dhv), BaseProfile.P(y, z - dhv), BaseProfile.P(y, z), BaseProfile.P(-y, z)
+                BaseProfile.P(y - t, z - lipDepth), BaseProfile.P(y, z - lipDepth), BaseProfile.P(y, z), BaseProfile.P(-y, z)
             };
             double[] rad = new double[] { ro, ro, 0, 0, ri, ri, ri, ri, 0, 0, ro, ro };
             return new List<Polyline>() { BaseProfile.Rounded(pts, rad, 4) };
         }
-        internal override double[] dimensions() { return new double[] { h, b, dhv, tw, r }; }
+        internal override double[] dimensions() { return new double[] { h, b, lipDepth, tw, r }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructCProperties(mName, d[0], d[1], d[2], d[3], d[4]); }
         public override string ToString()
         {
@@ -250,37 +250,37 @@ namespace ZenviNia.Structure.Props
     }
 
     /// <summary>
-    /// I section with tapered flanges: depth Depth, width diu, web thickness div, mean flange
-    /// thickness diw, root radius dix, toe radius diz and flange slope diy in degrees.
+    /// I section with tapered flanges: depth Depth, width flangeWidth, web thickness webThickness, mean flange
+    /// thickness flangeThickness, root radius rootRadius, toe radius toeRadius and flange slope flangeSlope in degrees.
     /// </summary>
     public class StructTapIProperties : StructBaseProperties
     {
-        public double diu, div, diw, dix, diy, diz;
+        public double flangeWidth, webThickness, flangeThickness, rootRadius, flangeSlope, toeRadius;
         public StructTapIProperties(string name, double h, double b, double tw, double tf, double r1, double r2, double slope) : base(name)
         {
-            Depth = h; diu = b; div = tw; diw = tf; dix = r1; diz = r2; diy = slope;
+            Depth = h; flangeWidth = b; webThickness = tw; flangeThickness = tf; rootRadius = r1; toeRadius = r2; flangeSlope = slope;
             computeAttributes();
         }
         public StructTapIProperties(StructTapIProperties p) : base(p)
         {
-            diu = p.diu; div = p.div; diw = p.diw; dix = p.dix; diy = p.diy; diz = p.diz;
+            flangeWidth = p.flangeWidth; webThickness = p.webThickness; flangeThickness = p.flangeThickness; rootRadius = p.rootRadius; flangeSlope = p.flangeSlope; toeRadius = p.toeRadius;
         }
         public override void computeAttributes()
         {
-            Width = diu;
+            Width = flangeWidth;
             BaseProfile.SetFromOutline(this, outline(true));
-            It = (2 * diu * diw * diw * diw + (Depth - diw) * div * div * div) / 3;
-            Asz = A - 2 * diu * diw + (div + 2 * dix) * diw;
-            Asy = A - (Depth - 2 * diw) * div;
+            It = (2 * flangeWidth * flangeThickness * flangeThickness * flangeThickness + (Depth - flangeThickness) * webThickness * webThickness * webThickness) / 3;
+            Asz = A - 2 * flangeWidth * flangeThickness + (webThickness + 2 * rootRadius) * flangeThickness;
+            Asy = A - (Depth - 2 * flangeThickness) * webThickness;
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            double y = diu / 2, z = Depth / 2, w = div / 2;
+            double y = flangeWidth / 2, z = Depth / 2, w = webThickness / 2;
             // The flange's inner face falls by the slope from the web to the toe; the mean
             // thickness is reached half way along the outstand.
-            double drop = (diu - div) / 4 * Math.Tan(diy * Math.PI / 180);
-            double zt = z - diw + drop, zw = z - diw - drop;
-            double rr = fillets ? dix : 0, re = fillets ? diz : 0;
+            double drop = (flangeWidth - webThickness) / 4 * Math.Tan(flangeSlope * Math.PI / 180);
+            double zt = z - flangeThickness + drop, zw = z - flangeThickness - drop;
+            double rr = fillets ? rootRadius : 0, re = fillets ? toeRadius : 0;
             Point3d[] pts = new Point3d[]
             {
                 BaseProfile.P(-y, -z), BaseProfile.P(y, -z), BaseProfile.P(y, -zt), BaseProfile.P(w, -zw),
@@ -290,58 +290,58 @@ namespace ZenviNia.Structure.Props
             double[] rad = new double[] { 0, 0, re, rr, rr, re, 0, 0, re, rr, rr, re };
             return new List<Polyline>() { BaseProfile.Rounded(pts, rad, 6) };
         }
-        internal override double[] dimensions() { return new double[] { Depth, diu, div, diw, dix, diz, diy }; }
+        internal override double[] dimensions() { return new double[] { Depth, flangeWidth, webThickness, flangeThickness, rootRadius, toeRadius, flangeSlope }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructTapIProperties(mName, d[0], d[1], d[2], d[3], d[4], d[5], d[6]); }
         public override StructBaseProperties scale(double s)
         {
             double[] d = dimensions().Select(x => x * s).ToArray();
-            d[6] = diy;
+            d[6] = flangeSlope;
             return withDimensions(d);
         }
-        public override string ToString() { return stdText(BaseProfile.SHAPE_I, Depth, diu, div, diw); }
+        public override string ToString() { return stdText(BaseProfile.SHAPE_I, Depth, flangeWidth, webThickness, flangeThickness); }
     }
 
     /// <summary>
-    /// Tee, flange at the top: depth Depth, width Width, web thickness djd at the flange and dje at
-    /// the toe, flange thickness dhg.
+    /// Tee, flange at the top: depth Depth, width Width, web thickness webThicknessTop at the flange and webThicknessBottom at
+    /// the toe, flange thickness flangeThickness.
     /// </summary>
     public class StructTapTeeProperties : StructBaseProperties
     {
-        public double djd, dje, dhg;
+        public double webThicknessTop, webThicknessBottom, flangeThickness;
         public StructTapTeeProperties(string name, double h, double b, double twTop, double twBottom, double tf) : base(name)
         {
-            Depth = h; Width = b; djd = twTop; dje = twBottom; dhg = tf;
+            Depth = h; Width = b; webThicknessTop = twTop; webThicknessBottom = twBottom; flangeThickness = tf;
             computeAttributes();
         }
         public StructTapTeeProperties(StructTapTeeProperties p) : base(p)
         {
-            djd = p.djd; dje = p.dje; dhg = p.dhg;
+            webThicknessTop = p.webThicknessTop; webThicknessBottom = p.webThicknessBottom; flangeThickness = p.flangeThickness;
         }
         public override void computeAttributes()
         {
             BaseProfile.SetFromOutline(this, outline(true));
-            double tw = (djd + dje) / 2;
-            It = (Width * dhg * dhg * dhg + (Depth - dhg / 2) * tw * tw * tw) / 3;
+            double tw = (webThicknessTop + webThicknessBottom) / 2;
+            It = (Width * flangeThickness * flangeThickness * flangeThickness + (Depth - flangeThickness / 2) * tw * tw * tw) / 3;
             Asz = Depth * tw;
-            Asy = Width * dhg;
+            Asy = Width * flangeThickness;
         }
         internal override List<Polyline> outline(bool fillets)
         {
-            double y = Width / 2, z = Depth / 2, zi = z - dhg;
+            double y = Width / 2, z = Depth / 2, zi = z - flangeThickness;
             return new List<Polyline>() { new Polyline(new Point3d[]
             {
-                BaseProfile.P(-dje / 2, -z), BaseProfile.P(dje / 2, -z), BaseProfile.P(djd / 2, zi), BaseProfile.P(y, zi),
-                BaseProfile.P(y, z), BaseProfile.P(-y, z), BaseProfile.P(-y, zi), BaseProfile.P(-djd / 2, zi), BaseProfile.P(-dje / 2, -z)
+                BaseProfile.P(-webThicknessBottom / 2, -z), BaseProfile.P(webThicknessBottom / 2, -z), BaseProfile.P(webThicknessTop / 2, zi), BaseProfile.P(y, zi),
+                BaseProfile.P(y, z), BaseProfile.P(-y, z), BaseProfile.P(-y, zi), BaseProfile.P(-webThicknessTop / 2, zi), BaseProfile.P(-webThicknessBottom / 2, -z)
             }) };
         }
-        internal override double[] dimensions() { return new double[] { Depth, Width, djd, dje, dhg }; }
+        internal override double[] dimensions() { return new double[] { Depth, Width, webThicknessTop, webThicknessBottom, flangeThickness }; }
         internal override StructBaseProperties withDimensions(double[] d) { return new StructTapTeeProperties(mName, d[0], d[1], d[2], d[3], d[4]); }
         public override StructBaseProperties scale(double s) { return withDimensions(dimensions().Select(x => x * s).ToArray()); }
         public override string ToString()
         {
-            if (djd == dje)
-                return stdText(BaseProfile.SHAPE_TEE, Depth, Width, djd, dhg);
-            return stdText(BaseProfile.SHAPE_TAPER_TEE, Depth, Width, djd, dje, dhg);
+            if (webThicknessTop == webThicknessBottom)
+                return stdText(BaseProfile.SHAPE_TEE, Depth, Width, webThicknessTop, flangeThickness);
+            return stdText(BaseProfile.SHAPE_TAPER_TEE, Depth, Width, webThicknessTop, webThicknessBottom, flangeThickness);
         }
     }
 }

@@ -1125,7 +1125,7 @@ namespace ZenviNia.Structure.Props
             StructCProperties scp = gp as StructCProperties;
             if (scp != null)
             {
-                SectionProperties = new StructCProperties(name, scp.h * scale, scp.b * scale, scp.dhv * scale, scp.tw * scale, scp.r * scale);
+                SectionProperties = new StructCProperties(name, scp.h * scale, scp.b * scale, scp.lipDepth * scale, scp.tw * scale, scp.r * scale);
                 DefinitionText = SectionProperties.ToString();
                 return true;
             }
@@ -1156,14 +1156,14 @@ namespace ZenviNia.Structure.Props
             StructTapIProperties stip = gp as StructTapIProperties;
             if (stip != null)
             {
-                SectionProperties = new StructTapIProperties(stip.Title, stip.Depth, stip.diu, stip.div, stip.diw, stip.dix, stip.diz, stip.diy);
+                SectionProperties = new StructTapIProperties(stip.Title, stip.Depth, stip.flangeWidth, stip.webThickness, stip.flangeThickness, stip.rootRadius, stip.toeRadius, stip.flangeSlope);
                 DefinitionText = SectionProperties.ToString();
                 return true;
             }
             StructTapTeeProperties sttp = gp as StructTapTeeProperties;
             if (sttp != null)
             {
-                SectionProperties = new StructTapTeeProperties(name, sttp.Depth, sttp.Width, sttp.djd, sttp.dje, sttp.dhg);
+                SectionProperties = new StructTapTeeProperties(name, sttp.Depth, sttp.Width, sttp.webThicknessTop, sttp.webThicknessBottom, sttp.flangeThickness);
                 DefinitionText = SectionProperties.ToString();
                 return true;
             }
