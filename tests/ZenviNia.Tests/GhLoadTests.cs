@@ -206,7 +206,7 @@ namespace ZenviNia.Tests
             List<double> areas = new List<double>();
             List<Curve> outlines = new List<Curve>();
             TribAreaCalculator calculator = new TribAreaCalculator(beams, pelnoVan.AnalysisModel, false, true, true, int.MaxValue) { dqm = false };
-            List<StructLoadNode> loads = calculator.dro(new List<Brep> { loading }, new List<StructLoadCase> { data.LoadCases[1] }, Plane.WorldXY, Plane.WorldXY, Vector3d.Unset, false, 1, outlines, areas);
+            List<StructLoadNode> loads = calculator.ComputeNodeLoads(new List<Brep> { loading }, new List<StructLoadCase> { data.LoadCases[1] }, Plane.WorldXY, Plane.WorldXY, Vector3d.Unset, false, 1, outlines, areas);
 
             Assert.Equal(new[] { 3.0, 6, 3, 3, 3, 6 }, new[] { 1, 2, 4, 5, 6, 3 }.Select(n => Math.Round(areas[n], 6)));
             Dictionary<string, double> byNode = loads.ToDictionary(l => l.listText, l => l.loadValue);

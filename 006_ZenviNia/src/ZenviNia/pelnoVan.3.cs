@@ -545,7 +545,7 @@ namespace ZenviNia
             Vector3d v2 = Vector3d.Unset;
             if (optLoadDir.IsValid)
                 v2 = new Vector3d(optLoadDir.X, optLoadDir.Y, optLoadDir.Z);
-            List<StructLoadNode> nodeLoads = m.dro(loadings, cases, StructureReference, loadReference, optLoadDir, projectedAreas, SIscale, tribAreaPerims, areas);
+            List<StructLoadNode> nodeLoads = m.ComputeNodeLoads(loadings, cases, StructureReference, loadReference, optLoadDir, projectedAreas, SIscale, tribAreaPerims, areas);
             List<StructLoad> sl = new List<StructLoad>(nodeLoads.Count);
             // New loads take IDs that follow on from the current last load ID, in the order they
             // are returned.

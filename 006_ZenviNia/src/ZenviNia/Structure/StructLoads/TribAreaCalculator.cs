@@ -57,7 +57,7 @@ namespace ZenviNia.Structure.StructLoads
         /// direction. tribAreaPerims and areas are filled by node id (index 0 unused): the outline of
         /// each node's tributary area, in model coordinates, and its size.
         /// </summary>
-        internal List<StructLoadNode> dro(List<Brep> loadings, List<StructLoadCase> cases, Plane structureReference, Plane loadReference, Vector3d optLoadDir, bool projectedAreas, double SIscale, List<Curve> tribAreaPerims, List<double> areas)
+        internal List<StructLoadNode> ComputeNodeLoads(List<Brep> loadings, List<StructLoadCase> cases, Plane structureReference, Plane loadReference, Vector3d optLoadDir, bool projectedAreas, double SIscale, List<Curve> tribAreaPerims, List<double> areas)
         {
             List<StructLoadNode> loads = new List<StructLoadNode>();
             // The planes are given in document units; the model works in its own units.
