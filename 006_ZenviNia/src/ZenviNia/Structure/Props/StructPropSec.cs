@@ -219,8 +219,8 @@ namespace ZenviNia.Structure.Props
         internal Section_Analysis AnalysisOptions = null;
         internal bool HasAnalysis = false;
         internal bool HasCap = true;
-        public bool mIsExplicit { get { return mIsed; } set { mIsed = value; } }
-        private bool mIsed = false;
+        public bool mIsExplicit { get { return mExplicit; } set { mExplicit = value; } }
+        private bool mExplicit = false;
         internal bool SectionGenerated = false;
         internal string DefinitionText = "";
         internal bool DefinitionParseable = true;
@@ -272,7 +272,7 @@ namespace ZenviNia.Structure.Props
             {
                 // Assigning a definition drops the explicit flag and the generated state, so the
                 // next access parses the new text again.
-                mIsed = false;
+                mExplicit = false;
                 SectionGenerated = false;
                 DefinitionText = value;
             }
@@ -346,7 +346,7 @@ namespace ZenviNia.Structure.Props
             Description = EncodedStringTable.GetString(25551);
             // Marking the section explicit makes initSection return early, so the properties given
             // here are never replaced by parsing the definition text.
-            mIsed = true;
+            mExplicit = true;
             // Ky and Kz arrive as factors and are stored as shear areas. For example, area 0.01
             // with Ky 0.8 gives Asy 0.008. The writers divide by A to get the factors back.
             SectionProperties = new StructBaseProperties(name, area, Iyy, Izz, J, Ky * area, Kz * area);
@@ -431,7 +431,7 @@ namespace ZenviNia.Structure.Props
             SectionGenerated = genGeometry;
             if (objectId < 0)
                 return;
-            if (mIsed)
+            if (mExplicit)
                 return;
             if (SectionProperties == null)
             {
@@ -638,7 +638,7 @@ namespace ZenviNia.Structure.Props
                         string eStr = arrText[skip++];
                         if (string.Compare(eStr, EncodedStringTable.GetString(22001), true) == 0)
                         {
-                            mIsed = true;
+                            mExplicit = true;
                             if (SectionProperties == null)
                             {
                                 SectionProperties = new StructBaseProperties();
@@ -690,7 +690,7 @@ namespace ZenviNia.Structure.Props
                 Cost = double.Parse(arrText[skip++], ni);
                 if (skip < count)
                 {
-                    mIsed = true;
+                    mExplicit = true;
                     if (SectionProperties == null)
                     {
                         SectionProperties = new StructBaseProperties();
@@ -746,7 +746,7 @@ namespace ZenviNia.Structure.Props
             {
                 ret += EncodedStringTable.GetString(22952) + objectId.ToString() + EncodedStringTable.GetString(22952) + objectName + EncodedStringTable.GetString(22952) + ggBasic.colorString(objectColor) + EncodedStringTable.GetString(22952) + getMaterial() + EncodedStringTable.GetString(22952)
                         + DefinitionText + EncodedStringTable.GetString(22952) + mPrincipal.ToString() + EncodedStringTable.GetString(22952) + SectionType.ToString() + EncodedStringTable.GetString(22952) + Cost.ToString(ni);
-                if (mIsed)
+                if (mExplicit)
                 {
                     StructBaseProperties e = SectionProperties;
                     ret += EncodedStringTable.GetString(23072) + e.A.ToString(ni) + EncodedStringTable.GetString(22952) + e.Iyy.ToString(ni)
@@ -769,7 +769,7 @@ namespace ZenviNia.Structure.Props
                     tmp = tmp.Replace(EncodedStringTable.GetString(23215), EncodedStringTable.GetString(23205));
                 // An explicit section replaces the definition text entirely with its property
                 // list.
-                if (mIsed)
+                if (mExplicit)
                 {
                     StructBaseProperties e = SectionProperties;
                     tmp = EncodedStringTable.GetString(23263) + e.A.ToString(ni) + EncodedStringTable.GetString(22893) + e.Iyy.ToString(ni)
@@ -1401,7 +1401,7 @@ namespace ZenviNia.Structure.Props
             crv.Transform(t);
             return crv;
         }
-        internal virtual GeometryBase __nc52c5cb159fd21bc7eede5ba(Curve at, Point3d pt, double rotation, double tol, bool outer, IfcCardinalPointReference loc)
+        internal virtual GeometryBase CreateGeometryAlongCurve(Curve at, Point3d pt, double rotation, double tol, bool outer, IfcCardinalPointReference loc)
         {
             if (SectionGenerated == false)
                 initSection(true);
