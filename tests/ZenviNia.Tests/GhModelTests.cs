@@ -144,7 +144,7 @@ namespace ZenviNia.Tests
             Assert.Same(member, data.Members[1]);
             Assert.Equal(7, member.Property);
             Assert.Equal(new[] { 1, 2 }, member.NodeIndices.Take(2));
-            Assert.Equal(StructMember.MemberType.COLUMN, member.ehf);
+            Assert.Equal(StructMember.MemberType.COLUMN, member.mMemberType);
         }
 
         [Fact]

@@ -13,17 +13,17 @@ namespace ZenviNia.Structure.Elements
         public enum MemberType { GENERIC_1D, GENERIC_2D, BEAM, COLUMN, SLAB, WALL, CANTILEVER, RIBBED_SLAB, COMPOSITE, PILE, EXPLICIT, VOID_CUTTER_1D, VOID_CUTTER_2D }
         public enum Exposure { Default, All, TopBottom, Top, Bottom, None }
 
-        internal MemberType ehf = MemberType.GENERIC_1D;
+        internal MemberType mMemberType = MemberType.GENERIC_1D;
         /// <summary>Target mesh size.</summary>
-        internal double ehc;
+        internal double mMeshSize;
         /// <summary>Whether the member is a meshing intersector.</summary>
-        internal bool ehd = true;
+        internal bool mIntersector = true;
         /// <summary>Fire resistance period.</summary>
-        internal double ehg;
+        internal double mFireResistance;
         /// <summary>Limiting temperature.</summary>
-        internal double ehh;
-        internal MemberTimeExposureParams ehi;
-        internal Exposure ehj = Exposure.Default;
+        internal double mLimitingTemperature;
+        internal MemberTimeExposureParams mTimeExposure;
+        internal Exposure mExposure = Exposure.Default;
 
         protected StructMember() : base()
         {
@@ -53,7 +53,7 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// The member type as the record writes it.
         /// </summary>
-        internal static string ehm(MemberType type)
+        internal static string MemberTypeToString(MemberType type)
         {
             return type.ToString();
         }
@@ -108,29 +108,29 @@ namespace ZenviNia.Structure.Elements
         /// <summary>Meshing settings: target size and whether the member is an intersector.</summary>
         public class MemberMeshParams
         {
-            public double ehn;
-            public bool eho = true;
+            public double mMeshSize;
+            public bool mIntersector = true;
             public MemberMeshParams()
             {
             }
             public MemberMeshParams(double meshSize, bool intersector)
             {
-                ehn = meshSize;
-                eho = intersector;
+                mMeshSize = meshSize;
+                mIntersector = intersector;
             }
         }
         /// <summary>Fire settings: resistance period and limiting temperature.</summary>
         public class MemberFireParams
         {
-            public double ehp;
-            public double ehq;
+            public double mResistance;
+            public double mLimitingTemperature;
             public MemberFireParams()
             {
             }
             public MemberFireParams(double resistance, double limitingTemperature)
             {
-                ehp = resistance;
-                ehq = limitingTemperature;
+                mResistance = resistance;
+                mLimitingTemperature = limitingTemperature;
             }
         }
         /// <summary>Time-exposure settings of the record: creep, drying, age at loading, duration and exposure.</summary>

@@ -39,7 +39,7 @@ namespace ZenviNia.Structure.Elements {
 
     internal StructMember1d(int id, StructMember.MemberType type, int property, int nodeA, int nodeB) : base(id) {
       Property = property;
-      ehf = type;
+      mMemberType = type;
       NodeA = nodeA;
       NodeB = nodeB;
     }
@@ -54,13 +54,13 @@ namespace ZenviNia.Structure.Elements {
       AutoOffsetEnd2 = atts.mAutoOffsetXEnd2;
       LoadHeight = atts.mLoadHeight;
       LoadReference = atts.mLoadRef;
-      ehh = atts.mFireParams.ehq;
-      ehg = atts.mFireParams.ehp;
-      ehc = atts.mMeshParams.ehn;
-      ehd = atts.mMeshParams.eho;
-      ehj = atts.mTimeExposureParams.mExposure;
-      ehi = atts.mTimeExposureParams;
-      ehf = atts.mType;
+      mLimitingTemperature = atts.mFireParams.mLimitingTemperature;
+      mFireResistance = atts.mFireParams.mResistance;
+      mMeshSize = atts.mMeshParams.mMeshSize;
+      mIntersector = atts.mMeshParams.mIntersector;
+      mExposure = atts.mTimeExposureParams.mExposure;
+      mTimeExposure = atts.mTimeExposureParams;
+      mMemberType = atts.mType;
       // The element type is matched by name. If no ELEM1DTYPE member has the same name, TryParse
       // leaves ElementType at its default, BAR.
       Enum.TryParse(elementType.ToString(), out ElementType);
@@ -110,7 +110,7 @@ namespace ZenviNia.Structure.Elements {
         string name = LoadNameFromDocument();
         // Only BEAM and COLUMN get their own text here. Every other type falls to the third
         // string.
-        string memberType = ehf == StructMember.MemberType.BEAM ? EncodedStringTable.GetString(21059) : ehf == StructMember.MemberType.COLUMN ? EncodedStringTable.GetString(21043) : EncodedStringTable.GetString(21034);
+        string memberType = mMemberType == StructMember.MemberType.BEAM ? EncodedStringTable.GetString(21059) : mMemberType == StructMember.MemberType.COLUMN ? EncodedStringTable.GetString(21043) : EncodedStringTable.GetString(21034);
         record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + EncodedStringTable.GetString(21282) + Material.ToString() + EncodedStringTable.GetString(21285) + memberType + delimiter + Property.ToString() + delimiter;
         // In the 9.x layout, only steel members get the option, group, node and orientation
         // fields. Other materials end after the property id.
@@ -121,12 +121,12 @@ namespace ZenviNia.Structure.Elements {
         record += EncodedStringTable.GetString(21302);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
-        string memberType = ehm(ehf);
+        string memberType = MemberTypeToString(mMemberType);
         record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
         // The two end nodes are joined by a token rather than the column delimiter, so together
         // they form one column.
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehd.ToString() + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
-          + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + mMeshSize.ToString(ggBasic.ni) + delimiter + mIntersector.ToString() + delimiter + ElementType.ToString() + delimiter + mFireResistance.ToString(ggBasic.ni) + delimiter
+          + (mTimeExposure == null ? StructMember.MemberTimeExposureParams.NullString() : mTimeExposure.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(21341))
           + RestraintEndOne.ToString() + delimiter + RestraintEndTwo.ToString();
         // A null effective length writes a fixed string instead. When present, the effective
@@ -135,18 +135,18 @@ namespace ZenviNia.Structure.Elements {
           + LoadHeight.ToString(ggBasic.ni) + delimiter + LoadReference.ToString()
           + (AutoOffsetEnd1 ? EncodedStringTable.GetString(21415) : EncodedStringTable.GetString(21419))
           + (AutoOffsetEnd2 ? EncodedStringTable.GetString(21762) : EncodedStringTable.GetString(21425))
-          + AxisOneX.ToString(ggBasic.ni) + delimiter + AxisTwoX.ToString(ggBasic.ni) + delimiter + AxisOneY.ToString(ggBasic.ni) + delimiter + AxisOneZ.ToString(ggBasic.ni) + delimiter + ehj.ToString();
+          + AxisOneX.ToString(ggBasic.ni) + delimiter + AxisTwoX.ToString(ggBasic.ni) + delimiter + AxisOneY.ToString(ggBasic.ni) + delimiter + AxisOneZ.ToString(ggBasic.ni) + delimiter + mExposure.ToString();
       } else {
         record += EncodedStringTable.GetString(21998);
         record = AppendExtraText(record);
         string name = LoadNameFromDocument();
-        string memberType = ehm(ehf);
-        // In this layout ehj sits right after the member type. In the 10.1 layout it is the last
+        string memberType = MemberTypeToString(mMemberType);
+        // In this layout mExposure sits right after the member type. In the 10.1 layout it is the last
         // field.
-        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + ehj.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
-        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter
-          + (ehd ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter + ehh.ToString(ggBasic.ni) + delimiter
-          + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
+        record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + mExposure.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
+        record = record + NodeA.ToString() + EncodedStringTable.GetString(28333) + NodeB.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + mMeshSize.ToString(ggBasic.ni) + delimiter
+          + (mIntersector ? EncodedStringTable.GetString(22542) : EncodedStringTable.GetString(22506)) + delimiter + ElementType.ToString() + delimiter + mFireResistance.ToString(ggBasic.ni) + delimiter + mLimitingTemperature.ToString(ggBasic.ni) + delimiter
+          + (mTimeExposure == null ? StructMember.MemberTimeExposureParams.NullString() : mTimeExposure.ToString())
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(22566));
         // With no release array a fixed string is written. Otherwise each entry's formatted text
         // is followed by its suffix, and one trailing delimiter closes the group.

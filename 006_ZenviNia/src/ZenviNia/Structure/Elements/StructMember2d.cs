@@ -28,7 +28,7 @@ namespace ZenviNia.Structure.Elements {
 
     /// <summary>
     /// Copies every setting from the attribute set. The name is taken only when it is non-empty, so
-    /// an empty name in the set never clears an existing one. ehj gets the exposure value and ehi
+    /// an empty name in the set never clears an existing one. mExposure gets the exposure value and mTimeExposure
     /// keeps the whole time-exposure object.
     /// </summary>
     internal void ApplyAttributes(StructMember2dAtts atts) {
@@ -37,13 +37,13 @@ namespace ZenviNia.Structure.Elements {
       }
       OffsetZ = atts.mOffZ;
       OffsetAutoInternal = atts.mOffAutoInternal;
-      ehh = atts.mFireParams.ehq;
-      ehg = atts.mFireParams.ehp;
-      ehc = atts.mMeshParams.ehn;
-      ehd = atts.mMeshParams.eho;
-      ehj = atts.mTimeExposureParams.mExposure;
-      ehi = atts.mTimeExposureParams;
-      ehf = StructMember.convert(atts.mType);
+      mLimitingTemperature = atts.mFireParams.mLimitingTemperature;
+      mFireResistance = atts.mFireParams.mResistance;
+      mMeshSize = atts.mMeshParams.mMeshSize;
+      mIntersector = atts.mMeshParams.mIntersector;
+      mExposure = atts.mTimeExposureParams.mExposure;
+      mTimeExposure = atts.mTimeExposureParams;
+      mMemberType = StructMember.convert(atts.mType);
       AnalysisType = atts.mAnalysisType2d;
       groupId = atts.mGroup;
       objectColor = atts.objectColor;
@@ -69,18 +69,18 @@ namespace ZenviNia.Structure.Elements {
       }
 
       string name = LoadNameFromDocument();
-      string memberType = ehm(ehf);
+      string memberType = MemberTypeToString(mMemberType);
       string delimiter = EncodedStringTable.GetString(21493);
       // The column order is fixed by the file format. Inserting or moving a field shifts every
       // later column.
       record = record + delimiter + objectId.ToString() + delimiter + objectName + delimiter + name + delimiter + memberType + delimiter + Property.ToString() + delimiter + groupId.ToString() + delimiter;
-      // ehi may be null. In that case a placeholder string is written so the number of columns
+      // mTimeExposure may be null. In that case a placeholder string is written so the number of columns
       // stays the same. Numbers are formatted with ggBasic.ni rather than the current culture.
-      record = record + Topology.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + ehc.ToString(ggBasic.ni) + delimiter + ehd.ToString() + delimiter + AnalysisType.ToString() + delimiter + ehg.ToString(ggBasic.ni) + delimiter
-        + (ehi == null ? StructMember.MemberTimeExposureParams.NullString() : ehi.ToString())
+      record = record + Topology.ToString() + delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter + mMeshSize.ToString(ggBasic.ni) + delimiter + mIntersector.ToString() + delimiter + AnalysisType.ToString() + delimiter + mFireResistance.ToString(ggBasic.ni) + delimiter
+        + (mTimeExposure == null ? StructMember.MemberTimeExposureParams.NullString() : mTimeExposure.ToString())
         + (isDummy ? EncodedStringTable.GetString(21534) : EncodedStringTable.GetString(21515))
         + (OffsetAutoInternal ? EncodedStringTable.GetString(21564) : EncodedStringTable.GetString(21546))
-        + OffsetZ.ToString(ggBasic.ni) + delimiter + ehj.ToString();
+        + OffsetZ.ToString(ggBasic.ni) + delimiter + mExposure.ToString();
       return record;
     }
 
