@@ -5,21 +5,21 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// Four-node shell element; ecz holds the corner count used for the shape.
+/// Four-node shell element; mCornerCount holds the corner count used for the shape.
 /// </summary>
 internal class Quad4Elem : GSA2dElem
 {
     internal Quad4Elem(int id, int prop, int[] nodes) : base(id, prop, nodes) {
         mElemType = ELEMTYPE.QUAD4;
-        ecz = 4;
+        mCornerCount = 4;
     }
 
     /// <summary>
-    /// Built from an existing finite element; ecz is still forced to 4 here.
+    /// Built from an existing finite element; mCornerCount is still forced to 4 here.
     /// </summary>
     internal Quad4Elem (IStructFiniteElement element) : base(element)
     {
-        ecz = 4;
+        mCornerCount = 4;
     }
 
     internal static Quad4Elem Parse(string strDef)
@@ -65,13 +65,13 @@ internal class Quad4Elem : GSA2dElem
 }
 
 /// <summary>
-/// Eight-node shell element; ecz is 4, matching its four corner nodes.
+/// Eight-node shell element; mCornerCount is 4, matching its four corner nodes.
 /// </summary>
 internal class Quad8Elem : GSA2dElem
 {
     internal Quad8Elem(int id, int prop, int[] nodes) : base(id, prop, nodes) {
         mElemType = ELEMTYPE.QUAD8;
-        ecz = 4;
+        mCornerCount = 4;
     }
 
     internal static Quad8Elem Parse(string strDef)

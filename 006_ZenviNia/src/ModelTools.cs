@@ -191,7 +191,7 @@ internal static class ModelTools {
             GSAElement eleme = am.Analysis.Elements[el];
             if (eleme == null)
                 continue;
-            if (!eleme.edm())
+            if (!eleme.Is2D())
                 continue;
             // Corner IDs are mapped through arrs to mesh vertex indices, so every referenced node
             // must have been visited by the vertex loop above; arrs entries for skipped IDs stay
@@ -390,7 +390,7 @@ internal static class ModelTools {
             GSAElement eleme = am.Analysis.Elements[el];
             if (eleme == null)
                 continue;
-            if (!eleme.edm())
+            if (!eleme.Is2D())
                 continue;
             int nd0 = arrs[eleme.NodeIndices[0]], nd1 = arrs[eleme.NodeIndices[1]], nd2 = arrs[eleme.NodeIndices[2]];
             if (eleme.NodeIndices.GetUpperBound(0) > 2) {
@@ -1094,7 +1094,7 @@ internal static class ModelTools {
                 lsDrawNow.Add(new OrientationArrow(pt1, pt1 + pl.ZAxis, colorB));
             }
             else {
-                if (!el.edm())
+                if (!el.Is2D())
                     continue;
                 Plane pl = el.OrientationPlane();
                 // Elements without a usable orientation plane are skipped.

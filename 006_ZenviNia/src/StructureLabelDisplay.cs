@@ -159,7 +159,7 @@ class StructureLabelDisplay
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
                 // Unlike CollectNamePoints, this position is not passed through mXformToCAD.
-                Point3d point = element.edv();
+                Point3d point = element.GetCentrePoint();
                 LabelPoint label = new LabelPoint(element.ID.ToString(), point);
                 ElementPoints.Add(label);
             }
@@ -194,7 +194,7 @@ class StructureLabelDisplay
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(element.Guid);
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
-                Point3d point = element.edv();
+                Point3d point = element.GetCentrePoint();
                 point.Transform(SolviFen.mXformToCAD);
                 LabelPoint label = new LabelPoint(element.Name, point);
                 ElementNames.Add(label);

@@ -92,7 +92,7 @@ namespace ZenviNia.Tests
             Assert.Equal(quad.Property, read.Property);
             Assert.Equal(quad.GroupID, read.GroupID);
             Assert.Equal(quad.NodeIndices, read.NodeIndices);
-            Assert.True(read.edm());
+            Assert.True(read.Is2D());
         }
 
         [Fact]

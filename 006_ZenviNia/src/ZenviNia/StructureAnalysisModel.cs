@@ -3176,7 +3176,7 @@ namespace ZenviNia
                         GSAElement cs = Analysis.Elements[i];
                         if (cs != null)
                         {
-                            if (cs.edm())
+                            if (cs.Is2D())
                             {
                                 if (DocOptions.optExtrude2d)
                                     cs.bake(a);
@@ -4091,7 +4091,7 @@ namespace ZenviNia
                             b.Add((IStructBeam)(GSALineElem)(object)curEl);
                             curStrings.Add(curEl.ToString());
                         }
-                        else if (curEl.edm())
+                        else if (curEl.Is2D())
                         {
                             c.Add((IStructFiniteElement)(GSA2dElem)(object)curEl);
                             curStrings2D.Add(curEl.ToString());
@@ -4314,7 +4314,7 @@ namespace ZenviNia
                         curRegion.ConvertToIfcMember(analysisModel, b);
                 }
                 for (int i = 0; i < elements.Count; i++)
-                    elements[i].eez(building, b, materials, surfaceMembers);
+                    elements[i].AddFaceToIfcStorey(building, b, materials, surfaceMembers);
                 foreach (IfcStructuralSurfaceMember.StoreyFaces surfaceMember in surfaceMembers)
                 {
                     IfcSpatialElement host = surfaceMember.Storey;

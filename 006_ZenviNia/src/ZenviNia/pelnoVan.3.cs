@@ -175,7 +175,7 @@ namespace ZenviNia
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
                     atts.Apply(t);
-                    if (atts.efn)
+                    if (atts.mAddMidsideNodes)
                         t.AddMidsideNodes(ref lowNodeID);
                     t.objectName = atts.Name;
                 }
@@ -195,7 +195,7 @@ namespace ZenviNia
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
                     atts.Apply(t);
-                    if (atts.efn)
+                    if (atts.mAddMidsideNodes)
                         t.AddMidsideNodes(ref lowNodeID);
                 }
                 else
@@ -217,7 +217,7 @@ namespace ZenviNia
                         t.groupId = atts.mGroup;
                         t.isDummy = atts.mDummy;
                         atts.Apply(t);
-                        if (atts.efn)
+                        if (atts.mAddMidsideNodes)
                             t.AddMidsideNodes(ref lowNodeID);
                         return t;
                     }
@@ -337,7 +337,7 @@ namespace ZenviNia
                         triAdditional.groupId = atts.mGroup;
                         triAdditional.isDummy = atts.mDummy;
                         atts.Apply(triAdditional);
-                        if (atts.efn)
+                        if (atts.mAddMidsideNodes)
                             triAdditional.AddMidsideNodes(ref lowNodeID);
                     }
                     else
@@ -359,7 +359,7 @@ namespace ZenviNia
                     t.groupId = atts.mGroup;
                     t.isDummy = atts.mDummy;
                     atts.Apply(t);
-                    if (atts.efn)
+                    if (atts.mAddMidsideNodes)
                         t.AddMidsideNodes(ref lowNodeID);
                 }
 

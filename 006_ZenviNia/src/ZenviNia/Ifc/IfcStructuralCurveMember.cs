@@ -257,7 +257,7 @@ namespace ZenviNia.Ifc
 				// A release pair is created only when the start carries a boundary condition. The
 				// end slot gets a default release until it is set below.
 				if (rcs[0].AppliedCondition is IfcBoundaryNodeCondition bnc)
-					elem.egj = new StructElementRelease[2] { bnc.fsd(), new StructElementRelease() };
+					elem.mReleases = new StructElementRelease[2] { bnc.fsd(), new StructElementRelease() };
 				elem.NodeIndices[1] = rcs[1].RelatedStructuralConnection.ID;
 				// This runs after both end node ids are set. The point passed to SetOrientation is node A
 				// moved by the cross product of the plane X axis and Axis.
@@ -269,10 +269,10 @@ namespace ZenviNia.Ifc
 				if (rcs[1].AppliedCondition is IfcBoundaryNodeCondition) {
 					IfcBoundaryNodeCondition bnc2 = rcs[1].AppliedCondition as IfcBoundaryNodeCondition;
 					// A start release that already exists is kept. Only the end slot is replaced.
-					if (elem.egj != null)
-						elem.egj[1] = bnc2.fsd();
+					if (elem.mReleases != null)
+						elem.mReleases[1] = bnc2.fsd();
 					else
-						elem.egj = new StructElementRelease[2] { new StructElementRelease(), bnc2.fsd() };
+						elem.mReleases = new StructElementRelease[2] { new StructElementRelease(), bnc2.fsd() };
 				}
 				if (elem.mAxisCurve != null) {
 					Point3d startNode = model.Analysis.GsaNodes[elem.NodeIndices[0]].Position, endNode = model.Analysis.GsaNodes[elem.NodeIndices[1]].Position;
@@ -332,16 +332,16 @@ namespace ZenviNia.Ifc
 				}
 				// Default pin releases apply only when no boundary condition supplied releases.
 				// Both ends release Yy and Zz, and the start also releases Xx.
-				if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER && elem.egj == null) {
-					elem.egj = new StructElementRelease[2] { new StructElementRelease(false, false, false, true, true, true), new StructElementRelease(false, false, false, false, true, true) };
+				if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.PIN_JOINED_MEMBER && elem.mReleases == null) {
+					elem.mReleases = new StructElementRelease[2] { new StructElementRelease(false, false, false, true, true, true), new StructElementRelease(false, false, false, false, true, true) };
 					elem.mElemType = ELEMTYPE.BAR;
 				}
 				else if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.TENSION_MEMBER)
 					elem.mElemType = ELEMTYPE.TIE;
 				else if (mPredefinedType == IfcStructuralCurveMemberTypeEnum.COMPRESSION_MEMBER)
 					elem.mElemType = ELEMTYPE.STRUT;
-				else if (elem.egj != null) {
-					StructElementRelease startRelease = elem.egj[0], endRelease = elem.egj[1];
+				else if (elem.mReleases != null) {
+					StructElementRelease startRelease = elem.mReleases[0], endRelease = elem.mReleases[1];
 					// BAR requires X fixed and all five other directions released at both ends.
 					if (!startRelease.ReleaseX && startRelease.ReleaseY && startRelease.ReleaseZ && startRelease.ReleaseXx && startRelease.ReleaseYy && startRelease.ReleaseZz && !endRelease.ReleaseX && endRelease.ReleaseY && endRelease.ReleaseZ && endRelease.ReleaseXx && endRelease.ReleaseYy && endRelease.ReleaseZz)
 						elem.mElemType = ELEMTYPE.BAR;

@@ -28,10 +28,10 @@ namespace ZenviNia.Structure.Elements
         /// <summary>Offset of each node, or null.</summary>
         internal Vector3d[] mOffsets;
         /// <summary>Release of each node, or null.</summary>
-        internal StructElementRelease[] egj;
+        internal StructElementRelease[] mReleases;
         internal bool egh = true;
         /// <summary>Number of corner nodes of a 2D element.</summary>
-        internal int ecz;
+        internal int mCornerCount;
         /// <summary>Curve the element follows, when it is not the straight line between its nodes.</summary>
         internal Curve mAxisCurve;
         /// <summary>IFC items kept from the last conversion, cleared before the next.</summary>
@@ -74,14 +74,14 @@ namespace ZenviNia.Structure.Elements
             OrientationNode = e.OrientationNode;
             RotationAngle = e.RotationAngle;
             mOffsets = e.mOffsets == null ? null : (Vector3d[])e.mOffsets.Clone();
-            if (e.egj != null)
+            if (e.mReleases != null)
             {
-                egj = new StructElementRelease[e.egj.Length];
-                for (int i = 0; i < egj.Length; i++)
-                    egj[i] = e.egj[i] == null ? null : e.egj[i].Duplicate();
+                mReleases = new StructElementRelease[e.mReleases.Length];
+                for (int i = 0; i < mReleases.Length; i++)
+                    mReleases[i] = e.mReleases[i] == null ? null : e.mReleases[i].Duplicate();
             }
             egh = e.egh;
-            ecz = e.ecz;
+            mCornerCount = e.mCornerCount;
             mAxisCurve = e.mAxisCurve == null ? null : e.mAxisCurve.DuplicateCurve();
             groupId = e.groupId;
             objectColor = e.objectColor;
@@ -167,8 +167,8 @@ namespace ZenviNia.Structure.Elements
             Array.Reverse(mNodes);
             if (mOffsets != null)
                 Array.Reverse(mOffsets);
-            if (egj != null)
-                Array.Reverse(egj);
+            if (mReleases != null)
+                Array.Reverse(mReleases);
             if (mAxisCurve != null)
                 mAxisCurve.Reverse();
         }
@@ -189,7 +189,7 @@ namespace ZenviNia.Structure.Elements
             if (atts.mGlobalID != Guid.Empty)
                 Guid = atts.mGlobalID;
             if (atts.mReleaseA != null || atts.mReleaseB != null)
-                egj = new StructElementRelease[] { atts.mReleaseA == null ? new StructElementRelease() : atts.mReleaseA.Duplicate(), atts.mReleaseB == null ? new StructElementRelease() : atts.mReleaseB.Duplicate() };
+                mReleases = new StructElementRelease[] { atts.mReleaseA == null ? new StructElementRelease() : atts.mReleaseA.Duplicate(), atts.mReleaseB == null ? new StructElementRelease() : atts.mReleaseB.Duplicate() };
             if (!atts.mOffsetA.IsZero || !atts.mOffsetB.IsZero)
                 mOffsets = new Vector3d[] { atts.mOffsetA, atts.mOffsetB };
         }
@@ -225,7 +225,7 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// A 2D (shell) element.
         /// </summary>
-        internal bool edm()
+        internal bool Is2D()
         {
             return mElemType == ELEMTYPE.QUAD4 || mElemType == ELEMTYPE.QUAD8 || mElemType == ELEMTYPE.TRI3 || mElemType == ELEMTYPE.TRI6;
         }
@@ -233,13 +233,13 @@ namespace ZenviNia.Structure.Elements
         /// <summary>
         /// The mean of the element's node points, where its label goes.
         /// </summary>
-        internal Point3d edv()
+        internal Point3d GetCentrePoint()
         {
             List<Point3d> points = GetNodeCoordinates();
             if (points == null || points.Count == 0)
                 return Point3d.Unset;
             Point3d sum = Point3d.Origin;
-            int count = edm() && ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            int count = Is2D() && mCornerCount > 0 ? Math.Min(mCornerCount, points.Count) : points.Count;
             for (int i = 0; i < count; i++)
                 sum += points[i];
             return sum / count;
@@ -324,7 +324,7 @@ namespace ZenviNia.Structure.Elements
         /// The element's geometry as an IFC representation item: the polyline through its nodes
         /// (null when a node is missing).
         /// </summary>
-        internal virtual ZenviNia.Ifc.IfcRepresentationItem __nb50c70715eb4c08cb9cacfe3(ZenviNia.Ifc.DatabaseIfc db, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styles)
+        internal virtual ZenviNia.Ifc.IfcRepresentationItem GetRepresentationItem(ZenviNia.Ifc.DatabaseIfc db, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styles)
         {
             List<Point3d> points = GetNodeCoordinates();
             if (points == null || points.Count < 2)
@@ -363,19 +363,19 @@ namespace ZenviNia.Structure.Elements
         /// highest storey at or below the face's centre (the lowest storey when none is). Other
         /// elements add nothing here.
         /// </summary>
-        internal void eez(ZenviNia.Ifc.IfcSpatialElement building, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.MaterialCache materials, List<ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces> storeys)
+        internal void AddFaceToIfcStorey(ZenviNia.Ifc.IfcSpatialElement building, StructureAnalysisModel.ConvertToIfcOptions options, StructureModel.MaterialCache materials, List<ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces> storeys)
         {
-            if (!edm() || storeys == null || storeys.Count == 0 || building == null)
+            if (!Is2D() || storeys == null || storeys.Count == 0 || building == null)
                 return;
             if (isDummy && options != null && options.IgnoreDummyElements)
                 return;
             List<Point3d> points = GetNodeCoordinates();
             if (points == null)
                 return;
-            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            int corners = mCornerCount > 0 ? Math.Min(mCornerCount, points.Count) : points.Count;
             if (corners < 3)
                 return;
-            double z = edv().Z;
+            double z = GetCentrePoint().Z;
             ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces target = null;
             double targetElevation = 0;
             foreach (ZenviNia.Ifc.IfcStructuralSurfaceMember.StoreyFaces storey in storeys)
@@ -413,16 +413,16 @@ namespace ZenviNia.Structure.Elements
         }
         internal virtual bool HasBrepGeometry()
         {
-            return IsLinear() || edm();
+            return IsLinear() || Is2D();
         }
         protected virtual Brep getBrepWorker(bool accurate)
         {
-            if (edm())
+            if (Is2D())
             {
                 List<Point3d> points = GetNodeCoordinates();
                 if (points == null)
                     return null;
-                int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+                int corners = mCornerCount > 0 ? Math.Min(mCornerCount, points.Count) : points.Count;
                 if (corners == 3)
                     return Brep.CreateFromCornerPoints(points[0], points[1], points[2], RhinoMath.ZeroTolerance);
                 if (corners == 4)
@@ -440,12 +440,12 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         internal virtual Mesh GetMesh()
         {
-            if (!edm())
+            if (!Is2D())
                 return null;
             List<Point3d> points = GetNodeCoordinates();
             if (points == null)
                 return null;
-            int corners = ecz > 0 ? Math.Min(ecz, points.Count) : points.Count;
+            int corners = mCornerCount > 0 ? Math.Min(mCornerCount, points.Count) : points.Count;
             if (corners < 3)
                 return null;
             Mesh mesh = new Mesh();
@@ -471,7 +471,7 @@ namespace ZenviNia.Structure.Elements
             atts.LayerIndex = layerIndex;
             ApplyAttributes(atts);
             Guid id = Guid.Empty;
-            if (edm())
+            if (Is2D())
             {
                 Mesh mesh = GetMesh();
                 if (mesh == null)
@@ -576,7 +576,7 @@ namespace ZenviNia.Structure.Elements
             public double mCoincTol;
             public double mAngle;
             /// <summary>True when midside nodes are added (TRI3 to TRI6, QUAD4 to QUAD8).</summary>
-            public bool efn;
+            public bool mAddMidsideNodes;
 
             public StructFiniteElemAtts() : base()
             {
@@ -588,7 +588,7 @@ namespace ZenviNia.Structure.Elements
                 mOffsets = atts.mOffsets;
                 mCoincTol = atts.mCoincTol;
                 mAngle = atts.mAngle;
-                efn = atts.efn;
+                mAddMidsideNodes = atts.mAddMidsideNodes;
                 mGlobalID = atts.mGlobalID;
             }
             public StructFiniteElemAtts(int lowID, string name, int group, Color col, bool dummy, int lowNodeID, StructElementRelease[] releases, Vector3d[] offsets, double coincTol)
@@ -607,7 +607,7 @@ namespace ZenviNia.Structure.Elements
                 mOffsets = offsets;
                 mCoincTol = coincTol;
                 mAngle = angle;
-                efn = midsideNodes;
+                mAddMidsideNodes = midsideNodes;
             }
 
             /// <summary>
@@ -619,9 +619,9 @@ namespace ZenviNia.Structure.Elements
                     element.objectColor = objectColor;
                 if (mReleases != null)
                 {
-                    element.egj = new StructElementRelease[mReleases.Length];
+                    element.mReleases = new StructElementRelease[mReleases.Length];
                     for (int i = 0; i < mReleases.Length; i++)
-                        element.egj[i] = mReleases[i] == null ? null : mReleases[i].Duplicate();
+                        element.mReleases[i] = mReleases[i] == null ? null : mReleases[i].Duplicate();
                 }
                 if (mOffsets != null)
                     element.mOffsets = (Vector3d[])mOffsets.Clone();

@@ -75,15 +75,15 @@ namespace ZenviNia.Structure.Elements
         /// </summary>
         public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (egj == null)
-                egj = new StructElementRelease[2];
-            egj[0] = new StructElementRelease(x, y, z, xx, yy, zz);
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[0] = new StructElementRelease(x, y, z, xx, yy, zz);
         }
         public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (egj == null)
-                egj = new StructElementRelease[2];
-            egj[1] = new StructElementRelease(x, y, z, xx, yy, zz);
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[1] = new StructElementRelease(x, y, z, xx, yy, zz);
         }
         /// <summary>
         /// Null when no release for this end is held.
@@ -98,9 +98,9 @@ namespace ZenviNia.Structure.Elements
         }
         private bool[] ReleaseFlags(int end)
         {
-            if (egj == null || egj.Length <= end || egj[end] == null)
+            if (mReleases == null || mReleases.Length <= end || mReleases[end] == null)
                 return null;
-            StructElementRelease r = egj[end];
+            StructElementRelease r = mReleases[end];
             return new bool[] { r.ReleaseX, r.ReleaseY, r.ReleaseZ, r.ReleaseXx, r.ReleaseYy, r.ReleaseZz };
         }
         #endregion

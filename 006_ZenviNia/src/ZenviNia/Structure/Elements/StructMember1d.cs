@@ -150,14 +150,14 @@ namespace ZenviNia.Structure.Elements {
           + (isDummy ? EncodedStringTable.GetString(21345) : EncodedStringTable.GetString(22566));
         // With no release array a fixed string is written. Otherwise each entry's formatted text
         // is followed by its suffix, and one trailing delimiter closes the group.
-        if (egj == null) {
+        if (mReleases == null) {
           record += EncodedStringTable.GetString(17784);
         } else {
           // GetUpperBound(0) is the last index, so the loop covers every entry in the first
           // dimension.
-          for (int i = 0; i <= egj.GetUpperBound(0); i++) {
+          for (int i = 0; i <= mReleases.GetUpperBound(0); i++) {
             string suffix;
-            record = record + delimiter + GSAElement.FormatReleases(egj[i], out suffix);
+            record = record + delimiter + GSAElement.FormatReleases(mReleases[i], out suffix);
             record += suffix;
           }
           record += delimiter;

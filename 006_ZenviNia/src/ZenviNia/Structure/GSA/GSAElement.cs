@@ -48,10 +48,10 @@ namespace ZenviNia.Structure.GSA
             // orientation vector is read per node.
             if (string.Compare(s, "axis", true) == 0 || string.Compare(s, EncodedStringTable.GetString(21541), true) == 0)
             {
-                egj = new StructElementRelease[N];
+                mReleases = new StructElementRelease[N];
                 for (int i = 0; i < N; i++)
                 {
-                    StructElementRelease release = egj[i] = new StructElementRelease();
+                    StructElementRelease release = mReleases[i] = new StructElementRelease();
                     s = bits[c++];
                     // A three-letter code carries only the rotational flags; 'P' marks a released
                     // rotation and any other letter leaves it fixed.
@@ -71,7 +71,7 @@ namespace ZenviNia.Structure.GSA
                         if (s[0] == 'K')
                             release.Sx = double.Parse(bits[c++], ggBasic.ni) * factor;
                         else if (s[0] == 'R')
-                            egj[i].ReleaseX = true;
+                            mReleases[i].ReleaseX = true;
                         if (s[1] == 'K')
                             release.Sy = double.Parse(bits[c++], ggBasic.ni) * factor;
                         else if (s[1] == 'R')
@@ -223,18 +223,18 @@ namespace ZenviNia.Structure.GSA
                 return ans;
             ans += delimiter + OrientationNode.ToString() + delimiter + RotationAngle.ToString(ggBasic.ni) + delimiter;
             // Bars, struts and ties are always written as NO_RLS, even when release data is held.
-            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || egj == null)
+            if (mElemType == ELEMTYPE.BAR || mElemType == ELEMTYPE.STRUT || mElemType == ELEMTYPE.TIE || mReleases == null)
                 ans += "NO_RLS" + delimiter;
             else
             {
-                int c = egj.GetUpperBound(0);
+                int c = mReleases.GetUpperBound(0);
                 ans += "RLS";
                 for (int i = 0; i <= c; ++i)
                 {
                     string addend = "";
                     // Each end's code is followed directly by its stiffness values, so a reader
                     // expects exactly one number per 'K'.
-                    ans += delimiter + FormatReleases(egj[i], out addend) + addend;
+                    ans += delimiter + FormatReleases(mReleases[i], out addend) + addend;
                 }
                 ans += delimiter;
             }
@@ -507,7 +507,7 @@ namespace ZenviNia.Structure.GSA
                     return ZenviNia.Ifc.IfcStructuralCurveMemberTypeEnum.NOTDEFINED;
             }
         }
-        internal override ZenviNia.Ifc.IfcRepresentationItem __nb50c70715eb4c08cb9cacfe3(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
+        internal override ZenviNia.Ifc.IfcRepresentationItem GetRepresentationItem(ZenviNia.Ifc.DatabaseIfc m, List<ZenviNia.Ifc.IfcStyleAssignmentSelect> styleSelect)
         {
             switch (mElemType)
             {
@@ -521,7 +521,7 @@ namespace ZenviNia.Structure.GSA
                 default:
                     break;
             }
-            return base.__nb50c70715eb4c08cb9cacfe3(m, styleSelect);
+            return base.GetRepresentationItem(m, styleSelect);
         }
         /// <summary>
         /// Returns the offset lines only when at least one offset exceeds the point tolerance.
@@ -554,7 +554,7 @@ namespace ZenviNia.Structure.GSA
             string type = EncodedStringTable.GetString(17637);
             // The checks run in order, and the first match sets the type. When no check matches,
             // the default type text is kept.
-            if (edm())
+            if (Is2D())
                 type = EncodedStringTable.GetString(17842);
             else if (mElemType == ELEMTYPE.SPRING)
                 type = "1D_SPRING";
@@ -577,33 +577,33 @@ namespace ZenviNia.Structure.GSA
         /// </summary>
         public void setReleaseA(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (egj == null)
-                egj = new StructElementRelease[2];
-            egj[0] = new StructElementRelease(x,y,z,xx,yy,zz);
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[0] = new StructElementRelease(x,y,z,xx,yy,zz);
         }
         public void setReleaseB(bool x, bool y, bool z, bool xx, bool yy, bool zz)
         {
-            if (egj == null)
-                egj = new StructElementRelease[2];
-            egj[1] = new StructElementRelease(x,y,z,xx,yy,zz);
+            if (mReleases == null)
+                mReleases = new StructElementRelease[2];
+            mReleases[1] = new StructElementRelease(x,y,z,xx,yy,zz);
         }      
         /// <summary>
         /// Returns null when no release for this end is held.
         /// </summary>
         public bool[] getReleaseA()
         {
-            if (egj == null || egj.Length < 1)
+            if (mReleases == null || mReleases.Length < 1)
                 return null;
-            StructElementRelease sr = egj[0];
+            StructElementRelease sr = mReleases[0];
             if (sr == null)
                 return null;
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };
         }
         public bool[] getReleaseB()
         {
-            if (egj == null || egj.Length < 2)
+            if (mReleases == null || mReleases.Length < 2)
                 return null;
-            StructElementRelease sr = egj[1];
+            StructElementRelease sr = mReleases[1];
             if (sr == null)
                 return null;
             return new bool[] { sr.ReleaseX, sr.ReleaseY, sr.ReleaseZ, sr.ReleaseXx, sr.ReleaseYy, sr.ReleaseZz };

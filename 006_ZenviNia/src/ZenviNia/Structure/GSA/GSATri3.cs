@@ -7,14 +7,14 @@ using System.Text;
 namespace ZenviNia.Structure.GSA
 {
     /// <summary>
-    /// Three-node shell element; ecz is 3 for its three corners.
+    /// Three-node shell element; mCornerCount is 3 for its three corners.
     /// </summary>
     public class GSATri3 : GSA2dElem
     {
-        internal GSATri3(int id, int prop, int[] nodes) : base(id, prop, nodes) { mElemType = ELEMTYPE.TRI3; ecz = 3; }
+        internal GSATri3(int id, int prop, int[] nodes) : base(id, prop, nodes) { mElemType = ELEMTYPE.TRI3; mCornerCount = 3; }
 
         /// <summary>
-        /// This constructor leaves mElemType and ecz to the base class.
+        /// This constructor leaves mElemType and mCornerCount to the base class.
         /// </summary>
         internal GSATri3(IStructFiniteElement tri) : base(tri) { }
 
@@ -58,11 +58,11 @@ namespace ZenviNia.Structure.GSA
 }
 
 /// <summary>
-/// Six-node triangle record; ecz is 3 for the corner nodes.
+/// Six-node triangle record; mCornerCount is 3 for the corner nodes.
 /// </summary>
 internal class Tri6Elem : GSA2dElem
 {
-    internal Tri6Elem(int id, int prop, int[] nodes) : base(id, prop, nodes) { mElemType = ELEMTYPE.TRI6; ecz = 3; }
+    internal Tri6Elem(int id, int prop, int[] nodes) : base(id, prop, nodes) { mElemType = ELEMTYPE.TRI6; mCornerCount = 3; }
     internal static Tri6Elem Parse(string strDef)
     {
         return ParseTri6Fields(StructObj.getFields(strDef));

@@ -57,8 +57,8 @@ namespace ZenviNia.Structure.Results
 					List<double> rs = new List<double>(5);
 					nds.AddRange(e.NodeIndices);
 					nds.Add(0);
-					// ecz sets how many values are read for each element.
-					int num = e.ecz;
+					// mCornerCount sets how many values are read for each element.
+					int num = e.mCornerCount;
 					if(Options2d.AbsoluteValues)
 					{
 						for (int j = 0; j < num; j++)
@@ -226,9 +226,9 @@ namespace ZenviNia.Structure.Results
 				{
 					// Only elements with 3 or 4 nodes become faces; any other element is left out
 					// of the mesh.
-					if (e.ecz == 3) 
+					if (e.mCornerCount == 3) 
 						m.Faces.AddFace(e.NodeIndices[0], e.NodeIndices[1], e.NodeIndices[2]);
-					else if (e.ecz == 4) 
+					else if (e.mCornerCount == 4) 
 						m.Faces.AddFace(e.NodeIndices[0], e.NodeIndices[1], e.NodeIndices[2], e.NodeIndices[3]);
 				}
 			}

@@ -638,11 +638,11 @@ namespace ZenviNia.Structure.GSA.Results
                     {
                         int elemID = Ids[j];
                         elemIDs.Add(elemID);
-                        // Element types whose ecz is 4 read position 4 of each output and all
+                        // Element types whose mCornerCount is 4 read position 4 of each output and all
                         // others read position 3, and the same choice in idir is reused by the
                         // magnitude and angle passes so every pass reads the same slot per
                         // element.
-                        int direction = Model.Analysis.Elements[elemID].ecz == 4 ? 4 : 3;
+                        int direction = Model.Analysis.Elements[elemID].mCornerCount == 4 ? 4 : 3;
                         idir.Add(direction);
 
                         pstress = (double)com.Output_Extract(elemID, direction);
