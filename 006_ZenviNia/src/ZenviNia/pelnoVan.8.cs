@@ -429,16 +429,16 @@ public partial class pelnoVan
         Structure.Elements.SteelRestraint prop = null;
         switch (restraint) {
           case Structure.Elements.SteelRestraint.CommonRestraint.Fixed:
-            prop = Structure.Elements.SteelRestraint.egm(id);
+            prop = Structure.Elements.SteelRestraint.CreateFixed(id);
             break;
           case Structure.Elements.SteelRestraint.CommonRestraint.Free:
-            prop = Structure.Elements.SteelRestraint.egl(id);
+            prop = Structure.Elements.SteelRestraint.CreateFree(id);
             break;
           case Structure.Elements.SteelRestraint.CommonRestraint.CantileverEnd1:
-            prop = Structure.Elements.SteelRestraint.egn(id);
+            prop = Structure.Elements.SteelRestraint.CreateCantileverEnd1(id);
             break;
           case Structure.Elements.SteelRestraint.CommonRestraint.CantileverEnd2:
-            prop = Structure.Elements.SteelRestraint.ego(id);
+            prop = Structure.Elements.SteelRestraint.CreateCantileverEnd2(id);
             break;
         }
         // Only the four listed kinds build a restraint. Any other value returns null and adds

@@ -50,22 +50,22 @@ namespace ZenviNia.Structure.Elements
             Common = common;
         }
         /// <summary>Fixed restraint.</summary>
-        internal static SteelRestraint egm(int id)
+        internal static SteelRestraint CreateFixed(int id)
         {
             return new SteelRestraint(id, CommonRestraint.Fixed);
         }
         /// <summary>Free (unrestrained) member.</summary>
-        internal static SteelRestraint egl(int id)
+        internal static SteelRestraint CreateFree(int id)
         {
             return new SteelRestraint(id, CommonRestraint.Free);
         }
         /// <summary>Cantilever fixed at end 1.</summary>
-        internal static SteelRestraint egn(int id)
+        internal static SteelRestraint CreateCantileverEnd1(int id)
         {
             return new SteelRestraint(id, CommonRestraint.CantileverEnd1);
         }
         /// <summary>Cantilever fixed at end 2.</summary>
-        internal static SteelRestraint ego(int id)
+        internal static SteelRestraint CreateCantileverEnd2(int id)
         {
             return new SteelRestraint(id, CommonRestraint.CantileverEnd2);
         }
