@@ -739,7 +739,7 @@ namespace ZenviNia
                     Analysis.Loads.Add(curS);
                     return curS;
                 }
-                MarkerRecord curList = MarkerRecord.coj(a);
+                MarkerRecord curList = MarkerRecord.ParseJointFields(a);
                 if (curList != null)
                 {
                     Analysis.PendingMarkers.Add(curList);

@@ -47,7 +47,7 @@ namespace ZenviNia.Structure
             List<string> fields = StructObj.getFields(str);
             if (fields == null || fields.Count == 0)
                 return null;
-            MarkerRecord joint = coj(fields);
+            MarkerRecord joint = ParseJointFields(fields);
             if (joint != null)
                 return joint;
             return new MarkerRecord() { extraText = TextParsing.GetTextAfterMarker(fields[0]) };
@@ -56,7 +56,7 @@ namespace ZenviNia.Structure
         /// Converts the fields of a joint record (keyword, id, name, slave, six flags, master,
         /// stage) to a MarkerRecord; null for any other record.
         /// </summary>
-        internal static MarkerRecord coj(List<string> fields)
+        internal static MarkerRecord ParseJointFields(List<string> fields)
         {
             if (fields == null || fields.Count < 11)
                 return null;
@@ -77,7 +77,7 @@ namespace ZenviNia.Structure
         {
             return value ? "1" : "0";
         }
-        /// <summary>String representation of the joint, tab separated, in the field order coj reads.</summary>
+        /// <summary>String representation of the joint, tab separated, in the field order ParseJointFields reads.</summary>
         public override string ToString(GSAVersion version)
         {
             return Keyword + "\t" + objectId.ToString() + "\t" + objectName + "\t" + slave.ToString() + "\t" + Flag(X) + "\t" + Flag(Y) + "\t" + Flag(Z) + "\t" + Flag(XX) + "\t" + Flag(YY) + "\t" + Flag(ZZ) + "\t" + master.ToString() + "\t" + Stage.ToString();
