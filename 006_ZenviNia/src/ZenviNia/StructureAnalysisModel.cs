@@ -2199,7 +2199,7 @@ namespace ZenviNia
                                         if (curCA != null)
                                             curCA.GwaCommand("SET," + cur);
                                     }
-                                    cs.cpi = csp.ID;
+                                    cs.mSpringProperty = csp.ID;
                                 }
                             }
                         }

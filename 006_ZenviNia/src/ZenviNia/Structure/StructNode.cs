@@ -18,9 +18,9 @@ namespace ZenviNia.Structure
         internal StructNodeSupport mSupport;
         /// <summary>Constraint axis id (0 is global).</summary>
         internal int axis;
-        internal double cpj;
+        internal double mLocalElementSize;
         /// <summary>Spring, mass and damper property ids.</summary>
-        internal int cpi, cpk, cpl;
+        internal int mSpringProperty, mMassProperty, mDamperProperty;
         /// <summary>
         /// Number of allocations holding the node; each allocation is paired with one release.
         /// </summary>
@@ -62,10 +62,10 @@ namespace ZenviNia.Structure
             mRestraint = node.mRestraint == null ? null : node.mRestraint.Duplicate();
             mSupport = node.mSupport == null ? null : node.mSupport.Duplicate();
             axis = node.axis;
-            cpj = node.cpj;
-            cpi = node.cpi;
-            cpk = node.cpk;
-            cpl = node.cpl;
+            mLocalElementSize = node.mLocalElementSize;
+            mSpringProperty = node.mSpringProperty;
+            mMassProperty = node.mMassProperty;
+            mDamperProperty = node.mDamperProperty;
         }
         internal StructNode(IStructNode node) : base(node)
         {
@@ -95,9 +95,9 @@ namespace ZenviNia.Structure
             mRestraint = atts.mRestraint;
             mSupport = atts.mSpringStiff;
             axis = atts.mAxis;
-            cpi = atts.mPointSpringProp;
-            cpk = atts.mMassProperty;
-            cpj = atts.mLocalElementSize;
+            mSpringProperty = atts.mPointSpringProp;
+            mMassProperty = atts.mMassProperty;
+            mLocalElementSize = atts.mLocalElementSize;
         }
 
         internal void AttachElement(int elementId)

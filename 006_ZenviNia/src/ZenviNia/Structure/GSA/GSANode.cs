@@ -29,9 +29,9 @@ namespace ZenviNia.Structure.GSA
       Offset = node.Offset;
       Rotation = node.Rotation;
       HasExtendedData = node.HasExtendedData;
-      cpi = node.cpi;
-      cpk = node.cpk;
-      cpl = node.cpl;
+      mSpringProperty = node.mSpringProperty;
+      mMassProperty = node.mMassProperty;
+      mDamperProperty = node.mDamperProperty;
     }
     #endregion
 
@@ -218,7 +218,7 @@ namespace ZenviNia.Structure.GSA
         StructNodeRestraint r = Restraint;
         if (r != null)
           rest = (r.X ? EncodedStringTable.GetString(16412) : "") + (r.Y ? EncodedStringTable.GetString(16402) : "") + (r.Z ? EncodedStringTable.GetString(17252) : "") + (r.XX ? EncodedStringTable.GetString(17274) : "") + (r.YY ? EncodedStringTable.GetString(17339) : "") + (r.ZZ ? EncodedStringTable.GetString(17336) : "");
-        str += rest + sep + axis.ToString() + sep + cpj.ToString() + sep + cpi.ToString() + sep + cpk.ToString() + sep + cpl.ToString();
+        str += rest + sep + axis.ToString() + sep + mLocalElementSize.ToString() + sep + mSpringProperty.ToString() + sep + mMassProperty.ToString() + sep + mDamperProperty.ToString();
         return str;
       }
       str += gridString();
