@@ -423,9 +423,9 @@ namespace ZenviNia.Tests
             Assert.False(Output<GH_Boolean>(bake, 0).Value);
             StructureAnalysisModel.BakeOptions settings = valroLixSettingsDocObject.EnsureSettings(doc).BakeOptions;
             Assert.Equal(GSAVersion.v10_1, settings.Version);
-            Assert.Equal(Units.Force.kN, settings.UnitSettings.ail);
-            Assert.Equal(Units.Length.m, settings.UnitSettings.aim);
-            Assert.Equal(Units.Length.mm, settings.UnitSettings.ain);
+            Assert.Equal(Units.Force.kN, settings.UnitSettings.ForceUnit);
+            Assert.Equal(Units.Length.m, settings.UnitSettings.LengthUnit);
+            Assert.Equal(Units.Length.mm, settings.UnitSettings.DisplacementUnit);
             Assert.Equal("Footbridge", settings.ProjectSettings.mModelInformation.Title);
             Assert.Contains("J-204", settings.ProjectSettings.mModelInformation.ToString());
         }

@@ -785,12 +785,12 @@ namespace ZenviNia
                         double mod = double.Parse(curVS[3], ggBasic.ni);
                         if (0 == string.Compare(curVS[1], "DIST", true))
                         {
-                            a.Analysis.Units.aim = Units.convertToUnits(curVS[2], mod);
+                            a.Analysis.Units.LengthUnit = Units.convertToUnits(curVS[2], mod);
                             c.NodeScale = 1.0 / mod;
                         }
                         else if (0 == string.Compare(curVS[1], "FORCE", true))
                         {
-                            a.Analysis.Units.ail = Units.aiy(curVS[2], mod);
+                            a.Analysis.Units.ForceUnit = Units.convertToForceUnits(curVS[2], mod);
                             c.LoadScale = 1.0 / mod;
                         }
                     }
@@ -1412,36 +1412,36 @@ namespace ZenviNia
                     {
                         double tmp;
                         Units li = curCOMO.UnitSettings;
-                        if (li.ail != Units.Force.Default)
+                        if (li.ForceUnit != Units.Force.Default)
                         {
-                            Units.Force curForce = li.ail;
-                            tmp = Units.aia[(int)curForce];
+                            Units.Force curForce = li.ForceUnit;
+                            tmp = Units.forceUnitFactors[(int)curForce];
                             curCo.ForceUnits = "U_FORCE: " + curForce.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
-                        if(li.aim != Units.Length.Default)
+                        if(li.LengthUnit != Units.Length.Default)
                         {
-                            Units.Length curLength = li.aim;
-                            tmp = Units.aie[(int)curLength];
+                            Units.Length curLength = li.LengthUnit;
+                            tmp = Units.lengthUnitFactors[(int)curLength];
                             curCo.LengthUnits = "U_LENGTH: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
-                        if (li.ain != Units.Length.Default)
+                        if (li.DisplacementUnit != Units.Length.Default)
                         {
-                            Units.Length curLength = li.ain;
-                            tmp = Units.aie[(int)curLength];
+                            Units.Length curLength = li.DisplacementUnit;
+                            tmp = Units.lengthUnitFactors[(int)curLength];
                             // This writes to LengthUnits, so a displacement unit replaces any
                             // length unit set above.
                             curCo.LengthUnits = "U_DISP: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
-                        if (li.aio != Units.Length.Default)
+                        if (li.SectionUnit != Units.Length.Default)
                         {
-                            Units.Length curLength = li.aio;
-                            tmp = Units.aie[(int)curLength];
+                            Units.Length curLength = li.SectionUnit;
+                            tmp = Units.lengthUnitFactors[(int)curLength];
                             curCo.SectionUnits = "U_STRESS: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
-                        if (li.ais != Units.Stress.Default)
+                        if (li.StressUnit != Units.Stress.Default)
                         {
-                            Units.Stress curStress = li.ais;
-                            tmp = Units.aij[(int)curStress];
+                            Units.Stress curStress = li.StressUnit;
+                            tmp = Units.stressFactors[(int)curStress];
                             string currCurr = curStress.ToString();
                             if(curStress == Units.Stress.Nmm2)
                                 currCurr = "N/mm^2";
@@ -1451,16 +1451,16 @@ namespace ZenviNia
                                 currCurr = "kip/in^2";
                             curCo.StressUnits = "U_STRESS: " + currCurr + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
-                        if (li.aip != Units.Mass.Default)
+                        if (li.MassUnit != Units.Mass.Default)
                         {
-                            Units.Mass curMass = li.aip;
-                            tmp = Units.aih[(int)curMass];
+                            Units.Mass curMass = li.MassUnit;
+                            tmp = Units.massFactors[(int)curMass];
                             curCo.MassUnits = "U_MASS: " + curMass.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
-                        if (li.air != Units.Temperature.Default)
+                        if (li.TemperatureUnit != Units.Temperature.Default)
                         {
-                            Units.Temperature curTemperature = li.air;
-                            tmp = Units.aii[(int)curTemperature];
+                            Units.Temperature curTemperature = li.TemperatureUnit;
+                            tmp = Units.temperatureFactors[(int)curTemperature];
                             string currCurr = curTemperature.ToString();
                             if (curTemperature == Units.Temperature.C)
                                 currCurr = "Celsius";

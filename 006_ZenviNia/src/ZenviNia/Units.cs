@@ -29,36 +29,36 @@ namespace ZenviNia
         /// <summary>
         /// Force units per newton, indexed by Force.
         /// </summary>
-        internal static readonly double[] aia = { 1, 1, 1e-3, 1e-6, 1 / PoundForceToNewton, 1e-3 / PoundForceToNewton };
+        internal static readonly double[] forceUnitFactors = { 1, 1, 1e-3, 1e-6, 1 / PoundForceToNewton, 1e-3 / PoundForceToNewton };
         /// <summary>
         /// Length units per metre, indexed by Length.
         /// </summary>
-        internal static readonly double[] aie = { 1, 1, 100, 1000, 1 / FeetToMetre, 1 / InchToMetre };
+        internal static readonly double[] lengthUnitFactors = { 1, 1, 100, 1000, 1 / FeetToMetre, 1 / InchToMetre };
         /// <summary>
         /// Mass units per kilogram, indexed by Mass.
         /// </summary>
-        internal static readonly double[] aih = { 1, 1, 1e-3, 1 / PoundToKilogram, 1 / SlugToKilogram };
+        internal static readonly double[] massFactors = { 1, 1, 1e-3, 1 / PoundToKilogram, 1 / SlugToKilogram };
         /// <summary>
         /// Temperature interval units per degree C, indexed by Temperature.
         /// </summary>
-        internal static readonly double[] aii = { 1, 1, 1.8, 1 };
+        internal static readonly double[] temperatureFactors = { 1, 1, 1.8, 1 };
         /// <summary>
         /// Stress units per pascal, indexed by Stress.
         /// </summary>
-        internal static readonly double[] aij = { 1, 1, 1e-3, 1e-6, 1, 1e-3, 1e-6, InchToMetre * InchToMetre / PoundForceToNewton, 1e-3 * InchToMetre * InchToMetre / PoundForceToNewton, 1e-3 * InchToMetre * InchToMetre / PoundForceToNewton };
+        internal static readonly double[] stressFactors = { 1, 1, 1e-3, 1e-6, 1, 1e-3, 1e-6, InchToMetre * InchToMetre / PoundForceToNewton, 1e-3 * InchToMetre * InchToMetre / PoundForceToNewton, 1e-3 * InchToMetre * InchToMetre / PoundForceToNewton };
         /// <summary>
         /// Newtons per metre in one unit, indexed by ForcePerLength, whose members line up with
         /// Force's.
         /// </summary>
         private static readonly double[] forcePerLengthInBase = { 1, 1, 1000, 1e6, PoundForceToNewton / FeetToMetre, 1000 * PoundForceToNewton / FeetToMetre };
 
-        internal Force ail;
-        internal Length aim;
-        internal Length ain;
-        internal Length aio;
-        internal Stress ais;
-        internal Mass aip;
-        internal Temperature air;
+        internal Force ForceUnit;
+        internal Length LengthUnit;
+        internal Length DisplacementUnit;
+        internal Length SectionUnit;
+        internal Stress StressUnit;
+        internal Mass MassUnit;
+        internal Temperature TemperatureUnit;
 
         public Units()
         {
@@ -69,38 +69,38 @@ namespace ZenviNia
         /// </summary>
         public Units(Force force, Length length, Length displacement, Length section, Stress stress, Mass mass, Temperature temperature)
         {
-            ail = force;
-            aim = length;
-            ain = displacement;
-            aio = section;
-            ais = stress;
-            aip = mass;
-            air = temperature;
+            ForceUnit = force;
+            LengthUnit = length;
+            DisplacementUnit = displacement;
+            SectionUnit = section;
+            StressUnit = stress;
+            MassUnit = mass;
+            TemperatureUnit = temperature;
         }
 
         public override string ToString()
         {
-            return "Force: " + ail + ", Length: " + aim + ", Displacement: " + ain + ", Section: " + aio + ", Stress: " + ais + ", Mass: " + aip + ", Temperature: " + air;
+            return "Force: " + ForceUnit + ", Length: " + LengthUnit + ", Displacement: " + DisplacementUnit + ", Section: " + SectionUnit + ", Stress: " + StressUnit + ", Mass: " + MassUnit + ", Temperature: " + TemperatureUnit;
         }
 
         public static double getLengthUnitFactor(Length unit)
         {
-            return aie[(int)unit];
+            return lengthUnitFactors[(int)unit];
         }
 
         public static double getForceUnitFactor(Force unit)
         {
-            return aia[(int)unit];
+            return forceUnitFactors[(int)unit];
         }
 
         public static double GetPressureUnitFactor(Stress unit)
         {
-            return aij[(int)unit];
+            return stressFactors[(int)unit];
         }
 
         public static double getMassFactor(Mass unit)
         {
-            return aih[(int)unit];
+            return massFactors[(int)unit];
         }
 
         /// <summary>
@@ -118,16 +118,16 @@ namespace ZenviNia
         /// </summary>
         public static Length convertToUnits(string name, double factor)
         {
-            return Match<Length>(name, factor, aie);
+            return Match<Length>(name, factor, lengthUnitFactors);
         }
 
         /// <summary>
         /// The force unit written as name, or failing that the one whose factor (units per newton)
         /// is factor; Default when neither matches.
         /// </summary>
-        internal static Force aiy(string name, double factor)
+        internal static Force convertToForceUnits(string name, double factor)
         {
-            return Match<Force>(name, factor, aia);
+            return Match<Force>(name, factor, forceUnitFactors);
         }
 
         private static T Match<T>(string name, double factor, double[] factors) where T : struct
