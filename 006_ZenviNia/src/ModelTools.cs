@@ -1128,7 +1128,7 @@ internal static class ModelTools {
                     // then deleted from the document.
                     Guid gd = doc.Objects.AddBrep(brp);
                     RhinoObject ro = doc.Objects.Find(gd);
-                    SolviFen.ami(doc, ro, strXname, doc.Layers.CurrentLayerIndex);
+                    SolviFen.makeBlockDefinition(doc, ro, strXname, doc.Layers.CurrentLayerIndex);
                     iDef = doc.InstanceDefinitions.Find(strXname, false);
                     doc.Objects.Delete(gd, true);
                 }

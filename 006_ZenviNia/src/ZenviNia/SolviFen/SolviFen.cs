@@ -132,7 +132,7 @@ namespace ZenviNia.SolviFen
         /// Makes a block definition called name from the object's geometry, on the given layer.
         /// An existing definition of that name is kept.
         /// </summary>
-        public static void ami(RhinoDoc doc, RhinoObject obj, string name, int layerIndex)
+        public static void makeBlockDefinition(RhinoDoc doc, RhinoObject obj, string name, int layerIndex)
         {
             if (doc == null || obj == null || obj.Geometry == null)
                 return;
@@ -147,7 +147,7 @@ namespace ZenviNia.SolviFen
         /// Sweeps the profile shape along rail. The profile is moved along the rail without
         /// turning, which is exact for straight rails.
         /// </summary>
-        public static Brep amj(Curve rail, Curve shape, bool closed, Vector3d startTangent, double tolerance, double angleTolerance)
+        public static Brep sweepProfile(Curve rail, Curve shape, bool closed, Vector3d startTangent, double tolerance, double angleTolerance)
         {
             if (rail == null || shape == null)
                 return null;

@@ -1002,7 +1002,7 @@ namespace ZenviNia.Structure.Props
                 return null;
             // A null result from the block lookup after this call leaves the cache null, so the
             // build is tried again next time.
-            ZenviNia.SolviFen.SolviFen.ami(rdoc, obj, title, ind3DLayer);
+            ZenviNia.SolviFen.SolviFen.makeBlockDefinition(rdoc, obj, title, ind3DLayer);
             mInstanceDefinition = rdoc.InstanceDefinitions.Find(title);
             return mInstanceDefinition;
         }
@@ -1461,7 +1461,7 @@ namespace ZenviNia.Structure.Props
             {
                 Curve c = crvs[i];
                 c.Transform(t);
-                brp = ZenviNia.SolviFen.SolviFen.amj(at, c, false, Vector3d.Unset, tol, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians);
+                brp = ZenviNia.SolviFen.SolviFen.sweepProfile(at, c, false, Vector3d.Unset, tol, RhinoDoc.ActiveDoc.ModelAngleToleranceRadians);
                 if (brp == null)
                     return null;
                 breps.Add(brp);
