@@ -250,7 +250,7 @@ namespace ZenviNia
             /// empty file name gives an empty map; with report set, a file that cannot be found
             /// is reported and also gives an empty map.
             /// </summary>
-            internal static NameMap cck(string fileName, bool report)
+            internal static NameMap ReadNameMap(string fileName, bool report)
             {
                 NameMap map = new NameMap();
                 if (string.IsNullOrEmpty(fileName))
@@ -4178,8 +4178,8 @@ namespace ZenviNia
             }
             internal DatabaseIfc ConvertToIfc(ModelView a, ConvertToIfcOptions b)
             {
-                ElementLoads = cck(b.NodeNameFilter, true);
-                NodeLoads = cck(b.ElementNameFilter, true);
+                ElementLoads = ReadNameMap(b.NodeNameFilter, true);
+                NodeLoads = ReadNameMap(b.ElementNameFilter, true);
                 MaterialCache materials = new MaterialCache();
                 ModelView view = a;
                 // Producing an analysis model needs a view that carries analysis entities, so
