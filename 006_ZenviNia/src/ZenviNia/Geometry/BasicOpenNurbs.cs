@@ -76,7 +76,7 @@ namespace ZenviNia.Geometry
         /// Width (X) and height (Y) of a curve that is a rectangle with sides along the world Y
         /// and Z axes, as section outlines lie in the YZ plane; Point2d.Unset for any other curve.
         /// </summary>
-        internal static Point2d azm(Curve c, double tol)
+        internal static Point2d getRectangleSize(Curve c, double tol)
         {
             Polyline pl;
             if (c == null || !c.IsClosed || !c.TryGetPolyline(out pl))

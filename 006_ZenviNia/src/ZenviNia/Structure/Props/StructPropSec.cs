@@ -1220,7 +1220,7 @@ namespace ZenviNia.Structure.Props
                     else
                         c.Transform(Transform.ChangeBasis(Plane.WorldYZ, pl));
                 }
-                Point2d bb = ZenviNia.Geometry.BasicOpenNurbs.azm(c, tol);
+                Point2d bb = ZenviNia.Geometry.BasicOpenNurbs.getRectangleSize(c, tol);
                 // When a bounding size is found, the curve is treated as a rectangle with height
                 // from Y and width from X. Otherwise it falls back to a general polyline
                 // perimeter.
