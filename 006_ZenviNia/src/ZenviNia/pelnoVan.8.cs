@@ -152,7 +152,7 @@ public partial class pelnoVan
         BrepLoadIntensity str = new BrepLoadIntensity (brp, p) ;
         str.objectId = loadIntensityRef ;
         AnalysisModel.Analysis.Groups.Add(str) ;
-        rep = str.eab ;
+        rep = str.mMesh ;
         return loadIntensityRef ;
       }
 

@@ -12,18 +12,18 @@ namespace ZenviNia.Structure
         /// <summary>Basis plane; the intensity is the brep's z coordinate in this plane.</summary>
         internal Plane mPlane;
         /// <summary>Mesh of the brep (all faces joined), for display.</summary>
-        internal Mesh eab;
+        internal Mesh mMesh;
 
         public BrepLoadIntensity(Brep brep, Plane plane) : base()
         {
             mBrep = brep;
             mPlane = plane;
-            eab = new Mesh();
+            mMesh = new Mesh();
             if (brep != null)
             {
                 Mesh[] parts = Mesh.CreateFromBrep(brep, MeshingParameters.Default);
                 if (parts != null)
-                    eab.Append(parts);
+                    mMesh.Append(parts);
             }
         }
     }
