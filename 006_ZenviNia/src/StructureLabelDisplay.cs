@@ -38,7 +38,7 @@ class StructureLabelDisplay
         ElementLabelConduit = new ggTextConduit(ElementPoints, System.Drawing.Color.FromArgb(127, 255, 0), -5, -5);
         NodeNameConduit = new ggTextConduit(NodeNames, System.Drawing.Color.FromArgb(255, 0, 255), 5, -5);
         ElementNameConduit = new ggTextConduit(ElementNames, System.Drawing.Color.FromArgb(0, 255, 255), 5, -5);
-        // ContourMax is still 1 here; CollectContours passes the real maximum through aol once it
+        // ContourMax is still 1 here; CollectContours passes the real maximum through SetMaxLevel once it
         // has scanned the nodes.
         ContourConduit = new ggContourSphereConduit(ContourPoints, ContourMax);
     }
@@ -234,7 +234,7 @@ class StructureLabelDisplay
                     }
                 }
             }
-            ContourConduit.aol(ContourMax);
+            ContourConduit.SetMaxLevel(ContourMax);
         }
         return true;
     }

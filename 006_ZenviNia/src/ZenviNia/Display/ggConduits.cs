@@ -90,7 +90,7 @@ namespace ZenviNia
             Points = points;
             MaxLevel = maxLevel;
         }
-        internal void aol(int maxLevel)
+        internal void SetMaxLevel(int maxLevel)
         {
             MaxLevel = maxLevel;
         }
