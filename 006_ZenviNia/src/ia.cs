@@ -1,7 +1,7 @@
 /// <summary>
-/// Options of the result extremes tables in x.cs: ett stores an Entry's values as magnitudes.
+/// Options of the result extremes tables in x.cs: UseMagnitudes stores an Entry's values as magnitudes.
 /// </summary>
-internal static class ia
+internal static class ExtremesTableOptions
 {
-    internal static bool ett;
+    internal static bool UseMagnitudes;
 }

@@ -276,11 +276,11 @@ internal static class PageCache
                                 // Stress extremes keep separate copies that carry the stress in
                                 // Utilization. This leaves the force extremes, which may be the
                                 // same rows, untouched.
-                                if ((ia.ett ? Math.Abs(highest) : highest) > maxStress.Utilization)
+                                if ((ExtremesTableOptions.UseMagnitudes ? Math.Abs(highest) : highest) > maxStress.Utilization)
                                 {
                                     maxStress = new Entry(entry.Index, entry.Label, entry.Member, entry.Axial, entry.MomentY, entry.MomentZ, entry.ShearY, entry.ShearZ, entry.Torsion, highest);
                                 }
-                                if ((ia.ett ? Math.Abs(lowest) : lowest) < minStress.Utilization)
+                                if ((ExtremesTableOptions.UseMagnitudes ? Math.Abs(lowest) : lowest) < minStress.Utilization)
                                 {
                                     minStress = new Entry(entry.Index, entry.Label, entry.Member, entry.Axial, entry.MomentY, entry.MomentZ, entry.ShearY, entry.ShearZ, entry.Torsion, lowest);
                                 }
@@ -665,7 +665,7 @@ internal class Entry
         // When this flag is set, every value, Utilization included, is stored as its magnitude.
         // Maxima and minima then rank by size rather than sign, and a "lowest" stress of -28 is
         // stored as 28.
-        if (ia.ett)
+        if (ExtremesTableOptions.UseMagnitudes)
         {
             Axial = Math.Abs(axial);
             MomentY = Math.Abs(momentY);
