@@ -377,13 +377,13 @@ internal class GsaCommands
         {
             if (rc == Rhino.Input.GetResult.Option)
             {
-                props.cln();
+                props.ReadOptions();
             }
             else
             {
-                nextElementId = props.clm;
-                iProperty = props.clk;
-                iGroup = props.cll;
+                nextElementId = props.NextElementId;
+                iProperty = props.Property;
+                iGroup = props.Group;
 
                 StructureAnalysisModel sub = ModelTools.ReadModelFromRhinoObjects(model, "", false);
                 ObjRef oref = props.Object(0);
@@ -663,10 +663,10 @@ internal class GsaCommands
                 secondPoints.Add(p);
         }
         PointSet secondSet = new PointSet(secondPoints);
-        // bip orders each point set using the node tolerance. The pairing below depends on both
+        // GetOrderedPositions orders each point set using the node tolerance. The pairing below depends on both
         // rows coming back in matching order.
-        List<Point3d> first = firstSet.bip(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
-        List<Point3d> second = secondSet.bip(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
+        List<Point3d> first = firstSet.GetOrderedPositions(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
+        List<Point3d> second = secondSet.GetOrderedPositions(ZenviNia.Structure.StructureModel.DocOptions.dNodeTol);
         // Points are paired by position in the two rows, so unequal counts cannot be paired and
         // the command fails.
         if (first.Count != second.Count)
@@ -691,7 +691,7 @@ internal class GsaCommands
         for (int i = 0; i < first.Count; i++)
         {
             node = null;
-            sUD = firstSet.bin(first[i]).Attributes.GetUserString(key);
+            sUD = firstSet.GetNearestObject(first[i]).Attributes.GetUserString(key);
             // Points that already carry node data reuse that node. Only the rest get new ids and
             // node lines.
             if (!string.IsNullOrEmpty(sUD))
@@ -707,7 +707,7 @@ internal class GsaCommands
         for (int i = 0; i < second.Count; i++)
         {
             node = null;
-            sUD = secondSet.bin(second[i]).Attributes.GetUserString(key);
+            sUD = secondSet.GetNearestObject(second[i]).Attributes.GetUserString(key);
             if (!string.IsNullOrEmpty(sUD))
                 node = GSANode.Parse(model, sUD);
             if (node == null)

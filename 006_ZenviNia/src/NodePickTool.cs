@@ -6,21 +6,21 @@ using Rhino.Input.Custom;
 
 /// <summary>
 /// Object picker of the element commands. Its command-line options set the property, group and
-/// first id of the elements the command creates; cln copies them back after the
+/// first id of the elements the command creates; ReadOptions copies them back after the
 /// user changes one.
 /// </summary>
 internal class NodePickTool : GetObject
 {
     internal double Tolerance;
-    internal int clk, cll, clm;
+    internal int Property, Group, NextElementId;
     private OptionInteger mProperty, mGroup, mNextElementId;
 
     internal NodePickTool(string prompt, double tolerance, int property, int group, int nextElementId)
     {
         Tolerance = tolerance;
-        clk = property;
-        cll = group;
-        clm = nextElementId;
+        Property = property;
+        Group = group;
+        NextElementId = nextElementId;
         SetCommandPrompt(prompt);
         mProperty = new OptionInteger(property);
         mGroup = new OptionInteger(group);
@@ -30,11 +30,11 @@ internal class NodePickTool : GetObject
         AddOptionInteger("ElementId", ref mNextElementId);
     }
 
-    internal void cln()
+    internal void ReadOptions()
     {
-        clk = mProperty.CurrentValue;
-        cll = mGroup.CurrentValue;
-        clm = mNextElementId.CurrentValue;
+        Property = mProperty.CurrentValue;
+        Group = mGroup.CurrentValue;
+        NextElementId = mNextElementId.CurrentValue;
     }
 }
 
@@ -55,7 +55,7 @@ internal class PointSet
     /// The positions ordered from one end of the row to the other, one for each group of points
     /// closer than tol. The ends are the two points furthest apart.
     /// </summary>
-    internal List<Point3d> bip(double tol)
+    internal List<Point3d> GetOrderedPositions(double tol)
     {
         List<Point3d> pts = new List<Point3d>();
         foreach (PointObject p in mPoints)
@@ -87,7 +87,7 @@ internal class PointSet
     /// <summary>
     /// The picked object nearest to the position, or null when none was picked.
     /// </summary>
-    internal PointObject bin(Point3d pt)
+    internal PointObject GetNearestObject(Point3d pt)
     {
         PointObject best = null;
         double min = double.MaxValue;
