@@ -4335,7 +4335,7 @@ namespace ZenviNia
                                 slabType = new IfcSlabType(prop.Name, new IfcMaterialLayerSet(new IfcMaterialLayer(ifcMaterial, prop.mThickness, ""), prop.Name), IfcSlabTypeEnum.FLOOR);
                                 materials.SlabTypesById[prop.ID] = slabType;
                             }
-                            IfcMaterialLayerSet layerSet = slabType.hgu();
+                            IfcMaterialLayerSet layerSet = slabType.GetMaterialLayerSet();
                             ZenviNia.Geometry.NodeOctree octree = new ZenviNia.Geometry.NodeOctree(Analysis.NodeTolerance, pair.Value.GetBoundingBox(false));
                             pair.Value.gce(new IfcRepresentationItem.GeometryOptimizeOptions(Analysis.NodeTolerance, db.Tolerance, db.ToleranceAngleRadians), octree);
                             foreach (IfcFace face in pair.Value.CfsFaces)

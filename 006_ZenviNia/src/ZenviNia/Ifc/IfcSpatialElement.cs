@@ -189,7 +189,7 @@ namespace ZenviNia.Ifc
             }
         }
         /// <summary>The element's material profile (from a profile set, its usage, or a single profile).</summary>
-        internal IfcMaterialProfile hfv()
+        internal IfcMaterialProfile GetMaterialProfile()
         {
             IfcMaterialSelect ms = MaterialSelect();
             IfcMaterialProfileSetUsage usage = ms as IfcMaterialProfileSetUsage;
@@ -199,7 +199,7 @@ namespace ZenviNia.Ifc
             return ms as IfcMaterialProfile;
         }
         /// <summary>The element's local Z axis in world coordinates (the orientation given to its analysis member).</summary>
-        internal Vector3d gna()
+        internal Vector3d LocalZAxis()
         {
             Vector3d axis = Vector3d.ZAxis;
             axis.Transform(PlacementTransform());
@@ -232,7 +232,7 @@ namespace ZenviNia.Ifc
                 mPredefinedType = type.PredefinedType;
                 type.addRelated(this);
             }
-            IfcMaterialLayerSet layerSet = type == null ? null : type.hgu();
+            IfcMaterialLayerSet layerSet = type == null ? null : type.GetMaterialLayerSet();
             if (layerSet != null)
                 SetMaterialSelect(new IfcMaterialLayerSetUsage(layerSet, IfcLayerSetDirectionEnum.AXIS3, sameSense ? IfcDirectionSenseEnum.POSITIVE : IfcDirectionSenseEnum.NEGATIVE, offset));
             List<IfcFace> faces = IfcConnectedFaceSet.fromBrep(mDatabase, brep, entities).ToList();
@@ -375,7 +375,7 @@ namespace ZenviNia.Ifc
             SetMaterialSelect(layerSet);
         }
         /// <summary>The type's material layer set.</summary>
-        internal IfcMaterialLayerSet hgu()
+        internal IfcMaterialLayerSet GetMaterialLayerSet()
         {
             IfcMaterialSelect ms = GetMaterialSelect();
             IfcMaterialLayerSetUsage usage = ms as IfcMaterialLayerSetUsage;

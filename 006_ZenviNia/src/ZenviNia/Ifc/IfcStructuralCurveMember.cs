@@ -396,7 +396,7 @@ namespace ZenviNia.Ifc
 		public IfcStructuralCurveMember(IfcStructuralAnalysisModel sm, IfcElement physical, IfcStructuralPointConnection A, ExtremityAttributes start, IfcStructuralPointConnection B, ExtremityAttributes end, int id) : this(sm, physical, A, start, B, end, id, new List<int>())
 		{
 		}
-		internal IfcStructuralCurveMember(IfcStructuralAnalysisModel sm, IfcElement physical, IfcStructuralPointConnection A, ExtremityAttributes start, IfcStructuralPointConnection B, ExtremityAttributes end, int id, List<int> impactedStepIds) : this(sm, A, start, B, end, physical.hfv(), physical.gna(), id, impactedStepIds)
+		internal IfcStructuralCurveMember(IfcStructuralAnalysisModel sm, IfcElement physical, IfcStructuralPointConnection A, ExtremityAttributes start, IfcStructuralPointConnection B, ExtremityAttributes end, int id, List<int> impactedStepIds) : this(sm, A, start, B, end, physical.GetMaterialProfile(), physical.LocalZAxis(), id, impactedStepIds)
 		{
 			if (physical != null)
 				physical.AddMember(this);
