@@ -53,14 +53,14 @@ namespace ZenviNia.Ifc
             mOcTree = new ZenviNia.Geometry.NodeOctree(mDatabase.Tolerance, new BoundingBox(-1e6, -1e6, -1e6, 1e6, 1e6, 1e6));
         }
         /// <summary>The placement shared by the model's items (created at the origin when missing).</summary>
-        internal IfcObjectPlacement jds()
+        internal IfcObjectPlacement GetSharedPlacement()
         {
             if (mSharedPlacement == null)
                 mSharedPlacement = new IfcLocalPlacement(null, new IfcAxis2Placement3D(new IfcCartesianPoint(mDatabase, 0, 0, 0)));
             return mSharedPlacement;
         }
         /// <summary>The transform from a product's placement to world coordinates.</summary>
-        internal Transform jdr(IfcProduct product)
+        internal Transform ProductTransform(IfcProduct product)
         {
             return product.PlacementTransform();
         }
@@ -279,7 +279,7 @@ namespace ZenviNia.Ifc
                 mSelfWeightCoefficients = values.ToArray();
         }
         /// <summary>A linear force of this case on each curve member (global unless local); the ids of the new actions are appended to entities.</summary>
-        internal void jjf(string name, List<IfcStructuralCurveMember> members, IfcStructuralLoadLinearForce load, bool local, bool projected, List<int> entities)
+        internal void AddCurveActions(string name, List<IfcStructuralCurveMember> members, IfcStructuralLoadLinearForce load, bool local, bool projected, List<int> entities)
         {
             foreach (IfcStructuralCurveMember member in members)
             {
@@ -288,7 +288,7 @@ namespace ZenviNia.Ifc
             }
         }
         /// <summary>A point action of this case at each connection; the ids of the new actions are appended to entities.</summary>
-        internal void jjd(string name, List<IfcStructuralPointConnection> points, IfcStructuralLoadSingleForce load, bool global, List<int> entities)
+        internal void AddPointActions(string name, List<IfcStructuralPointConnection> points, IfcStructuralLoadSingleForce load, bool global, List<int> entities)
         {
             foreach (IfcStructuralPointConnection point in points)
             {
@@ -297,7 +297,7 @@ namespace ZenviNia.Ifc
             }
         }
         /// <summary>A planar action of this case on each surface member; the ids of the new actions are appended to entities.</summary>
-        internal void jjh(string name, List<IfcStructuralSurfaceMember> members, IfcStructuralLoadPlanarForce load, bool global, bool projected, List<int> entities)
+        internal void AddPlanarActions(string name, List<IfcStructuralSurfaceMember> members, IfcStructuralLoadPlanarForce load, bool global, bool projected, List<int> entities)
         {
             foreach (IfcStructuralSurfaceMember member in members)
             {

@@ -231,7 +231,7 @@ namespace ZenviNia.Ifc
 				}
 				elem.NodeIndices = new int[2];
 				List<IfcEdge> edges = Representation.Extract<IfcEdge>();
-				Transform transform = ifcModel.jdr(this);
+				Transform transform = ifcModel.ProductTransform(this);
 				// A curve is taken only from exactly one edge. Otherwise mAxisCurve stays null,
 				// and offsets come from the eccentricity relations further down.
 				if (edges.Count == 1) {
@@ -429,7 +429,7 @@ B.Vertex.VertexGeometry as IfcCartesianPoint), true), A, start, B, end, mp, dir,
 		private IfcStructuralCurveMember(IfcStructuralAnalysisModel model, IfcMaterialSelect matSelect, int id, IfcEdgeCurve edgeCurve, IfcStructuralPointConnection v1, ExtremityAttributes v1attributes, IfcStructuralPointConnection v2, ExtremityAttributes v2attributes, Vector3d dir, List<int> impactedStepIds) : base(model, matSelect, id)
 		{
 			impactedStepIds.Add(this.StepId);
-			this.ObjectPlacement = model.jds();
+			this.ObjectPlacement = model.GetSharedPlacement();
 			this.EdgeCurve = edgeCurve;
 			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), edgeCurve);
 			impactedStepIds.Add(tr.StepId);

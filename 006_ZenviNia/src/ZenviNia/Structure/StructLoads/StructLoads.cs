@@ -218,7 +218,7 @@ namespace ZenviNia.Structure.StructLoads
             if (!endCentral.IsZero)
                 loader.LinearMoment = endCentral;
             // An empty index list is passed on every call.
-            ifcCase.jjf(objectName, GetCurveMembers(), loader, bLocal, mProjected, new List<int>());
+            ifcCase.AddCurveActions(objectName, GetCurveMembers(), loader, bLocal, mProjected, new List<int>());
         }
 
     }
@@ -356,7 +356,7 @@ namespace ZenviNia.Structure.StructLoads
             // loads with the same name stay distinct across cases.
             Ifc.IfcStructuralLoadSingleForce loader = new Ifc.IfcStructuralLoadSingleForce(model.exo) { Name = EncodedStringTable.GetString(25863) + caseId.ToString() + EncodedStringTable.GetString(25904) + objectName, Force = f, Moment = m };
             // The flag passed is always true for node loads, whatever AxisId holds.
-            ifcCase.jjd(objectName, GetPointConnections(), loader, true, new List<int>());
+            ifcCase.AddPointActions(objectName, GetPointConnections(), loader, true, new List<int>());
         }
 
         /// <summary>
