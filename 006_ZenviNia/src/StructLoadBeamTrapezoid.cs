@@ -115,7 +115,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
             m2 = new Vector3d(0, 0, TailLoad);
         }
         // Zero vectors are left unset, so a pure moment load has no force and the reverse.
-        IfcStructuralLoadLinearForce lmin = new IfcStructuralLoadLinearForce(a.exo) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
+        IfcStructuralLoadLinearForce lmin = new IfcStructuralLoadLinearForce(a.Database) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
         if (!v1.IsZero)
             lmin.LinearForce = v1;
         if (!m1.IsZero)
@@ -127,7 +127,7 @@ internal class StructLoadBeamTrapezoid : StructLoadDist
             lmax = lmin;
         else
         {
-            lmax = new IfcStructuralLoadLinearForce(a.exo) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
+            lmax = new IfcStructuralLoadLinearForce(a.Database) { Name = "LOAD_GRID_POLYLINE_" + caseId.ToString() + "_" + objectName };
             if (!v2.IsZero)
                 lmax.LinearForce = v2;
             if (!m2.IsZero)

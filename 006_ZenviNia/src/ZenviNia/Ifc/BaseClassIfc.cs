@@ -21,7 +21,7 @@ namespace ZenviNia.Ifc
         [NonSerialized]
         internal DatabaseIfc mDatabase = null;
         /// <summary>The database holding this entity.</summary>
-        public DatabaseIfc exo { get { return mDatabase; } }
+        public DatabaseIfc Database { get { return mDatabase; } }
         /// <summary>The STEP keyword of the entity, for example IFCCARTESIANPOINT.</summary>
         public virtual string StepClassName { get { return GetType().Name.ToUpperInvariant(); } }
 

@@ -183,7 +183,7 @@ namespace ZenviNia.Ifc
         internal IfcCartesianPoint mLocation = null;
         public IfcCartesianPoint Location { get { return mLocation; } set { mLocation = value; } }
         protected IfcPlacement() : base() { }
-        protected IfcPlacement(IfcCartesianPoint location) : base(location.exo) { mLocation = location; }
+        protected IfcPlacement(IfcCartesianPoint location) : base(location.Database) { mLocation = location; }
         protected IfcPlacement(DatabaseIfc db, IfcPlacement p) : base(db, p) { mLocation = db.Factory.Duplicate(p.mLocation); }
         protected override string BuildStringSTEP(ReleaseVersion release) { return L(mLocation); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
@@ -278,7 +278,7 @@ namespace ZenviNia.Ifc
             mPlacementRelTo = db.Factory.Duplicate(p.mPlacementRelTo, options);
             mRelativePlacement = db.Factory.Duplicate(p.mRelativePlacement, options);
         }
-        public IfcLocalPlacement(IfcObjectPlacement relativeTo, IfcAxis2Placement3D placement) : base(placement.exo)
+        public IfcLocalPlacement(IfcObjectPlacement relativeTo, IfcAxis2Placement3D placement) : base(placement.Database)
         {
             mPlacementRelTo = relativeTo;
             mRelativePlacement = placement;
@@ -350,13 +350,13 @@ namespace ZenviNia.Ifc
         public LIST<IfcCartesianPoint> Points { get { return mPoints; } }
         internal IfcPolyline() : base() { }
         internal IfcPolyline(DatabaseIfc db, IfcPolyline p) : base(db, p) { mPoints.AddRange(p.mPoints.Select(x => db.Factory.Duplicate(x))); }
-        public IfcPolyline(IfcCartesianPoint start, IfcCartesianPoint end) : base(start.exo)
+        public IfcPolyline(IfcCartesianPoint start, IfcCartesianPoint end) : base(start.Database)
         {
             mPoints.Add(start);
             mPoints.Add(end);
         }
         internal IfcPolyline(IfcCartesianPoint start, IfcCartesianPoint end, List<int> entities) : this(start, end) { entities.Add(StepId); }
-        public IfcPolyline(List<IfcCartesianPoint> points) : base(points[0].exo) { mPoints.AddRange(points); }
+        public IfcPolyline(List<IfcCartesianPoint> points) : base(points[0].Database) { mPoints.AddRange(points); }
         protected override string BuildStringSTEP(ReleaseVersion release) { return LL(mPoints); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
@@ -384,7 +384,7 @@ namespace ZenviNia.Ifc
         internal IfcAxis2Placement3D mPosition = null;
         public IfcAxis2Placement3D Position { get { return mPosition; } }
         internal IfcPlane() : base() { }
-        public IfcPlane(IfcAxis2Placement3D position) : base(position.exo) { mPosition = position; }
+        public IfcPlane(IfcAxis2Placement3D position) : base(position.Database) { mPosition = position; }
         protected override string BuildStringSTEP(ReleaseVersion release) { return L(mPosition); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {

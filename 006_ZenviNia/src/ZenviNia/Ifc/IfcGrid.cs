@@ -20,7 +20,7 @@ namespace ZenviNia.Ifc
         public string AxisTag { get { return mAxisTag; } }
         public IfcCurve AxisCurve { get { return mAxisCurve; } }
         internal IfcGridAxis() : base() { }
-        public IfcGridAxis(string tag, IfcCurve curve, bool sameSense) : base(curve.exo)
+        public IfcGridAxis(string tag, IfcCurve curve, bool sameSense) : base(curve.Database)
         {
             mAxisTag = tag ?? "";
             mAxisCurve = curve;
@@ -41,7 +41,7 @@ namespace ZenviNia.Ifc
         internal LIST<IfcGridAxis> mUAxes = new LIST<IfcGridAxis>(), mVAxes = new LIST<IfcGridAxis>(), mWAxes = new LIST<IfcGridAxis>();
         internal IfcGrid() : base() { }
         /// <summary>A grid contained in host, placed at the host's placement; its id is appended to entities.</summary>
-        public IfcGrid(IfcSpatialElement host, List<IfcGridAxis> uAxes, List<IfcGridAxis> vAxes, List<IfcGridAxis> wAxes, List<int> entities) : base(host.exo)
+        public IfcGrid(IfcSpatialElement host, List<IfcGridAxis> uAxes, List<IfcGridAxis> vAxes, List<IfcGridAxis> wAxes, List<int> entities) : base(host.Database)
         {
             ObjectPlacement = new IfcLocalPlacement(host.ObjectPlacement, new IfcAxis2Placement3D(new IfcCartesianPoint(mDatabase, 0, 0, 0)));
             if (uAxes != null)

@@ -129,7 +129,7 @@ namespace ZenviNia.Ifc
         public double LayerThickness { get { return mLayerThickness; } set { mLayerThickness = value; } }
         public string Name { get { return mName; } set { mName = value ?? ""; } }
         internal IfcMaterialLayer() : base() { }
-        public IfcMaterialLayer(IfcMaterial material, double thickness, string name) : base(material.exo)
+        public IfcMaterialLayer(IfcMaterial material, double thickness, string name) : base(material.Database)
         {
             mMaterial = material;
             mLayerThickness = thickness;
@@ -165,12 +165,12 @@ namespace ZenviNia.Ifc
         public LIST<IfcMaterialLayer> MaterialLayers { get { return mMaterialLayers; } }
         public string Name { get { return mLayerSetName; } set { mLayerSetName = value ?? ""; } }
         internal IfcMaterialLayerSet() : base() { }
-        public IfcMaterialLayerSet(IfcMaterialLayer layer, string name) : base(layer.exo)
+        public IfcMaterialLayerSet(IfcMaterialLayer layer, string name) : base(layer.Database)
         {
             mMaterialLayers.Add(layer);
             Name = name;
         }
-        public IfcMaterialLayerSet(List<IfcMaterialLayer> layers, string name) : base(layers[0].exo)
+        public IfcMaterialLayerSet(List<IfcMaterialLayer> layers, string name) : base(layers[0].Database)
         {
             mMaterialLayers.AddRange(layers);
             Name = name;
@@ -224,7 +224,7 @@ namespace ZenviNia.Ifc
         internal double mOffsetFromReferenceLine = 0;
         public IfcMaterialLayerSet ForLayerSet { get { return mForLayerSet; } }
         internal IfcMaterialLayerSetUsage() : base() { }
-        public IfcMaterialLayerSetUsage(IfcMaterialLayerSet layerSet, IfcLayerSetDirectionEnum direction, IfcDirectionSenseEnum sense, double offset) : base(layerSet.exo)
+        public IfcMaterialLayerSetUsage(IfcMaterialLayerSet layerSet, IfcLayerSetDirectionEnum direction, IfcDirectionSenseEnum sense, double offset) : base(layerSet.Database)
         {
             mForLayerSet = layerSet;
             mLayerSetDirection = direction;
@@ -281,7 +281,7 @@ namespace ZenviNia.Ifc
         public string Name { get { return mName; } set { mName = value ?? ""; } }
         public LIST<IfcMaterialProfile> MaterialProfiles { get { return mMaterialProfiles; } }
         internal IfcMaterialProfileSet() : base() { }
-        public IfcMaterialProfileSet(string name, IfcMaterialProfile profile) : base(profile.exo)
+        public IfcMaterialProfileSet(string name, IfcMaterialProfile profile) : base(profile.Database)
         {
             Name = name;
             mMaterialProfiles.Add(profile);
@@ -305,7 +305,7 @@ namespace ZenviNia.Ifc
         public IfcMaterialProfileSet ForProfileSet { get { return mForProfileSet; } }
         public IfcCardinalPointReference CardinalPoint { get { return mCardinalPoint; } set { mCardinalPoint = value; } }
         internal IfcMaterialProfileSetUsage() : base() { }
-        public IfcMaterialProfileSetUsage(IfcMaterialProfileSet profileSet, IfcCardinalPointReference cardinalPoint) : base(profileSet.exo)
+        public IfcMaterialProfileSetUsage(IfcMaterialProfileSet profileSet, IfcCardinalPointReference cardinalPoint) : base(profileSet.Database)
         {
             mForProfileSet = profileSet;
             mCardinalPoint = cardinalPoint;
@@ -330,7 +330,7 @@ namespace ZenviNia.Ifc
         public string Name { get { return mName; } }
         public SET<IfcProperty> Properties { get { return mProperties; } }
         internal IfcMaterialProperties() : base() { }
-        public IfcMaterialProperties(string name, IfcMaterialDefinition material) : base(material.exo)
+        public IfcMaterialProperties(string name, IfcMaterialDefinition material) : base(material.Database)
         {
             mName = name ?? "";
             mMaterial = material;

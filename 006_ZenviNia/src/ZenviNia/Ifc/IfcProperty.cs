@@ -55,7 +55,7 @@ namespace ZenviNia.Ifc
         internal IfcPropertySet() : base() { }
         public IfcPropertySet(DatabaseIfc db, string name) : base(db, name) { }
         /// <summary>Creates the set on obj (IfcRelDefinesByProperties).</summary>
-        public IfcPropertySet(IfcObject obj, string name) : base(obj.exo, name) { new IfcRelDefinesByProperties(obj, this); }
+        public IfcPropertySet(IfcObject obj, string name) : base(obj.Database, name) { new IfcRelDefinesByProperties(obj, this); }
         public IfcProperty FindProperty(string name)
         {
             return mHasProperties.FirstOrDefault(x => string.Compare(x.Name, name, true) == 0);
@@ -77,7 +77,7 @@ namespace ZenviNia.Ifc
         public string Name { get { return mName; } set { mName = value ?? ""; } }
         public SET<IfcProperty> Properties { get { return mProperties; } }
         internal IfcProfileProperties() : base() { }
-        public IfcProfileProperties(string name, IfcProfileDef profile) : base(profile.exo)
+        public IfcProfileProperties(string name, IfcProfileDef profile) : base(profile.Database)
         {
             Name = name;
             mProfileDefinition = profile;
@@ -187,7 +187,7 @@ namespace ZenviNia.Ifc
         internal string mLabel = "";
         public SET<IfcProfileDef> Profiles { get { return mProfiles; } }
         internal IfcCompositeProfileDef() : base() { }
-        public IfcCompositeProfileDef(string name, List<IfcProfileDef> profiles) : base(profiles[0].exo, name) { mProfiles.AddRange(profiles); }
+        public IfcCompositeProfileDef(string name, List<IfcProfileDef> profiles) : base(profiles[0].Database, name) { mProfiles.AddRange(profiles); }
         protected override string BuildStringSTEP(ReleaseVersion release) { return base.BuildStringSTEP(release) + "," + LL(mProfiles) + "," + S(mLabel); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {

@@ -31,7 +31,7 @@ namespace ZenviNia.Ifc
         public IfcObjectDefinition RelatingObject { get { return mRelatingObject; } }
         public SET<IfcObjectDefinition> RelatedObjects { get { return mRelatedObjects; } }
         internal IfcRelAggregates() : base() { }
-        public IfcRelAggregates(IfcObjectDefinition relating, IfcObjectDefinition related) : base(relating.exo)
+        public IfcRelAggregates(IfcObjectDefinition relating, IfcObjectDefinition related) : base(relating.Database)
         {
             mRelatingObject = relating;
             relating.mIsDecomposedBy.AddUnique(this);
@@ -64,7 +64,7 @@ namespace ZenviNia.Ifc
         public IfcContext RelatingContext { get { return mRelatingContext; } }
         public SET<IfcDefinitionSelect> RelatedDefinitions { get { return mRelatedDefinitions; } }
         internal IfcRelDeclares() : base() { }
-        public IfcRelDeclares(IfcContext context, IfcDefinitionSelect definition) : base(context.exo)
+        public IfcRelDeclares(IfcContext context, IfcDefinitionSelect definition) : base(context.Database)
         {
             mRelatingContext = context;
             context.mDeclares.AddUnique(this);
@@ -99,7 +99,7 @@ namespace ZenviNia.Ifc
         public SET<IfcProduct> RelatedElements { get { return mRelatedElements; } }
         public IfcSpatialElement RelatingStructure { get { return mRelatingStructure; } }
         internal IfcRelContainedInSpatialStructure() : base() { }
-        public IfcRelContainedInSpatialStructure(IfcSpatialElement structure) : base(structure.exo)
+        public IfcRelContainedInSpatialStructure(IfcSpatialElement structure) : base(structure.Database)
         {
             mRelatingStructure = structure;
             structure.mContainsElements.AddUnique(this);
@@ -152,7 +152,7 @@ namespace ZenviNia.Ifc
         internal IfcGroup mRelatingGroup = null;
         public IfcGroup RelatingGroup { get { return mRelatingGroup; } }
         internal IfcRelAssignsToGroup() : base() { }
-        public IfcRelAssignsToGroup(IfcGroup group, IfcObjectDefinition related) : base(group.exo)
+        public IfcRelAssignsToGroup(IfcGroup group, IfcObjectDefinition related) : base(group.Database)
         {
             mRelatingGroup = group;
             group.mIsGroupedBy.AddUnique(this);
@@ -174,7 +174,7 @@ namespace ZenviNia.Ifc
         internal IfcProduct mRelatingProduct = null;
         public IfcProduct RelatingProduct { get { return mRelatingProduct; } }
         internal IfcRelAssignsToProduct() : base() { }
-        public IfcRelAssignsToProduct(IfcProduct product, IfcObjectDefinition related) : base(product.exo)
+        public IfcRelAssignsToProduct(IfcProduct product, IfcObjectDefinition related) : base(product.Database)
         {
             mRelatingProduct = product;
             product.mReferencedBy.AddUnique(this);
@@ -198,7 +198,7 @@ namespace ZenviNia.Ifc
         public IfcSystem RelatingSystem { get { return mRelatingSystem; } }
         public SET<IfcSpatialElement> RelatedBuildings { get { return mRelatedBuildings; } }
         internal IfcRelServicesBuildings() : base() { }
-        public IfcRelServicesBuildings(IfcSystem system, IfcSpatialElement building) : base(system.exo)
+        public IfcRelServicesBuildings(IfcSystem system, IfcSpatialElement building) : base(system.Database)
         {
             mRelatingSystem = system;
             system.mServicesBuildings.AddUnique(this);
@@ -255,7 +255,7 @@ namespace ZenviNia.Ifc
         internal IfcMaterialSelect mRelatingMaterial = null;
         public IfcMaterialSelect RelatingMaterial { get { return mRelatingMaterial; } }
         internal IfcRelAssociatesMaterial() : base() { }
-        public IfcRelAssociatesMaterial(IfcMaterialSelect material) : base((material as BaseClassIfc).exo)
+        public IfcRelAssociatesMaterial(IfcMaterialSelect material) : base((material as BaseClassIfc).Database)
         {
             mRelatingMaterial = material;
         }
@@ -280,7 +280,7 @@ namespace ZenviNia.Ifc
         internal IfcPropertySetDefinition mRelatingPropertyDefinition = null;
         public IfcPropertySetDefinition RelatingPropertyDefinition { get { return mRelatingPropertyDefinition; } }
         internal IfcRelDefinesByProperties() : base() { }
-        public IfcRelDefinesByProperties(IfcObject related, IfcPropertySetDefinition pset) : base(pset.exo)
+        public IfcRelDefinesByProperties(IfcObject related, IfcPropertySetDefinition pset) : base(pset.Database)
         {
             mRelatingPropertyDefinition = pset;
             addRelated(related);
@@ -308,7 +308,7 @@ namespace ZenviNia.Ifc
         internal IfcTypeObject mRelatingType = null;
         public IfcTypeObject RelatingType { get { return mRelatingType; } }
         internal IfcRelDefinesByType() : base() { }
-        public IfcRelDefinesByType(IfcTypeObject type) : base(type.exo)
+        public IfcRelDefinesByType(IfcTypeObject type) : base(type.Database)
         {
             mRelatingType = type;
             type.mTypes = this;
@@ -339,7 +339,7 @@ namespace ZenviNia.Ifc
         public IfcElement RelatingElement { get { return mRelatingElement; } }
         public IfcStructuralMember RelatedStructuralMember { get { return mRelatedStructuralMember; } }
         internal IfcRelConnectsStructuralElement() : base() { }
-        public IfcRelConnectsStructuralElement(IfcElement element, IfcStructuralMember member) : base(element.exo)
+        public IfcRelConnectsStructuralElement(IfcElement element, IfcStructuralMember member) : base(element.Database)
         {
             mRelatingElement = element;
             mRelatedStructuralMember = member;

@@ -61,7 +61,7 @@ namespace ZenviNia.Ifc
         internal IfcGeometricRepresentationSubContext() : base() { }
         public IfcGeometricRepresentationSubContext(IfcGeometricRepresentationContext parent, SubContextIdentifier identifier) : base()
         {
-            parent.exo.appendObject(this);
+            parent.Database.appendObject(this);
             mParentContext = parent;
             mContextIdentifier = identifier.ToString();
             mContextType = parent.mContextType;
@@ -101,7 +101,7 @@ namespace ZenviNia.Ifc
             foreach (IfcRepresentationItem item in r.mItems)
                 addItem(db.Factory.Duplicate(item, options));
         }
-        protected IfcRepresentation(IfcGeometricRepresentationContext context, IfcRepresentationItem item, string type) : base(item.exo)
+        protected IfcRepresentation(IfcGeometricRepresentationContext context, IfcRepresentationItem item, string type) : base(item.Database)
         {
             mContextOfItems = context;
             IfcGeometricRepresentationSubContext sub = context as IfcGeometricRepresentationSubContext;
@@ -140,7 +140,7 @@ namespace ZenviNia.Ifc
         internal IfcShapeRepresentation() : base() { }
         internal IfcShapeRepresentation(DatabaseIfc db, IfcShapeRepresentation r, DuplicateOptions options) : base(db, r, options) { }
         /// <summary>The item's Body representation; a triangulated face set is a Tessellation.</summary>
-        public IfcShapeRepresentation(IfcGeometricRepresentationItem item) : base(item.exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Body), item, item is IfcTriangulatedFaceSet ? "Tessellation" : "SurfaceModel") { }
+        public IfcShapeRepresentation(IfcGeometricRepresentationItem item) : base(item.Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Body), item, item is IfcTriangulatedFaceSet ? "Tessellation" : "SurfaceModel") { }
         public IfcShapeRepresentation(IfcGeometricRepresentationContext context, IfcRepresentationItem item, string type) : base(context, item, type) { }
     }
     /// <summary>IfcTopologyRepresentation: vertices, edges and faces (analysis members).</summary>
@@ -180,7 +180,7 @@ namespace ZenviNia.Ifc
             foreach (IfcShapeModel r in s.mRepresentations)
                 addRepresentation(db.Factory.Duplicate(r, options));
         }
-        public IfcProductDefinitionShape(IfcShapeModel representation) : base(representation.exo) { addRepresentation(representation); }
+        public IfcProductDefinitionShape(IfcShapeModel representation) : base(representation.Database) { addRepresentation(representation); }
         private void addRepresentation(IfcShapeModel representation)
         {
             mRepresentations.Add(representation);

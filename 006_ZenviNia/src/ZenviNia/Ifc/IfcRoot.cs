@@ -249,7 +249,7 @@ namespace ZenviNia.Ifc
     {
         internal IfcProject() : base() { }
         /// <summary>A project in the spatial element's database, aggregating it, with SI units of the given length unit.</summary>
-        public IfcProject(IfcSpatialElement root, string name, IfcUnitAssignment.Length length) : base(root.exo)
+        public IfcProject(IfcSpatialElement root, string name, IfcUnitAssignment.Length length) : base(root.Database)
         {
             Name = name;
             UnitsInContext = new IfcUnitAssignment(mDatabase, length);

@@ -20,7 +20,7 @@ namespace ZenviNia.Ifc
         protected IfcSpatialElement() : base() { }
         protected IfcSpatialElement(DatabaseIfc db) : base(db) { }
         /// <summary>A spatial element aggregated under host, placed relative to it when no placement is given.</summary>
-        protected IfcSpatialElement(IfcObjectDefinition host, IfcObjectPlacement placement, IfcProductDefinitionShape shape) : base(host.exo)
+        protected IfcSpatialElement(IfcObjectDefinition host, IfcObjectPlacement placement, IfcProductDefinitionShape shape) : base(host.Database)
         {
             IfcProduct hostProduct = host as IfcProduct;
             ObjectPlacement = placement ?? new IfcLocalPlacement(hostProduct == null ? null : hostProduct.ObjectPlacement, new IfcAxis2Placement3D(new IfcCartesianPoint(mDatabase, 0, 0, 0)));
@@ -120,7 +120,7 @@ namespace ZenviNia.Ifc
         internal IfcBuildingStorey() : base() { }
         public IfcBuildingStorey(IfcObjectDefinition host, IfcObjectPlacement placement, IfcProductDefinitionShape shape) : base(host, placement, shape) { }
         /// <summary>A storey of the building at the given elevation.</summary>
-        public IfcBuildingStorey(IfcFacility host, string name, double elevation) : base(host, new IfcLocalPlacement(host.ObjectPlacement, new IfcAxis2Placement3D(new IfcCartesianPoint(host.exo, 0, 0, elevation))), null)
+        public IfcBuildingStorey(IfcFacility host, string name, double elevation) : base(host, new IfcLocalPlacement(host.ObjectPlacement, new IfcAxis2Placement3D(new IfcCartesianPoint(host.Database, 0, 0, elevation))), null)
         {
             Name = name;
             mElevation = elevation;
@@ -149,7 +149,7 @@ namespace ZenviNia.Ifc
         protected IfcElement() : base() { }
         protected IfcElement(DatabaseIfc db) : base(db) { }
         /// <summary>An element in host (contained when host is spatial, else aggregated).</summary>
-        protected IfcElement(IfcObjectDefinition host, IfcObjectPlacement placement, IfcProductDefinitionShape shape) : base(host.exo)
+        protected IfcElement(IfcObjectDefinition host, IfcObjectPlacement placement, IfcProductDefinitionShape shape) : base(host.Database)
         {
             IfcProduct hostProduct = host as IfcProduct;
             ObjectPlacement = placement ?? (hostProduct == null ? null : new IfcLocalPlacement(hostProduct.ObjectPlacement, new IfcAxis2Placement3D(new IfcCartesianPoint(mDatabase, 0, 0, 0))));
@@ -368,7 +368,7 @@ namespace ZenviNia.Ifc
             set { mPredefinedTypeText = value.ToString(); }
         }
         internal IfcSlabType() : base() { }
-        public IfcSlabType(string name, IfcMaterialLayerSet layerSet, IfcSlabTypeEnum type) : base(layerSet.exo)
+        public IfcSlabType(string name, IfcMaterialLayerSet layerSet, IfcSlabTypeEnum type) : base(layerSet.Database)
         {
             Name = name;
             PredefinedType = type;

@@ -37,7 +37,7 @@ namespace ZenviNia.Ifc
             mAppliedLoad = db.Factory.Duplicate(a.mAppliedLoad);
             mGlobalOrLocal = a.mGlobalOrLocal;
         }
-        protected IfcStructuralActivity(IfcStructuralLoad load, IfcGlobalOrLocalEnum globalOrLocal) : base(load.exo)
+        protected IfcStructuralActivity(IfcStructuralLoad load, IfcGlobalOrLocalEnum globalOrLocal) : base(load.Database)
         {
             mAppliedLoad = load;
             mGlobalOrLocal = globalOrLocal;
@@ -116,7 +116,7 @@ namespace ZenviNia.Ifc
         public IfcStructuralSurfaceAction(IfcStructuralLoadCase lc, IfcStructuralActivityAssignmentSelect item, IfcStructuralLoad load, bool global, bool projected, IfcStructuralSurfaceActivityTypeEnum type) : this(lc, item, load, null, global, projected, type) { }
         public IfcStructuralSurfaceAction(IfcStructuralLoadCase lc, IfcStructuralLoad load, IfcFaceSurface extent, bool global, bool projected, IfcStructuralSurfaceActivityTypeEnum type) : this(lc, null, load, extent, global, projected, type) { }
         public IfcStructuralSurfaceAction(IfcStructuralLoadCase lc, IfcStructuralActivityAssignmentSelect item, IfcStructuralLoad load, IfcFaceSurface extent, bool global, bool projected, IfcStructuralSurfaceActivityTypeEnum type)
-            : base(lc, item, load, extent == null ? null : new IfcTopologyRepresentation(lc.exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Reference), extent), global)
+            : base(lc, item, load, extent == null ? null : new IfcTopologyRepresentation(lc.Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Reference), extent), global)
         {
             mProjectedOrTrue = projected ? IfcProjectedOrTrueLengthEnum.PROJECTED_LENGTH : IfcProjectedOrTrueLengthEnum.TRUE_LENGTH;
             mPredefinedType = type;
@@ -265,7 +265,7 @@ namespace ZenviNia.Ifc
         public LIST<IfcStructuralLoadOrResult> Values { get { return mValues; } }
         public List<double> Locations { get { return mLocations; } }
         internal IfcStructuralLoadConfiguration() : base() { }
-        public IfcStructuralLoadConfiguration(IfcStructuralLoadOrResult load, double location) : base(load.exo)
+        public IfcStructuralLoadConfiguration(IfcStructuralLoadOrResult load, double location) : base(load.Database)
         {
             mValues.Add(load);
             mLocations.Add(location);

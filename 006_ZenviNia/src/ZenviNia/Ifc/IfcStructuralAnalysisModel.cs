@@ -35,7 +35,7 @@ namespace ZenviNia.Ifc
             mOcTree = new ZenviNia.Geometry.NodeOctree(0.0001, new BoundingBox(-1e6, -1e6, -1e6, 1e6, 1e6, 1e6));
         }
         /// <summary>A model servicing the building, sharing one placement at the building's origin.</summary>
-        public IfcStructuralAnalysisModel(IfcSpatialElement building, string name, IfcAnalysisModelTypeEnum type) : base(building.exo)
+        public IfcStructuralAnalysisModel(IfcSpatialElement building, string name, IfcAnalysisModelTypeEnum type) : base(building.Database)
         {
             Name = name;
             mPredefinedType = type;
@@ -234,7 +234,7 @@ namespace ZenviNia.Ifc
         public double Coefficient { get { return mCoefficient; } set { mCoefficient = value; } }
         internal IfcStructuralLoadGroup() : base() { }
         /// <summary>A group loading the model (its LoadedBy) and assigned to it.</summary>
-        public IfcStructuralLoadGroup(IfcStructuralAnalysisModel sm, string name, IfcLoadGroupTypeEnum type) : base(sm.exo)
+        public IfcStructuralLoadGroup(IfcStructuralAnalysisModel sm, string name, IfcLoadGroupTypeEnum type) : base(sm.Database)
         {
             Name = name;
             mPredefinedType = type;

@@ -23,7 +23,7 @@ namespace ZenviNia.Ifc
 		/// The setter checks the value against the release in use. With no database attached,
 		/// IFC4X3 is assumed.
 		/// </summary>
-		public IfcStructuralCurveMemberTypeEnum PredefinedType { get { return mPredefinedType; } set { mPredefinedType = validPredefinedType(value, exo == null ? ReleaseVersion.IFC4X3 : exo.Release); } }
+		public IfcStructuralCurveMemberTypeEnum PredefinedType { get { return mPredefinedType; } set { mPredefinedType = validPredefinedType(value, Database == null ? ReleaseVersion.IFC4X3 : Database.Release); } }
 		internal IfcDirection axis;
 		public IfcDirection Axis { get { return axis; } set { axis = value; } }
 		#region Inverse Relationships
@@ -68,7 +68,7 @@ namespace ZenviNia.Ifc
 		{
 			ObjectPlacement = sm.SharedPlacement;
 			EdgeCurve = e;
-			Representation = new IfcProductDefinitionShape(new IfcTopologyRepresentation(sm.exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), e));
+			Representation = new IfcProductDefinitionShape(new IfcTopologyRepresentation(sm.Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), e));
 			IfcRelConnectsStructuralMember.Create(this, A, true, start);
 			IfcRelConnectsStructuralMember.Create(this, B, false, end);
 			Axis = dir;
@@ -82,7 +82,7 @@ namespace ZenviNia.Ifc
 				Enum.TryParse<IfcStructuralCurveMemberTypeEnum>(t.GetValue<string>(), true, out mPredefinedType);
 			JObject o = obj[nameof(Axis)] as JObject;
 			if (o != null)
-				Axis = exo.ParseJsonObject<IfcDirection>(o);
+				Axis = Database.ParseJsonObject<IfcDirection>(o);
 		}
 		protected override void setJSON(JObject obj, BaseClassIfc host, SetJsonOptions options)
 		{
@@ -121,7 +121,7 @@ namespace ZenviNia.Ifc
 				Enum.TryParse<IfcStructuralCurveMemberTypeEnum>(e.Attributes[nameof(PredefinedType).ToUpper()].Value, true, out mPredefinedType);
 			foreach (XmlNode n in e.ChildNodes)
 				if (string.Compare(n.Name, nameof(Axis)) == 0)
-					Axis = exo.ezs<IfcDirection>(n as XmlElement);
+					Axis = Database.ezs<IfcDirection>(n as XmlElement);
 		}
 
 		internal override void WriteXml(XmlElement e, BaseClassIfc host, Dictionary<string, XmlElement> dictionary)
@@ -139,7 +139,7 @@ namespace ZenviNia.Ifc
 		/// </summary>
 		internal bool TryCreateGsaElement(StructureAnalysisModel model, ref int id, IfcStructuralAnalysisModel ifcModel)
 		{
-			double tol = exo.Tolerance;
+			double tol = Database.Tolerance;
 			// Connections to anything other than a point connection are ignored when counting
 			// ends.
 			List<IfcRelConnectsStructuralMember> rcs = (from x in ConnectionRelations where x.RelatedStructuralConnection is IfcStructuralPointConnection select x).ToList();
@@ -249,7 +249,7 @@ namespace ZenviNia.Ifc
 						// The placement is applied before scaling to SI so that its translation is
 						// scaled as well.
 						curve.Transform(transform);
-						curve.Scale(exo.ScaleSI);
+						curve.Scale(Database.ScaleSI);
 						elem.mAxisCurve = curve;
 					}
 				}
@@ -293,7 +293,7 @@ namespace ZenviNia.Ifc
 							if (startEccentricity.PointOnRelatingElement is IfcPointOrVertexPoint startPoint) {
 								// A local point (x,y,z) is scaled to SI and mapped to x·XAxis +
 								// y·YAxis + z·ZAxis of the orientation plane.
-								Point3d location = startPoint.Location * exo.ScaleSI;
+								Point3d location = startPoint.Location * Database.ScaleSI;
 								Point3d point = plane.PointAt(location.X, location.Y, location.Z);
 								elem.mOffsets[0] = point - plane.Origin;
 							}
@@ -301,7 +301,7 @@ namespace ZenviNia.Ifc
 								Vector3d offset = startEccentricity.rbq;
 								// An invalid offset vector leaves that end at zero.
 								if (offset.IsValid) {
-									offset = startEccentricity.rbq * exo.ScaleSI;
+									offset = startEccentricity.rbq * Database.ScaleSI;
 									Point3d point = plane.PointAt(offset.X, offset.Y, offset.Z);
 									elem.mOffsets[0] = point - plane.Origin;
 								}
@@ -315,14 +315,14 @@ namespace ZenviNia.Ifc
 							if (elem.mOffsets == null)
 								elem.mOffsets = new Vector3d[2] { Vector3d.Zero, Vector3d.Zero };
 							if (endEccentricity.PointOnRelatingElement is IfcPointOrVertexPoint endPoint) {
-								Point3d location = endPoint.Location * exo.ScaleSI;
+								Point3d location = endPoint.Location * Database.ScaleSI;
 								Point3d point = plane.PointAt(location.X, location.Y, location.Z);
 								elem.mOffsets[1] = point - model.Analysis.GsaNodes[elem.NodeIndices[1]].Point;
 							}
 							else {
 								Vector3d offset = endEccentricity.rbq;
 								if (offset.IsValid) {
-									offset = endEccentricity.rbq * exo.ScaleSI;
+									offset = endEccentricity.rbq * Database.ScaleSI;
 									Point3d point = plane.PointAt(offset.X, offset.Y, offset.Z);
 									elem.mOffsets[1] = point - plane.Origin;
 								}
@@ -431,7 +431,7 @@ B.Vertex.VertexGeometry as IfcCartesianPoint), true), A, start, B, end, mp, dir,
 			impactedStepIds.Add(this.StepId);
 			this.ObjectPlacement = model.GetSharedPlacement();
 			this.EdgeCurve = edgeCurve;
-			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), edgeCurve);
+			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), edgeCurve);
 			impactedStepIds.Add(tr.StepId);
 			this.Representation = new IfcProductDefinitionShape(tr);
 			impactedStepIds.Add(this.Representation.StepId);
@@ -440,7 +440,7 @@ B.Vertex.VertexGeometry as IfcCartesianPoint), true), A, start, B, end, mp, dir,
 			rel = IfcRelConnectsStructuralMember.Create(this, v2, false, v2attributes);
 			impactedStepIds.Add(rel.StepId);
 			if (dir.IsValid)
-				Axis = IfcDirection.gkk(exo, dir, impactedStepIds);
+				Axis = IfcDirection.gkk(Database, dir, impactedStepIds);
 			else
 				ggBasic.printMessage("might be a xyz");
 			model.mCurveMembers.Add(this);

@@ -25,7 +25,7 @@ namespace ZenviNia.Ifc
         protected IfcStructuralItem() : base() { }
         protected IfcStructuralItem(DatabaseIfc db, IfcStructuralItem i, DuplicateOptions options) : base(db, i, options) { ID = i.ID; }
         /// <summary>A new item of the analysis model sm (assigned to it as a group member).</summary>
-        protected IfcStructuralItem(IfcStructuralAnalysisModel sm, int id) : base(sm.exo)
+        protected IfcStructuralItem(IfcStructuralAnalysisModel sm, int id) : base(sm.Database)
         {
             ID = id;
             sm.AddRelated(this);
@@ -266,7 +266,7 @@ namespace ZenviNia.Ifc
             mSupportedLength = r.mSupportedLength;
             mConditionCoordinateSystem = db.Factory.Duplicate(r.mConditionCoordinateSystem);
         }
-        protected IfcRelConnectsStructuralMember(IfcStructuralMember member, IfcStructuralConnection connection) : base(member.exo)
+        protected IfcRelConnectsStructuralMember(IfcStructuralMember member, IfcStructuralConnection connection) : base(member.Database)
         {
             RelatingStructuralMember = member;
             RelatedStructuralConnection = connection;
@@ -282,7 +282,7 @@ namespace ZenviNia.Ifc
             if (attributes != null && attributes.Eccentricity != null)
             {
                 Tuple<double, double, double> e = attributes.Eccentricity;
-                rel = new IfcRelConnectsWithEccentricity(member, connection, new IfcConnectionPointEccentricity(member.exo, null, e.Item1, e.Item2, e.Item3));
+                rel = new IfcRelConnectsWithEccentricity(member, connection, new IfcConnectionPointEccentricity(member.Database, null, e.Item1, e.Item2, e.Item3));
             }
             else
                 rel = new IfcRelConnectsStructuralMember(member, connection);
@@ -343,7 +343,7 @@ namespace ZenviNia.Ifc
         public IfcStructuralActivityAssignmentSelect RelatingElement { get { return mRelatingElement; } }
         public IfcStructuralActivity RelatedStructuralActivity { get { return mRelatedStructuralActivity; } }
         internal IfcRelConnectsStructuralActivity() : base() { }
-        public IfcRelConnectsStructuralActivity(IfcStructuralActivityAssignmentSelect item, IfcStructuralActivity activity) : base(activity.exo)
+        public IfcRelConnectsStructuralActivity(IfcStructuralActivityAssignmentSelect item, IfcStructuralActivity activity) : base(activity.Database)
         {
             link(item, activity);
         }

@@ -15,7 +15,7 @@ namespace ZenviNia.Ifc
 		/// The setter validates the type against the database release, or against IFC4X3 when the
 		/// member has no database yet.
 		/// </summary>
-		public IfcStructuralSurfaceMemberTypeEnum PredefinedType { get { return mPredefinedType; } set { mPredefinedType = validPredefinedType(value, exo == null ? ReleaseVersion.IFC4X3 : exo.Release);} }
+		public IfcStructuralSurfaceMemberTypeEnum PredefinedType { get { return mPredefinedType; } set { mPredefinedType = validPredefinedType(value, Database == null ? ReleaseVersion.IFC4X3 : Database.Release);} }
 		public double Thickness { get { return ThicknessValue; } set { ThicknessValue = value; } }
 		/// <summary>
 		/// NaN means no thickness is set; code that reads it checks IsNaN before using it.
@@ -36,13 +36,13 @@ namespace ZenviNia.Ifc
 		public IfcStructuralSurfaceMember(IfcStructuralAnalysisModel sm, IfcFaceSurface f, IfcMaterial material, int id, double thickness) : base(sm, material, id)
 		{
 			ObjectPlacement = sm.SharedPlacement;
-			Representation = new IfcProductDefinitionShape(new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f));
+			Representation = new IfcProductDefinitionShape(new IfcTopologyRepresentation(Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f));
 			ThicknessValue = thickness;
 		}
 		public IfcStructuralSurfaceMember(IfcStructuralAnalysisModel sm, IfcFaceSurface f, IfcMaterialLayer materialLayer, int id) : base(sm, materialLayer, id)
 		{
 			ObjectPlacement = sm.SharedPlacement;
-			Representation = new IfcProductDefinitionShape(new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f));
+			Representation = new IfcProductDefinitionShape(new IfcTopologyRepresentation(Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f));
 		}
 		internal override void ReadJson(JObject jarr)
 		{
@@ -91,7 +91,7 @@ namespace ZenviNia.Ifc
 			// creation order.
 			parentIDs.Add(StepId);
 			ObjectPlacement = placement;
-			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f);
+			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f);
 			parentIDs.Add(tr.StepId);
 			Representation = new IfcProductDefinitionShape(tr);
 			parentIDs.Add(Representation.StepId);
@@ -126,7 +126,7 @@ namespace ZenviNia.Ifc
 		public IfcStructuralSurfaceMember(IfcStructuralAnalysisModel sm, IfcObjectPlacement placement, IfcFace f, IfcStructuralSurfaceMemberTypeEnum type, IfcMaterialLayer layer, int id) : base(sm, layer, id)
 		{
 			ObjectPlacement = placement;
-			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f);
+			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f);
 			Representation = new IfcProductDefinitionShape(tr);
 			init(sm, id);
 			mPredefinedType = type;
@@ -144,7 +144,7 @@ namespace ZenviNia.Ifc
 		{
 			parentIDs.Add(StepId);
 			ObjectPlacement = sm.SharedPlacement;
-			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(exo.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f);
+			IfcTopologyRepresentation tr = new IfcTopologyRepresentation(Database.Factory.SubContext(IfcGeometricRepresentationSubContext.SubContextIdentifier.Axis), f);
 			parentIDs.Add(tr.StepId);
 			Representation = new IfcProductDefinitionShape(tr);
 			parentIDs.Add(Representation.StepId);
@@ -202,7 +202,7 @@ namespace ZenviNia.Ifc
 			if (ms == null && element != null)
 				ms = element.MaterialSelect();
 			// A fixed tolerance is used when the member has no database.
-			double tolerance = exo == null ? 0.00001 : exo.Tolerance;
+			double tolerance = Database == null ? 0.00001 : Database.Tolerance;
 			IfcMaterialLayerSet mls = ms as IfcMaterialLayerSet;
 			// A layer set that already carries a structural property supplies the section directly
 			// and skips the lookup below.
@@ -222,7 +222,7 @@ namespace ZenviNia.Ifc
 				}
 				if (mat == null)
 					mat = Material;
-				if (thickness < exo.Tolerance)
+				if (thickness < Database.Tolerance)
 					thickness = Thickness;
 				if (mat == null)
 				{
@@ -234,7 +234,7 @@ namespace ZenviNia.Ifc
 				if ((!double.IsNaN(ThicknessValue)) && ThicknessValue > tolerance)
 					thickness = ThicknessValue;
 				// Converts to SI; with ScaleSI 0.001, a thickness of 200 becomes 0.2.
-				thickness *= exo.ScaleSI;
+				thickness *= Database.ScaleSI;
 				if (mat != null)
 				{
 					matID = mat.mStructMaterial.ID;
@@ -316,7 +316,7 @@ namespace ZenviNia.Ifc
 						Polyline pline = fb.Bound.Polyline(tolerance);
 						if (pline == null)
 							continue;
-						pline.Transform(Transform.Scale(Point3d.Origin, exo.ScaleSI));
+						pline.Transform(Transform.Scale(Point3d.Origin, Database.ScaleSI));
 						nodes = new List<int>();
 						// The closing point repeats the first one, so it is skipped. A closed
 						// square polyline has 5 points and gives 4 nodes.
@@ -355,7 +355,7 @@ namespace ZenviNia.Ifc
 					List<int> nodeIndices = new List<int>();
 					int lineID = s.Analysis.Lines.NextIndex(1);
 					Curve crv = pc.SegmentCurve(0);
-					ZenviNia.Structure.StructNode lastNode = s.Analysis.FindOrCreateNode(crv.PointAtStart * exo.ScaleSI);
+					ZenviNia.Structure.StructNode lastNode = s.Analysis.FindOrCreateNode(crv.PointAtStart * Database.ScaleSI);
 					// Nodes are taken as the start of the first segment and then the end of each
 					// segment. On a closed loop the last end is the first start, and the Contains
 					// check keeps that node from appearing twice.
@@ -363,7 +363,7 @@ namespace ZenviNia.Ifc
 					for (int i = 0; i < pc.SegmentCount; i++)
 					{
 						crv = pc.SegmentCurve(i);
-						ZenviNia.Structure.StructNode node = s.Analysis.FindOrCreateNode(crv.PointAtEnd * exo.ScaleSI);
+						ZenviNia.Structure.StructNode node = s.Analysis.FindOrCreateNode(crv.PointAtEnd * Database.ScaleSI);
 						if (!nodeIndices.Contains(node.ID))
 							nodeIndices.Add(node.ID);
 						if (crv.IsLinear(tolerance))
@@ -377,7 +377,7 @@ namespace ZenviNia.Ifc
 						{
 							// An arc is defined by three points, with the third taken at the
 							// middle of the segment's domain.
-							ZenviNia.Structure.StructNode mid = s.Analysis.FindOrCreateNode(crv.PointAt(crv.Domain.Mid) * exo.ScaleSI);
+							ZenviNia.Structure.StructNode mid = s.Analysis.FindOrCreateNode(crv.PointAt(crv.Domain.Mid) * Database.ScaleSI);
 							if(!nodeIndices.Contains(mid.ID))
 								nodeIndices.Add(mid.ID);
 							LineMember line = new LineMember(lineID, "", ZenviNia.Structure.StructLine.LINETYPE.ARC_THIRD_PT, new int[3] { lastNode.ID, node.ID, mid.ID });
@@ -411,7 +411,7 @@ namespace ZenviNia.Ifc
 						// nodeIndices maps each mesh vertex index to its node index, so face
 						// corners index it directly.
 						List<int> nodeIndices = new List<int>(m.Vertices.Count);
-						double scale = exo.ScaleSI;
+						double scale = Database.ScaleSI;
 						// lastNode is passed by reference to each node lookup.
 						int lastNode = 1;
 						int polyId = s.Analysis.Elements.NextIndex(1);
@@ -472,11 +472,11 @@ namespace ZenviNia.Ifc
 			List<IfcRepresentationItem> representationItems = psd.Representations.SelectMany(x => x.Items).ToList();
 			if (representationItems.Count > 1)
 				return;
-			double tolerance = exo == null ? 0.00001 : exo.Tolerance;
+			double tolerance = Database == null ? 0.00001 : Database.Tolerance;
 			IfcFace face = representationItems[0] as IfcFace;
 			if (face != null)
 			{
-				Brep brep = face.Brep(new IfcRepresentationItem.GeometryGenerateOptions(exo));
+				Brep brep = face.Brep(new IfcRepresentationItem.GeometryGenerateOptions(Database));
 				if (brep == null)
 					return;
 
@@ -499,7 +499,7 @@ namespace ZenviNia.Ifc
 						List<Brep> remainingBreps = new List<Brep>();
 						foreach (Brep b in breps)
 						{
-							Brep[] splitResult = b.Split(brepPlane, exo.Tolerance);
+							Brep[] splitResult = b.Split(brepPlane, Database.Tolerance);
 							// A result with one piece or none means the plane missed, and the brep
 							// is carried on unchanged.
 							if (splitResult != null && splitResult.Length > 1)
@@ -533,11 +533,11 @@ namespace ZenviNia.Ifc
 						// element.
 						IfcShapeModel sm = Representation.Representations[0];
 						sm.Items.Clear();
-						sm.Items.AddRange(IfcConnectedFaceSet.fromBrep(exo, breps[0], new List<int>()));
+						sm.Items.AddRange(IfcConnectedFaceSet.fromBrep(Database, breps[0], new List<int>()));
 					}
 					for(int i = 1; i < breps.Count; i++)
 					{
-						foreach (IfcFace fi in IfcConnectedFaceSet.fromBrep(exo, breps[i], new List<int>()))
+						foreach (IfcFace fi in IfcConnectedFaceSet.fromBrep(Database, breps[i], new List<int>()))
 						{
 							// Merging against the octree makes the new faces share vertices with
 							// existing geometry.
@@ -572,7 +572,7 @@ namespace ZenviNia.Ifc
 			IfcProductDefinitionShape psd = Representation;
 			if (psd == null)
 				return;
-			double tolerance = exo == null ? 0.00001 : exo.Tolerance;
+			double tolerance = Database == null ? 0.00001 : Database.Tolerance;
 			foreach (IfcRepresentationItem ifcRI in psd.Representations.SelectMany(x => x.Items))
 			{
 				IfcFace ifcF = ifcRI as IfcFace;

@@ -31,7 +31,7 @@ namespace ZenviNia.Ifc
         public Point3d Location { get { return mVertexGeometry == null ? Point3d.Unset : mVertexGeometry.Location; } }
         internal IfcVertexPoint() : base() { }
         internal IfcVertexPoint(DatabaseIfc db, IfcVertexPoint v) : base(db, v) { setGeometry(db.Factory.Duplicate(v.mVertexGeometry)); }
-        public IfcVertexPoint(IfcPoint point) : base(point.exo) { setGeometry(point); }
+        public IfcVertexPoint(IfcPoint point) : base(point.Database) { setGeometry(point); }
         private void setGeometry(IfcPoint point)
         {
             mVertexGeometry = point;
@@ -58,7 +58,7 @@ namespace ZenviNia.Ifc
             mEdgeStart = db.Factory.Duplicate(e.mEdgeStart);
             mEdgeEnd = db.Factory.Duplicate(e.mEdgeEnd);
         }
-        public IfcEdge(IfcVertexPoint start, IfcVertexPoint end) : base(start.exo)
+        public IfcEdge(IfcVertexPoint start, IfcVertexPoint end) : base(start.Database)
         {
             mEdgeStart = start;
             mEdgeEnd = end;
@@ -158,7 +158,7 @@ namespace ZenviNia.Ifc
         public LIST<IfcCartesianPoint> Polygon { get { return mPolygon; } }
         internal IfcPolyLoop() : base() { }
         internal IfcPolyLoop(DatabaseIfc db, IfcPolyLoop l) : base(db, l) { mPolygon.AddRange(l.mPolygon.Select(x => db.Factory.Duplicate(x))); }
-        public IfcPolyLoop(List<IfcCartesianPoint> polygon) : base(polygon[0].exo) { mPolygon.AddRange(polygon); }
+        public IfcPolyLoop(List<IfcCartesianPoint> polygon) : base(polygon[0].Database) { mPolygon.AddRange(polygon); }
         protected override string BuildStringSTEP(ReleaseVersion release) { return LL(mPolygon); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
@@ -197,7 +197,7 @@ namespace ZenviNia.Ifc
             mBound = db.Factory.Duplicate(b.mBound);
             mOrientation = b.mOrientation;
         }
-        public IfcFaceBound(IfcLoop bound, bool orientation) : base(bound.exo)
+        public IfcFaceBound(IfcLoop bound, bool orientation) : base(bound.Database)
         {
             mBound = bound;
             mOrientation = orientation;
@@ -229,8 +229,8 @@ namespace ZenviNia.Ifc
         public SET<IfcFaceBound> Bounds { get { return mBounds; } }
         internal IfcFace() : base() { }
         internal IfcFace(DatabaseIfc db, IfcFace f) : base(db, f) { mBounds.AddRange(f.mBounds.Select(x => db.Factory.Duplicate(x))); }
-        public IfcFace(IfcFaceOuterBound outer) : base(outer.exo) { mBounds.Add(outer); }
-        public IfcFace(List<IfcFaceBound> bounds) : base(bounds[0].exo) { mBounds.AddRange(bounds); }
+        public IfcFace(IfcFaceOuterBound outer) : base(outer.Database) { mBounds.Add(outer); }
+        public IfcFace(List<IfcFaceBound> bounds) : base(bounds[0].Database) { mBounds.AddRange(bounds); }
         protected override string BuildStringSTEP(ReleaseVersion release) { return LL(mBounds); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
@@ -326,8 +326,8 @@ namespace ZenviNia.Ifc
         public SET<IfcFace> CfsFaces { get { return mCfsFaces; } }
         internal IfcConnectedFaceSet() : base() { }
         internal IfcConnectedFaceSet(DatabaseIfc db, IfcConnectedFaceSet s) : base(db, s) { mCfsFaces.AddRange(s.mCfsFaces.Select(x => db.Factory.Duplicate(x))); }
-        public IfcConnectedFaceSet(List<IfcFace> faces) : base(faces[0].exo) { mCfsFaces.AddRange(faces); }
-        public IfcConnectedFaceSet(IfcFace face) : base(face.exo) { mCfsFaces.Add(face); }
+        public IfcConnectedFaceSet(List<IfcFace> faces) : base(faces[0].Database) { mCfsFaces.AddRange(faces); }
+        public IfcConnectedFaceSet(IfcFace face) : base(face.Database) { mCfsFaces.Add(face); }
         protected override string BuildStringSTEP(ReleaseVersion release) { return LL(mCfsFaces); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
@@ -427,7 +427,7 @@ namespace ZenviNia.Ifc
         internal IfcCartesianPointList3D mCoordinates = null;
         internal List<int[]> mCoordIndex = new List<int[]>();
         internal IfcTriangulatedFaceSet() : base() { }
-        public IfcTriangulatedFaceSet(IfcCartesianPointList3D coordinates, IEnumerable<int[]> coordIndex) : base(coordinates.exo)
+        public IfcTriangulatedFaceSet(IfcCartesianPointList3D coordinates, IEnumerable<int[]> coordIndex) : base(coordinates.Database)
         {
             mCoordinates = coordinates;
             mCoordIndex.AddRange(coordIndex);

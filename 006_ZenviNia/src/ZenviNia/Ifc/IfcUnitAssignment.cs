@@ -152,7 +152,7 @@ namespace ZenviNia.Ifc
         internal IfcValue mValueComponent = null;
         internal IfcNamedUnit mUnitComponent = null;
         internal IfcMeasureWithUnit() : base() { }
-        public IfcMeasureWithUnit(IfcValue value, IfcNamedUnit unit) : base(unit.exo)
+        public IfcMeasureWithUnit(IfcValue value, IfcNamedUnit unit) : base(unit.Database)
         {
             mValueComponent = value;
             mUnitComponent = unit;

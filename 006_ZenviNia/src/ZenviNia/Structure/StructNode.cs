@@ -173,7 +173,7 @@ namespace ZenviNia.Structure
         {
             if (sm == null)
                 return;
-            ZenviNia.Ifc.DatabaseIfc db = sm.exo;
+            ZenviNia.Ifc.DatabaseIfc db = sm.Database;
             ZenviNia.Ifc.IfcVertexPoint vertex = new ZenviNia.Ifc.IfcVertexPoint(new ZenviNia.Ifc.IfcCartesianPoint(db, Position));
             mIFC = new ZenviNia.Ifc.IfcStructuralPointConnection(sm, vertex, objectId, entities);
             if (!string.IsNullOrEmpty(objectName))

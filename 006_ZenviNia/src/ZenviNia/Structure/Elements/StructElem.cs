@@ -351,7 +351,7 @@ namespace ZenviNia.Structure.Elements
             if (a == null || b == null || a.mIFC == null || b.mIFC == null)
                 return;
             Plane plane = OrientationPlane();
-            ZenviNia.Ifc.IfcDirection direction = plane.IsValid ? new ZenviNia.Ifc.IfcDirection(sm.exo, plane.ZAxis.X, plane.ZAxis.Y, plane.ZAxis.Z) : null;
+            ZenviNia.Ifc.IfcDirection direction = plane.IsValid ? new ZenviNia.Ifc.IfcDirection(sm.Database, plane.ZAxis.X, plane.ZAxis.Y, plane.ZAxis.Z) : null;
             ZenviNia.Ifc.IfcStructuralCurveMember member = new ZenviNia.Ifc.IfcStructuralCurveMember(sm, a.mIFC, b.mIFC, direction, objectId);
             if (!string.IsNullOrEmpty(objectName))
                 member.Name = objectName;
@@ -389,7 +389,7 @@ namespace ZenviNia.Structure.Elements
             }
             if (target == null)
                 target = storeys.OrderBy(x => x.Storey == null ? 0 : x.Storey.Elevation).First();
-            ZenviNia.Ifc.DatabaseIfc db = building.exo;
+            ZenviNia.Ifc.DatabaseIfc db = building.Database;
             List<ZenviNia.Ifc.IfcCartesianPoint> polygon = new List<ZenviNia.Ifc.IfcCartesianPoint>();
             for (int i = 0; i < corners; i++)
                 polygon.Add(new ZenviNia.Ifc.IfcCartesianPoint(db, points[i]));

@@ -120,7 +120,7 @@ namespace ZenviNia.Structure.StructLoads
                 m = new Vector3d(0, loadValue, 0);
             else if (mDir == DIRECTION.ZZ)
                 m = new Vector3d(0, 0, loadValue);
-            IfcStructuralLoadSingleForce l = new IfcStructuralLoadSingleForce(a.exo) { Name = "LOAD_BEAM_POINT_" + caseId.ToString() + "_" + objectName, Force = v, Moment = m };
+            IfcStructuralLoadSingleForce l = new IfcStructuralLoadSingleForce(a.Database) { Name = "LOAD_BEAM_POINT_" + caseId.ToString() + "_" + objectName, Force = v, Moment = m };
             double pos = PositionFraction;
             IfcStructuralLoadConfiguration varLoad = null;
             // A non-negative position is an absolute distance, so one configuration serves all

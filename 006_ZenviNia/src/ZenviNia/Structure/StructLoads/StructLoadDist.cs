@@ -193,7 +193,7 @@ namespace ZenviNia.Structure.StructLoads
         {
             rg.Vector3d v = loadValue * (mDir == DIRECTION.X ? rg.Vector3d.XAxis : mDir == DIRECTION.Y ? rg.Vector3d.YAxis : mDir == DIRECTION.Z ? rg.Vector3d.ZAxis : rg.Vector3d.Zero);
             // The last argument is always an empty list.
-            ifcGroup.AddPlanarActions(objectName, GetSurfaceMembers(), new ifc.IfcStructuralLoadPlanarForce(ifcFactory.exo) { Name = objectName, PlanarForce = v }, this.mAxisRef == AxisReference.GLOBAL, this.mProjected, new List<int>());
+            ifcGroup.AddPlanarActions(objectName, GetSurfaceMembers(), new ifc.IfcStructuralLoadPlanarForce(ifcFactory.Database) { Name = objectName, PlanarForce = v }, this.mAxisRef == AxisReference.GLOBAL, this.mProjected, new List<int>());
         }
     }
 

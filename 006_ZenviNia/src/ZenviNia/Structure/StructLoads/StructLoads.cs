@@ -210,7 +210,7 @@ namespace ZenviNia.Structure.StructLoads
             // matching axis. Because a direction is only one of these kinds, at most one of the
             // two vectors is non-zero.
             Vector3d endCentral = loadValue * (mDir == DIRECTION.XX ? Vector3d.XAxis : mDir == DIRECTION.YY ? Vector3d.YAxis : mDir == DIRECTION.ZZ ? Vector3d.ZAxis : Vector3d.Zero);
-            Ifc.IfcStructuralLoadLinearForce loader = new Ifc.IfcStructuralLoadLinearForce(model.exo) { Name = objectName };
+            Ifc.IfcStructuralLoadLinearForce loader = new Ifc.IfcStructuralLoadLinearForce(model.Database) { Name = objectName };
             // Only the non-zero component is assigned, so the exported load carries either a force
             // or a moment, never a zero-valued partner.
             if (!central.IsZero)
@@ -354,7 +354,7 @@ namespace ZenviNia.Structure.StructLoads
             Vector3d m = Direction == DIRECTION.XX ? new Vector3d(loadValue, 0, 0) : Direction == DIRECTION.YY ? new Vector3d(0, loadValue, 0) : Direction == DIRECTION.ZZ ? new Vector3d(0, 0, loadValue) : new Vector3d(0, 0, 0);
             // The exported name combines the case id and objectName with two fixed separators, so
             // loads with the same name stay distinct across cases.
-            Ifc.IfcStructuralLoadSingleForce loader = new Ifc.IfcStructuralLoadSingleForce(model.exo) { Name = EncodedStringTable.GetString(25863) + caseId.ToString() + EncodedStringTable.GetString(25904) + objectName, Force = f, Moment = m };
+            Ifc.IfcStructuralLoadSingleForce loader = new Ifc.IfcStructuralLoadSingleForce(model.Database) { Name = EncodedStringTable.GetString(25863) + caseId.ToString() + EncodedStringTable.GetString(25904) + objectName, Force = f, Moment = m };
             // The flag passed is always true for node loads, whatever AxisId holds.
             ifcCase.AddPointActions(objectName, GetPointConnections(), loader, true, new List<int>());
         }
