@@ -104,7 +104,7 @@ namespace ZenviNia.Ifc
         internal virtual void parseXml(XmlElement e) { }
         internal virtual void WriteXml(XmlElement e, BaseClassIfc host, Dictionary<string, XmlElement> dictionary) { }
         /// <summary>Writes this entity as an XML element named name (the attribute that refers to it).</summary>
-        internal XmlElement eyf(XmlDocument doc, string name, BaseClassIfc host, Dictionary<string, XmlElement> dictionary)
+        internal XmlElement GetXml(XmlDocument doc, string name, BaseClassIfc host, Dictionary<string, XmlElement> dictionary)
         {
             XmlElement e = doc.CreateElement(name);
             XmlElement entity = doc.CreateElement(GetType().Name);

@@ -353,7 +353,7 @@ namespace ZenviNia.Ifc
             }
             return result;
         }
-        /// <summary>Creates the entity written inside an attribute element by BaseClassIfc.eyf.</summary>
+        /// <summary>Creates the entity written inside an attribute element by BaseClassIfc.GetXml.</summary>
         internal T ezs<T>(XmlElement attribute) where T : BaseClassIfc
         {
             if (attribute == null)

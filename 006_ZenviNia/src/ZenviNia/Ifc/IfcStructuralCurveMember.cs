@@ -130,7 +130,7 @@ namespace ZenviNia.Ifc
 			if (mPredefinedType != IfcStructuralCurveMemberTypeEnum.NOTDEFINED)
 				e.SetAttribute(nameof(PredefinedType).ToUpper(), mPredefinedType.ToString().ToLower());
 			if (Axis != null)
-				e.AppendChild(Axis.eyf(e.OwnerDocument, nameof(Axis), this, dictionary));
+				e.AppendChild(Axis.GetXml(e.OwnerDocument, nameof(Axis), this, dictionary));
 		}
 		#endregion
 		/// <summary>
