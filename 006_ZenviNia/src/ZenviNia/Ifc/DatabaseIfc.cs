@@ -354,7 +354,7 @@ namespace ZenviNia.Ifc
             return result;
         }
         /// <summary>Creates the entity written inside an attribute element by BaseClassIfc.GetXml.</summary>
-        internal T ezs<T>(XmlElement attribute) where T : BaseClassIfc
+        internal T ParseXml<T>(XmlElement attribute) where T : BaseClassIfc
         {
             if (attribute == null)
                 return null;

@@ -121,7 +121,7 @@ namespace ZenviNia.Ifc
 				Enum.TryParse<IfcStructuralCurveMemberTypeEnum>(e.Attributes[nameof(PredefinedType).ToUpper()].Value, true, out mPredefinedType);
 			foreach (XmlNode n in e.ChildNodes)
 				if (string.Compare(n.Name, nameof(Axis)) == 0)
-					Axis = Database.ezs<IfcDirection>(n as XmlElement);
+					Axis = Database.ParseXml<IfcDirection>(n as XmlElement);
 		}
 
 		internal override void WriteXml(XmlElement e, BaseClassIfc host, Dictionary<string, XmlElement> dictionary)
