@@ -4346,7 +4346,7 @@ namespace ZenviNia
                                     try
                                     {
                                         IfcRepresentationItem.ConvertCurveOptions curveOptions = new IfcRepresentationItem.ConvertCurveOptions(db);
-                                        new IfcSlab((IfcObjectDefinition)host, slabType, brep, -layerSet.rcl, true, (List<Plane>)null, curveOptions, new List<int>());
+                                        new IfcSlab((IfcObjectDefinition)host, slabType, brep, -layerSet.TotalThickness, true, (List<Plane>)null, curveOptions, new List<int>());
                                     }
                                     catch (System.Exception ex)
                                     {

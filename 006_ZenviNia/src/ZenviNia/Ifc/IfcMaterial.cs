@@ -186,7 +186,7 @@ namespace ZenviNia.Ifc
             material = thickest == null ? null : thickest.Material;
         }
         /// <summary>The total thickness (the slab offset below its reference surface).</summary>
-        internal double rcl { get { return totalThickness(); } }
+        internal double TotalThickness { get { return totalThickness(); } }
         protected override string BuildStringSTEP(ReleaseVersion release) { return LL(mMaterialLayers) + "," + S(mLayerSetName) + (release < ReleaseVersion.IFC4 ? "" : "," + S(mDescription)); }
         internal override void parse(string str, ref int pos, ReleaseVersion release, int len, ConcurrentDictionary<int, BaseClassIfc> dictionary)
         {
