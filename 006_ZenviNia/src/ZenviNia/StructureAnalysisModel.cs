@@ -4207,7 +4207,7 @@ namespace ZenviNia
                 }
                 IfcBuilding building = new IfcBuilding(db, buildingName) { Description = description };
                 IfcProject project = new IfcProject(building, projectName, IfcUnitAssignment.Length.Metre);
-                project.UnitsInContext.jum();
+                project.UnitsInContext.AddStructuralUnits();
                 int hnn = Analysis.GridLines.Last + 1;
                 List<IfcGridAxis> numberedAxes = new List<IfcGridAxis>();
                 List<IfcGridAxis> letteredAxes = new List<IfcGridAxis>();

@@ -37,7 +37,7 @@ namespace ZenviNia.Ifc
         /// <summary>The unit of that type, or null.</summary>
         public IfcNamedUnit this[IfcUnitEnum type] { get { return mUnits.FirstOrDefault(x => x.UnitType == type); } }
         /// <summary>Adds the units of structural quantities (force, pressure, temperature) where missing.</summary>
-        internal void jum()
+        internal void AddStructuralUnits()
         {
             if (this[IfcUnitEnum.FORCEUNIT] == null)
                 mUnits.Add(new IfcSIUnit(mDatabase, IfcUnitEnum.FORCEUNIT, IfcSIPrefix.NONE, IfcSIUnitName.NEWTON));
