@@ -131,7 +131,7 @@ namespace ZenviNia.Ifc
             mDirectionRatios = new double[] { x, y, z };
         }
         /// <summary>A new direction for v, its id appended to entities.</summary>
-        internal static IfcDirection gkk(DatabaseIfc db, Vector3d v, List<int> entities)
+        internal static IfcDirection fromVector(DatabaseIfc db, Vector3d v, List<int> entities)
         {
             IfcDirection result = new IfcDirection(db, v.X, v.Y, v.Z);
             entities.Add(result.StepId);

@@ -440,7 +440,7 @@ B.Vertex.VertexGeometry as IfcCartesianPoint), true), A, start, B, end, mp, dir,
 			rel = IfcRelConnectsStructuralMember.Create(this, v2, false, v2attributes);
 			impactedStepIds.Add(rel.StepId);
 			if (dir.IsValid)
-				Axis = IfcDirection.gkk(Database, dir, impactedStepIds);
+				Axis = IfcDirection.fromVector(Database, dir, impactedStepIds);
 			else
 				ggBasic.printMessage("might be a xyz");
 			model.mCurveMembers.Add(this);
