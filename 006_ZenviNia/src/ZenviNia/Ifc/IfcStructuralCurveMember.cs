@@ -257,7 +257,7 @@ namespace ZenviNia.Ifc
 				// A release pair is created only when the start carries a boundary condition. The
 				// end slot gets a default release until it is set below.
 				if (rcs[0].AppliedCondition is IfcBoundaryNodeCondition bnc)
-					elem.mReleases = new StructElementRelease[2] { bnc.fsd(), new StructElementRelease() };
+					elem.mReleases = new StructElementRelease[2] { bnc.ElementRelease(), new StructElementRelease() };
 				elem.NodeIndices[1] = rcs[1].RelatedStructuralConnection.ID;
 				// This runs after both end node ids are set. The point passed to SetOrientation is node A
 				// moved by the cross product of the plane X axis and Axis.
@@ -270,9 +270,9 @@ namespace ZenviNia.Ifc
 					IfcBoundaryNodeCondition bnc2 = rcs[1].AppliedCondition as IfcBoundaryNodeCondition;
 					// A start release that already exists is kept. Only the end slot is replaced.
 					if (elem.mReleases != null)
-						elem.mReleases[1] = bnc2.fsd();
+						elem.mReleases[1] = bnc2.ElementRelease();
 					else
-						elem.mReleases = new StructElementRelease[2] { new StructElementRelease(), bnc2.fsd() };
+						elem.mReleases = new StructElementRelease[2] { new StructElementRelease(), bnc2.ElementRelease() };
 				}
 				if (elem.mAxisCurve != null) {
 					Point3d startNode = model.Analysis.GsaNodes[elem.NodeIndices[0]].Position, endNode = model.Analysis.GsaNodes[elem.NodeIndices[1]].Position;

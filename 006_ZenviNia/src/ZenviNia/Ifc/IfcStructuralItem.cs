@@ -111,7 +111,7 @@ namespace ZenviNia.Ifc
         }
         internal bool IsFixed(int direction) { return double.IsPositiveInfinity(mStiffness[direction]); }
         /// <summary>The end release of an element: every direction that is not fixed is released, with its stiffness when one is given.</summary>
-        internal StructElementRelease fsd()
+        internal StructElementRelease ElementRelease()
         {
             StructElementRelease release = new StructElementRelease(!IsFixed(0), !IsFixed(1), !IsFixed(2), !IsFixed(3), !IsFixed(4), !IsFixed(5));
             double[] s = mStiffness.Select(x => double.IsInfinity(x) || x == 0 ? double.NaN : x).ToArray();
