@@ -298,10 +298,10 @@ namespace ZenviNia.Ifc
 								elem.mOffsets[0] = point - plane.Origin;
 							}
 							else {
-								Vector3d offset = startEccentricity.rbq;
+								Vector3d offset = startEccentricity.EccentricityVector;
 								// An invalid offset vector leaves that end at zero.
 								if (offset.IsValid) {
-									offset = startEccentricity.rbq * Database.ScaleSI;
+									offset = startEccentricity.EccentricityVector * Database.ScaleSI;
 									Point3d point = plane.PointAt(offset.X, offset.Y, offset.Z);
 									elem.mOffsets[0] = point - plane.Origin;
 								}
@@ -320,9 +320,9 @@ namespace ZenviNia.Ifc
 								elem.mOffsets[1] = point - model.Analysis.GsaNodes[elem.NodeIndices[1]].Point;
 							}
 							else {
-								Vector3d offset = endEccentricity.rbq;
+								Vector3d offset = endEccentricity.EccentricityVector;
 								if (offset.IsValid) {
-									offset = endEccentricity.rbq * Database.ScaleSI;
+									offset = endEccentricity.EccentricityVector * Database.ScaleSI;
 									Point3d point = plane.PointAt(offset.X, offset.Y, offset.Z);
 									elem.mOffsets[1] = point - plane.Origin;
 								}

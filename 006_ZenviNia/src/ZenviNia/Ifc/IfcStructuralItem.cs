@@ -197,7 +197,7 @@ namespace ZenviNia.Ifc
             mEccentricityInZ = z;
         }
         /// <summary>The eccentricity vector; invalid when no component is given.</summary>
-        internal Vector3d rbq
+        internal Vector3d EccentricityVector
         {
             get
             {
