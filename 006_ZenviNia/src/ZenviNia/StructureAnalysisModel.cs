@@ -4337,7 +4337,7 @@ namespace ZenviNia
                             }
                             IfcMaterialLayerSet layerSet = slabType.GetMaterialLayerSet();
                             ZenviNia.Geometry.NodeOctree octree = new ZenviNia.Geometry.NodeOctree(Analysis.NodeTolerance, pair.Value.GetBoundingBox(false));
-                            pair.Value.gce(new IfcRepresentationItem.GeometryOptimizeOptions(Analysis.NodeTolerance, db.Tolerance, db.ToleranceAngleRadians), octree);
+                            pair.Value.Optimize(new IfcRepresentationItem.GeometryOptimizeOptions(Analysis.NodeTolerance, db.Tolerance, db.ToleranceAngleRadians), octree);
                             foreach (IfcFace face in pair.Value.CfsFaces)
                             {
                                 Brep brep = face.GetBrep(new IfcRepresentationItem.GeometryGenerateOptions(Analysis.NodeTolerance, db.Tolerance, db.ToleranceAngleRadians) { Precise = true });

@@ -342,7 +342,7 @@ namespace ZenviNia.Ifc
             return result;
         }
         /// <summary>Simplifies the faces' bounds (repeated points removed).</summary>
-        internal void gce(IfcRepresentationItem.GeometryOptimizeOptions options, ZenviNia.Geometry.NodeOctree octree)
+        internal void Optimize(IfcRepresentationItem.GeometryOptimizeOptions options, ZenviNia.Geometry.NodeOctree octree)
         {
             foreach (IfcFace f in mCfsFaces)
                 f.mergeCoincidentVertices(octree);
