@@ -235,7 +235,7 @@ namespace ZenviNia.Ifc
 				// A curve is taken only from exactly one edge. Otherwise mAxisCurve stays null,
 				// and offsets come from the eccentricity relations further down.
 				if (edges.Count == 1) {
-					Curve curve = edges[0].__n5bdd0438a969c7df72f0afe0(tol);
+					Curve curve = edges[0].GetCurve(tol);
 					if (curve != null) {
 						Point3d start = curve.PointAtStart;
 						List<IfcVertexPoint> startVertices = rcs[0].RelatedStructuralConnection.Representation.Extract<IfcVertexPoint>();
@@ -460,7 +460,7 @@ B.Vertex.VertexGeometry as IfcCartesianPoint), true), A, start, B, end, mp, dir,
 					foreach (IfcRepresentationItem item in tr.Items) {
 						IfcEdge edge = item as IfcEdge;
 						if (edge != null)
-							return edge.__n2498be2d378c521162be5bd4(tol);
+							return edge.GetLine(tol);
 					}
 				}
 			}

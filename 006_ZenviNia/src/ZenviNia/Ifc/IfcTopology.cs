@@ -72,7 +72,7 @@ namespace ZenviNia.Ifc
         internal Point3d StartPoint { get { IfcVertexPoint v = mEdgeStart as IfcVertexPoint; return v == null ? Point3d.Unset : v.Location; } }
         internal Point3d EndPoint { get { IfcVertexPoint v = mEdgeEnd as IfcVertexPoint; return v == null ? Point3d.Unset : v.Location; } }
         /// <summary>The edge as a curve from its start vertex to its end vertex (null when a vertex has no point).</summary>
-        internal virtual Curve __n5bdd0438a969c7df72f0afe0(double tolerance)
+        internal virtual Curve GetCurve(double tolerance)
         {
             Point3d start = StartPoint, end = EndPoint;
             if (!start.IsValid || !end.IsValid)
@@ -80,7 +80,7 @@ namespace ZenviNia.Ifc
             return new LineCurve(start, end);
         }
         /// <summary>The straight line between the edge's vertices (Line.Unset when a vertex has no point).</summary>
-        internal Line __n2498be2d378c521162be5bd4(double tolerance)
+        internal Line GetLine(double tolerance)
         {
             Point3d start = StartPoint, end = EndPoint;
             if (!start.IsValid || !end.IsValid)
@@ -118,11 +118,11 @@ namespace ZenviNia.Ifc
             mSameSense = ParserSTEP.StripBool(str, ref pos, len);
         }
         /// <summary>The edge geometry, reversed when not in the edge's sense; the straight edge when it has none.</summary>
-        internal override Curve __n5bdd0438a969c7df72f0afe0(double tolerance)
+        internal override Curve GetCurve(double tolerance)
         {
             Curve curve = mEdgeGeometry == null ? null : mEdgeGeometry.Curve(tolerance);
             if (curve == null)
-                return base.__n5bdd0438a969c7df72f0afe0(tolerance);
+                return base.GetCurve(tolerance);
             if (!mSameSense)
                 curve.Reverse();
             return curve;
