@@ -1,7 +1,0 @@
-/// <summary>
-/// Options of the result extremes tables in x.cs: UseMagnitudes stores an Entry's values as magnitudes.
-/// </summary>
-internal static class ExtremesTableOptions
-{
-    internal static bool UseMagnitudes;
-}
