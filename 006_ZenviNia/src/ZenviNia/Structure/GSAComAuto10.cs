@@ -13,111 +13,111 @@ namespace ZenviNia.Structure
         /// <summary>
         /// All instances share one COM object, so they drive the same running application.
         /// </summary>
-        static private ComAuto caf;
+        static private ComAuto comAuto;
         public GSAComAuto10(bool forceNewFile)
         {
-            if (caf != null)
+            if (comAuto != null)
             {
                 try
                 {
                     // This probe throws if the application was closed or has died since the last
                     // use.
-                    caf.VersionString();
+                    comAuto.VersionString();
                 }
                 catch (Exception)
                 {
                     // Clearing the reference forces a fresh instance below.
-                    caf = null;
+                    comAuto = null;
                 }
             }
-            if (caf == null)
+            if (comAuto == null)
             {
                 ggBasic.printMessage(BackgroundAppWarning(GSAVersion.v10));
-                caf = new ComAutoClass();
+                comAuto = new ComAutoClass();
                 // A new file is opened only for a newly created instance. A live instance keeps
                 // its model.
                 if (forceNewFile)
-                    caf.NewFile();
+                    comAuto.NewFile();
             }
         }
-        public override object ComAuto { get { return caf; } }
+        public override object ComAuto { get { return comAuto; } }
         public override short NewFile()
         {
-            return caf.NewFile();
+            return comAuto.NewFile();
         }
         public override short Close()
         {
-            return caf.Close();
+            return comAuto.Close();
         }
         public override short Open(string filePath)
         {
-            return caf.Open(filePath);
+            return comAuto.Open(filePath);
         }
         public override short SaveAs(string filePath)
         {
-            return caf.SaveAs(filePath);
+            return comAuto.SaveAs(filePath);
         }
         public override object GwaCommand(string command)
         {
-            return caf.GwaCommand(command);
+            return comAuto.GwaCommand(command);
         }
         public override string VersionString()
         {
-            return caf.VersionString();
+            return comAuto.VersionString();
         }
         public override short Delete(string sContent)
         {
-            return caf.Delete(sContent);
+            return comAuto.Delete(sContent);
         }
         public override short SetLocale(Gsa_10_0.Locale locale)
         {
             // The locale passes through unchanged because the common interface already uses this
             // version's Locale type.
-            return caf.SetLocale(locale);
+            return comAuto.SetLocale(locale);
         }
         public override short Analyse(object task)
         {
-            return caf.Analyse(task);
+            return comAuto.Analyse(task);
         }
         public override short Output_Init(int iFlags, string sAxis, string sCase, int iDataRef, int iNumEqInt1DPos)
         {
-            return caf.Output_Init(iFlags, sAxis, sCase, iDataRef, iNumEqInt1DPos);
+            return comAuto.Output_Init(iFlags, sAxis, sCase, iDataRef, iNumEqInt1DPos);
         }
         public override short Output_SetStage(int iStage)
         {
-            return caf.Output_SetStage(iStage);
+            return comAuto.Output_SetStage(iStage);
         }
         public override short Output_DataExist(int iRef)
         {
-            return caf.Output_DataExist(iRef);
+            return comAuto.Output_DataExist(iRef);
         }
         public override string Output_DataTitle(int iFlags)
         {
-            return caf.Output_DataTitle(iFlags);
+            return comAuto.Output_DataTitle(iFlags);
         }
         public override int Output_NumElemPos(int iRef)
         {
-            return caf.Output_NumElemPos(iRef);
+            return comAuto.Output_NumElemPos(iRef);
         }
         public override double Output_1DElemPos(int iRef)
         {
-            return caf.Output_1DElemPos(iRef);
+            return comAuto.Output_1DElemPos(iRef);
         }
         public override object Output_Extract(int iRef, int iPos)
         {
-            return caf.Output_Extract(iRef, iPos);
+            return comAuto.Output_Extract(iRef, iPos);
         }
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, ResHeader header, int num1dpos)
         {
             // No conversion is needed here, since ResHeader is this version's own type.
-            return caf.Output_Init_Arr(flags, axis, caseDescription, header, num1dpos);
+            return comAuto.Output_Init_Arr(flags, axis, caseDescription, header, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)
         {
             // This version's call takes an untyped Array by ref. The zero-length instance only
             // supplies the argument.
             Array resultsI = Array.CreateInstance(typeof(GsaResults), new int[] { 0 });
-            short ret = caf.Output_Extract_CutAssembly(assemblyRef, avg2DStress, disp, caseDescription, axis, ref resultsI);
+            short ret = comAuto.Output_Extract_CutAssembly(assemblyRef, avg2DStress, disp, caseDescription, axis, ref resultsI);
             List<GsaResultsWrapper> resultsL = new List<GsaResultsWrapper>();
             foreach (object o in resultsI)
             {
@@ -144,11 +144,11 @@ namespace ZenviNia.Structure
 
         public override string Output_UnitString()
         {
-            return caf.Output_UnitString();
+            return comAuto.Output_UnitString();
         }
         public override void UpdateViews()
         {
-            caf.UpdateViews();
+            comAuto.UpdateViews();
         }
     }
 }

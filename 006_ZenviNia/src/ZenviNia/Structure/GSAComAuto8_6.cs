@@ -12,109 +12,109 @@ namespace ZenviNia.Structure
         /// The field is static so the application persists between adapters. It is replaced only
         /// after a failed probe.
         /// </summary>
-        static private ComAuto cak;
+        static private ComAuto comAuto;
         public GSAComAuto8_6(bool forceNewFile)
         {
-            if (cak != null)
+            if (comAuto != null)
             {
                 try
                 {
                     // The call throws when the application has gone away.
-                    cak.VersionString();
+                    comAuto.VersionString();
                 }
                 catch (Exception)
                 {
                     // The dead proxy is discarded so that the next block starts a new instance.
-                    cak = null;
+                    comAuto = null;
                 }
             }
-            if (cak == null)
+            if (comAuto == null)
             {
                 ggBasic.printMessage(BackgroundAppWarning(GSAVersion.v8_6));
-                cak = new ComAutoClass();
+                comAuto = new ComAutoClass();
                 // A new file is made only for a new instance. A reused instance keeps its open
                 // model.
                 if (forceNewFile)
-                    cak.NewFile();
+                    comAuto.NewFile();
             }
         }
-        public override object ComAuto { get { return cak; } }
+        public override object ComAuto { get { return comAuto; } }
         public override short NewFile()
         {
-            return cak.NewFile();
+            return comAuto.NewFile();
         }
         public override short Close()
         {
-            return cak.Close();
+            return comAuto.Close();
         }
         public override short Open(string filePath)
         {
-            return cak.Open(filePath);
+            return comAuto.Open(filePath);
         }
         public override short SaveAs(string filePath)
         {
-            return cak.SaveAs(filePath);
+            return comAuto.SaveAs(filePath);
         }
         public override object GwaCommand(string command)
         {
-            return cak.GwaCommand(command);
+            return comAuto.GwaCommand(command);
         }
         public override string VersionString()
         {
-            return cak.VersionString();
+            return comAuto.VersionString();
         }
         public override short Delete(string sContent)
         {
-            return cak.Delete(sContent);
+            return comAuto.Delete(sContent);
         }
         public override short SetLocale(Gsa_10_0.Locale locale)
         {
             // Locales other than US English are sent as British English.
-            return cak.SetLocale(locale == Gsa_10_0.Locale.LC_EN_US ? Locale.LC_EN_US : Locale.LC_EN_GB);
+            return comAuto.SetLocale(locale == Gsa_10_0.Locale.LC_EN_US ? Locale.LC_EN_US : Locale.LC_EN_GB);
         }
         public override short Analyse(object task)
         {
-            return cak.Analyse(task);
+            return comAuto.Analyse(task);
         }
         public override short Output_Init(int iFlags, string sAxis, string sCase, int iDataRef, int iNumEqInt1DPos)
         {
-            return cak.Output_Init(iFlags, sAxis, sCase, iDataRef, iNumEqInt1DPos);
+            return comAuto.Output_Init(iFlags, sAxis, sCase, iDataRef, iNumEqInt1DPos);
         }
         public override short Output_SetStage(int iStage)
         {
-            return cak.Output_SetStage(iStage);
+            return comAuto.Output_SetStage(iStage);
         }
         public override short Output_DataExist(int iRef)
         {
-            return cak.Output_DataExist(iRef);
+            return comAuto.Output_DataExist(iRef);
         }
         public override string Output_DataTitle(int iFlags)
         {
-            return cak.Output_DataTitle(iFlags);
+            return comAuto.Output_DataTitle(iFlags);
         }
         public override int Output_NumElemPos(int iRef)
         {
-            return cak.Output_NumElemPos(iRef);
+            return comAuto.Output_NumElemPos(iRef);
         }
         public override double Output_1DElemPos(int iRef)
         {
-            return cak.Output_1DElemPos(iRef);
+            return comAuto.Output_1DElemPos(iRef);
         }
         public override object Output_Extract(int iRef, int iPos)
         {
-            return cak.Output_Extract(iRef, iPos);
+            return comAuto.Output_Extract(iRef, iPos);
         }
 
         public override string Output_UnitString()
         {
-            return cak.Output_UnitString();
+            return comAuto.Output_UnitString();
         }
 
         public override short Output_Init_Arr(int flags, string axis, string caseDescription, Gsa_10_0.ResHeader header, int num1dpos)
         {
             ResHeader rh = (ResHeader)header;
             // The header is cast by value from the shared 10.0 type.
-            return cak.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
+            return comAuto.Output_Init_Arr(flags, axis, caseDescription, rh, num1dpos);
         }
         public override short Output_Extract_CutAssembly(int assemblyRef, bool avg2DStress, bool disp, string caseDescription, string axis, out GsaResultsWrapper[] results)
         {
@@ -123,7 +123,7 @@ namespace ZenviNia.Structure
         }
         public override void UpdateViews()
         {
-            cak.UpdateViews();
+            comAuto.UpdateViews();
         }
     }
     /// <summary>
