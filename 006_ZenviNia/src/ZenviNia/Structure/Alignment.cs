@@ -67,14 +67,14 @@ namespace ZenviNia.Structure
         public override string ToString(GSAVersion version)
         {
             string s = "SET";
-            // With IncludeHidden set, the at() prefix is always added, even for empty extraText,
+            // With IncludeHidden set, the spacePrefixed() prefix is always added, even for empty extraText,
             // and any ALIGN token in extraText is first replaced by SET_AT; the replacement is
             // stored back into extraText.
             if (extraText != "" || analysisModel.IncludeHidden)
             {
                 if (analysisModel.IncludeHidden)
                     extraText = TextParsing.ReplaceMatchingToken(extraText, "ALIGN", "SET_AT");
-                s += at(extraText);
+                s += spacePrefixed(extraText);
             }
             // Each point writes its chainage, then 1/Radius; radii under 0.001 in magnitude write
             // 0 so a zero radius never divides. For example, a radius of 250 writes 0.004.

@@ -37,8 +37,8 @@ namespace ZenviNia.Structure
         {
             string s = "SET";
             // With IncludeHidden set, any MOV_LOAD_BRIDGE token in extraText becomes SET_AT and the
-            // at() prefix is always added.
-            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "MOV_LOAD_BRIDGE", "SET_AT"); s += at(extraText); }
+            // spacePrefixed() prefix is always added.
+            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "MOV_LOAD_BRIDGE", "SET_AT"); s += spacePrefixed(extraText); }
             // The sixth column is NONE when Reference is null or empty and TABLE otherwise;
             // Reference itself is written after Scale.
             return s + "\tMOV_LOAD_BRIDGE\t" + objectId.ToString() + "\t" + objectName + "\t" + Lane.ToString() + "\t" + VehicleId.ToString() + "\t" + (string.IsNullOrEmpty(Reference) ? "NONE" : "TABLE") + "\t" + StartPosition.ToString(ggBasic.ni)

@@ -38,8 +38,8 @@ namespace ZenviNia.Structure
         {
             string s = "SET";
             // With IncludeHidden set, any LOAD_PATH_UDL token in extraText becomes SET_AT and the
-            // at() prefix is always added.
-            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "LOAD_PATH_UDL", "SET_AT"); s += at(extraText); }
+            // spacePrefixed() prefix is always added.
+            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "LOAD_PATH_UDL", "SET_AT"); s += spacePrefixed(extraText); }
             // The variable UDL type is written as a negative code: enum value 0 writes -1, value 1
             // writes -2.
             int udlTypeOld = (-1) - (int)VariableUdl;

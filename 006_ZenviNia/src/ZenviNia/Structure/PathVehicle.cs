@@ -28,8 +28,8 @@ namespace ZenviNia.Structure
         {
             string s = "SET";
             // With IncludeHidden set, any PATH_VEHICLE token in extraText becomes SET_AT and the
-            // at() prefix is always added; the change is stored in extraText.
-            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "PATH_VEHICLE", "SET_AT"); s += at(extraText); }
+            // spacePrefixed() prefix is always added; the change is stored in extraText.
+            if (extraText != "" || analysisModel.IncludeHidden) { if (analysisModel.IncludeHidden) extraText = TextParsing.ReplaceMatchingToken(extraText, "PATH_VEHICLE", "SET_AT"); s += spacePrefixed(extraText); }
             // Field order is id, name, path type name, lane count, alignment id, position, length,
             // factor; FromFields reads them back from indices 1 to 8 in the same order.
             return s + "\tPATH_VEHICLE\t" + objectId.ToString() + "\t" + objectName + "\t" + PathType.ToString() + "\t" + LaneCount.ToString()

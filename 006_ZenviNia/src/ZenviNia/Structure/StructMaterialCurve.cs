@@ -66,10 +66,10 @@ namespace ZenviNia.Structure
         public string ToString(bool nested)
         {
             string s = "SET";
-            // Only the at() prefix is added here; no locked-export token replacement happens for
+            // Only the spacePrefixed() prefix is added here; no locked-export token replacement happens for
             // curves.
             if (extraText != "")
-                s += at(extraText);
+                s += spacePrefixed(extraText);
             // Points are written as nested tuples, e.g. (0,0) and (0.002,350) become
             // ((0,0),(0.002,350)), and an empty list writes ().
             string table = "(" + string.Join(",", Points.Select(a => "(" + a.X.ToString(ggBasic.ni) + "," + a.Y.ToString(ggBasic.ni) + ")")) + ")";

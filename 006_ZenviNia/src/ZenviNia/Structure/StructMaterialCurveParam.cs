@@ -73,7 +73,7 @@ namespace ZenviNia.Structure
         {
             string s = "SET";
             if (extraText != "")
-                s += at(extraText);
+                s += spacePrefixed(extraText);
             // When nested, the id column is left out so the record can be placed inline inside a
             // grade record; an empty name still writes an empty column, and other names are
             // wrapped in quotes.

@@ -64,7 +64,7 @@ namespace ZenviNia.Structure
                 {
                     if(analysisModel.IncludeHidden)
                         extraText = TextParsing.ReplaceMatchingToken(extraText, "MAT_GRADE", "SET_AT");
-                    s += at(extraText);
+                    s += spacePrefixed(extraText);
                 }
             }
             // The name is loaded from the document before formatting, so objectName may change

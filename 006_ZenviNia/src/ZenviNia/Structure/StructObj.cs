@@ -53,7 +53,7 @@ namespace ZenviNia.Structure
 		/// <summary>
 		/// The extra text as it follows a record's keyword, after a space (as GSAElement writes it).
 		/// </summary>
-		internal static string at(string text)
+		internal static string spacePrefixed(string text)
 		{
 			return " " + text;
 		}
