@@ -32,7 +32,7 @@ namespace ZenviNia.GH.Structure
 
         protected override ToolStripMenuItem Menu_CustomSingleValueItem()
         {
-            var quarkMode = new ToolStripMenuItem("Region Mesh Elem");
+            var item = new ToolStripMenuItem("Region Mesh Elem");
             ZenviNia.Forms.GSARegionMeshElemUI ui = new ZenviNia.Forms.GSARegionMeshElemUI();
             // Only a single stored item is shown; with none or several the control defaults to
             // Triangles.
@@ -47,10 +47,10 @@ namespace ZenviNia.GH.Structure
             foreach (GH_RegionElem cWS in PersistentData)
                 m_old_options.Add(cWS);
 
-            GH_DocumentObject.Menu_AppendCustomItem(quarkMode.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
-            quarkMode.DropDownClosed += Menu_LoftOptionsClosed;
-            quarkMode.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionElem>(); foreach (GH_RegionElem cWS in PersistentData) m_old_options.Add(cWS); };
-            return quarkMode;
+            GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
+            item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionElem>(); foreach (GH_RegionElem cWS in PersistentData) m_old_options.Add(cWS); };
+            return item;
         }
         protected void Menu_LoftOptionsClosed(Object sender, EventArgs e)
         {

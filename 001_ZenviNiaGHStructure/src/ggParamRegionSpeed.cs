@@ -32,7 +32,7 @@ namespace ZenviNia.GH.Structure
 
         protected override ToolStripMenuItem Menu_CustomSingleValueItem()
         {
-            var quarkMode = new ToolStripMenuItem("Region Mesh Speed");
+            var item = new ToolStripMenuItem("Region Mesh Speed");
             ZenviNia.Forms.GSARegionMeshSpeedUI ui = new ZenviNia.Forms.GSARegionMeshSpeedUI();
             // Exactly one stored item is shown as is; with none or several the control falls back
             // to Automatic.
@@ -47,10 +47,10 @@ namespace ZenviNia.GH.Structure
             foreach (GH_RegionSpeed cWS in PersistentData)
                 m_old_options.Add(cWS);
 
-            GH_DocumentObject.Menu_AppendCustomItem(quarkMode.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
-            quarkMode.DropDownClosed += Menu_LoftOptionsClosed;
-            quarkMode.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionSpeed>(); foreach (GH_RegionSpeed cWS in PersistentData) m_old_options.Add(cWS); };
-            return quarkMode;
+            GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
+            item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionSpeed>(); foreach (GH_RegionSpeed cWS in PersistentData) m_old_options.Add(cWS); };
+            return item;
         }
         protected void Menu_LoftOptionsClosed(Object sender, EventArgs e)
         {

@@ -31,7 +31,7 @@ namespace ZenviNia.GH.Structure
         public override GH_Exposure Exposure => GH_Exposure.hidden;
         protected override ToolStripMenuItem Menu_CustomSingleValueItem()
         {
-            var quarkMode = new ToolStripMenuItem("Region Type");
+            var item = new ToolStripMenuItem("Region Type");
             ZenviNia.Forms.GSARegionTypeUI ui = new ZenviNia.Forms.GSARegionTypeUI();
             // The control shows the stored value only when exactly one item is held; with none or
             // several it starts at Internal.
@@ -46,10 +46,10 @@ namespace ZenviNia.GH.Structure
             foreach (GH_RegionType cWS in PersistentData)
                 m_old_options.Add(cWS);
 
-            GH_DocumentObject.Menu_AppendCustomItem(quarkMode.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
-            quarkMode.DropDownClosed += Menu_LoftOptionsClosed;
-            quarkMode.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionType>(); foreach (GH_RegionType cWS in PersistentData) m_old_options.Add(cWS); };
-            return quarkMode;
+            GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
+            item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_RegionType>(); foreach (GH_RegionType cWS in PersistentData) m_old_options.Add(cWS); };
+            return item;
         }
         protected void Menu_LoftOptionsClosed(Object sender, EventArgs e)
         {

@@ -32,7 +32,7 @@ namespace ZenviNia.GH.Structure
 
         protected override ToolStripMenuItem Menu_CustomSingleValueItem()
         {
-            var quarkMode = new ToolStripMenuItem("Spacer Length Type");
+            var item = new ToolStripMenuItem("Spacer Length Type");
             ZenviNia.Forms.PropSpacerTypeLengthUI ui = new ZenviNia.Forms.PropSpacerTypeLengthUI();
             // The stored value is shown only when exactly one item is held; with none or several
             // the control starts at Clear.
@@ -47,10 +47,10 @@ namespace ZenviNia.GH.Structure
             foreach (GH_SpacerTypeLength cWS in PersistentData)
                 m_old_options.Add(cWS);
             
-            GH_DocumentObject.Menu_AppendCustomItem(quarkMode.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
-            quarkMode.DropDownClosed += Menu_LoftOptionsClosed;
-            quarkMode.DropDownOpening += (s, a) => { m_old_options = new List<GH_SpacerTypeLength>(); foreach (GH_SpacerTypeLength cWS in PersistentData) m_old_options.Add(cWS); };
-            return quarkMode;
+            GH_DocumentObject.Menu_AppendCustomItem(item.DropDown, ui, Menu_LoftOptionsKeyDown, true, 150, true);
+            item.DropDownClosed += Menu_LoftOptionsClosed;
+            item.DropDownOpening += (s, a) => { m_old_options = new List<GH_SpacerTypeLength>(); foreach (GH_SpacerTypeLength cWS in PersistentData) m_old_options.Add(cWS); };
+            return item;
         }
         protected void Menu_LoftOptionsClosed(Object sender, EventArgs e)
         {
