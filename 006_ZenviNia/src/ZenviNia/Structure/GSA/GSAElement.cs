@@ -327,7 +327,7 @@ namespace ZenviNia.Structure.GSA
                 // then follow at off.
                 int off = 9;
                 int eleTopo = 0;
-                string enzyme = TextParsing.GetTextAfterMarker(bits[0]);
+                string extra = TextParsing.GetTextAfterMarker(bits[0]);
                 double rot1 = 0;
                 switch (element)
                 {
@@ -342,7 +342,7 @@ namespace ZenviNia.Structure.GSA
                             rot1 = double.Parse(bits[off++], ggBasic.ni);
                         GSALineElem ge = new GSALineElem(num, prop, memberId, int.Parse(bits[8]));
                         ge.Name = name;
-                        ge.extraText = enzyme;
+                        ge.extraText = extra;
                         ge.objectColor = col;
                         ge.mElemType = element;
                         ge.groupId = groupId;
@@ -363,11 +363,11 @@ namespace ZenviNia.Structure.GSA
                             off++;
                         GenericLineElem gel = new GenericLineElem(num, element, prop, memberId, int.Parse(bits[8]));
                         gel.Name = name;
-                        gel.extraText = enzyme;
+                        gel.extraText = extra;
                         gel.objectColor = col;
                         gel.groupId = groupId;
                         gel.ParseOptionalFields(bits, off, 2, sm.ScaleFactors2, ic);
-                        gel.extraText = enzyme;
+                        gel.extraText = extra;
                         return gel;
                     case ELEMTYPE.QUAD4:
                         off = 11;
@@ -377,7 +377,7 @@ namespace ZenviNia.Structure.GSA
                             rot1 = double.Parse(bits[off++], ggBasic.ni);
                         Quad4Elem g = new Quad4Elem(num, prop, new int[4] { memberId, int.Parse(bits[8]), int.Parse(bits[9]), int.Parse(bits[10]) });
                         g.Name = name;
-                        g.extraText = enzyme;
+                        g.extraText = extra;
                         g.objectColor = col;
                         g.groupId = groupId;
                         g.RotationAngle = rot1;
@@ -391,7 +391,7 @@ namespace ZenviNia.Structure.GSA
                             rot1 = double.Parse(bits[off++], ggBasic.ni);
                         Quad8Elem sq = new Quad8Elem(num, prop, new int[] { memberId, int.Parse(bits[8]), int.Parse(bits[9]), int.Parse(bits[10]), int.Parse(bits[11]), int.Parse(bits[12]), int.Parse(bits[13]), int.Parse(bits[14]) });
                         sq.Name = name;
-                        sq.extraText = enzyme;
+                        sq.extraText = extra;
                         sq.objectColor = col;
                         sq.GroupID = groupId;
                         sq.RotationAngle = rot1;
@@ -405,7 +405,7 @@ namespace ZenviNia.Structure.GSA
                             rot1 = double.Parse(bits[off++], ggBasic.ni);
                         GSATri3 t = new GSATri3(num, prop, new int[] { memberId, int.Parse(bits[8]), int.Parse(bits[9]) });
                         t.Name = name;
-                        t.extraText = enzyme;
+                        t.extraText = extra;
                         t.objectColor = col;
                         t.GroupID = groupId;
                         t.RotationAngle = rot1;
@@ -419,7 +419,7 @@ namespace ZenviNia.Structure.GSA
                             rot1 = double.Parse(bits[off++], ggBasic.ni);
                         Tri6Elem wt = new Tri6Elem(num, prop, new int[] { memberId, int.Parse(bits[8]), int.Parse(bits[9]), int.Parse(bits[10]), int.Parse(bits[11]), int.Parse(bits[12]) });
                         wt.Name = name;
-                        wt.extraText = enzyme;
+                        wt.extraText = extra;
                         wt.objectColor = col;
                         wt.GroupID = groupId;
                         wt.RotationAngle = rot1;
@@ -427,9 +427,9 @@ namespace ZenviNia.Structure.GSA
                         return wt;
                     case ELEMTYPE.GROUND:
                         // Ground and mass elements have no optional fields to read.
-                        return new GroundLineElem(num, prop, memberId) { Name = name, extraText =  enzyme, objectColor = col, groupId = groupId};
+                        return new GroundLineElem(num, prop, memberId) { Name = name, extraText =  extra, objectColor = col, groupId = groupId};
                     case ELEMTYPE.MASS:
-                        return new MassElem(num, prop, memberId) { Name = name, extraText = enzyme, objectColor = col, groupId = groupId };
+                        return new MassElem(num, prop, memberId) { Name = name, extraText = extra, objectColor = col, groupId = groupId };
                     default:
                         break;
                 }
@@ -443,40 +443,40 @@ namespace ZenviNia.Structure.GSA
                 // here.
                 if (bits[0].StartsWith("MEMB.4", true, System.Globalization.CultureInfo.CurrentCulture))
                     return null;
-                string enzyme = TextParsing.GetTextAfterMarker(bits[0]);
-                string enzymeRed = TextParsing.LookupBracedValue(enzyme, ".3");
+                string extra = TextParsing.GetTextAfterMarker(bits[0]);
+                string normalText = TextParsing.LookupBracedValue(extra, ".3");
                 Vector3d normal = Vector3d.Unset;
-                if (!(enzymeRed == "" || enzymeRed == null))
-                    normal = TextParsing.ParseVector3d( enzymeRed);
+                if (!(normalText == "" || normalText == null))
+                    normal = TextParsing.ParseVector3d( normalText);
                 
                GSALineElem gr = GSALineElem.FromFields(bits, sm);
                if (gr != null)
                 {
-                    gr.extraText = enzyme;
+                    gr.extraText = extra;
                     return gr;
                 }
                 Quad4Elem g = Quad4Elem.ParseQuad4Fields(bits);
                 if (g != null)
                 {
-                    g.extraText = enzyme;
+                    g.extraText = extra;
                     return g;
                 }
                 GSATri3 t = GSATri3.ParseTri3Fields(bits);
                 if (t != null)
                 {
-                    t.extraText = enzyme;
+                    t.extraText = extra;
                     return t;
                 }
                 Quad8Elem q = Quad8Elem.ParseQuad8Fields(bits);
                 if (q != null)
                 {
-                    q.extraText = enzyme;
+                    q.extraText = extra;
                     return q;
                 }
                 Tri6Elem wt = Tri6Elem.ParseTri6Fields(bits);
                 if (wt != null)
                 {
-                    wt.extraText = enzyme;
+                    wt.extraText = extra;
                     return wt;
                 }
                 MassElem ia = MassElem.ParseMassFields(bits);
