@@ -54,7 +54,7 @@ namespace ZenviNia.Forms
             string test = "";
 
             GSANode lowNode = null;
-            GSAElement bemel = null;
+            GSAElement element = null;
             Rhino.DocObjects.RhinoObject testRhinoObj = null;
             Rhino.DocObjects.ObjectEnumeratorSettings settings = new Rhino.DocObjects.ObjectEnumeratorSettings();
             // Only visible objects are searched, so hidden nodes and elements are never picked.
@@ -132,10 +132,10 @@ namespace ZenviNia.Forms
                         test = obj.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
                         if (!string.IsNullOrEmpty(test))
                         {
-                            bemel = GSAElement.Parse(test, SolviFenUtil.Instance.AnalysisModel);
-                            if (bemel != null && bemel.ID > i)
+                            element = GSAElement.Parse(test, SolviFenUtil.Instance.AnalysisModel);
+                            if (element != null && element.ID > i)
                             {
-                                i = bemel.ID;
+                                i = element.ID;
                                 testRhinoObj = obj;
                             }
                         }
@@ -158,10 +158,10 @@ namespace ZenviNia.Forms
                         test = obj.Attributes.GetUserString(StructureAnalysisModel.UserStringKey);
                         if (!string.IsNullOrEmpty(test))
                         {
-                            bemel = GSAElement.Parse(test, SolviFenUtil.Instance.AnalysisModel);
-                            if (bemel != null && bemel.ID < i)
+                            element = GSAElement.Parse(test, SolviFenUtil.Instance.AnalysisModel);
+                            if (element != null && element.ID < i)
                             {
-                                i = bemel.ID;
+                                i = element.ID;
                                 testRhinoObj = obj;
                             }
                         }
