@@ -56,7 +56,7 @@ internal class LineMember : StructLine
     /// </summary>
     public override string ToString(GSAVersion ver)
     {
-        string stough = LoadNameFromDocument();
+        string colour = LoadNameFromDocument();
         string s = EncodedStringTable.GetString(23268);
         // When analysisModel.IncludeHidden is set, extraText is rewritten in place, so the stored value
         // changes, not just the output.
@@ -67,7 +67,7 @@ internal class LineMember : StructLine
             s += EncodedStringTable.GetString(23286) + extraText;
         }
         // NodeIndices must hold at least three entries because NodeIndices[2] is always written.
-        s += EncodedStringTable.GetString(23284) + objectId + EncodedStringTable.GetString(23284) + objectName + EncodedStringTable.GetString(23284) + stough + EncodedStringTable.GetString(23284) + LineType + EncodedStringTable.GetString(23284) + NodeIndices[0] + EncodedStringTable.GetString(23284) + NodeIndices[1] + EncodedStringTable.GetString(23284) + NodeIndices[2] + EncodedStringTable.GetString(23284) + RotationAngle.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mAxisID + EncodedStringTable.GetString(23284) + FormatRestraint() + EncodedStringTable.GetString(23284) + FormatSupport() + EncodedStringTable.GetString(23284);
+        s += EncodedStringTable.GetString(23284) + objectId + EncodedStringTable.GetString(23284) + objectName + EncodedStringTable.GetString(23284) + colour + EncodedStringTable.GetString(23284) + LineType + EncodedStringTable.GetString(23284) + NodeIndices[0] + EncodedStringTable.GetString(23284) + NodeIndices[1] + EncodedStringTable.GetString(23284) + NodeIndices[2] + EncodedStringTable.GetString(23284) + RotationAngle.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mAxisID + EncodedStringTable.GetString(23284) + FormatRestraint() + EncodedStringTable.GetString(23284) + FormatSupport() + EncodedStringTable.GetString(23284);
         // Older format writes size and ratio; a ratio of 0 is written as 1.
         if (ver < GSAVersion.v10)
             s += Attributes.mStepDefinition + EncodedStringTable.GetString(23284) + Attributes.mSize.ToString(ggBasic.ni) + EncodedStringTable.GetString(23284) + Attributes.mNumElements + EncodedStringTable.GetString(23284) + (Attributes.mRatio == 0 ? 1 : Attributes.mRatio) + EncodedStringTable.GetString(23284) + Attributes.mTiedInterface;
