@@ -213,8 +213,8 @@ namespace ZenviNia.Structure.GSA
             }
             ans += delimiter + objectId.ToString() + delimiter;
 
-            string ver = LoadNameFromDocument();
-            ans += objectName + delimiter + ver + delimiter + mElemType.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString();
+            string colour = LoadNameFromDocument();
+            ans += objectName + delimiter + colour + delimiter + mElemType.ToString() + delimiter + Property.ToString() + delimiter + groupId.ToString();
             for (int i = 0, c = NodeIndices.GetUpperBound(0); i <= c; ++i)
                 ans += delimiter + NodeIndices[i].ToString();
             // Mass records end after the node list and carry no topology, rotation, releases or
