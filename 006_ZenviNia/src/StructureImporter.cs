@@ -229,7 +229,7 @@ static class StructureImporter
 
         int cycleid = 0, cycleidele = 0;
         StructureArray<BeamResult> nodes = new StructureArray<BeamResult>(null, 0);
-        StructureArray<BeamResult> beamhRacs = new StructureArray<BeamResult>(null, 0);
+        StructureArray<BeamResult> beamResults = new StructureArray<BeamResult>(null, 0);
         int count = lines.Count;
 
         tokens = TextParsing.SplitTabDelimitedLine(lines[0]);
@@ -363,9 +363,9 @@ static class StructureImporter
                                 br.Average = pos;
                             }
                         }
-                        beamhRacs.Add(br);
+                        beamResults.Add(br);
                         // Force lines are drawn only for elements that exist in the analysis
-                        // model. Results for unknown ids are still stored in beamhRacs.
+                        // model. Results for unknown ids are still stored in beamResults.
                         StructElem se = model.Analysis.Elements[cycleid];
                         if (se != null)
                         {
