@@ -70,7 +70,7 @@ namespace ZenviNia.GH.Structure
             string name = "";
             GH_Colour gh = null;
             int type = 0;
-            int towards = 1;
+            int lowID = 1;
             bool temp = false;
             GH_RegionAtts data = new GH_RegionAtts();
             double size = 0;
@@ -122,8 +122,8 @@ namespace ZenviNia.GH.Structure
                 data.Value.mMemb = temp ? MESHGENMEMB.YES : MESHGENMEMB.NO;
             if (DA.GetData(8, ref temp))
                 data.Value.mSoilSpring = temp ? MESHGENSS.YES : MESHGENSS.NO;
-            if (DA.GetData(9, ref towards))
-                data.Value.mLoID = towards;
+            if (DA.GetData(9, ref lowID))
+                data.Value.mLoID = lowID;
             double tol = 0;
             if (DA.GetData(10, ref tol))
                 data.mNodeTol = tol * SolviFen.SolviFen.mScaleFromCAD;
