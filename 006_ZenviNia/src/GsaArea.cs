@@ -55,11 +55,11 @@ internal class GsaArea : StructArea
         str += sep + objectId.ToString() + sep + objectName + sep + strName + sep + AreaType.ToString() + sep;
         str += Thickness.ToString(ggBasic.ni) + sep + mGroup.ToString() + sep + groupId.ToString() + sep;
         // Only the first loop is written; any further loops in mLoops are not exported.
-        ZenviNia.Structure.StructArea.Loop mda = mLoops[0];
-        if (mda.mNodes != null)
+        ZenviNia.Structure.StructArea.Loop loop = mLoops[0];
+        if (loop.mNodes != null)
         {
-            for (int j = 0; j < mda.mNodes.Count; j++)
-                str += mda.mNodes[j].ToString() + (j + 1 < mda.mNodes.Count ? EncodedStringTable.GetString(20507) : "");
+            for (int j = 0; j < loop.mNodes.Count; j++)
+                str += loop.mNodes[j].ToString() + (j + 1 < loop.mNodes.Count ? EncodedStringTable.GetString(20507) : "");
         }
         return str + sep + Offset.ToString(ggBasic.ni);
     }
