@@ -117,16 +117,16 @@ namespace ZenviNia.Structure.GSA
         // the grid lines are optional, so a record may end after the datum.
         if (string.Compare(sl[j++], EncodedStringTable.GetString(22775), true) == 0)
         {
-          GridNode hol = new GridNode(n);
-          hol.AxisIndex = int.Parse(sl[j++]);
-          hol.CoordDatum = (GridNode.GRIDNODECOORDDATUM)Enum.Parse(typeof(GridNode.GRIDNODECOORDDATUM), sl[j++]);
+          GridNode gridNode = new GridNode(n);
+          gridNode.AxisIndex = int.Parse(sl[j++]);
+          gridNode.CoordDatum = (GridNode.GRIDNODECOORDDATUM)Enum.Parse(typeof(GridNode.GRIDNODECOORDDATUM), sl[j++]);
           if (j > i)
-            return hol;
-          hol.FirstGridLine = sl[j++];
+            return gridNode;
+          gridNode.FirstGridLine = sl[j++];
           if (j > i)
-            return hol;
-          hol.SecondGridLine = sl[j++];
-          n = hol;
+            return gridNode;
+          gridNode.SecondGridLine = sl[j++];
+          n = gridNode;
         }
         if (j > i)
           return n;
