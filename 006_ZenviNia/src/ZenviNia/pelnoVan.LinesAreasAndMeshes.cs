@@ -344,7 +344,7 @@ namespace ZenviNia
             // ns maps each mesh vertex index to its node ID, so faces can be translated to node
             // topology.
             int[] ns = new int[nNodes];
-            GSA2dElem ade;
+            GSA2dElem triAdditional;
             List<IStructFiniteElement> fes = new List<IStructFiniteElement>(mesh.Faces.Count);
             bool b = false;
             double fromCAD = SolviFen.SolviFen.mScaleFromCAD;
@@ -376,13 +376,13 @@ namespace ZenviNia
                     v = Vector3d.Unset;
                 Rhino.Geometry.MeshFace mf = mesh.Faces.GetFace(i);
                 int iA = mf.A, iB = mf.B, iC = mf.C, iD = mf.D;
-                ade = null;
-                // A non-null ade after the call marks a face that the shape check acted on. It is
+                triAdditional = null;
+                // A non-null triAdditional after the call marks a face that the shape check acted on. It is
                 // added to the result as well as highlighted.
-                fes.Add(allocateFE(loProp, ns[iA], ns[iB], ns[iC], ns[iD], Point3d.Unset, Point3d.Unset, Point3d.Unset, Point3d.Unset, orientNode, v, atts, ref ade, shapeCheck, out GSA2dElem.ShapeCheckAcceptance acceptance));
-                if (ade != null)
+                fes.Add(allocateFE(loProp, ns[iA], ns[iB], ns[iC], ns[iD], Point3d.Unset, Point3d.Unset, Point3d.Unset, Point3d.Unset, orientNode, v, atts, ref triAdditional, shapeCheck, out GSA2dElem.ShapeCheckAcceptance acceptance));
+                if (triAdditional != null)
                 {
-                    fes.Add(ade);
+                    fes.Add(triAdditional);
                     Rhino.Geometry.Point3f temp = mesh.Vertices[iA], tempB = mesh.Vertices[iB], tempC = mesh.Vertices[iC], tempD = mesh.Vertices[iD];
                     // Each flagged face is drawn shrunk to 90% about the average of its four
                     // corners, so it sits inside its neighbours and stays visible. For example,
