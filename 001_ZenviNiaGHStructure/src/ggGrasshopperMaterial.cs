@@ -231,11 +231,11 @@ namespace ZenviNia.GH.Structure
             // y, n, m, in that order.
             DA.GetData(4, ref n);
             DA.GetData(5, ref m);
-            bool sheer = false;
-            DA.GetData(6, ref sheer);
+            bool compression = false;
+            DA.GetData(6, ref compression);
             // The ID input is passed in directly, and that same ID is recorded for release, rather
             // than a handle returned by allocateMaterial.
-            StructMaterialFabric f = new StructMaterialFabric(id, name, x, y, n, m, sheer);
+            StructMaterialFabric f = new StructMaterialFabric(id, name, x, y, n, m, compression);
             GH_StructFabricMaterial goo = new GH_StructFabricMaterial(f);
             pelnoVan.allocateMaterial(f, false);
             DA.SetData(0, goo);
