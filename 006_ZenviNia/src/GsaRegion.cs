@@ -352,11 +352,11 @@ class GsaRegion : StructObj, IStructRegion
         // Returns null when no loop produced an area, so no empty region is added.
         if (newAreas.Count <= 0)
             return null;
-        GsaRegion sec = new GsaRegion(model.Analysis.Entries.NextIndex(1), "", System.Drawing.Color.Empty, new List<int>(), new List<int>(), newAreas,
+        GsaRegion region = new GsaRegion(model.Analysis.Entries.NextIndex(1), "", System.Drawing.Color.Empty, new List<int>(), new List<int>(), newAreas,
             att);
-        model.Analysis.Entries.Add(sec);
-        sec.Status = status;
-        return sec;
+        model.Analysis.Entries.Add(region);
+        region.Status = status;
+        return region;
     }
     internal virtual ZenviNia.Ifc.IfcStructuralMember ConvertToIfcMember(ZenviNia.Ifc.IfcStructuralAnalysisModel ifcmodel, StructureAnalysisModel.ConvertToIfcOptions pOptions)
     {
