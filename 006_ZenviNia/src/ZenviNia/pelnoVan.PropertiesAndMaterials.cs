@@ -450,9 +450,9 @@ public partial class pelnoVan
 
       public static Structure.Elements.SteelRestraint allocateSteelRestraint(int loid, string name, List<Structure.Elements.SteelRestraint.Restraint> restraints) {
         ValidateLicense();
-        Structure.Elements.SteelRestraint structure = new Structure.Elements.SteelRestraint(AnalysisModel.Analysis.SteelRestraints.NextIndex(loid), name, restraints);
-        AnalysisModel.Analysis.SteelRestraints.Add(structure);
-        return structure;
+        Structure.Elements.SteelRestraint restraint = new Structure.Elements.SteelRestraint(AnalysisModel.Analysis.SteelRestraints.NextIndex(loid), name, restraints);
+        AnalysisModel.Analysis.SteelRestraints.Add(restraint);
+        return restraint;
       }
 
       public static void releaseSteelRestraint(int id) {
