@@ -142,12 +142,12 @@ namespace ZenviNia
         public static Structure.StructLists.StructList allocateList(Structure.StructLists.StructListType type, int loiD, string name, string listDef, System.Drawing.Color col)
         {
             ValidateLicense();
-            int call = AnalysisModel.Analysis.ListStore.NextIndex(Math.Max(1, loiD));
+            int listId = AnalysisModel.Analysis.ListStore.NextIndex(Math.Max(1, loiD));
             // A missing name is replaced by a fixed prefix followed by the id that was actually
             // allocated.
             if (string.IsNullOrEmpty(name))
-                name = EncodedStringTable.GetString(28996) + call;
-            Structure.StructLists.StructList list = new Structure.StructLists.StructList(call, name, type, listDef) { objectColor = col };
+                name = EncodedStringTable.GetString(28996) + listId;
+            Structure.StructLists.StructList list = new Structure.StructLists.StructList(listId, name, type, listDef) { objectColor = col };
             AnalysisModel.Analysis.ListStore.Add(list);
             return list;
         }
