@@ -364,13 +364,13 @@ class GsaRegion : StructObj, IStructRegion
     }
 
     /// <summary>
-    /// Swaps area id prob for the given ids, appended at the end; returns false and changes nothing
-    /// when prob is absent. AreaIds must not be null.
+    /// Swaps area id areaId for the given ids, appended at the end; returns false and changes nothing
+    /// when areaId is absent. AreaIds must not be null.
     /// </summary>
-    internal bool ReplaceArea(int prob, int[] areas)
+    internal bool ReplaceArea(int areaId, int[] areas)
     {
         List<int> list = new List<int>(AreaIds);
-        if (list.Remove(prob))
+        if (list.Remove(areaId))
         {
             list.AddRange(areas);
             AreaIds = list;
