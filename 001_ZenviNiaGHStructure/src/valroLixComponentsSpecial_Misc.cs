@@ -261,8 +261,8 @@ namespace ZenviNia.GH.Structure {
                     bool bridge = false;
                     DA.GetData(3, ref bridge);
                     StructLoadCase lc = new StructLoadCase(id, name, type, bridge);
-                    GH_LoadCase asp = new GH_LoadCase(lc);
-                    DA.SetData(0, asp);
+                    GH_LoadCase ghLoadCase = new GH_LoadCase(lc);
+                    DA.SetData(0, ghLoadCase);
                     // Registers the new case so other components can retrieve it by ID. The ID is
                     // recorded next so that ClearData can release it before the next solve.
                     pelnoVan.allocateLoadCase(lc);
