@@ -100,8 +100,8 @@ namespace ZenviNia.GH.Structure
                 release.Szz = szz;
                 release.ReleaseZz = true;
             }
-            GH_ElemRelease attach = new GH_ElemRelease(release);
-            DA.SetData(0, attach);
+            GH_ElemRelease ghRelease = new GH_ElemRelease(release);
+            DA.SetData(0, ghRelease);
         }
         /// <summary>
         /// Produces only release data, so there is nothing to bake.

@@ -49,11 +49,11 @@ namespace ZenviNia.GH.Structure
             DA.GetData(3, ref rxx);
             DA.GetData(4, ref ryy);
             DA.GetData(5, ref rzz);
-            GH_ElemRelease attach = new GH_ElemRelease();
+            GH_ElemRelease ghRelease = new GH_ElemRelease();
             // Constructor order is x, y, z, xx, yy, zz. A swap would release the wrong direction
             // without any error.
-            attach.Value = new ggElemRelease(rx.Value, ry.Value, rz.Value, rxx.Value, ryy.Value, rzz.Value);
-            DA.SetData(0, attach);
+            ghRelease.Value = new ggElemRelease(rx.Value, ry.Value, rz.Value, rxx.Value, ryy.Value, rzz.Value);
+            DA.SetData(0, ghRelease);
         }
         public override bool IsBakeCapable { get { return false; } }
         public override Guid ComponentGuid { get { return new Guid("{5DC22397-D3C9-4A23-BCA5-92D0B3C4969D}"); } }
@@ -96,11 +96,11 @@ namespace ZenviNia.GH.Structure
             DA.GetData(0, ref rxx);
             DA.GetData(1, ref ryy);
             DA.GetData(2, ref rzz);
-            GH_ElemRelease attach = new GH_ElemRelease();
+            GH_ElemRelease ghRelease = new GH_ElemRelease();
             // Output carries the same release type as ggBeamRelease, so both connect to the same
             // release inputs.
-            attach.Value = new ggElemRelease(rx.Value, ry.Value, rz.Value, rxx.Value, ryy.Value, rzz.Value);
-            DA.SetData(0, attach);
+            ghRelease.Value = new ggElemRelease(rx.Value, ry.Value, rz.Value, rxx.Value, ryy.Value, rzz.Value);
+            DA.SetData(0, ghRelease);
         }
         public override bool IsBakeCapable { get { return false; } }
         public override Guid ComponentGuid { get { return new Guid("{b0f97c60-f711-441a-a67f-33a56b9a5462}"); } }
