@@ -19,14 +19,14 @@ namespace ZenviNia.Structure.GSA
         /// <summary>
         /// Overload that keeps only the node's objectId; nd must not be null.
         /// </summary>
-        internal GsaInfluenceNode(int num, string nm, int pur, GSANode nd, double fctr, bool ovrwrt, DIRECTION dir) : this(num, nm, pur, nd.objectId, fctr, ovrwrt, dir)
+        internal GsaInfluenceNode(int num, string nm, int number, GSANode nd, double fctr, bool ovrwrt, DIRECTION dir) : this(num, nm, number, nd.objectId, fctr, ovrwrt, dir)
         {
         }
-        internal GsaInfluenceNode(int num, string nm, int pur, int nd, double fctr, bool ovrwrt, DIRECTION dir) : base(num, nm)
+        internal GsaInfluenceNode(int num, string nm, int number, int nd, double fctr, bool ovrwrt, DIRECTION dir) : base(num, nm)
         {
-            // A pur of zero or less falls back to objectId as it stands after the base constructor
+            // A number of zero or less falls back to objectId as it stands after the base constructor
             // has run.
-            Number = pur > 0 ? pur : objectId;
+            Number = number > 0 ? number : objectId;
             NodeId = nd;
             Factor = fctr;
             IsActive = ovrwrt;
@@ -63,8 +63,8 @@ namespace ZenviNia.Structure.GSA
             // The first field, cut at the marker, must read NODE in any case; otherwise the result
             // is null rather than an exception. Later fields are indexed directly, so a record
             // with fewer than eight fields throws.
-            int nan = string.Compare(TextParsing.TruncateAtMarker(fields[0]), "NODE", true);
-            if (nan != 0)
+            int compare = string.Compare(TextParsing.TruncateAtMarker(fields[0]), "NODE", true);
+            if (compare != 0)
                 return null;
             int tgt = 0;
             if (string.Compare(fields[6], "@A", true) != 0)
@@ -92,14 +92,14 @@ namespace ZenviNia.Structure.GSA
 
         /// <summary>Default constructor</summary>
         public GsaInfluenceBeam() { }
-        internal GsaInfluenceBeam(int num, string nm, int pur, GSAElement el, double pos, double fctr, bool ovrwrt, DIRECTION dir) : this(num, nm, pur, el.objectId, pos, fctr, ovrwrt, dir)
+        internal GsaInfluenceBeam(int num, string nm, int number, GSAElement el, double pos, double fctr, bool ovrwrt, DIRECTION dir) : this(num, nm, number, el.objectId, pos, fctr, ovrwrt, dir)
         {
         }
-        internal GsaInfluenceBeam(int num, string nm, int pur, int el, double pos, double fctr, bool ovrwrt, DIRECTION dir) : base(num, nm)
+        internal GsaInfluenceBeam(int num, string nm, int number, int el, double pos, double fctr, bool ovrwrt, DIRECTION dir) : base(num, nm)
         {
-            // A pur of zero or less falls back to objectId as it stands after the base constructor
+            // A number of zero or less falls back to objectId as it stands after the base constructor
             // has run.
-            Number = pur > 0 ? pur : objectId;
+            Number = number > 0 ? number : objectId;
             BeamId = el;
             Position = pos;
             Factor = fctr;
@@ -132,8 +132,8 @@ namespace ZenviNia.Structure.GSA
                 return null;
             // The first field must read BEAM in any case, or the result is null. A record with
             // fewer than nine fields throws on the direct indexing below.
-            int nan = string.Compare(TextParsing.TruncateAtMarker(fields[0]), "BEAM", true);
-            if (nan != 0)
+            int compare = string.Compare(TextParsing.TruncateAtMarker(fields[0]), "BEAM", true);
+            if (compare != 0)
                 return null;
             int tgt = 0;
             if (string.Compare(fields[7], "@A", true) != 0)
