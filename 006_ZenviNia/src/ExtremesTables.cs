@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal static class PageCache
+internal static class ExtremesTables
 {
     /// <summary>
     /// Splits the exported lines into blocks, each opened by a header line and closed by a
