@@ -3393,7 +3393,7 @@ namespace ZenviNia
                     curElList = new StructList.Selection(a, hy);
                     hnn = hy;
                 }
-                StructList.SelectionFlag curListNI = (StructList.SelectionFlag)0;
+                StructList.SelectionFlag curListNI = StructList.SelectionFlag.NotSelected;
                 string fp_gf = a.getIDString(d);
                 StructListType curT = a.Type;
 
@@ -3422,12 +3422,12 @@ namespace ZenviNia
                             if (curStr != null)
                             {
                                 curStr = curStr.Split('@')[0];
-                                curListNI = (StructList.SelectionFlag)0;
+                                curListNI = StructList.SelectionFlag.NotSelected;
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
                                     curListNI = curNList.getState(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
-                                    if (curListNI == (StructList.SelectionFlag)1)
+                                    if (curListNI == StructList.SelectionFlag.Selected)
                                     {
                                         if (b)
                                             curRO.Select(true);
@@ -3448,7 +3448,7 @@ namespace ZenviNia
                                 {
                                     curStr = curStr.Split('@')[0];
                                     GSAElement curEl = GSAElement.Parse(curStr, this);
-                                    curListNI = (StructList.SelectionFlag)0;
+                                    curListNI = StructList.SelectionFlag.NotSelected;
                                     if (curEl != null)
                                     {
                                         {
@@ -3461,15 +3461,15 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.getState(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.getState(curW, null) == StructList.SelectionFlag.Selected)
                                                 {
-                                                    curListNI = (StructList.SelectionFlag)1;
+                                                    curListNI = StructList.SelectionFlag.Selected;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO, true);
                                                     RhinoDoc.ActiveDoc.Objects.Show(curEl.originalGuid, true);
                                                     break;
                                                 }
                                             }
-                                            if (curListNI != (StructList.SelectionFlag)1)
+                                            if (curListNI != StructList.SelectionFlag.Selected)
                                             {
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curRO, true);
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curEl.originalGuid, true);
@@ -3502,7 +3502,7 @@ namespace ZenviNia
                                             curEl = curEl2;
                                     }
                                     curListNI = curElList.getState(curEl.objectId, new string[] { @"+" + curEl.objectId.ToString() + @"+" });
-                                    if (curListNI == (StructList.SelectionFlag)1)
+                                    if (curListNI == StructList.SelectionFlag.Selected)
                                     {
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
@@ -3536,7 +3536,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.getState(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.getState(curN.objectId, null) == StructList.SelectionFlag.Selected)
                                         {
                                             if (b)
                                                 RhinoDoc.ActiveDoc.Objects.Select(curRO.Id);
@@ -3561,7 +3561,7 @@ namespace ZenviNia
                             for (int k = 1; k <= hh; k++)
                             {
                                 StructNode curN = Analysis.GsaNodes[k];
-                                if (curN != null && a.containsGeometry(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.Position }, curTol) == (StructList.SelectionFlag)1)
+                                if (curN != null && a.containsGeometry(new string[] { @"+" + k.ToString() + @"+" }, new List<Point3d> { curN.Position }, curTol) == StructList.SelectionFlag.Selected)
                                     curNList.markSelected(k);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
@@ -3585,13 +3585,13 @@ namespace ZenviNia
                                                     curListNI = curNList.getState(curN.objectId, null);
                                             }
                                         }
-                                        if (curListNI == (StructList.SelectionFlag)0)
+                                        if (curListNI == StructList.SelectionFlag.NotSelected)
                                         {
                                             Point3d curPt = curN.Position;
                                             curPO?.PointGeometry.Location.Transform(SolviFen.SolviFen.mXformFromCAD);
                                             curListNI = a.containsGeometry(new string[] { @"+" + curN.objectId.ToString() + @"+" }, new List<Point3d> { curPt }, DocOptions.dNodeTol);
                                         }
-                                        if (curListNI == (StructList.SelectionFlag)1)
+                                        if (curListNI == StructList.SelectionFlag.Selected)
                                         {
                                             if (b)
                                                 curPO.Select(true);
@@ -3612,7 +3612,7 @@ namespace ZenviNia
                                     {
                                         curStr = curStr.Split('@')[0];
                                         GSAElement curEl = GSAElement.Parse(curStr, this);
-                                        curListNI = (StructList.SelectionFlag)0;
+                                        curListNI = StructList.SelectionFlag.NotSelected;
                                         if(curEl != null)
                                         {
                                             GSAElement curEl2 = Analysis.Elements[curEl.objectId];
@@ -3622,9 +3622,9 @@ namespace ZenviNia
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
                                                 int curW = curEl.NodeIndices[k];
-                                                if (curNList.getState(curW, null) == (StructList.SelectionFlag)1)
+                                                if (curNList.getState(curW, null) == StructList.SelectionFlag.Selected)
                                                 {
-                                                    curListNI = (StructList.SelectionFlag)1;
+                                                    curListNI = StructList.SelectionFlag.Selected;
                                                     RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                                     RhinoObject curMesh = RhinoDoc.ActiveDoc.Objects.Find(curEl.originalGuid);
                                                     if (curMesh == null)
@@ -3633,7 +3633,7 @@ namespace ZenviNia
                                                     break;
                                                 }
                                             }
-                                            if (curListNI != (StructList.SelectionFlag)1)
+                                            if (curListNI != StructList.SelectionFlag.Selected)
                                             {
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
                                                 RhinoObject curMesh = RhinoDoc.ActiveDoc.Objects.Find(curEl.originalGuid);
@@ -3650,7 +3650,7 @@ namespace ZenviNia
                             for (int k = 1; k <= hnn; k++)
                             {
                                 GSAElement curEl = Analysis.Elements[k];
-                                if (curEl != null && a.containsGeometry(curEl.GetDatabaseLines(), curEl.GetNodeCoordinates(), curTol) == (StructList.SelectionFlag)1)
+                                if (curEl != null && a.containsGeometry(curEl.GetDatabaseLines(), curEl.GetNodeCoordinates(), curTol) == StructList.SelectionFlag.Selected)
                                     curElList.markSelected(curEl.objectId);
                             }
                             foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
@@ -3659,7 +3659,7 @@ namespace ZenviNia
                                 if (curStr != null)
                                 {
                                     curStr = curStr.Split('@')[0];
-                                    curListNI = (StructList.SelectionFlag)0;
+                                    curListNI = StructList.SelectionFlag.NotSelected;
                                     ZenviNia.Structure.Elements.StructElem curEl = GSAElement.Parse(curStr, this);
                                     if (curEl != null)
                                     {
@@ -3667,7 +3667,7 @@ namespace ZenviNia
                                         if (curEl2 != null)
                                             curEl = curEl2;
                                         curListNI = curElList.getState(curEl.objectId, null);
-                                        if (curListNI == (StructList.SelectionFlag)1)
+                                        if (curListNI == StructList.SelectionFlag.Selected)
                                         {
                                             for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                             {
@@ -3701,7 +3701,7 @@ namespace ZenviNia
                                         StructNode curN = GSANode.Parse(this, curStr);
                                         if (curN != null)
                                         {
-                                            if (curNList.getState(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.getState(curN.objectId, null) == StructList.SelectionFlag.Selected)
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                             else
                                                 RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
@@ -3715,7 +3715,7 @@ namespace ZenviNia
                     {
                         for (int k = 1; k <= hh; k++)
                         {
-                            if (Analysis.GsaNodes[k] != null && a.contains(new string[] { @"+" + k.ToString() + @"+" }) == (StructList.SelectionFlag)1)
+                            if (Analysis.GsaNodes[k] != null && a.contains(new string[] { @"+" + k.ToString() + @"+" }) == StructList.SelectionFlag.Selected)
                                 curNList.markSelected(k);
                         }
                         foreach (RhinoObject curRO in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
@@ -3724,12 +3724,12 @@ namespace ZenviNia
                             if (!string.IsNullOrEmpty(curStr))
                             {
                                 curStr = curStr.Split('@')[0];
-                                curListNI = (StructList.SelectionFlag)0;
+                                curListNI = StructList.SelectionFlag.NotSelected;
                                 StructNode curN = GSANode.Parse(this, curStr);
                                 if (curN != null)
                                 {
                                     curListNI = curNList.getState(curN.objectId, new string[] { @"+" + curN.objectId.ToString() + @"+" });
-                                    if (curListNI == (StructList.SelectionFlag)1)
+                                    if (curListNI == StructList.SelectionFlag.Selected)
                                     {
                                         if (b)
                                             curRO.Select(true);
@@ -3750,7 +3750,7 @@ namespace ZenviNia
                                 {
                                     curStr = curStr.Split('@')[0];
                                     GSAElement curEl = GSAElement.Parse(curStr, this);
-                                    curListNI = (StructList.SelectionFlag)0;
+                                    curListNI = StructList.SelectionFlag.NotSelected;
                                     if (curEl != null)
                                     {
                                         {
@@ -3761,9 +3761,9 @@ namespace ZenviNia
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
                                             int curW = curEl.NodeIndices[k];
-                                            if (curNList.getState(curW, null) == (StructList.SelectionFlag)1)
+                                            if (curNList.getState(curW, null) == StructList.SelectionFlag.Selected)
                                             {
-                                                curListNI = (StructList.SelectionFlag)1;
+                                                curListNI = StructList.SelectionFlag.Selected;
                                                 RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                                 RhinoObject curMesh = RhinoDoc.ActiveDoc.Objects.Find(curEl.originalGuid);
                                                 if (curMesh == null)
@@ -3772,7 +3772,7 @@ namespace ZenviNia
                                                 break;
                                             }
                                         }
-                                        if (curListNI != (StructList.SelectionFlag)1)
+                                        if (curListNI != StructList.SelectionFlag.Selected)
                                         {
                                             RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
                                             RhinoObject curMesh = RhinoDoc.ActiveDoc.Objects.Find(curEl.originalGuid);
@@ -3792,7 +3792,7 @@ namespace ZenviNia
                             if (curStr != null)
                             {
                                 curStr = curStr.Split('@')[0];
-                                curListNI = (StructList.SelectionFlag)0;
+                                curListNI = StructList.SelectionFlag.NotSelected;
                                 GSAElement curEl = GSAElement.Parse(curStr, this);
                                 if (curEl != null)
                                 {
@@ -3800,7 +3800,7 @@ namespace ZenviNia
                                     if (curEl2 != null)
                                         curEl = curEl2;
                                     curListNI = a.contains(curEl.GetDatabaseLines());
-                                    if (curListNI == (StructList.SelectionFlag)1)
+                                    if (curListNI == StructList.SelectionFlag.Selected)
                                     {
                                         for (int k = 0; k <= curEl.NodeIndices.GetUpperBound(0); k++)
                                         {
@@ -3834,7 +3834,7 @@ namespace ZenviNia
                                     StructNode curN = GSANode.Parse(this, curStr);
                                     if (curN != null)
                                     {
-                                        if (curNList.getState(curN.objectId, null) == (StructList.SelectionFlag)1)
+                                        if (curNList.getState(curN.objectId, null) == StructList.SelectionFlag.Selected)
                                             RhinoDoc.ActiveDoc.Objects.Show(curRO.Id, true);
                                         else
                                             RhinoDoc.ActiveDoc.Objects.Hide(curRO.Id, true);
