@@ -474,10 +474,10 @@ internal static class ExtremesTables
                         label = fields[2];
                         double axial;
                         double momentY;
-                        double momentZ;
-                        if (fields.Length >= 7 && double.TryParse(fields[3], out axial) && double.TryParse(fields[4], out momentY) && double.TryParse(fields[6], out momentZ))
+                        double shearY;
+                        if (fields.Length >= 7 && double.TryParse(fields[3], out axial) && double.TryParse(fields[4], out momentY) && double.TryParse(fields[6], out shearY))
                         {
-                            reading = new Reading(nodeIndex, label, member, axial, momentY, 0.0, momentZ, 0.0, 0.0);
+                            reading = new Reading(nodeIndex, label, member, axial, momentY, 0.0, shearY, 0.0, 0.0);
                             groups[group].Add(reading);
                         }
                         // The row for the next position is read before it is used. On the last
