@@ -88,9 +88,9 @@ namespace ZenviNia.GH.Structure
                         {
                             try
                             {
-                                Units.ForcePerLength uI = (Units.ForcePerLength)i;
-                                if (uI != Units.ForcePerLength.Default)
-                                    factor = Units.getForcePerLengthUnitFactor(uI);
+                                Units.Force uI = (Units.Force)i;
+                                if (uI != Units.Force.Default)
+                                    factor = 1 / Units.getForceUnitFactor(uI);
                             }
                             catch (Exception) { }
                         }

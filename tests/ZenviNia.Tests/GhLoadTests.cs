@@ -98,6 +98,10 @@ namespace ZenviNia.Tests
 
             Assert.Empty(Errors(component));
             Assert.Equal(-2e6, Assert.IsType<StructLoadGridPoint>(Output<GH_StructLoad>(component, 0).Value).loadValue, 6);
+
+            // A kip is a force, not a kip per foot.
+            component = Solve(new fenbeViaLoadGridPoint(), new GH_StructGridPlane(data.GridPlanes[1]), new GH_Point(new Point3d(1, 1, 0)), -2.0, null, null, Case(data), null, (int)Units.Force.kip);
+            Assert.Equal(-2 * 4448.2216152605, Assert.IsType<StructLoadGridPoint>(Output<GH_StructLoad>(component, 0).Value).loadValue, 6);
         }
 
         [Fact]
