@@ -144,8 +144,7 @@ namespace ZenviNia.GH.Structure
                         DA.GetData(index++, ref cq);
                         // The last input (Dummy) is stored in aln, which goes into the attributes.
                         DA.GetData(index++, ref aln);
-                        // Group input is read but not used here; the group is fixed to 1.
-                        StructElem.StructFiniteElemAtts atts = new StructElem.StructFiniteElemAtts(1, "", 1, Color.Empty, aln, 1, null, null, 0, angle);
+                        StructElem.StructFiniteElemAtts atts = new StructElem.StructFiniteElemAtts(1, "", nGroup.Value, Color.Empty, aln, 1, null, null, 0, angle);
                         GSA2dElem fe2 = null;
                         GSA2dElem.ShapeCheckAcceptance acceptance = default(GSA2dElem.ShapeCheckAcceptance);
                         // allocateFE may return a second element in fe2 when the quad is split.
