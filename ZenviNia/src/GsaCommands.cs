@@ -279,7 +279,7 @@ internal class GsaCommands
             next = addNode(doc, pt, ref sCAD);
             // These defaults come from the prompt. They are replaced by the values in the curve's
             // own element user string, if one is present and parses.
-            int matid = iProperty, iPropID = iGroup;
+            int matid = gsaProp.CurrentValue, iPropID = gsaGroup.CurrentValue;
             double angle = 0;
             int orientNode = 0;
             string sUD = orConnect[i].Object().Attributes.GetUserString(ZenviNia.Structure.StructureAnalysisModel.UserStringKey);
@@ -289,7 +289,7 @@ internal class GsaCommands
                 if (e != null)
                 {
                     matid = e.Property;
-                    iPropID = e.Property;
+                    iPropID = e.GroupID;
                     angle = e.RotationAngle;
                     orientNode = e.OrientationNode;
                 }
@@ -304,7 +304,7 @@ internal class GsaCommands
                 if (n2.ID != next.ID)
                 {
                     GSAElement e = new GSAElement(nextElementId++, matid, next.ID, n2.ID);
-                    e.Property = iPropID;
+                    e.GroupID = iPropID;
 
                     e.OrientationNode = orientNode;
                     e.RotationAngle = angle;
@@ -328,7 +328,7 @@ internal class GsaCommands
                 if (next.ID != n2.ID)
                 {
                     GSALineElem le = new GSALineElem(nextElementId++, matid, next.ID, n2.ID);
-                    le.Property = iPropID;
+                    le.GroupID = iPropID;
                     le.OrientationNode = orientNode;
                     le.RotationAngle = angle;
                     model.Analysis.AddElement(le);
@@ -422,7 +422,7 @@ internal class GsaCommands
                 doc.Objects.Hide(oref, true);
                 // The picked element itself gets a spacer running from its end node to its start
                 // node.
-                GSAElement spacer = new GSAElement(nextElementId++, iProperty, s.NodeIndices[1], s.NodeIndices[0]) { Property = iGroup, mElemType = ELEMTYPE.SPACER };
+                GSAElement spacer = new GSAElement(nextElementId++, iProperty, s.NodeIndices[1], s.NodeIndices[0]) { GroupID = iGroup, mElemType = ELEMTYPE.SPACER };
                 sCAD += spacer.ToString() + "\r\n";
                 model.Analysis.AddElement(spacer);
                 spacer.baked(doc, l.LayerIndex);
@@ -442,7 +442,7 @@ internal class GsaCommands
                     if (bFlipped == true)
                     {
                         spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[1], t.NodeIndices[0]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.Property = iGroup;
+                        spacer.GroupID = iGroup;
 
                         spacers += t.ID.ToString() + " = ";
                         c = t.CentreLine;
@@ -453,7 +453,7 @@ internal class GsaCommands
                     else
                     {
                         spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[0], t.NodeIndices[1]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.Property = iGroup;
+                        spacer.GroupID = iGroup;
 
                         pt = c.PointAtEnd;
                         z = pt - c.PointAtStart;
@@ -484,7 +484,7 @@ internal class GsaCommands
                     if (bFlipped == true)
                     {
                         spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[1], t.NodeIndices[0]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.Property = iGroup;
+                        spacer.GroupID = iGroup;
 
                         pt = c.PointAtStart;
                         z = c.PointAtEnd - pt;
@@ -493,7 +493,7 @@ internal class GsaCommands
                     else
                     {
                         spacer = new GSALineElem(nextElementId++, iProperty, t.NodeIndices[0], t.NodeIndices[1]) { mElemType = ELEMTYPE.SPACER };
-                        spacer.Property = iGroup;
+                        spacer.GroupID = iGroup;
 
                         spacers += t.ID.ToString() + " = ";
                         pt = c.PointAtEnd;
@@ -723,7 +723,7 @@ internal class GsaCommands
             // Node order runs along row one and back along row two, so the four corners go round
             // the quad instead of crossing it.
             Quad4Elem quad = new Quad4Elem(index++, prop, new int[] { firstNodes[i].ID, firstNodes[i + 1].ID, secondNodes[i + 1].ID, secondNodes[i].ID });
-            quad.Property = group;
+            quad.GroupID = group;
             sCAD += quad.ToString() + EncodedStringTable.GetString(3152);
         }
         Clipboard.SetText(sCAD);
@@ -842,11 +842,11 @@ internal class GsaCommands
                     if ((b2.DistanceTo(d) < a.DistanceTo(c)))
                     {
                         e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[3] }) { analysisModel = model };
-                        e2.Property = group;
+                        e2.GroupID = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
                         e2 = new GSATri3(index, prop, new int[] { indices[1], indices[2], indices[3] }) { analysisModel = model };
-                        e2.Property = group;
+                        e2.GroupID = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
                     }
@@ -855,11 +855,11 @@ internal class GsaCommands
                         // Both triangles keep the face winding A-B-C and C-D-A, so their normals
                         // match the mesh.
                         e2 = new GSATri3(index, prop, new int[] { indices[0], indices[1], indices[2] }) { analysisModel = model };
-                        e2.Property = group;
+                        e2.GroupID = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
                         e2 = new GSATri3(index, prop, new int[] { indices[2], indices[3], indices[0] }) { analysisModel = model };
-                        e2.Property = group;
+                        e2.GroupID = group;
                         sOut += e2.ToString() + "\r\n";
                         index = model.Analysis.Elements.NextIndex(index + 1);
                     }
@@ -867,7 +867,7 @@ internal class GsaCommands
                 else
                 {
                     Quad4Elem e3 = new Quad4Elem(index, prop, indices) { analysisModel = model };
-                    e3.Property = group;
+                    e3.GroupID = group;
                     index = model.Analysis.Elements.NextIndex(index + 1);
                     sOut += e3.ToString() + "\r\n";
                 }
@@ -875,7 +875,7 @@ internal class GsaCommands
             else
             {
                 GSATri3 e2 = new GSATri3(index, prop, new int[] { il[q.A], il[q.B], il[q.C] }) { analysisModel = model };
-                e2.Property = group;
+                e2.GroupID = group;
                 index = model.Analysis.Elements.NextIndex(index + 1);
                 sOut += e2.ToString() + "\r\n";
             }

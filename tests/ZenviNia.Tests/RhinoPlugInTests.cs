@@ -140,12 +140,14 @@ namespace ZenviNia.Tests
             Guid id = doc.Objects.AddMesh(mesh);
             Clipboard.Clear();
 
-            Assert.Equal(Result.Success, Run(doc, "MeshToGWA", id + "\n"));
-            // Six node records, then the two flat quads as element records.
+            Assert.Equal(Result.Success, Run(doc, "MeshToGWA", "AmendLimit=7\nGSAGroup=3\n" + id + "\n"));
+            // Six node records, then the two flat quads as element records, with the property
+            // and group typed at the prompt.
             string[] records = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal(8, records.Length);
             Assert.All(records.Skip(6), r => Assert.StartsWith(EncodedStringTable.GetString(23340), r));
-            Assert.All(records.Skip(6), r => Assert.Contains("QUAD4", r));
+            string d = EncodedStringTable.GetString(23496);
+            Assert.All(records.Skip(6), r => Assert.Contains("QUAD4" + d + "7" + d + "3" + d, r));
         }
 
         [Fact]
