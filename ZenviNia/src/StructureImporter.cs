@@ -502,7 +502,7 @@ static class StructureImporter
             // result block validation
             string line = lines[y];
             // check start line
-            if (line.Length > 10 && string.Compare(line.Substring(0, 11), "ANALYSIS_CASE", true) == 0)
+            if (line.Length > 12 && string.Compare(line.Substring(0, 13), "ANALYSIS_CASE", true) == 0)
             {
                 resultStartIndex = y;
                 // Only the first start line found is considered. If no delimiter follows it, the
@@ -511,7 +511,7 @@ static class StructureImporter
                 {
                     // check last line
                     line = lines[y];
-                    if (line.Length > 8 && string.Compare(line.Substring(0, 9), "#==========", true) == 0)
+                    if (line.Length > 10 && string.Compare(line.Substring(0, 11), "#==========", true) == 0)
                     {
                         resultEndIndex = y;
                         // The end index points at the delimiter line itself, not the last data

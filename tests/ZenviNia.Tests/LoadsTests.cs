@@ -406,6 +406,14 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void ResultBlockRunsFromItsCaseLineToTheDelimiter()
+        {
+            List<string> lines = new List<string> { "title", "ANALYSIS_CASE\tA1", "1\t2.5", "#==========", "end" };
+            Assert.Equal(new[] { 1, 3 }, StructureImporter.FindSectionIndexRange(lines, 0));
+            Assert.Null(StructureImporter.FindSectionIndexRange(lines, 2));
+        }
+
+        [Fact]
         public void ResultsTextFileBecomesAContourMeshOverTheModel()
         {
             StructureAnalysisModel model = PlateAndBeamModel();
