@@ -158,8 +158,8 @@ class StructureLabelDisplay
                 RhinoObject rhinoObject = RhinoDoc.ActiveDoc.Objects.Find(element.Guid);
                 if (rhinoObject == null || rhinoObject.IsHidden) 
                     continue;
-                // Unlike CollectNamePoints, this position is not passed through mXformToCAD.
                 Point3d point = element.GetCentrePoint();
+                point.Transform(SolviFen.mXformToCAD);
                 LabelPoint label = new LabelPoint(element.ID.ToString(), point);
                 ElementPoints.Add(label);
             }

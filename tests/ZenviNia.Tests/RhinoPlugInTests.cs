@@ -117,14 +117,20 @@ namespace ZenviNia.Tests
         [Fact]
         public void LabelsAreShownAsTheVisibleAnswerIsTyped()
         {
-            RhinoDoc doc = new RhinoDoc();
+            RhinoDoc doc = new RhinoDoc { ModelUnitSystem = UnitSystem.Millimeters };
             LoadPlugIn(doc);
+            StructureAnalysisModel model = SolviFenUtil.Instance.AnalysisModel;
+            model.Analysis.AddNode(new GSANode(1, Point3d.Origin));
+            model.Analysis.AddNode(new GSANode(2, new Point3d(2, 0, 0)));
+            model.Analysis.AddElement(new GSAElement(1, 1, 1, 2) { Guid = doc.Objects.AddPolyline(new[] { Point3d.Origin, new Point3d(2000, 0, 0) }) });
 
             Run(doc, "LabelNodes", "Visible=No\n\n");
             Run(doc, "LabelElems", "Visible=True\n\n");
 
             Assert.False(StructureModel.DocOptions.bVisNodeLabels);
             Assert.True(StructureModel.DocOptions.bVisElemLabels);
+            // The element's label stands at its middle in document millimetres.
+            Assert.Equal(new Point3d(1000, 0, 0), Assert.Single(model.Materials.ElementPoints).Point);
         }
 
         [Fact]
