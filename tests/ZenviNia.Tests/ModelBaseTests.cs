@@ -78,6 +78,20 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void BeamRunningOnFromTheSharedNodeIsTheAlignedOne()
+        {
+            StructureAnalysisModel model = NewModel();
+            for (int i = 1; i <= 3; i++)
+                model.Analysis.AddNode(new GSANode(i, new Point3d(i - 1, 0, 0)));
+            model.Analysis.AddElement(new GSALineElem(1, 1, 1, 2));
+            model.Analysis.AddElement(new GSALineElem(2, 1, 2, 3));
+
+            bool flipped = true;
+            Assert.Same(model.Analysis.Elements[2], model.FindAlignedElement(new Vector3d(1, 0, 0), new Point3d(1, 0, 0), 1, 2, false, ref flipped));
+            Assert.False(flipped);
+        }
+
+        [Fact]
         public void ShellRecordIsWrittenAndReadBack()
         {
             StructureAnalysisModel model = NewModel();

@@ -3267,11 +3267,11 @@ namespace ZenviNia
                 double curAngle = ggBasic.DEGREES_TO_RADIANS * 45.0;
                 a.Unitize();
                 int hh = Analysis.Elements.Last;
-                // Scans elements 1 to Last-1, so the last element is never considered. The search
+                // Scans elements 1 to Last. The search
                 // keeps the element whose direction is closest to a, within 45 degrees, among
                 // elements with an end at node d near point b. An exact match sets the angle to 0,
                 // so no later candidate can replace it.
-                for (int j = 1; j < hh; j++)
+                for (int j = 1; j <= hh; j++)
                 {
                     ZenviNia.Structure.Elements.StructElem curG = Analysis.Elements[j];
                     if (curG != null && curG.IsLinear() && curG.objectId != c)
@@ -3280,9 +3280,9 @@ namespace ZenviNia
                         {
                             Curve curNC = curG.CentreLine;
                             curNC.Transform(SolviFen.SolviFen.mXformToCAD);
-                            if (curNC.PointAtEnd.DistanceTo(b) < DocOptions.dNodeTol)
+                            if (curNC.PointAtStart.DistanceTo(b) < DocOptions.dNodeTol)
                             {
-                                Vector3d curV2 = curNC.TangentAtEnd;
+                                Vector3d curV2 = curNC.TangentAtStart;
                                 curV2.Unitize();
                                 Vector3d curV = curV2 - a;
                                 if (curV.IsTiny(RhinoDoc.ActiveDoc.ModelAbsoluteTolerance))
