@@ -264,11 +264,11 @@ namespace ZenviNia.Ifc
                     if (Math.Abs(l1.ForceZ) > mDatabase.Tolerance)
                         lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.Z, place, l1.ForceZ * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentX) > mDatabase.Tolerance)
-                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.XX, place, l1.MomentX * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.XX, place, l1.MomentX * a.mM) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentY) > mDatabase.Tolerance)
-                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.YY, place, l1.MomentY * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.YY, place, l1.MomentY * a.mM) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                     if (Math.Abs(l1.MomentZ) > mDatabase.Tolerance)
-                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.ZZ, place, l1.MomentZ * a.mVL) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
+                        lc.analysisModel.Analysis.Loads.Add(new StructLoadBeamPoint(cm.ID.ToString(), lc.ID, AxisReference.GLOBAL, false, DIRECTION.ZZ, place, l1.MomentZ * a.mM) { ID = lc.analysisModel.Analysis.Loads.NextIndex(1) });
                 }
             }
         }
