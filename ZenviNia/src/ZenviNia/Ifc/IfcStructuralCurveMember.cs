@@ -317,7 +317,7 @@ namespace ZenviNia.Ifc
 							if (endEccentricity.PointOnRelatingElement is IfcPointOrVertexPoint endPoint) {
 								Point3d location = endPoint.Location * Database.ScaleSI;
 								Point3d point = plane.PointAt(location.X, location.Y, location.Z);
-								elem.mOffsets[1] = point - model.Analysis.GsaNodes[elem.NodeIndices[1]].Point;
+								elem.mOffsets[1] = point - plane.Origin;
 							}
 							else {
 								Vector3d offset = endEccentricity.EccentricityVector;
