@@ -345,6 +345,9 @@ namespace ZenviNia.Tests
             Assert.Equal(alignment.ID, path.AlignmentId);
             Assert.Equal(path.ID, moving.VehicleId);
             Assert.Equal(new[] { 0.0, 20 }, alignment.Points.Select(p => p.Chainage));
+            // The record (after its SET command) keeps each radius as its curvature and reads it
+            // back as the radius.
+            Assert.Equal(new[] { 0.0, 150 }, Alignment.Parse(alignment.ToString(GSAVersion.v10_2).Substring(4)).Points.Select(p => Math.Round(p.Radius, 9)));
         }
     }
 }

@@ -50,8 +50,12 @@ namespace ZenviNia.Structure
             // with N = 2 needs at least 9 fields or indexing throws.
             int num = int.Parse(a[4]);
             List<AlignmentPoint> l = new List<AlignmentPoint>(num);
+            // The second value of a pair is the curvature 1/R, with 0 for a straight.
             for (int i = 0; i < num; i++)
-                l.Add(new AlignmentPoint(double.Parse(a[5 + i * 2], ggBasic.ni), double.Parse(a[5 + i * 2 + 1], ggBasic.ni)));
+            {
+                double curvature = double.Parse(a[5 + i * 2 + 1], ggBasic.ni);
+                l.Add(new AlignmentPoint(double.Parse(a[5 + i * 2], ggBasic.ni), curvature == 0 ? 0 : 1.0 / curvature));
+            }
             // Field 3 becomes Code, and field 1 becomes the identifier.
             return new Alignment(int.Parse(a[1]), a[2], l, int.Parse(a[3])) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
         }
