@@ -107,6 +107,10 @@ namespace ZenviNia.Tests
             Assert.Equal(quad.GroupID, read.GroupID);
             Assert.Equal(quad.NodeIndices, read.NodeIndices);
             Assert.True(read.Is2D());
+
+            // A six-node triangle keeps its mid-side nodes after its corners.
+            Tri6Elem tri6 = Tri6Elem.ParseTri6Fields(new List<string> { EncodedStringTable.GetString(22490), "6", "1", "2", "1", "2", "3", "7", "8", "9", "0" });
+            Assert.Equal(new[] { 1, 2, 3, 7, 8, 9 }, tri6.NodeIndices);
         }
 
         [Fact]

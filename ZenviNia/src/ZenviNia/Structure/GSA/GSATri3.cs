@@ -75,9 +75,9 @@ internal class Tri6Elem : GSA2dElem
             if (status != 0)
                 break;
 
-            // Only the first three node fields (4-6) are read; fields 7-9 are skipped, and the
-            // angle is read from 10.
-            int[] nodes = new int[] { int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]) };
+            // The corner nodes are in fields 4-6 and the mid-side nodes in 7-9; the angle is read
+            // from 10.
+            int[] nodes = new int[] { int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]), int.Parse(fields[7]), int.Parse(fields[8]), int.Parse(fields[9]) };
             Tri6Elem elem = new Tri6Elem(int.Parse(fields[1]), int.Parse(fields[2]), nodes) { GroupID = int.Parse(fields[3]), RotationAngle = double.Parse(fields[10]) };
             elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
             // The optional dummy flag follows the angle in field 11.
