@@ -348,6 +348,12 @@ namespace ZenviNia.Tests
             // The record (after its SET command) keeps each radius as its curvature and reads it
             // back as the radius.
             Assert.Equal(new[] { 0.0, 150 }, Alignment.Parse(alignment.ToString(GSAVersion.v10_2).Substring(4)).Points.Select(p => Math.Round(p.Radius, 9)));
+            // A load on the path reads back its type and its variable UDL.
+            PathLoad pathLoad = new PathLoad(data.PathLoads.NextIndex(1), path, GsaPathLoadType.HB, GsaPathLoadVariableUDL.FOOT_UK, 10, 2, "Z", 1, 0);
+            data.PathLoads.Add(pathLoad);
+            PathLoad readLoad = PathLoad.Parse(pathLoad.ToString(GSAVersion.v10_2).Substring(4));
+            Assert.Equal(GsaPathLoadType.HB, readLoad.LoadType);
+            Assert.Equal(GsaPathLoadVariableUDL.FOOT_UK, readLoad.VariableUdl);
         }
     }
 }

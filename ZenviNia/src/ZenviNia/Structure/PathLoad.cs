@@ -61,9 +61,10 @@ namespace ZenviNia.Structure
         {
             if(a == null || string.Compare(TextParsing.TruncateAtMarker(a[0]), "LOAD_PATH_UDL", true) != 0)
                 return null;
-            // Fields 5 to 9 map to LoadValue, Distance, Direction, Scale and Offset; Label,
-            // Multiplier and Extent keep their defaults.
-            return new PathLoad(int.Parse(a[1]), int.Parse(a[2]), GSA.GsaPathLoadType.HA_UK, GSA.GsaPathLoadVariableUDL.HA_UK, double.Parse(a[5], ggBasic.ni), double.Parse(a[6], ggBasic.ni), a[7], double.Parse(a[8], ggBasic.ni), double.Parse(a[9], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
+            // Fields 3 and 4 are read back as ToString writes them; fields 5 to 9 map to
+            // LoadValue, Distance, Direction, Scale and Offset; Label, Multiplier and Extent keep
+            // their defaults.
+            return new PathLoad(int.Parse(a[1]), int.Parse(a[2]), (GSA.GsaPathLoadType)System.Array.IndexOf(pathLoadTypes, a[3]), (GSA.GsaPathLoadVariableUDL)(-1 - int.Parse(a[4])), double.Parse(a[5], ggBasic.ni), double.Parse(a[6], ggBasic.ni), a[7], double.Parse(a[8], ggBasic.ni), double.Parse(a[9], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(a[0]) };
         }
         internal GSA.GsaPathLoadType LoadType;
         internal GSA.GsaPathLoadVariableUDL VariableUdl;
