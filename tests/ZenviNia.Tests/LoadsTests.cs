@@ -401,6 +401,9 @@ namespace ZenviNia.Tests
             ResultSet2dElements vonMises = Assert.IsType<ResultSet2dElements>(sets[1]);
             Assert.Equal(new[] { 4e6, 5e6, 6e6, 7e6 }, vonMises.mResults[0]);
 
+            // An id with no element in the model is passed over.
+            Assert.Equal(new[] { 2 }, Assert.IsType<ResultSet2dElements>(new GSAResults2dDerivedStress(new List<int> { 2, 9 }, new List<string> { "A1" }, true, false, false, true, false, new Results2DOption(), model).getResults(com)[0]).mIDs);
+
             // A case the program cannot start gives a null entry in place of the set.
             Assert.Null(new GSAResults2dDerivedStress(new List<int> { 2 }, new List<string> { "A9" }, true, false, false, false, false, new Results2DOption(), model).getResults(com)[0]);
         }

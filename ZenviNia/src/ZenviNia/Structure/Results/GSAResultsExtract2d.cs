@@ -48,9 +48,10 @@ namespace ZenviNia.Structure.Results
 				for (int i = 0; i < Ids.Count; i++)
 				{
 					int id = Ids[i];
+					// As in the 1D extraction, an id with no element in the model is skipped.
+					if (Model.Analysis.Elements[id] == null)
+						continue;
 					ids.Add(id);
-					// Unlike the 1D extraction, missing elements are not skipped here, so a null
-					// entry fails at e.NodeIndices.
 					StructElem e = Model.Analysis.Elements[id];
 					// Each node list is NodeIndices followed by a trailing 0.
 					List<int> nds = new List<int>(5);
@@ -96,7 +97,7 @@ namespace ZenviNia.Structure.Results
 					nd.Add(nds);
 					results.Add(rs);
 				}
-				return new ResultSet2dElements(Ids, Case, com.Output_DataTitle(1), com.Output_UnitString(), nd, results, maximumValue, minimumValue);
+				return new ResultSet2dElements(ids, Case, com.Output_DataTitle(1), com.Output_UnitString(), nd, results, maximumValue, minimumValue);
 			}
 			return null;
 		}
@@ -118,6 +119,8 @@ namespace ZenviNia.Structure.Results
 				{
 					int id = Ids[i];
 					StructElem e = Model.Analysis.Elements[id];
+					if (e == null)
+						continue;
 					if (Options2d.AbsoluteValues)
 					{
 						double v = System.Math.Abs((double)com.Output_Extract(id, 0));
