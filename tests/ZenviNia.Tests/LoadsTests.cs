@@ -208,6 +208,14 @@ namespace ZenviNia.Tests
             Assert.False(StructGridSurface.Parse(Tabs("GRID_SURFACE", "1", "S", "1", "2", "all", "0.01", "TWO_COMPLEX", "0", "LEGACY")).mSimpleTribAreas);
             Assert.True(StructGridSurface.Parse(Tabs("GRID_SURFACE", "1", "S", "1", "2", "all", "0.01", "TWO_SIMPLE", "0", "LEGACY")).mSimpleTribAreas);
 
+            // A plane written in the older layout reads back its elevation and heights.
+            StructGridPlane plane = new StructGridPlane(2, "L2", 0, 3.5) { Below = 0.1, Above = 0.2 };
+            model.Analysis.GridPlanes.Add(plane);
+            string[] planeFields = plane.ToString(GSAVersion.v8_5).Split('\t');
+            planeFields[0] = "GRID_PLANE";
+            StructGridPlane readPlane = StructGridPlane.Parse(Tabs(planeFields));
+            Assert.Equal(new[] { 3.5, 0.1, 0.2 }, new[] { readPlane.Elevation, readPlane.Below, readPlane.Above });
+
             // A polyline is read back with its vertices in both the newer and the older layout.
             StructPolyLine outline = new StructPolyLine(1, "Bay", new Polyline(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(4, 3, 0) }));
             model.Analysis.PolyLines.Add(outline);

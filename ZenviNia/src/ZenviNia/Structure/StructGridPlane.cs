@@ -98,24 +98,24 @@ namespace ZenviNia.Structure
                 }
                 else
                 {
-                    // Older layout: axis in field 3 and elevation in field 5. The extended fields
-                    // are read only when more than six are present, and the below and above
-                    // heights only when more than thirteen are present.
+                    // Older layout, as ToString writes it: axis in field 3 and elevation in field 4.
+                    // The extended fields are read only when more than five are present, and the
+                    // below and above heights only when more than twelve are present.
                     int height = int.Parse(items[3]);
-                    StructGridPlane gpp = new StructGridPlane(int.Parse(items[1]), items[2], height, double.Parse(items[5], ggBasic.ni));
-                    if (items.Count > 6)
+                    StructGridPlane gpp = new StructGridPlane(int.Parse(items[1]), items[2], height, double.Parse(items[4], ggBasic.ni));
+                    if (items.Count > 5)
                     {
-                        gpp.ElementsName = items[6];
-                        gpp.SpanValue = (SPAN)System.Enum.Parse(typeof(SPAN), items[7]);
-                        gpp.Angle = double.Parse(items[8], ggBasic.ni);
-                        gpp.Description = items[9];
-                        gpp.PlaneToleranceValue = double.Parse(items[10], ggBasic.ni);
-                        gpp.IsStoreyValue = string.Compare(items[11], GSA_KEYWORD.TRUE, true) == 0;
-                        gpp.GridValue = (GRID)System.Enum.Parse(typeof(GRID), items[12]);
-                        if (items.Count > 13)
+                        gpp.ElementsName = items[5];
+                        gpp.SpanValue = (SPAN)System.Enum.Parse(typeof(SPAN), items[6]);
+                        gpp.Angle = double.Parse(items[7], ggBasic.ni);
+                        gpp.Description = items[8];
+                        gpp.PlaneToleranceValue = double.Parse(items[9], ggBasic.ni);
+                        gpp.IsStoreyValue = string.Compare(items[10], GSA_KEYWORD.TRUE, true) == 0;
+                        gpp.GridValue = (GRID)System.Enum.Parse(typeof(GRID), items[11]);
+                        if (items.Count > 12)
                         {
-                            gpp.Below = double.Parse(items[13], ggBasic.ni);
-                            gpp.Above = double.Parse(items[14], ggBasic.ni);
+                            gpp.Below = double.Parse(items[12], ggBasic.ni);
+                            gpp.Above = double.Parse(items[13], ggBasic.ni);
                         }
                     }
                     return gpp;
