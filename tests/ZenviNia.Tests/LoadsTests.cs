@@ -89,6 +89,14 @@ namespace ZenviNia.Tests
             Assert.Equal(DIRECTION.Z, read.mDir);
             Assert.Equal(-2500, read.loadValue);
             Assert.True(double.IsNaN(read.FirstValue));
+
+            // A general slab temperature load reads back its case, kind and corner temperatures.
+            StructLoad2DTemp temp = new StructLoad2DTemp("5", 2, 10, 1, 20, 2, 30, 3) { Name = "heat" };
+            model.Analysis.Loads.Add(temp);
+            StructLoad2DTemp readTemp = StructLoad2DTemp.Parse(temp.ToString(GSAVersion.v10).Substring(4), null);
+            Assert.Equal(2, readTemp.caseId);
+            Assert.Equal(StructLoad2DTemp.TYPE.GEN, readTemp.LoadKind);
+            Assert.Equal(new[] { 10.0, 1, 20, 2, 30, 3 }, new[] { readTemp.loadValue, readTemp.BottomLoad, readTemp.TopLoad2, readTemp.BottomLoad2, readTemp.TopLoad3, readTemp.BottomLoad3 });
         }
 
         [Fact]

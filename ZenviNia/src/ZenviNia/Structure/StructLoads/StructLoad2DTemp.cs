@@ -99,18 +99,17 @@ namespace ZenviNia.Structure.StructLoads
             // for round-tripping.
             if (fields != null && string.Compare(TextParsing.TruncateAtMarker(fields[0]), "load_2dtemp", true) == 0)
             {
-                // The kind is read from fields[3], the same field that is then parsed as the load
-                // case number.
-                if (Enum.TryParse(fields[3], out TYPE tt))
+                // The case number is in fields[3], the kind in fields[4] and the values follow.
+                if (Enum.TryParse(fields[4], out TYPE tt))
                 {
                     if (tt == TYPE.CONS)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[5], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                     else if (tt ==  TYPE.DZ)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
-                    else if (fields.Count == 12)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni), double.Parse(fields[9], ggBasic.ni), double.Parse(fields[10], ggBasic.ni), double.Parse(fields[11], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
-                    else if (fields.Count == 10)
-                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[4], ggBasic.ni), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni), double.Parse(fields[9], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                    else if (fields.Count == 13)
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni), double.Parse(fields[9], ggBasic.ni), double.Parse(fields[10], ggBasic.ni), double.Parse(fields[11], ggBasic.ni), double.Parse(fields[12], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
+                    else if (fields.Count == 11)
+                        return new StructLoad2DTemp(fields[2], int.Parse(fields[3]), double.Parse(fields[5], ggBasic.ni), double.Parse(fields[6], ggBasic.ni), double.Parse(fields[7], ggBasic.ni), double.Parse(fields[8], ggBasic.ni), double.Parse(fields[9], ggBasic.ni), double.Parse(fields[10], ggBasic.ni)) { extraText = TextParsing.GetTextAfterMarker(fields[0]), Name = fields[1] };
                 }
             }
             return null;
@@ -136,9 +135,9 @@ namespace ZenviNia.Structure.StructLoads
                 str += "," + BottomLoad.ToString(ggBasic.ni);
             else if (LoadKind == TYPE.GEN)
             {
-                str += "," + TopLoad2.ToString(ggBasic.ni) + "," + BottomLoad2.ToString(ggBasic.ni) + "," + TopLoad3.ToString(ggBasic.ni) + "," + BottomLoad3.ToString(ggBasic.ni);
-                // The fourth corner pair is written only when it was given, matching the 10- or
-                // 12-field parse.
+                str += "," + BottomLoad.ToString(ggBasic.ni) + "," + TopLoad2.ToString(ggBasic.ni) + "," + BottomLoad2.ToString(ggBasic.ni) + "," + TopLoad3.ToString(ggBasic.ni) + "," + BottomLoad3.ToString(ggBasic.ni);
+                // The fourth corner pair is written only when it was given, matching the 11- or
+                // 13-field parse.
                 if (!double.IsNaN(TopLoad4))
                     str += "," + TopLoad4.ToString(ggBasic.ni) + "," + BottomLoad4.ToString(ggBasic.ni);
             }
