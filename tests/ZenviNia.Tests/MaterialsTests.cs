@@ -127,6 +127,8 @@ namespace ZenviNia.Tests
             // shear modulus, ρ, α, ...), then the strength type, cement class and strengths.
             string[] written = concrete.ToString(GSAVersion.v10).Split('\t');
             Assert.Equal(new[] { "CONCRETE", "2", "SET11", "C30", "33000000000", "20000000", "0.2" }, written.Take(7));
+            // No shear modulus was given, so it is derived as E / 2(1 + ν).
+            Assert.Equal("13750000000", written[7]);
             Assert.Equal(new[] { "2400", "1E-05" }, written.Skip(8).Take(2));
             int strength = Array.IndexOf(written, "Cylinder");
             Assert.Equal(new[] { "30000000", "20000000" }, written.Skip(strength + 2).Take(2));
@@ -173,6 +175,8 @@ namespace ZenviNia.Tests
             Assert.Equal("HARDWOOD", written.Last());
             // Up to v10 the common grade layout is written instead.
             Assert.StartsWith("SET11", timber.ToString(GSAVersion.v10));
+            // There the given shear modulus is written as it is.
+            Assert.Equal("690000000", timber.ToString(GSAVersion.v10).Split('\t')[6]);
 
             // The timber reader's keyword is id 4746.
             StructMaterialTimber read = StructMaterialTimber.Parse5(GradeFields(4746, timber));

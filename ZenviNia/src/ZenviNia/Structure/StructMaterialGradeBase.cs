@@ -70,7 +70,7 @@ namespace ZenviNia.Structure
             // The name is loaded from the document before formatting, so objectName may change
             // here.
             LoadNameFromDocument();
-            double MAT_SHEAR_MODULUS = (Math.Abs(ShearModulusValue) > 0.000001 ? ElasticModulusValue / (2 * (1 + PoissonRatioValue)) : ShearModulusValue);
+            double MAT_SHEAR_MODULUS = (Math.Abs(ShearModulusValue) > 0.000001 ? ShearModulusValue : ElasticModulusValue / (2 * (1 + PoissonRatioValue)));
             // With n = 11, ShearModulus2 follows the elastic modulus; with n above 6, the derived
             // shear modulus follows Poisson's ratio.
             s += (nested ? "" : "SET_AT\t" + objectId.ToString()) + "\t" + objectName + (n > 8 ? "\t" : "\t") + ElasticModulusValue.ToString(ggBasic.ni) + (n > 8 ? "\t" + ShearModulus2.ToString(ggBasic.ni) : "")
