@@ -181,6 +181,9 @@ namespace ZenviNia.Tests
             // The timber reader's keyword is id 4746.
             StructMaterialTimber read = StructMaterialTimber.Parse5(GradeFields(4746, timber));
             AssertSameGrade(timber, read);
+            // A timber read back is written again in the later layout.
+            new StructureAnalysisModel().Analysis.Materials.Add(read);
+            Assert.Equal(written.Take(4), read.ToString(GSAVersion.v10_1).Split('\t').Take(4));
             Assert.Null(StructMaterialTimber.Parse5(new List<string> { "SAWN_TIMBER", "3" }));
         }
     }

@@ -14,7 +14,8 @@ namespace ZenviNia.Structure
         { }
 
         /// <summary>
-        /// Set only by the valued constructor; the default constructor and Parse5 leave it null.
+        /// Set only by the valued constructor; the default constructor and Parse5 leave it null,
+        /// and ToString then writes one made from the scalar properties.
         /// </summary>
         internal StructMaterialElasticIso ElasticIso = null;
         /// <summary>
@@ -72,7 +73,7 @@ namespace ZenviNia.Structure
             // shifts every later column. The trailing HARDWOOD value is always written, whatever
             // the instance holds.
             s += "\t" + objectId.ToString() + "\t" + objectName + "\t" + ElasticModulusValue.ToString(ggBasic.ni) + "\t" + YieldStrengthValue.ToString(ggBasic.ni) + "\t" + PoissonRatioValue.ToString(ggBasic.ni) + "\t" + ShearModulusValue.ToString(ggBasic.ni) + "\t" + DensityValue.ToString(ggBasic.ni) + "\t" +
-                ThermalExpansionValue.ToString(ggBasic.ni) + "\t" + ElasticIso.ToString(version, true) + "\t" + ThermalCoefficient.ToString(ggBasic.ni) + "\t" + CompressionParam.ToString(true) + "\t" + TensionParam.ToString(true) + "\t" +
+                ThermalExpansionValue.ToString(ggBasic.ni) + "\t" + (ElasticIso ?? new StructMaterialElasticIso(1, "steel", ElasticModulusValue, PoissonRatioValue, ShearModulusValue, DensityValue, ThermalExpansionValue, DampingRatioValue)).ToString(version, true) + "\t" + ThermalCoefficient.ToString(ggBasic.ni) + "\t" + CompressionParam.ToString(true) + "\t" + TensionParam.ToString(true) + "\t" +
                 Ductility.ToString(ggBasic.ni) + "\tHARDWOOD";
             return s;
         }
