@@ -298,8 +298,7 @@ namespace ZenviNia.Structure
             }
             if (DocOptions.optDrawArea || DocOptions.optExtrudeArea)
             {
-                // The bound comes from Lines.Last even though the loop walks Items.
-                q = Analysis.Lines.Last;
+                q = Analysis.Items.Last;
                 if (q > 0)
                 {
                     if (!LayerManager.hasLayers) LayerManager.createLayers(doc, this, true, false); int layerIndex = LayerManager.layerAnalysis2D.LayerIndex, layerIndexExtr = LayerManager.layerExtrusion.LayerIndex;
