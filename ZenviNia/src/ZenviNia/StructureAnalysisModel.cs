@@ -777,13 +777,14 @@ namespace ZenviNia
                 List<string> curVS = TextParsing.SplitTabDelimitedLine(b);
                 if (curVS.Count > 0)
                 {
-                    if (0 == string.Compare(TextParsing.TruncateAtMarker(curVS[0]), "PREF_UNIT", true))
+                    // A UNIT_DATA record names its length unit LENGTH where PREF_UNIT says DIST.
+                    if (0 == string.Compare(TextParsing.TruncateAtMarker(curVS[0]), "PREF_UNIT", true) || 0 == string.Compare(TextParsing.TruncateAtMarker(curVS[0]), "UNIT_DATA", true))
                     {
                         // The fourth field is the unit's factor. Model coordinates and loads are
                         // then scaled by its reciprocal; for example, a factor of 1000 gives
                         // NodeScale 0.001.
                         double mod = double.Parse(curVS[3], ggBasic.ni);
-                        if (0 == string.Compare(curVS[1], "DIST", true))
+                        if (0 == string.Compare(curVS[1], "DIST", true) || 0 == string.Compare(curVS[1], "LENGTH", true))
                         {
                             a.Analysis.Units.LengthUnit = Units.convertToUnits(curVS[2], mod);
                             c.NodeScale = 1.0 / mod;
