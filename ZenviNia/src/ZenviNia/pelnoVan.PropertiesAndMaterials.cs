@@ -369,7 +369,7 @@ public partial class pelnoVan
       public static StructMaterialFRP allocateFRP(StructMaterialFRP mat) {
         ValidateLicenseSecondary();
         var mt = mat;
-        var id = AnalysisModel.Analysis.Materials.NextIndex(Math.Min (1, mat.ID));
+        var id = AnalysisModel.Analysis.FrpMaterials.NextIndex(Math.Min (1, mat.ID));
         mt.ID = id;
         AnalysisModel.Analysis.FrpMaterials.Add(mat);
         return mat;
