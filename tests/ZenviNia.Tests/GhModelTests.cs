@@ -96,6 +96,22 @@ namespace ZenviNia.Tests
             data.AddElement(beam);
             Assert.Equal(new[] { 1, 2 }, beam.NodeIndices);
             Assert.Equal(4 * SolviFen.SolviFen.mScaleFromCAD, data.GsaNodes[2].Position.X, 9);
+
+            // With 3D drawing on, a beam whose section is not in the store still bakes, with the
+            // Rhino plug-in there as in the host.
+            string loadError = "";
+            new ggPluginAssembly().Load(ref loadError);
+            bool draw3D = StructureModel.DocOptions.optDraw3D;
+            StructureModel.DocOptions.optDraw3D = true;
+            try
+            {
+                Assert.True(new GH_Beam(beam).BakeGeometry(new Rhino.RhinoDoc(), null, out Guid id));
+                Assert.Empty(data.SectionProperties);
+            }
+            finally
+            {
+                StructureModel.DocOptions.optDraw3D = draw3D;
+            }
         }
 
         [Fact]

@@ -131,9 +131,11 @@ namespace ZenviNia
             ge.baked(rhinoDoc, StructureModel.LayerManager.layer1D.LayerIndex);
             if (StructureModel.DocOptions.optDraw3D)
             {
-                if (AnalysisModel.Analysis.SectionProperties[ge.Property] == null)
+                // A section held in another form than the store's is converted; a missing one is
+                // left missing.
+                if (AnalysisModel.Analysis.SectionProperties[ge.Property] is StructPropSec sps && !(sps is GSASectionProperty))
                 {
-                    GSASectionProperty gsp = new GSASectionProperty((StructPropSec)AnalysisModel.Analysis.SectionProperties[ge.Property]);
+                    GSASectionProperty gsp = new GSASectionProperty(sps);
                     AnalysisModel.Analysis.SectionProperties.Add(gsp);
                 }
                 ge.bake(rhinoDoc);
