@@ -200,7 +200,7 @@ internal static class SelectionTool
             nid = nextBm.objectId; num++;
         }
         crv = element.CentreLine; crv.Transform(ZenviNia.SolviFen.SolviFen.mXformToCAD);
-        pt = crv.PointAtStart; dir = pt - crv.PointAtStart; nid = element.objectId; end = element.NodeIndices[0]; nextBm = null;
+        pt = crv.PointAtStart; dir = crv.PointAtEnd - pt; nid = element.objectId; end = element.NodeIndices[0]; nextBm = null;
         while ((nextBm = m.FindAlignedElement(dir, pt, nid, end, false, ref reversed)) != null)
         {
             Rhino.DocObjects.RhinoObject ro = RhinoDoc.ActiveDoc.Objects.Find(nextBm.Guid); if (ro != null) ro.Select(true);

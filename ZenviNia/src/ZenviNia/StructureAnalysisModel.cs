@@ -3268,9 +3268,9 @@ namespace ZenviNia
                 double curAngle = ggBasic.DEGREES_TO_RADIANS * 45.0;
                 a.Unitize();
                 int hh = Analysis.Elements.Last;
-                // Scans elements 1 to Last. The search
-                // keeps the element whose direction is closest to a, within 45 degrees, among
-                // elements with an end at node d near point b. An exact match sets the angle to 0,
+                // Scans elements 1 to Last. The search keeps the element whose direction is
+                // closest to a, within 45 degrees, among elements with an end at node d near
+                // point b. An exact match sets the angle to 0,
                 // so no later candidate can replace it.
                 for (int j = 1; j <= hh; j++)
                 {

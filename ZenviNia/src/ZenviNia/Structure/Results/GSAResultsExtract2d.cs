@@ -48,11 +48,11 @@ namespace ZenviNia.Structure.Results
 				for (int i = 0; i < Ids.Count; i++)
 				{
 					int id = Ids[i];
+					StructElem e = Model.Analysis.Elements[id];
 					// As in the 1D extraction, an id with no element in the model is skipped.
-					if (Model.Analysis.Elements[id] == null)
+					if (e == null)
 						continue;
 					ids.Add(id);
-					StructElem e = Model.Analysis.Elements[id];
 					// Each node list is NodeIndices followed by a trailing 0.
 					List<int> nds = new List<int>(5);
 					List<double> rs = new List<double>(5);
