@@ -1,3 +1,4 @@
+using ZenviNia;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.GSA;
@@ -44,9 +45,7 @@ internal class Quad4Elem : GSA2dElem
             int[] nodes = new int[] { int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]), int.Parse(fields[7]) };
             Quad4Elem elem = new Quad4Elem(int.Parse(fields[1]), int.Parse(fields[2]), nodes);
             elem.groupId = int.Parse(fields[3]);
-            // Parsed without ggBasic.ni, unlike the line parsers, so the current culture decides
-            // the decimal separator.
-            elem.RotationAngle = double.Parse(fields[8]);
+            elem.RotationAngle = double.Parse(fields[8], ggBasic.ni);
             elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
             if (fields.Count > 9)
             {
@@ -88,7 +87,7 @@ internal class Quad8Elem : GSA2dElem
 
             // Nodes occupy fields 4-11, so the angle moves to field 12 and the dummy flag to 13.
             int[] nodes = new int[] { int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]), int.Parse(fields[7]), int.Parse(fields[8]), int.Parse(fields[9]), int.Parse(fields[10]), int.Parse(fields[11]) };
-            Quad8Elem elem = new Quad8Elem(int.Parse(fields[1]), int.Parse(fields[2]), nodes) { GroupID = int.Parse(fields[3]), RotationAngle = double.Parse(fields[12]) };
+            Quad8Elem elem = new Quad8Elem(int.Parse(fields[1]), int.Parse(fields[2]), nodes) { GroupID = int.Parse(fields[3]), RotationAngle = double.Parse(fields[12], ggBasic.ni) };
             elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
             if (fields.Count > 13)
             {

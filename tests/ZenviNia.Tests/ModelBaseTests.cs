@@ -101,7 +101,19 @@ namespace ZenviNia.Tests
             string[] written = Fields(quad.ToString(GSAVersion.v10_2), 23496);
             Assert.Equal(new[] { "5", "", "", "QUAD4", "1", "2", "1", "2", "3", "4" }, written.Skip(1).Take(10));
 
-            Quad4Elem read = Quad4Elem.ParseQuad4Fields(new List<string> { EncodedStringTable.GetString(21550), "5", "1", "2", "1", "2", "3", "4", "0" });
+            // The angle is read with a dot under a comma-decimal culture too.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            Quad4Elem read;
+            Tri6Elem tri6;
+            try
+            {
+                read = Quad4Elem.ParseQuad4Fields(new List<string> { EncodedStringTable.GetString(21550), "5", "1", "2", "1", "2", "3", "4", "12.5" });
+                tri6 = Tri6Elem.ParseTri6Fields(new List<string> { EncodedStringTable.GetString(22490), "6", "1", "2", "1", "2", "3", "7", "8", "9", "12.5" });
+            }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+            Assert.Equal(12.5, read.RotationAngle);
+            Assert.Equal(12.5, tri6.RotationAngle);
             Assert.Equal(quad.mElemType, read.mElemType);
             Assert.Equal(quad.Property, read.Property);
             Assert.Equal(quad.GroupID, read.GroupID);
@@ -109,7 +121,6 @@ namespace ZenviNia.Tests
             Assert.True(read.Is2D());
 
             // A six-node triangle keeps its mid-side nodes after its corners.
-            Tri6Elem tri6 = Tri6Elem.ParseTri6Fields(new List<string> { EncodedStringTable.GetString(22490), "6", "1", "2", "1", "2", "3", "7", "8", "9", "0" });
             Assert.Equal(new[] { 1, 2, 3, 7, 8, 9 }, tri6.NodeIndices);
         }
 

@@ -1,3 +1,4 @@
+using ZenviNia;
 using ZenviNia.Structure;
 using ZenviNia.Structure.Elements;
 using ZenviNia.Structure.GSA;
@@ -38,8 +39,7 @@ namespace ZenviNia.Structure.GSA
                 int[] nodes = new int[] { int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]) };
                 GSATri3 elem = new GSATri3(int.Parse(fields[1]), int.Parse(fields[2]), nodes);
                 elem.groupId = int.Parse(fields[3]);
-                // The angle is parsed with the current culture, as no format provider is passed.
-                elem.RotationAngle = double.Parse(fields[7]);
+                elem.RotationAngle = double.Parse(fields[7], ggBasic.ni);
                 elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
                 if (fields.Count > 8)
                 {
@@ -78,7 +78,7 @@ internal class Tri6Elem : GSA2dElem
             // The corner nodes are in fields 4-6 and the mid-side nodes in 7-9; the angle is read
             // from 10.
             int[] nodes = new int[] { int.Parse(fields[4]), int.Parse(fields[5]), int.Parse(fields[6]), int.Parse(fields[7]), int.Parse(fields[8]), int.Parse(fields[9]) };
-            Tri6Elem elem = new Tri6Elem(int.Parse(fields[1]), int.Parse(fields[2]), nodes) { GroupID = int.Parse(fields[3]), RotationAngle = double.Parse(fields[10]) };
+            Tri6Elem elem = new Tri6Elem(int.Parse(fields[1]), int.Parse(fields[2]), nodes) { GroupID = int.Parse(fields[3]), RotationAngle = double.Parse(fields[10], ggBasic.ni) };
             elem.extraText = TextParsing.GetTextAfterMarker(fields[0]);
             // The optional dummy flag follows the angle in field 11.
             if (fields.Count > 11)
