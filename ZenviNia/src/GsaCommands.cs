@@ -117,8 +117,8 @@ internal class GsaCommands
         getObject.AddOptionDouble("NodeTolerance", ref nodeT, "Distance tolerance for searching for duplicate nodes");
         getObject.AddOptionInteger("GSAProperty", ref gsaProp, "GSA Property to assign to new elements");
         getObject.AddOptionInteger("GSAGroup", ref gsaGroup, "Group to assign to new elements");
-        getObject.AddOptionInteger("NodeIndex", ref index, "Index of first node created");
-        getObject.AddOptionInteger("LineIndex", ref node, "Index of first line created");
+        getObject.AddOptionInteger("NodeIndex", ref node, "Index of first node created");
+        getObject.AddOptionInteger("LineIndex", ref index, "Index of first line created");
         getObject.AddOptionDouble("LengthTolerance", ref lenT, "Tolerance below which curves will not be divided");
         getObject.AddOptionToggle("ConnectCurves", ref otConnCurves);
         // Choosing an option returns GetResult.Option and ends the pick, so the prompt is shown
@@ -139,6 +139,9 @@ internal class GsaCommands
         ZenviNia.Structure.StructureModel.DocOptions.bConnCurves = otConnCurves.CurrentValue;
         if (getObject.CommandResult() != Rhino.Commands.Result.Success)
             return (int)getObject.CommandResult();
+        dTol = nodeT.CurrentValue;
+        nextNodeId = node.CurrentValue;
+        nextElementId = index.CurrentValue;
 
         List<Curve> cConnCurves = new List<Curve>();
         int iConnCurves = 0;
@@ -541,7 +544,7 @@ internal class GsaCommands
         StructureAnalysisModel sub = new StructureAnalysisModel();
         Rhino.Input.Custom.GetInteger getInteger = new Rhino.Input.Custom.GetInteger();
         getInteger.SetCommandPrompt(EncodedStringTable.GetString(189));
-        getInteger.SetDefaultInteger(sub.Analysis.GsaNodes.Last + 1);
+        getInteger.SetDefaultInteger(model.Analysis.GsaNodes.Last + 1);
         getInteger.Get();
         string sCAD = "";
         int nodeIndex = getInteger.Number();
@@ -581,8 +584,9 @@ internal class GsaCommands
             }
             if (node == null)
             {
-                // Ids already taken in this run are skipped, so two new points never share an id.
-                while (sub.Analysis.GsaNodes[nodeIndex] != null)
+                // Ids already in the model or taken in this run are skipped, so a new point never
+                // shares an id.
+                while (sub.Analysis.GsaNodes[nodeIndex] != null || model.Analysis.GsaNodes[nodeIndex] != null)
                     nodeIndex++;
                 node = new GSANode(nodeIndex++, pt);
             }
@@ -649,7 +653,7 @@ internal class GsaCommands
                 prop = optProp.CurrentValue;
             if (option == groupOption)
                 group = optGroup.CurrentValue;
-            getSecond.EnablePreSelect(true, true);
+            getSecond.EnablePreSelect(false, true);
             res = getSecond.GetMultiple(0, 0);
         }
         if (getSecond.CommandResult() != Rhino.Commands.Result.Success)

@@ -157,6 +157,19 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void NodesFromPointsTakeTheNextIdOfTheModel()
+        {
+            RhinoDoc doc = new RhinoDoc();
+            LoadPlugIn(doc);
+            SolviFenUtil.Instance.AnalysisModel.Analysis.AddNode(new GSANode(1, Point3d.Origin));
+            SolviFenUtil.Instance.AnalysisModel.Analysis.AddNode(new GSANode(2, new Point3d(1, 0, 0)));
+            Guid id = doc.Objects.AddPoint(new Point3d(5, 0, 0), new ObjectAttributes());
+
+            Assert.Equal(Result.Success, Run(doc, "GenNodesFromPoints", id + "\n\n\n"));
+            Assert.EndsWith(EncodedStringTable.GetString(215) + "3", doc.Objects.Find(id).Attributes.Name);
+        }
+
+        [Fact]
         public void GwaFileIsReadIntoTheModelBehindTheImportGate()
         {
             string path = Path.Combine(Path.GetTempPath(), "plugin-import-" + Guid.NewGuid().ToString("N") + ".gwa");
