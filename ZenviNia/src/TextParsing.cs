@@ -357,11 +357,11 @@ internal static class TextParsing
         return SplitLines(data?.GetData(DataFormats.Text)?.ToString() ?? "");
     }
     /// <summary>
-    /// "\r\n" pairs are removed before splitting, so only a lone ';', '\r' or '\n' ends a record.
+    /// A "\r\n" pair ends a record once, as a lone ';', '\r' or '\n' does.
     /// </summary>
     internal static List<string> SplitLines(string text)
     {
-        return JoinContinuedLines(text.Replace("\r\n", string.Empty).Split(RecordSeparators));
+        return JoinContinuedLines(text.Replace("\r\n", "\n").Split(RecordSeparators));
     }
     /// <summary>
     /// A LineContinuation of '~' turns joining off. Otherwise a line ending in the continuation

@@ -15,6 +15,7 @@ namespace ZenviNia.Tests
             Assert.Empty(TextParsing.SplitTabDelimitedLine(""));
             Assert.Equal(new[] { "a", "b" }, TextParsing.SplitByDelimiter("  a,,b,", ','));
             Assert.Equal(new[] { "a\tb", "c" }, TextParsing.JoinContinuedLines(new[] { "a\\", "b", "c" }));
+            Assert.Equal(new[] { "a", "b" }, TextParsing.SplitLines("a\r\nb"));
         }
 
         [Fact]
