@@ -45,7 +45,7 @@ internal static class SelectionTool
                     {
                         // With hideLayers set, objects that are already hidden are skipped, so
                         // running again only picks up elements that are still visible.
-                        if (doc.Objects.Find(ele.Guid).IsHidden) continue;
+                        if (doc.Objects.Find(ele.Guid)?.IsHidden == true) continue;
                     }
                     // Geometric lists are matched by coordinates within the node tolerance,
                     // numeric lists by id, and anything else by database line text.

@@ -2182,15 +2182,15 @@ namespace ZenviNia
                                     StructPropSpring csp = null;
                                     if (!b.SpringCache.TryGetValue(sprKey, out csp))
                                     {
-                                        int index = Analysis.Springs.NextIndex(1);
+                                        // Springs made in this bake take ids past the model's own.
+                                        int index = Analysis.Springs.Last + 1 + b.SpringCache.Count;
                                         csp = new StructPropSpring(index, "AUTOGEN " + index.ToString(), System.Drawing.Color.Empty, 0, StructPropSpring.TYPE.GENERAL, curNS.X, 0.0);
                                         csp.mStiffY = curNS.Y;
                                         csp.mStiffZ = curNS.Z;
-                                        // The stiffness in XX is not copied onto the new spring,
-                                        // while the other five components are.
-                                        csp.mStiffX = curNS.X;
+                                        csp.mStiffXX = curNS.XX;
                                         csp.mStiffYY = curNS.YY;
                                         csp.mStiffZZ = curNS.ZZ;
+                                        b.SpringCache.Add(sprKey, csp);
                                         string cur = csp.ToString(a.Version);
                                         if (a.OutputText != null)
                                             a.OutputText.Append(cur + "\r\n");

@@ -223,9 +223,10 @@ namespace ZenviNia.Ifc
 							if (measure != null)
 								value6 = measure.Measure;
 						}
-						// The spring ID is one past cru.Last. The six values go into alternating
-						// slots, with zeros between them.
-						StructPropSpring spring = new StructPropSpring(model.Analysis.SectionProperties.Last + 1, name, Color.Empty, 0, StructPropSpring.TYPE.GENERAL, value1, 0, value2, 0, value3, 0, value4, 0, value5, 0, value6, 0, 0);
+						// The spring takes the next free id of the spring store. The six values go
+						// into alternating slots, with zeros between them.
+						StructPropSpring spring = new StructPropSpring(model.Analysis.Springs.NextIndex(1), name, Color.Empty, 0, StructPropSpring.TYPE.GENERAL, value1, 0, value2, 0, value3, 0, value4, 0, value5, 0, value6, 0, 0);
+						model.Analysis.Springs.Add(spring);
 						elem.Property = spring.ID;
 					}
 				}
@@ -396,7 +397,7 @@ namespace ZenviNia.Ifc
 		public IfcStructuralCurveMember(IfcStructuralAnalysisModel sm, IfcElement physical, IfcStructuralPointConnection A, ExtremityAttributes start, IfcStructuralPointConnection B, ExtremityAttributes end, int id) : this(sm, physical, A, start, B, end, id, new List<int>())
 		{
 		}
-		internal IfcStructuralCurveMember(IfcStructuralAnalysisModel sm, IfcElement physical, IfcStructuralPointConnection A, ExtremityAttributes start, IfcStructuralPointConnection B, ExtremityAttributes end, int id, List<int> impactedStepIds) : this(sm, A, start, B, end, physical.GetMaterialProfile(), physical.LocalZAxis(), id, impactedStepIds)
+		internal IfcStructuralCurveMember(IfcStructuralAnalysisModel sm, IfcElement physical, IfcStructuralPointConnection A, ExtremityAttributes start, IfcStructuralPointConnection B, ExtremityAttributes end, int id, List<int> impactedStepIds) : this(sm, A, start, B, end, physical?.GetMaterialProfile(), physical?.LocalZAxis() ?? Vector3d.Unset, id, impactedStepIds)
 		{
 			if (physical != null)
 				physical.AddMember(this);
