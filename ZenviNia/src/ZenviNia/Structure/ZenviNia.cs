@@ -289,6 +289,7 @@ namespace ZenviNia.Structure
                                     {
                                         l.drawLine();
                                         indices1dLabelRef.Add(i1);
+                                        break;
                                     }
                                 }
                             }
@@ -317,11 +318,12 @@ namespace ZenviNia.Structure
                                 for (int jj = 0; jj < j1; jj++)
                                 {
                                     int curveIndex = s.mEdgeCurveIndices[jj];
-                                    if (s.isVisible(indices2dRef))
+                                    if (indices1dLabelRef.Contains(curveIndex))
                                     {
                                         if (DocOptions.optDrawArea) s.drawArea(doc);
                                         if (DocOptions.optExtrudeArea) s.IsExcludedFromRhino(doc);
                                         indices2dRef.Add(i);
+                                        break;
                                     }
                                 }
                             }
