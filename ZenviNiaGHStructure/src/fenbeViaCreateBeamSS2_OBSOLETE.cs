@@ -118,10 +118,10 @@ namespace ZenviNia.GH.Structure
                                 pt1 = pt;
                             else
                                 return;
-                            // The midpoint is the reference for finding the orientation point. It
-                            // is taken only when both ends are points. When either end is a node
-                            // id, pt0a stays at the origin (0,0,0), and the surface closest point
-                            // and vector offset are measured from there.
+                            // The midpoint is the reference for finding the orientation point. A
+                            // node id end is taken at its node's point.
+                            if (iNodeID > 0) pt0 = pelnoVan.RetrieveNode(iNodeID)?.Point ?? pt0;
+                            if (iNode2ID > 0) pt1 = pelnoVan.RetrieveNode(iNode2ID)?.Point ?? pt1;
                             if (pt0.IsValid && pt1.IsValid)
                                 pt0a = new Point3d((pt0.X + pt1.X) / 2, (pt0.Y + pt1.Y) / 2, (pt0.Z + pt1.Z) / 2);
                         }
@@ -285,8 +285,10 @@ namespace ZenviNia.GH.Structure
                                 pt1 = pt;
                             else
                                 return;
-                            // The midpoint is used only when both ends are points. Otherwise the
-                            // reference stays at the origin (0,0,0).
+                            // The midpoint is the reference; a node id end is taken at its node's
+                            // point.
+                            if (iNodeID > 0) pt0 = pelnoVan.RetrieveNode(iNodeID)?.Point ?? pt0;
+                            if (iNode2ID > 0) pt1 = pelnoVan.RetrieveNode(iNode2ID)?.Point ?? pt1;
                             if (pt0.IsValid && pt1.IsValid)
                                 pt0a = new Point3d((pt0.X + pt1.X) / 2, (pt0.Y + pt1.Y) / 2, (pt0.Z + pt1.Z) / 2);
                         }

@@ -172,9 +172,8 @@ namespace ZenviNia.GH.Structure
                     }
                     
                    
-                    // Midpoint of the member, used as the base point for orientation. When either
-                    // end is a node ID it stays at the origin, because only point ends make both
-                    // points valid.
+                    // Midpoint of the member, used as the base point for orientation. A node ID end
+                    // is taken at its node's point.
                     Point3d midPt = new Point3d();
                     if (clCurve == null)
                     {
@@ -191,6 +190,8 @@ namespace ZenviNia.GH.Structure
                                 ptE = tmpPt;
                             }
                             // Example: ends (0,0,0) and (4,2,6) give a midpoint of (2,1,3).
+                            if (nodeS > 0) ptS = pelnoVan.RetrieveNode(nodeS)?.Point ?? ptS;
+                            if (nodeE > 0) ptE = pelnoVan.RetrieveNode(nodeE)?.Point ?? ptE;
                             if (ptS.IsValid && ptE.IsValid)
                                 midPt = new Point3d((ptS.X + ptE.X) / 2, (ptS.Y + ptE.Y) / 2, (ptS.Z + ptE.Z) / 2);                         
                         }
