@@ -132,7 +132,12 @@ namespace ZenviNia.Tests
             model.Analysis.RebarMaterials.Add(rebar);
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { concrete.ID, steel.ID, timber.ID, rebar.ID });
             Assert.Same(rebar, model.Analysis.RebarMaterials[1]);
-            string[] fields = rebar.ToString(GSAVersion.v10).Split('\t');
+            // The record is written with a dot whatever the machine's culture.
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            string[] fields;
+            try { fields = rebar.ToString(GSAVersion.v10).Split('\t'); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
             Assert.Equal(new[] { "REBAR", "1" }, fields.Take(2));
             Assert.Contains("STEEL", fields);
             Assert.Equal("2.5", fields[fields.Length - 2]);

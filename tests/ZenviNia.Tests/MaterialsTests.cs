@@ -175,8 +175,9 @@ namespace ZenviNia.Tests
             Assert.Equal("HARDWOOD", written.Last());
             // Up to v10 the common grade layout is written instead.
             Assert.StartsWith("SET11", timber.ToString(GSAVersion.v10));
-            // There the given shear modulus is written as it is.
-            Assert.Equal("690000000", timber.ToString(GSAVersion.v10).Split('\t')[6]);
+            // There the given shear modulus is written as it is, after the id block.
+            Assert.Equal(new[] { "SET11", "SET_AT", "3", "C24" }, timber.ToString(GSAVersion.v10).Split('\t').Take(4));
+            Assert.Equal("690000000", timber.ToString(GSAVersion.v10).Split('\t')[7]);
 
             // The timber reader's keyword is id 4746.
             StructMaterialTimber read = StructMaterialTimber.Parse5(GradeFields(4746, timber));

@@ -73,7 +73,7 @@ namespace ZenviNia.Structure
             double MAT_SHEAR_MODULUS = (Math.Abs(ShearModulusValue) > 0.000001 ? ShearModulusValue : ElasticModulusValue / (2 * (1 + PoissonRatioValue)));
             // With n = 11, ShearModulus2 follows the elastic modulus; with n above 6, the derived
             // shear modulus follows Poisson's ratio.
-            s += (nested ? "" : "SET_AT\t" + objectId.ToString()) + "\t" + objectName + (n > 8 ? "\t" : "\t") + ElasticModulusValue.ToString(ggBasic.ni) + (n > 8 ? "\t" + ShearModulus2.ToString(ggBasic.ni) : "")
+            s += (nested ? "" : "\tSET_AT\t" + objectId.ToString()) + "\t" + objectName + (n > 8 ? "\t" : "\t") + ElasticModulusValue.ToString(ggBasic.ni) + (n > 8 ? "\t" + ShearModulus2.ToString(ggBasic.ni) : "")
                 + "\t" + PoissonRatioValue.ToString(ggBasic.ni) + (n > 6 ? "\t" + MAT_SHEAR_MODULUS.ToString(ggBasic.ni) : "") + "\t" + DensityValue.ToString(ggBasic.ni) + "\t" + ThermalExpansionValue.ToString(ggBasic.ni);
             if (n > 6)
             {

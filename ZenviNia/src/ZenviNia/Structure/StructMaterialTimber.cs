@@ -350,7 +350,7 @@ namespace ZenviNia.Structure
             return s + "\t" + objectId.ToString() + "\t" + ToString(version, true) + "\t" + mBarType.ToString() + "\t" + YieldStrengthValue.ToString(ggBasic.ni) + "\t" + mFu.ToString(ggBasic.ni) + "\t" + mEh.ToString(ggBasic.ni) + "\t" +
                 mk.ToString(ggBasic.ni) + "\t" + mFyd.ToString(ggBasic.ni) + "\t" + mFydc.ToString(ggBasic.ni) + "\t" + mFlim.ToString(ggBasic.ni) + "\t" + mEpsY.ToString(ggBasic.ni) + "\t" +
                 mEpsP.ToString(ggBasic.ni) + "\t" + mEpsPC.ToString(ggBasic.ni) + "\t" + mEpsU.ToString(ggBasic.ni) + "\t" + mBetaC.ToString(ggBasic.ni) + "\t" + mBetaT.ToString(ggBasic.ni) + "\t" +
-                mEta1.ToString(ggBasic.ni) + "\t" + mEta2.ToString(ggBasic.ni) + "\t" + mk1.ToString(ggBasic.ni) + "\t" + mXi.ToString(ggBasic.ni) + "\t" + mCe.ToString(ggBasic.ni) + "\t" + mDuctility + "\t" + mRelax.ToString() + "\t" + mGradeLabel;
+                mEta1.ToString(ggBasic.ni) + "\t" + mEta2.ToString(ggBasic.ni) + "\t" + mk1.ToString(ggBasic.ni) + "\t" + mXi.ToString(ggBasic.ni) + "\t" + mCe.ToString(ggBasic.ni) + "\t" + mDuctility + "\t" + mRelax.ToString(ggBasic.ni) + "\t" + mGradeLabel;
         }
         /// <summary>
         /// Fundamental Material Type of this instance

@@ -199,25 +199,25 @@ internal class MassElem : GSAElement
 }
 
 /// <summary>
-/// Single-node spring to ground; its parsers build MassElem instances, not GroundSpringElem.
+/// Single-node spring to ground.
 /// </summary>
 internal class GroundSpringElem : GSAElement
 {
     internal GroundSpringElem(int id, int prop, int node) : base(id, prop, new int[] { node }) { mElemType = ELEMTYPE.GRD_SPRING; }
-    internal static MassElem Parse(string str)
+    internal static GroundSpringElem Parse(string str)
     {
         return ParseGroundSpringFields(ZenviNia.Structure.StructObj.getFields(str));
     }
     /// <summary>
     /// Same field layout as the mass record, matched against a different keyword.
     /// </summary>
-    internal static MassElem ParseGroundSpringFields(List<string> fields)
+    internal static GroundSpringElem ParseGroundSpringFields(List<string> fields)
     {
         while (fields != null)
         {
             if (string.Compare(TextParsing.TruncateAtMarker(fields[0]), EncodedStringTable.GetString(19829), true) == 0)
             {
-                return new MassElem(int.Parse(fields[1]), int.Parse(fields[2]), int.Parse(fields[4])) { GroupID = int.Parse(fields[3]), Dummy = fields.Count > 5 ? string.Compare(fields[5], EncodedStringTable.GetString(19864), true) == 0 : false, groupId = int.Parse(fields[3]), extraText = TextParsing.GetTextAfterMarker(fields[0]) };
+                return new GroundSpringElem(int.Parse(fields[1]), int.Parse(fields[2]), int.Parse(fields[4])) { GroupID = int.Parse(fields[3]), Dummy = fields.Count > 5 ? string.Compare(fields[5], EncodedStringTable.GetString(19864), true) == 0 : false, groupId = int.Parse(fields[3]), extraText = TextParsing.GetTextAfterMarker(fields[0]) };
             }
             return null;
         }
