@@ -1079,7 +1079,7 @@ namespace ZenviNia
                 if (projectSettings.Count < 4)
                     throw (new System.Exception("Incorrect project scale" + curKey));
                 // The drawing scale is divided by the unit factor given in the fourth field.
-                double projectScale = SolviFen.SolviFen.mScaleToCAD / double.Parse(projectSettings[3]);
+                double projectScale = SolviFen.SolviFen.mScaleToCAD / double.Parse(projectSettings[3], System.Globalization.CultureInfo.InvariantCulture);
                 for (int n = 0; n < hnn; n++)
                 {
                     curKey = a.GwaCommand("GET,NODE," + n.ToString()) as string;
