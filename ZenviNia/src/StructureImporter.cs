@@ -411,23 +411,23 @@ static class StructureImporter
                 nr.Finish();
                 if (rmaxx < nr.Max)
                     rmaxx = nr.Max;
-                else if (rminx > nr.Max)
+                if (rminx > nr.Max)
                     rminx = nr.Max;
                 if (rmaxy < nr.Average)
                     rmaxy = nr.Average;
-                else if (rminy > nr.Average)
+                if (rminy > nr.Average)
                     rminy = nr.Average;
                 if (rmaxz < nr.Range)
                     rmaxz = nr.Range;
-                else if (rminz > nr.Range)
+                if (rminz > nr.Range)
                     rminz = nr.Range;
                 if (rmaxxx < nr.Sum)
                     rmaxxx = nr.Sum;
-                else if (rminxx > nr.Sum)
+                if (rminxx > nr.Sum)
                     rminxx = nr.Sum;
                 if (rmaxyy < nr.Total)
                     rmaxyy = nr.Total;
-                else if (rminyy > nr.Total)
+                if (rminyy > nr.Total)
                     rminyy = nr.Total;
             }
         }

@@ -215,6 +215,11 @@ namespace ZenviNia.Tests
             Assert.False(StructGridPlane.Parse(Tabs("GRID_PLANE", "1", "L1", "Off", "0", "3.5", "0.1", "0.2")).IsStorey);
             Assert.False(StructGridSurface.Parse(Tabs("GRID_SURFACE", "1", "S", "1", "2", "all", "0.01", "TWO_COMPLEX", "0", "LEGACY")).mSimpleTribAreas);
             Assert.True(StructGridSurface.Parse(Tabs("GRID_SURFACE", "1", "S", "1", "2", "all", "0.01", "TWO_SIMPLE", "0", "LEGACY")).mSimpleTribAreas);
+            // A surface is written under the keyword its parser reads.
+            StructGridSurface surface = new StructGridSurface(3, "S3", 1) { Span = StructGridSurface.SPAN.TWO, Angle = 30 };
+            model.Analysis.GridSurfaces.Add(surface);
+            StructGridSurface readSurface = StructGridSurface.Parse(surface.ToString(GSAVersion.v10));
+            Assert.Equal(new object[] { 3, StructGridSurface.SPAN.TWO, 30.0 }, new object[] { readSurface.objectId, readSurface.Span, readSurface.Angle });
 
             // A plane written in the older layout reads back its elevation and heights.
             StructGridPlane plane = new StructGridPlane(2, "L2", 0, 3.5) { Below = 0.1, Above = 0.2 };
@@ -430,6 +435,24 @@ namespace ZenviNia.Tests
             List<string> lines = new List<string> { "title", "ANALYSIS_CASE\tA1", "1\t2.5", "#==========", "end" };
             Assert.Equal(new[] { 1, 3 }, StructureImporter.FindSectionIndexRange(lines, 0));
             Assert.Null(StructureImporter.FindSectionIndexRange(lines, 2));
+        }
+
+        [Fact]
+        public void MemberForceRowsRisingFromNodeToNodeGiveAContourOverTheirWholeRange()
+        {
+            StructureAnalysisModel model = PlateAndBeamModel();
+            // The header names the columns and the line after it is passed over; each node's
+            // value is higher than the one before.
+            List<string> lines = new List<string> { "CYCLE\tANALYSIS_CASE\tSTAGE", "", "0\t1\t0", "0\t2\t10", "0\t3\t20", "0\t4\t30" };
+            RhinoDoc doc = RhinoDoc.ActiveDoc;
+            string name = "Forces" + Guid.NewGuid().ToString("N");
+
+            Assert.True(StructureImporter.ImportMemberForceDiagram(model, lines, name, "", "", 1, true, 0, 1));
+
+            RhinoObject obj = Assert.Single(doc.Objects.GetObjectList(null), o => o.Attributes.Name != null && o.Attributes.Name.StartsWith(name));
+            Mesh mesh = Assert.IsType<Mesh>(obj.Geometry);
+            Assert.Equal(ggBasic.contourColour(0).ToArgb(), mesh.VertexColors[0].ToArgb());
+            Assert.Equal(ggBasic.contourColour(1).ToArgb(), mesh.VertexColors[3].ToArgb());
         }
 
         [Fact]

@@ -90,7 +90,7 @@ namespace ZenviNia.Structure
 
         public override string ToString(GSAVersion version)
         {
-            string s = "";
+            string s = GSA_KEYWORD.SURFACE_1D;
             if (extraText != "" || analysisModel.IncludeHidden)
             {
                 if (analysisModel.IncludeHidden)
