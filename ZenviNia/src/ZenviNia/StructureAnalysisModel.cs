@@ -1379,7 +1379,7 @@ namespace ZenviNia
             {
                 string curPath = a.DocumentPath;
                 ggBasic.warningsOLE(false);
-                BakeOptions curCOMO = new BakeOptions(a.ComAuto, a.NewFile, a.PlaceInClipboard || (a.ComAuto == null && !string.IsNullOrEmpty(curPath)), a.BakeAll) { Version = a.Version, UnitSettings = a.UnitSettings, ProjectSettings = a.ProjectSettings };
+                BakeOptions curCOMO = new BakeOptions(a.ComAuto, a.NewFile, a.PlaceInClipboard || (a.ComAuto == null && !string.IsNullOrEmpty(curPath)), a.BakeAll) { Version = a.Version, UnitSettings = a.UnitSettings, ProjectSettings = a.ProjectSettings, CommaDelimeter = a.CommaDelimeter };
                 string curMessage = "";
                 if (CommandHelper.AccessChecker.boe(ref curMessage) != CommandHelper.ResultCode.cgc)
                 {
@@ -1429,15 +1429,13 @@ namespace ZenviNia
                         {
                             Units.Length curLength = li.DisplacementUnit;
                             tmp = Units.lengthUnitFactors[(int)curLength];
-                            // This writes to LengthUnits, so a displacement unit replaces any
-                            // length unit set above.
-                            curCo.LengthUnits = "U_DISP: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
+                            curCo.ProjectUnits = "U_DISP: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
                         if (li.SectionUnit != Units.Length.Default)
                         {
                             Units.Length curLength = li.SectionUnit;
                             tmp = Units.lengthUnitFactors[(int)curLength];
-                            curCo.SectionUnits = "U_STRESS: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
+                            curCo.SectionUnits = "U_SECTION: " + curLength.ToString() + "-1 = " + tmp.ToString(ggBasic.ni);
                         }
                         if (li.StressUnit != Units.Stress.Default)
                         {
@@ -2247,8 +2245,8 @@ namespace ZenviNia
                         if (Convert.ToBoolean(curCA.GwaCommand("EXIST,CONST_CON," + i.ToString())))
                         {
                             string curKey = (string)curCA.GwaCommand("GET,CONST_CON," + i.ToString());
-                            GSANode curN = GSANode.Parse(this, curKey);
-                            if (TextParsing.LookupBracedValue(curN.extraText, blankKey) != null)
+                            string curExtra = TextParsing.GetTextAfterMarker(TextParsing.SplitTabDelimitedLine(curKey)[0]);
+                            if (TextParsing.LookupBracedValue(curExtra, blankKey) != null)
                                 curCA.GwaCommand("BLANK,CONST_CON," + i.ToString());
                         }
                     }
@@ -2274,8 +2272,8 @@ namespace ZenviNia
                         if (Convert.ToBoolean(curCA.GwaCommand("EXIST,LINK_EXPLICIT," + i.ToString())))
                         {
                             string curKey = (string)curCA.GwaCommand("GET,LINK_EXPLICIT," + i.ToString());
-                            GSANode curN = GSANode.Parse(this, curKey);
-                            if (TextParsing.LookupBracedValue(curN.extraText, blankKey) != null)
+                            string curExtra = TextParsing.GetTextAfterMarker(TextParsing.SplitTabDelimitedLine(curKey)[0]);
+                            if (TextParsing.LookupBracedValue(curExtra, blankKey) != null)
                                 curCA.GwaCommand("BLANK,LINK_EXPLICIT," + i.ToString());
                         }
                     }
@@ -2301,8 +2299,8 @@ namespace ZenviNia
                         if (Convert.ToBoolean(curCA.GwaCommand("EXIST,LINK_GENERIC," + i.ToString())))
                         {
                             string curKey = (string)curCA.GwaCommand("GET,LINK_GENERIC," + i.ToString());
-                            GSANode curN = GSANode.Parse(this, curKey);
-                            if (TextParsing.LookupBracedValue(curN.extraText, blankKey) != null)
+                            string curExtra = TextParsing.GetTextAfterMarker(TextParsing.SplitTabDelimitedLine(curKey)[0]);
+                            if (TextParsing.LookupBracedValue(curExtra, blankKey) != null)
                                 curCA.GwaCommand("BLANK,LINK_GENERIC," + i.ToString());
                         }
                     }
@@ -3436,7 +3434,7 @@ namespace ZenviNia
                                             RhinoDoc.ActiveDoc.Objects.Show(curRO, true);
                                     }
                                     else if (!b)
-                                        RhinoDoc.ActiveDoc.Objects.Show(curRO, true);
+                                        RhinoDoc.ActiveDoc.Objects.Hide(curRO, true);
                                 }
                             }
                         }
