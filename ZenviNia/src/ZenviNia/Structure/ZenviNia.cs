@@ -255,9 +255,10 @@ namespace ZenviNia.Structure
                                 // 5, 6 and 7.
                                 string[] split = sup.Split(",".ToCharArray()); if (split.Length >= 3)
                                 {
-                                    // A non-numeric field makes int.Parse throw here.
-                                    int i0 = int.Parse(split[1]), i1Last = int.Parse(split[2]);
-                                    for (int l = i0; l <= i1Last; l++) { if (!additionalIndiceesRef.Contains(l)) additionalIndiceesRef.Add(l); }
+                                    // A range with a non-numeric field adds nothing.
+                                    int i0, i1Last;
+                                    if (int.TryParse(split[1], out i0) && int.TryParse(split[2], out i1Last))
+                                        for (int l = i0; l <= i1Last; l++) { if (!additionalIndiceesRef.Contains(l)) additionalIndiceesRef.Add(l); }
                                 }
                             }
                         }
