@@ -398,12 +398,16 @@ internal class GsaCommands
                 if (string.IsNullOrEmpty(UD))
                 {
                     ZenviNia.ggBasic.printMessage("Cannot mesh elements. Please select plates to divide.");
+                    if (sCAD != "")
+                        Clipboard.SetText(sCAD);
                     return Result.Failure;
                 }
                 StructElem s = GSAElement.Parse(UD, model);
                 if (s == null)
                 {
                     ZenviNia.ggBasic.printMessage("Cannot mesh elements. Please select plates to divide.");
+                    if (sCAD != "")
+                        Clipboard.SetText(sCAD);
                     return Result.Failure;
                 }
 
@@ -702,7 +706,7 @@ internal class GsaCommands
                 node = GSANode.Parse(model, sUD);
             if (node == null)
             {
-                node = new GSANode(nodeIndex++, first[i]);
+                node = new GSANode(nodeIndex++, ZenviNia.SolviFen.SolviFen.mXformFromCAD * first[i]);
                 model.Analysis.AddNode(node);
                 sCAD += node.ToString() + EncodedStringTable.GetString(3152);
             }
@@ -716,7 +720,7 @@ internal class GsaCommands
                 node = GSANode.Parse(model, sUD);
             if (node == null)
             {
-                node = new GSANode(nodeIndex++, second[i]);
+                node = new GSANode(nodeIndex++, ZenviNia.SolviFen.SolviFen.mXformFromCAD * second[i]);
                 model.Analysis.AddNode(node);
                 sCAD += node.ToString() + EncodedStringTable.GetString(3152);
             }

@@ -156,6 +156,24 @@ namespace ZenviNia.Tests
         }
 
         [Fact]
+        public void ViewingANodeListHidesTheNodesThatItLeavesOut()
+        {
+            RhinoDoc doc = new RhinoDoc();
+            LoadPlugIn(doc);
+            Guid[] ids = new Guid[3];
+            for (int i = 1; i <= 2; i++)
+            {
+                ObjectAttributes tagged = new ObjectAttributes();
+                tagged.SetUserString(StructureAnalysisModel.UserStringKey, string.Join("\t", EncodedStringTable.GetString(21991), i.ToString(), "", "USERDEFINED", i.ToString(), "0", "0"));
+                ids[i] = doc.Objects.AddPoint(new Point3d(i, 0, 0), tagged);
+            }
+
+            Assert.Equal((int)Result.Success, ssiUtilListApply.applyList(false, true, true, "1"));
+            Assert.False(doc.Objects.Find(ids[1]).IsHidden);
+            Assert.True(doc.Objects.Find(ids[2]).IsHidden);
+        }
+
+        [Fact]
         public void MeshToGwaPutsTwoQuadsOnTheClipboard()
         {
             RhinoDoc doc = new RhinoDoc();
