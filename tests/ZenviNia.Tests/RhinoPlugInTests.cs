@@ -141,18 +141,20 @@ namespace ZenviNia.Tests
             StructureAnalysisModel model = SolviFenUtil.Instance.AnalysisModel;
             model.Analysis.AddNode(new GSANode(1, Point3d.Origin));
             model.Analysis.AddNode(new GSANode(2, new Point3d(2, 0, 0)));
-            foreach (string range in new[] { "x,4,5", "x,a,b" })
+            Func<string, List<int>> draw = range =>
             {
                 ObjectAttributes ranged = new ObjectAttributes();
                 ranged.SetUserString(StructKeys.RangeAttributeKey, range);
                 model.Analysis.AddElement(new GSAElement(1, 1, 1, 2) { originalGuid = doc.Objects.AddCurve(new LineCurve(Point3d.Origin, new Point3d(2, 0, 0)), ranged) });
                 List<int> drawn = new List<int>();
-
-                // A range with a field that is no number adds nothing, and redraw comes back on.
                 Assert.True(model.DrawAnalysisGeometry(doc, new List<StructNode>(), drawn, new List<int>(), new List<int>(), new List<int>(), new List<int>(), new List<int> { 1 }));
-                Assert.Equal(range == "x,4,5" ? new[] { 1, 4, 5 } : new[] { 1 }, drawn);
-                Assert.True(SolviFenUtil.Instance.EventWatcher.IsEnabled());
-            }
+                return drawn;
+            };
+
+            Assert.Equal(new[] { 1, 4, 5 }, draw("x,4,5"));
+            // A range with a field that is no number adds nothing, and redraw comes back on.
+            Assert.Equal(new[] { 1 }, draw("x,a,b"));
+            Assert.True(SolviFenUtil.Instance.EventWatcher.IsEnabled());
         }
 
         [Fact]
